@@ -1,0 +1,12 @@
+/// <summary>
+/// Count (3) is the number of real places; None sits after Count so it is excluded from loops
+/// bounded by Count.
+/// </summary>
+public enum BannerPlace
+{
+    Title = 0,
+    Lobby,
+    Contact,
+    Count,
+    None,
+}

@@ -1,0 +1,7 @@
+using BestHTTP.Extensions;
+using BestHTTP.Extensions.LitJson;
+using BestHTTP;
+
+namespace BestHTTP.SocketIO.Transports
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Numbered from ChangeEvent = 0.
+/// </summary>
+public enum CoinEventStateType
+{
+    ChangeEvent,
+    NotExistEvent,
+    ServerError,
+}

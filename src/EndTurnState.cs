@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class EndTurnState : GameTurnState
+{
+	
+	public EndTurnState()
+	{
+	}
+	
+	public override bool IsEndable() 
+	{
+		return true;
+	}
+	
+	public override void Awake( params object[] parameters )
+	{
+		// Indexes parameters 0 and 1 without checks, so at least two parameters are required.
+		base.Awake ( parameters [0], parameters [1]);
+		
+		// true as default
+		bool resetGameObjectMark = true;
+		if ( parameters != null && parameters.Length > 2 ) {
+			// Any bool in slot 2 counts as true, whatever its value, because only its type is
+			// tested.
+			resetGameObjectMark = parameters[2] is bool;
+		}
+		
+		if ( resetGameObjectMark ) {
+			owner.UnsetGameObjectMarks(true);
+		}
+		
+		owner.EndTurn();
+	}
+	
+	public override void Start ()
+	{
+		base.Start ();
+		Exit();
+	}
+}

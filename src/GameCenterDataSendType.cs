@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether game-center data is sent with guaranteed delivery or not.
+/// </summary>
+public enum GameCenterDataSendType
+{
+    RELIABLE,
+    UNRELIABLE,
+}

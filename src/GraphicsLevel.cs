@@ -1,0 +1,6 @@
+public enum GraphicsLevel
+{
+    Low,
+    Normal,
+    High,
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+// 길드 가입및 검색에서의 정렬방식 선택.
+public enum GuildSortType
+{
+	/// <summary>
+	/// None follows MemberCount, so the default value 0 sorts by member count.
+	/// </summary>
+	MemberCount,		// 멤버 수.
+	None,				// 정렬하지 않음.
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public enum InfinityDungeonEvent
+{
+	/// <summary>
+	/// Events of the infinity dungeon screen.
+	/// </summary>
+	ChangeLevelType,
+	UpdateInifnityData,
+	UpdateScheduleData,
+	EnterInfinityDungeonRegion,
+	EnterPreventByNotUpdate,
+	RankingRequest,
+	UpdateClearList,
+	ReceiveMyRank,
+}

@@ -1,0 +1,6 @@
+public enum PivotHType : byte
+{
+	Left,
+	Center,
+	Right
+}

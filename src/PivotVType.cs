@@ -1,0 +1,6 @@
+public enum PivotVType : byte
+{
+	Top,
+	Center,
+	Bottom
+}

@@ -1,0 +1,17 @@
+public enum RegionType : byte
+{
+	/// <summary>
+	/// Count is the number of regions and is not itself a region.
+	/// </summary>
+	Normal,
+	Tutorial,
+	Dimension,
+	DailyDungeon,
+	LostIsland,
+	InfinityDungeon,
+	PVP,
+	GuildRaid,
+	Defense,
+	DefenseNormal,
+	Count
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public enum RepeatPlayEvent
+{
+	/// <summary>
+	/// These are the events raised while repeat play is running.
+	/// </summary>
+	StartRepeat,
+	StopRepeat,
+	NextStep,
+	ChangeRepeatCount,
+	ShowBackground,
+	EnableControlButton,
+	DisableControlButton,
+	BackButtonOnRepeat,
+	RegisterBackButtonToTheTop,
+	ChangeAutoSelectMercenary
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class TestEnable : MonoBehaviour
+{
+    void OnEnable()
+    {
+        
+    }
+
+    void OnDisable()
+    {
+        
+    }
+}
