@@ -6,7 +6,7 @@ public interface CharacterDataBase : ICharOutData, ICharOutDataLocal
 {
 
 	/// <summary>
-	/// lordType defaults to Avatar when not given.
+	/// lordType defaults to MyLord when not given.
 	/// </summary>
-	void set(int characterType, int characterID, LordType lordType = LordType.Avatar);
+	void set(int characterType, int characterID, LordType lordType = LordType.MyLord);
 }

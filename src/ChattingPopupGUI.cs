@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
-using Lic;
 
 /************************************************************************
  ChattingPopupGUI (class)

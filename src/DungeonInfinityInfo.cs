@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 
+#if RACE_INFO_IN_INFINITY_INFO // built from DungeonDetailMonsterInfoGUI.cs
 public class DungeonMonsterRaceInfo
 {
     public MonsterData monsterData;
     public CreatureData creatureData;
     public int count;
 }
+#endif
 
 /// <summary>
 /// A clear record built from one of three server payloads. Only the daily-count payload fills the

@@ -1,4 +1,3 @@
-using Teldetec.MasterData;
 using System;
 using System.Collections;
 using System.Collections.Generic;

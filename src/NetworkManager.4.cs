@@ -4,7 +4,6 @@ using System.Text;
 using BestHTTP;
 using SimpleJSON;
 
-using GALRIVO;
 using ES2InternalType = ES2Type;
 
 public partial class NetworkManager : MonoBehaviour, NPA.INPListenerType

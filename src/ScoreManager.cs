@@ -303,6 +303,7 @@ public class ScoreManager
     }
 }
 
+#if SCORE_TYPES_IN_SCORE_MANAGER // built from GameQualityDefine.cs
 public enum ScoreType : long
 {
     Normal		= 1L << 0,
@@ -317,11 +318,13 @@ public enum ScoreType : long
     OverKill    = 1L << 6,
     OneKill     = 1L << 7,
 }
+#endif
 
 /// <summary>
 /// Enum values are inverted, so a smaller number is a better grade and comparisons must account for
 /// it.
 /// </summary>
+#if SCORE_TYPES_IN_SCORE_MANAGER // built from GameQualityDefine.cs
 public enum ScoreGradeType : byte
 {
     None   = 0,
@@ -332,3 +335,4 @@ public enum ScoreGradeType : byte
 	
 	Max		  = 5,
 }
+#endif
