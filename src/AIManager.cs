@@ -238,7 +238,7 @@ public class AIManager
     List<Character> effectedMembers = new List<Character>();
 
     public List<Character> FindMembersInSkillEffectRange(Character caster, GameMapTile casterTile, Skill castSkill,
-        Character target, bool includeTarget, bool isSortByNearest = true)
+        Character target, bool includeTarget = true, bool isSortByNearest = true)
     {
         effectedMembers.Clear();
 
@@ -441,7 +441,7 @@ public class AIManager
 
         return floors;
     }
-    public GameMapTileWithDistance FindPathPortalWithDistance(GameMapTile enableMoveTile, GameMapTile targetTile, Character owner, bool isUsePath, bool IsUsePortal)
+    public GameMapTileWithDistance FindPathPortalWithDistance(GameMapTile enableMoveTile, GameMapTile targetTile, Character owner, bool isUsePath, bool IsUsePortal = true)
     {
         List<PathFinderNode> path = null;
         List<PathFinderNode> pathB = null;

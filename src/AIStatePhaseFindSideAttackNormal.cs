@@ -246,12 +246,12 @@ public class AIStatePhaseFindSideAttackNormal : AIStatePhaseFindAttack
 	/// the target's X column, then more lock-ons, then a shorter detour. Example: origin 2 tiles
 	/// from the caster tile, which is 3 from the target, gives origin = 5.
 	/// </summary>
-	protected override void FindTargetPriority(ref AISlectTargetWithSkill AiTargetData, Character target, GameMapTile casterTile, int cmpCount, AISlectTargetWithSkill.AttackPrioritySelect findTargetType)
+	protected override void FindTargetPriority(ref AISlectTargetWithSkill AiTargetData, Character target, GameMapTile casterTile, int cmpCount, AttackPrioritySelect findTargetType)
 	{
 		GameMapTile target_tile = target.assets.tile;
 		int key = orgCharacterTile.GetDistance(target_tile, false);
 		int origin = casterTile.GetDistance(orgCharacterTile, false) + casterTile.GetDistance(target_tile, false);
-		AISlectTargetWithSkill.CompareJobType comtype = AISlectTargetWithSkill.CompareJobType.None;
+		CompareJobType comtype = CompareJobType.None;
 		bool isMoveToTile = false;
 		if(AiTargetData.lockOnCount == 0)
 		{

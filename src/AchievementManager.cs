@@ -299,7 +299,7 @@ public class AchievementManager
 		}
 		
 		if (rawAchievementRewardInfo.reward_creature != null && Global.IsValidValue(rawAchievementRewardInfo.reward_creature.crs_idx)) {
-			InventoryCreatureData newCreature = new InventoryCreatureData(rawAchievementRewardInfo.reward_creature);
+			InventoryCreatureData newCreature = new InventoryCreatureData(rawAchievementRewardInfo.reward_creature, LordType.Game);
 			InventoryCreatureManager.instance.AddItem(newCreature);
 			RewardPopupManager.instance.AddRewardHero(newCreature, RecruitType.DNA);
 		}

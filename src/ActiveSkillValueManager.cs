@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// Holds the skill value rows loaded from the "activeskillvalue" asset in the datatable bundle;

@@ -346,6 +346,14 @@ public class AlarmManager
 		MessageBoxManager.instance.RequestOpen(ref messageBoxData);
 	}
 
+    /// <summary>
+    /// A titled message with only an OK button and no result handler.
+    /// </summary>
+    public void AlarmClientMessage(string title, string message)
+    {
+        AlarmClientMessage(title, message, null);
+    }
+
     public void AlarmClientMessage(string title, string message, MessageBoxData.DelegateResultHanlder resultHandler, bool isDevelopeMessage = false)
     {
         MessageBoxData messageBoxData = new MessageBoxData();

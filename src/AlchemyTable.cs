@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// One row of the alchemy table. The i* constants give the CSV column and GetValueAtIndex slot of

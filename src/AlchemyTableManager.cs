@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// Holds the alchemy rows from the "alchemytable" bundle asset and offers index and field-value

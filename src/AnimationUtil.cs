@@ -28,6 +28,13 @@ public class AnimationUtil : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Plays every tween on the object from the start.
+	/// </summary>
+	public static void PlayTween(GameObject owner) {
+		PlayTween(owner, true);
+	}
+
 	public static void PlayTween(UITweener tween, bool isPlay, bool isAlive = true) {
 		if(tween == null)		return;
 
@@ -47,6 +54,13 @@ public class AnimationUtil : MonoBehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// Plays the group 0 tweens of the object and its children from the start.
+	/// </summary>
+	public static void PlayTweenWithChild(GameObject owner) {
+		PlayTweenWithChild(owner, true);
+	}
+
 	public static void PlayTweenWithChild(GameObject owner, bool isPlay, int group = 0) {
 		owner.gameObject.SetActive(true);
 		// Unlike the overloads above, group 0 here selects only tweens whose group is 0, because

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// An atlas row pairing a numeric index with an atlas name. The i* constants are the column

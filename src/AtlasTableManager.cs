@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public class AtlasTableManager : ScriptableObject
 {
+	/// <summary>
+	/// Name of the bundle asset the atlas rows come from.
+	/// </summary>
+	public const string tableName = "atlastable";
+
 	private static AtlasTableManager _instance;
 
 	[SerializeField]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtocolEnum;
 
 /// <summary>
 /// Lobby portrait showing either the lord or one team creature, switched by uiCreatureOrLordOnOff.

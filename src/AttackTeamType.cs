@@ -7,5 +7,7 @@ public enum AttackTeamType : byte
     Normal,
     PVP,
     Dimension,
-    None
+    None,
+    // Count of the real team types, for loops over them.
+    MAX = None,
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// A banned word row with id, text and chat at columns 0 to 2, matching the i* constants.

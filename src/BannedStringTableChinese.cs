@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// A banned chat word row: id, text and the chat byte, in columns 0 to 2.

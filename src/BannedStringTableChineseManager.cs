@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// Holds the banned string rows from the "bannedstringtablechinese" bundle asset, loaded on first

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// Same layout as BannedStringTableChinese: id, text and chat in columns 0 to 2.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// Loads the "bannedstringtablechinese_cn" bundle asset once and serves lookups over its rows.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// A banned word row with id, text and chat flag in columns 0 to 2.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// Holds the rows from the "bannedstringtableenglish" bundle asset, loaded lazily on first access.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// A banned word row: id, text and chat in columns 0 to 2.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyExtension;
 
 /// <summary>
 /// Loads the "bannedstringtablejapanese" bundle asset on first use. This class has no cache save or

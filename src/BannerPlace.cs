@@ -9,4 +9,8 @@ public enum BannerPlace
     Contact,
     Count,
     None,
+
+    // The title banners start with the out-of-service notice; Max bounds the real places.
+    OutOfService = Title,
+    Max = Count,
 }

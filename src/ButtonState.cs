@@ -5,5 +5,8 @@ public enum ButtonState
 {
 	Off,
 	On,
-	None
+	None,
+
+	Enabled = On,
+	Disabled = Off,
 }

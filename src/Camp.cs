@@ -33,9 +33,14 @@ public class Camp : MonoBehaviour, IEnumerable
 
 	// use below for IEnumerable implementation
 	#region IEnumerable
-	public IEnumerator GetEnumerator()
+	public CharacterEnumerator GetEnumerator()
 	{
 		return new CharacterEnumerator(members);
+	}
+
+	IEnumerator IEnumerable.GetEnumerator()
+	{
+		return GetEnumerator();
 	}		
 	#endregion
 	

@@ -4,5 +4,8 @@
 public enum CenterAttackType : byte
 {
 	Caster,
-	Taget
+	Taget,
+	Target = Taget,
+	NoCaster,
+	WithTarget,
 }

@@ -2,10 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boomlagoon.JSON; 
 using Holoville.HOTween;
 using Vectrosity;
-using Global = EmoticonGlobal;
 
 public class Character : MonoBehaviour
 {

@@ -11,4 +11,11 @@ public enum CharacterType : byte
 	MapObject,
 	TutorialPlayer,
 	None,
+
+	// Names that other screens use for the same kinds.
+	Creature = Player,
+	Hero = Player,
+	Member = Player,
+	PlayerHero = Player,
+	Lord = Ruler,
 }

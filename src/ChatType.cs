@@ -13,4 +13,7 @@ public enum ChatType : int
     SoulGear,
     LordLevelUP,
     GuildHistory,
+
+    // A plain chat message.
+    Normal = Message,
 }

@@ -6,4 +6,8 @@ public enum CoinEventStateType
     ChangeEvent,
     NotExistEvent,
     ServerError,
+
+    // A coin event runs after the change.
+    NewExistEvent = ChangeEvent,
+    Running = ChangeEvent,
 }

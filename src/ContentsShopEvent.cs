@@ -4,5 +4,6 @@
 public enum ContentsShopEvent
 {
 	PurchaseComplete = 0,
-	RequstUpdateShopItem
+	RequstUpdateShopItem,
+	BoughtItem,
 }

@@ -1,5 +1,4 @@
 using System;
-using Shared;
 
 public static class Converter
 {

@@ -7,6 +7,14 @@ using System;
 /// </summary>
 public class CostumeDataManager : ScriptableObject
 {
+	/// <summary>
+	/// Field numbers for GetDataWithValue, the same as CostumeDataFieldType.
+	/// </summary>
+	public static class TYPE
+	{
+		public const int NUMBER = CostumeDataFieldType.CostumeNumber;
+	}
+
 	private static CostumeDataManager _instance;
 
 	[SerializeField]

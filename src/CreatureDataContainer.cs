@@ -67,7 +67,7 @@ public class CreatureDataContainer : IBasicDataContainer, IDataContainer, ICharD
         }
     }
 
-    public CreatureDataContainer(Character owner, CreatureData creatureData, LordType lordBelongType, MonsterData monsterData = null)
+    public CreatureDataContainer(Character owner, CreatureData creatureData, LordType lordBelongType = LordType.None, MonsterData monsterData = null)
     {
         // Assigned before CreateData so a Player or PlayerOther creature that carries monster data
         // is classified as a Monster.

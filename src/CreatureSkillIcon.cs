@@ -70,7 +70,7 @@ public class CreatureSkillIcon : MonoBehaviour
 	}
 #endregion
 
-	public void UpdateDisplay(SkillData data, int index)
+	public void UpdateDisplay(SkillData data, int index = Global.INVALID_VALUE)
 	{
 		// A null skill hides the icon and leaves the previous data in place.
 		if (data == null)
@@ -155,6 +155,14 @@ public class CreatureSkillIcon : MonoBehaviour
 		{
 			box.enabled = true;
 		}
+	}
+
+	/// <summary>
+	/// Shows no level.
+	/// </summary>
+	public void UpdateLevel()
+	{
+		UpdateLevel(Global.INVALID_VALUE);
 	}
 
 	public void UpdateLevel(int level, int maxLevel = -1)

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using Newtonsoft.Json;
+using Protocols;
 
 public class SkillLevelTableManager : ScriptableObject
 {

@@ -40,7 +40,7 @@ public class DimensionBreakDirectionPopup : WindowGUI
 
 		// The tween starts after the window opens. Its completion handlers below play the effect
 		// and then close and destroy the popup.
-		AnimationUtil.PlayTween(tweenGameObject, isPlayForward:true, tweenGroup:0, isSoundPlay:true);
+		AnimationUtil.PlayTween(tweenGameObject, true, 0);
 
 		return isOpened;
 	}
@@ -54,7 +54,7 @@ public class DimensionBreakDirectionPopup : WindowGUI
     // - HOTween callback 을 멤버로 지정해야한다.
 	public void OnBeginTweenCompleted()
 	{
-		EffectManager.PlayUIEffect(EffectId.PVPNewSeasonOpen, uiMessage.gameObject, isAddPanelDepth: true, dstLayer: true);
+		EffectManager.PlayUIEffect(EffectId.PVPNewSeasonOpen, uiMessage.gameObject, true, true);
 	}
 	public void OnEndTweenCompleted()
 	{

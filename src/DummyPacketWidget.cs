@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DataTable;
 using UnityEngine;
 
 //	유닛 인스턴스 ID를 음수값으로 대체하여 용병 갯수만큼 자동 증가

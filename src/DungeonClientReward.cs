@@ -58,7 +58,7 @@ public class DungeonClientReward
 		ClearReward();
 	}
 
-	public void DungeonStart(GameReward gameReward, bool isHaveRewardCoocooBox)
+	public void DungeonStart(GameReward gameReward = null, bool isHaveRewardCoocooBox = false)
 	{
 		ClearReward();
 		LordUserManager.instance.dungeonServerReward.ClearReward();

@@ -1,8 +1,4 @@
 using System;
-using GameDataContainer;
-using InventoryData;
-using SaveStateContainer;
-using SoundContainer;
 
 /// <summary>
 /// Screen for the selected dungeon: picks one sub-panel per stage type, plays the matching music

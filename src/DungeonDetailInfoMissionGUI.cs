@@ -1,6 +1,4 @@
 using System.Text;
-using InventoryData;
-using SaveStateContainer;
 
 /// <summary>
 /// Mission list of the detail screen: mission tabs and their locks, turn limit, description,

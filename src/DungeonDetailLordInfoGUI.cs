@@ -1,4 +1,3 @@
-using GameContents;
 
 /// <summary>
 /// Shows the player's portrait in each assigned sprite slot.

@@ -81,7 +81,7 @@ public class DungeonDetailScenarioGUI : WindowGUI
 
         // The dungeon ID is converted to its mission number, and that number is the key for both
         // the description lookup and the first-clear reward lookup.
-        int missionNoAsFirstRewardId = GameRule.GetDungeonIDAsMissionNo(dungeonID);
+        int missionNoAsFirstRewardId = GameRule.GetDungeonIDAsMissionNo(dungeonID, 0);
 
         UpdateDesc(missionNoAsFirstRewardId);
         UpdateReward(missionNoAsFirstRewardId);

@@ -1,6 +1,3 @@
-using LobotomyCommon;
-using LobotomyCommon.DD;
-using LobotomyCommon.InfoData;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -180,7 +177,7 @@ public class DungeonResultLordEXP : MonoBehaviour {
 
 		// The event banner appears only for a winning run outside Summon regions, and only for the
 		// reward type that is configured.
-		if (DungeonManager.instance.curRegion.regionType != RegionType.Summon)
+		if ((RegionType)DungeonManager.instance.curRegion.regionType != RegionType.Summon)
 		{
 			if (LordUserManager.instance.dungeonClientReward.winner == true)
 			{

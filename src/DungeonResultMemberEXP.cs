@@ -1,5 +1,3 @@
-using LobotomyCommon;
-using LobotomyCommon.RuleData;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -702,7 +702,7 @@ public class DungeonServerReward : ICloneable
         {
             firstClearReward.firstRewardCreatureID = rewardCreatureInfo.crs_idx;
             firstClearReward.recuritType = recuritType;
-            InventoryCreatureData rewardCreature = new InventoryCreatureData(rewardCreatureInfo);
+            InventoryCreatureData rewardCreature = new InventoryCreatureData(rewardCreatureInfo, LordType.Game);
             InventoryCreatureManager.instance.AddItem(rewardCreature);
             GameStatistics.instance.OptainCreature("던전", rewardCreature);
         }

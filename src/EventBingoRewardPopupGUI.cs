@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AssetBundles;
 
 /// <summary>
 /// This popup shows the bingo rewards just won. For check rewards it shows one big icon. For line

@@ -65,7 +65,7 @@ public class ExpeditionStartSecondDirectionGUI : MonoBehaviour
             if (Global.IsInvalidValue(friendID))
                 continue;
 
-            FriendData fd = FriendManager.instance.GetFriend(FriendType.Game, friendID);
+            FriendInfo fd = FriendManager.instance.GetFriend(FriendType.Game, friendID);
             friendNickNames[friendNamesIndex] = fd.nickName;
             ++friendNamesIndex;
         }

@@ -14,4 +14,8 @@ public enum GameCampType : byte
     /// Count sentinel, usable for sizing per-camp arrays.
     /// </summary>
     MaxNum,
+
+    Player = Player0,
+    Enemy = Opponent0,
+    AllyNormal = Player0,
 }

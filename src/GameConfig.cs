@@ -6,6 +6,16 @@ using NPA;
 public class GameConfig
 {
 	/// <summary>
+	/// Values of optionGraphicQuality (0 to 2).
+	/// </summary>
+	public static class GraphicQuality
+	{
+		public const int Low = 0;
+		public const int Middle = 1;
+		public const int High = 2;
+	}
+
+	/// <summary>
 	/// Created eagerly with the class, so the native platform option file is read once, before any
 	/// caller can use the instance.
 	/// </summary>

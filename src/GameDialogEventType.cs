@@ -6,4 +6,5 @@ public enum GameDialogEventType
     None = -1,
     Scenario,
     HeroGet,
+    DungeonStart,
 }

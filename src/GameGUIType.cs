@@ -16,4 +16,6 @@ public enum GameGUIType
     SkillTileOccupy = 0x0200,
     FriendTagIcon   = 0x0400,
     PVPInfo         = 0x0800,
+    HelpLine        = 0x1000,
+    SkillRangeAlpha = 0x2000,
 }

@@ -741,7 +741,7 @@ public partial class GameRule : MonoBehaviour
     /// Builds a power label in the form "type [colour]value[-] sign". The [-] closes the colour
     /// tag.
     /// </summary>
-    public string GetCombatString(HeroStatType type, int power, bool mark, bool isColor = false, CombatPowerSignType isHigher = default(global::CombatPowerSignType), bool compare = false, CombatPowerSignType CombatPowerSignType = default(global::CombatPowerSignType))
+    public string GetCombatString(HeroStatType type, int power, bool mark = false, bool isColor = false, CombatPowerSignType isHigher = default(global::CombatPowerSignType), bool compare = false, CombatPowerSignType CombatPowerSignType = default(global::CombatPowerSignType))
     {
 
         Color color = Color.white;

@@ -310,7 +310,7 @@ public partial class GameRule : MonoBehaviour
                 }
             }
 
-            if (missionInfo.jobType != JobKind.None)
+            if (missionInfo.jobType != JobType.None)
             {
                 // Starts true, so a team with only empty slots passes the job check. A single
                 // member with another job fails it.

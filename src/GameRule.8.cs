@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Text.RegularExpressions;
-using NGUIExtension;
-using LorvitixHttpMessage;
 using System.Globalization;
 
 /// <summary>
@@ -276,7 +274,7 @@ public partial class GameRule : MonoBehaviour
     /// decimal digits, and contain no banned string. It stops at the first failed rule, so at most
     /// one alarm is shown.
     /// </summary>
-    public bool VerifyUserID(string userID, bool isShowAlarmMessage)
+    public bool VerifyUserID(string userID, bool isShowAlarmMessage = true)
     {
         if (userID.Length < 2)
         {
@@ -325,7 +323,7 @@ public partial class GameRule : MonoBehaviour
     /// A nickname must be 2 to 12 UTF-16 chars long. Letters of any script and digits are allowed,
     /// except Korean, plus the Japanese long-vowel mark. It must also contain no banned word.
     /// </summary>
-    public bool VerifyNickName(string nickName, bool isShowAlarmMessage)
+    public bool VerifyNickName(string nickName, bool isShowAlarmMessage = true)
     {
         if (nickName == null || nickName.Length < 2)
         {

@@ -375,7 +375,7 @@ public partial class GameRule : MonoBehaviour
 		GameMapTile				casterTile,
 		Skill					castSkill,
 		Character				castTarget,
-		SkillAttackType			attackType,
+		SkillAttackType			attackType						= SkillAttackType.Normal,
 		bool					isIntimacyCoop					= false,
 		bool					ignoreDeadTarget				= false
 	)
@@ -927,7 +927,7 @@ public partial class GameRule : MonoBehaviour
 
 		// These caster passives add damage only when the effect's affected type is Enemy. Each
 		// passive's bonus is limited by its own LimitFinalEffectValue.
-		if( castSkillEffect.skillAffectedType == SkillAffectedType.Enemy )
+		if( (SkillAffectedType)castSkillEffect.skillAffectedType == SkillAffectedType.Enemy )
 		{
 			float bonusRate;
 

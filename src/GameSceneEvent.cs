@@ -10,4 +10,8 @@ public enum GameSceneEvent
     ChangeLanguageOnLobby,
     DungeonToLobby,
     DungeonToDungeon,
+
+    // Leaving the title for the lobby.
+    GoTitle = LoginToLobby,
+    CreatePrefab,
 }

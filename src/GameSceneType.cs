@@ -7,4 +7,13 @@ public enum GameSceneType : byte
     Lobby,
     Dungeon,
     None,
+
+    // Older names of the same scenes: login happens in the title scene, and no tower scene
+    // exists, so TOWER is the value of no scene.
+    TITLE = Title,
+    GAME_SCENE_TITLE = Title,
+    LOGIN = Title,
+    Login = Title,
+    Game = Title,
+    TOWER = None,
 }

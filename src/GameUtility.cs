@@ -50,6 +50,7 @@ public enum InventoryMonsterSortType
     JobType,
     Name,
     None,
+    Recent = Time,
 }
 
 public enum InventorySelectModeType
@@ -102,12 +103,23 @@ public enum ItemFunctionType : int
     GuildRaidKey = 18,
     InstantlyRebirth = 19,
     DefenseCoin = 20,
+    PerpectDivert = 11,
+    DefenseCoin1 = DefenseCoin,
+    Divert1Grade = 21,
+    Divert2Grade = 22,
+    Divert3Grade = 23,
+    Divert4Grade = 24,
+    Divert5Grade = 25,
+    DefenseCoin2 = 26,
+    DefenseCoin3 = 27,
 }
 
 public enum ItemInventoryEventType
 {
     UpdateItem,
     RemoveItem,
+    AddItem,
+    CreateUpdateItem,
 }
 
 public enum JPVoiceType
@@ -179,6 +191,11 @@ public enum LocalPushType
     FinishExpeditionWithArtifact,
     FullyRecoverStamina,
     EnableReceiptStamina,
+    Expedition_Normal = FinishExpedition,
+    Expedition_Artifact = FinishExpeditionWithArtifact,
+    // Also the shop codes of the stamina recharges.
+    RECHARGE_STAMINA = 4,
+    RECHARGE_PVPSTAMINA = 5,
 }
 
 /// <summary>
@@ -248,6 +265,7 @@ public enum LordFlag : uint
     DimensionStamina = 0x00020000,
     EventCoin = 0x00040000,
     All = 0xFFFFFFFF,
+    None = 0x00000000,
 }
 
 /// <summary>
@@ -269,6 +287,7 @@ public enum LordMasteryType : int
     SupportMastery = 2,
 
     None = 3,
+    PASSIVE = None,
 }
 
 public enum LordSkillMsteryEventType
@@ -278,6 +297,7 @@ public enum LordSkillMsteryEventType
     Cancel,
     Init,
     MasteryPurchase,
+    Upgrade,
 }
 
 public enum LordSkillTartgetType
@@ -299,6 +319,22 @@ public enum LordType : byte
     PVPMonsterLord,
     DBMonsterLord,
     None,
+
+    // Other names that callers use for the same owners: the player's own creatures, monsters, PVP
+    // opponents, dimension break guests, and creatures of other lords.
+    Game = MyLord,
+    Normal = MyLord,
+    Person = MyLord,
+    Creature = MyLord,
+    Use = MyLord,
+    Monster = MonsterLord,
+    PVP = PVPMonsterLord,
+    LordFriend = PVPMonsterLord,
+    Simplicity = PVPMonsterLord,
+    Guest = DBMonsterLord,
+    Rival = None,
+    others = None,
+    NONE = None,
 }
 
 public enum MAINMISSONTYPE : byte
@@ -466,6 +502,7 @@ public enum MapObjectPropertyType : byte
     Player = 1,
     Monster = 2,
     NoneTarget = 3,
+    None = NoneTarget,
 }
 
 public enum MapObjectType : byte
@@ -644,6 +681,31 @@ public enum MessageBoxIconType
 /// </summary>
 public struct MessageBoxResult
 {
+	/// <summary>
+	/// Older names of the MessageBoxResultType values that some windows compare with.
+	/// </summary>
+	public static class ResultType
+	{
+		public const MessageBoxResultType OK = MessageBoxResultType.OK;
+		public const MessageBoxResultType Ok = MessageBoxResultType.OK;
+		public const MessageBoxResultType YES = MessageBoxResultType.OK;
+		public const MessageBoxResultType MessageBoxResultOK = MessageBoxResultType.OK;
+		public const MessageBoxResultType Cancel = MessageBoxResultType.Cancel;
+		public const MessageBoxResultType Close = MessageBoxResultType.Close;
+	}
+
+	public static class Type
+	{
+		public const MessageBoxResultType Yes = MessageBoxResultType.OK;
+		public const MessageBoxResultType No = MessageBoxResultType.Cancel;
+	}
+
+	public static class CallBackType
+	{
+		public const MessageBoxResultType OK = MessageBoxResultType.OK;
+		public const MessageBoxResultType Cancel = MessageBoxResultType.Cancel;
+	}
+
 	public MessageBoxResultType	resultType;
 	public string				message;
 	public List<System.Object>	expandParams;
@@ -655,6 +717,11 @@ public enum MessageBoxResultType
 	OK = 0,
 	Cancel,
 	Close,
+	Ok = OK,
+	YES = OK,
+	Yes = OK,
+	YES_OR_OK = OK,
+	Success = OK,
 }
 
 public enum MessageBoxShowType
@@ -744,6 +811,8 @@ public enum MissionStatus
     InProgress,
     Succeeded,
     Failed,
+    None,
+    Ready,
 }
 
 public enum MonsterInventoryEventType
@@ -810,7 +879,8 @@ public enum MonsterUtilType
     Reserved = 3,				// ¿¹ºñ
     DevilSoul = 4,	
     RebirthMaterialAndNormal = 5,	
-    SpecificTakeEXP = 6,	
+    SpecificTakeEXP = 6,
+    NotTakeEXP = 7,
 }
 
 public enum MonthlyDeliveryType
@@ -870,6 +940,7 @@ public enum NewOptainCreatureTypes
 {
     SubScenario,
     HeroInventory,
+    SubSceneHeroList = SubScenario,
 }
 
 /// <summary>
@@ -937,6 +1008,8 @@ public enum OpenMessageBoxType : byte
     CompletedPopupGUI,
     CountPopupGUI,
     None = 255,
+    YesNo = NormalPopupGUI,
+    Money = CountPopupGUI + 1,
 }
 
 public enum OpenPopupType

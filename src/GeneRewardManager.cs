@@ -1,6 +1,5 @@
 using UnityEngine;
 using CsvHelper;
-using CsvHelper.Configuration;
 
 /// <summary>
 /// Read-only lookup table for gene rewards, loaded once from the "genereward" asset bundle and

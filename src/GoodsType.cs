@@ -28,4 +28,5 @@ public enum GoodsReceiptType
 {
     Energy,
     MaxNum,
+    RedMoon,
 }

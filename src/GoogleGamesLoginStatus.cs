@@ -7,5 +7,6 @@ public enum GoogleGamesLoginStatus
 	Tried = 0,
 	Canceled = 1,
 	Succeeded = 2,
-	Disconnected = 3
+	Disconnected = 3,
+	Connecting = 4,
 }

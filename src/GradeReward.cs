@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using CsvHelper;
-using CsvHelper.Configuration;
 
 /// <summary>
 /// One row of creature grade bonuses. Each i-constant is both the CSV column and the

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using CsvHelper;
-using CsvHelper.Configuration;
 
 /// <summary>
 /// One help-guide page. The i-constants give both the CSV column order and the field numbers used

@@ -8,6 +8,12 @@ public enum GuideQuestSubState
 	NOT_CLEAR,
 	CLEAR_AND_NEED_REWARD,
 	GET_REWARD,
+
+	// Other names of the states: a sub quest still to be done, and one done whose reward waits.
+	_NULL = NOT_CLEAR,
+	BEFORE_CLEAR_CATEGORY = NOT_CLEAR,
+	CAN_PROCEED_QUEST = NOT_CLEAR,
+	COMPLETED = CLEAR_AND_NEED_REWARD,
 }
 
 public enum GuideQuestSubClearType

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using CsvHelper;
-using CsvHelper.Configuration;
 
 /// <summary>
 /// Daily guild attendance reward row. The i-constants define both CSV columns and GetValueAtIndex

@@ -15,6 +15,9 @@ public enum GuildEvent
 	GuildMasterAccept,
 	GuildEliminated,
 	GuildMemberEliminating,
+
+	// 길드 창설
+	Create = Built,
 }
 
 public enum GuildEventType

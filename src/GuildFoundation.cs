@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using CsvHelper;
-using CsvHelper.Configuration;
 
 /// <summary>
 /// One requirement row for founding a guild: lord level, a dungeon-style id and a gold cost.

@@ -9,5 +9,7 @@ public enum GuildManageType : byte
 	Refuse = 2,
 	Eliminate = 3,
 	Takeover = 4,
+	NotiveMessage = 5,		// 공지 수정
+	IntroduceMessage = 6,	// 소개 수정
 	AddFriend = 100,
 }

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using CsvHelper;
-using CsvHelper.Configuration;
 
 /// <summary>
 /// Guild emblem customisation costs: one price for the first change and one for later changes.

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Security.Cryptography; 
-using Framework;
 using CsvHelper;
-using ES2Types;
 
 /// <summary>
 /// One row of the guild member limit table, read from a CSV record by fixed column position.

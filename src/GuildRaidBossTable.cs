@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Security.Cryptography; 
-using Framework;
 using CsvHelper;
-using ES2Types;
 
 /// <summary>
 /// One raid boss spawn row. Ids are read as hex text and the scales and score as floats.

@@ -16,6 +16,10 @@ public enum GuildRaidDay
 	/// None is 7, after the seven days.
 	/// </summary>
 	None,
+	/// <summary>
+	/// Number of days, the same value as None.
+	/// </summary>
+	Count = None,
 }
 
 public enum GuildRaidEventType
@@ -26,6 +30,8 @@ public enum GuildRaidEventType
 	ReceiveRewardWeek,
 	ReceiveRewardFail,
 	WhildCheckTime,
+	// 길드 레이드 정보를 정상적으로 받음
+	Correct,
 }
 
 public enum GuildRaidGuildRankType
@@ -36,6 +42,10 @@ public enum GuildRaidGuildRankType
 	/// Count sentinel; keep it last.
 	/// </summary>
 	Max,
+
+	OneDay = TodayGuildRank,
+	OneWeek = WeekGuildRank,
+	Count = Max,
 }
 
 public enum GuildRaidRankElementType
@@ -91,6 +101,7 @@ public enum GuildRaidScoreGetType : byte
 {
 	InitScore,
 	AddScore,
+	ClearScore,
 }
 
 public enum GuildRaidScoreGradeType

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Security.Cryptography; 
-using Framework;
 using CsvHelper;
-using ES2Types;
 
 /// <summary>
 /// One guild raid reward row: a range, a fixed item, two gacha draws with counts, gold and

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ItemBox;
 
 /// <summary>
 /// Holds up to three effects read from a guild skill definition and runs them in slot order when

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Security.Cryptography; 
-using Framework;
 using CsvHelper;
-using ES2Types;
 
 /// <summary>
 /// One guild skill effect row: an effect id with two value and factor pairs, all read as floats.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ItemBox;
 
 /// <summary>
 /// One effect of a guild skill: picks targets in Action, spreads the amount over the hit frames in

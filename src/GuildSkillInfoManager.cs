@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Security.Cryptography; 
-using Framework;
 using CsvHelper;
-using ES2Types;
 
 /// <summary>
 /// One guild skill row with a localized name and description and up to three effect id and target

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using SimpleDataProtocol;
 
 /// <summary>
 /// Process-wide singleton holding the guild skills and active guild-skill effects for the current

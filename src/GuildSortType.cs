@@ -8,4 +8,9 @@ public enum GuildSortType
 	/// </summary>
 	MemberCount,		// 멤버 수.
 	None,				// 정렬하지 않음.
+	Level,				// 길드 레벨.
+	Time,				// 최근 순.
+
+	// 길드 정보 미리보기의 최대 멤버 순: 멤버 수 정렬과 같다.
+	PreviewGuildInfo_MaxMember = MemberCount,
 }

@@ -267,7 +267,7 @@ public class GuildSystemManager
 				}
 		}
 		
-    public void SetGuildVisitInfo(Result_VISIT_FRIEND friendinfo, Result_GET_VISIT_ATTACK_TEAM_PVP pvpinfo, long lordidx)
+    public void SetGuildVisitInfo(Result_VISIT_FRIEND friendinfo, Result_GET_VISIT_ATTACK_TEAM_PVP pvpinfo, long lordidx = -1L)
     {
         this.resultFriendPacketData = friendinfo;
         this.resutlPvpPacketData = pvpinfo;
@@ -661,7 +661,7 @@ public class GuildSystemManager
 
 
     // guild Event 
-    public void SetGuildDirectingEvent(GuildDirectingEvent eventType, GuildReserveEventData data)
+    public void SetGuildDirectingEvent(GuildDirectingEvent eventType, GuildReserveEventData data = null)
     {
         // Only one lobby popup handler is pending at a time: the previous one is removed before
         // the new one is hooked up. Each On* handler unsubscribes itself, so it fires only once.

@@ -19,6 +19,7 @@ public enum TagEventType
     MercenaryCharacterTagIn = 0,//Mercenary 등록
     MercenaryCharacterTagOut = 1,//Mercenary가 턴이 끝난 경우
     MercenaryCharacterEndTurn = 2,//Mercenary가 교체되는 경우
+    Dropped = 3,//Mercenary가 빠진 경우
 }
 /// <summary>
 /// Values are sparse; 5 and 10 are fixed explicitly.

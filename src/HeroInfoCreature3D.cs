@@ -150,6 +150,11 @@ public class HeroInfoCreature3D : MonoBehaviour
 		base.gameObject.SetActive(true);
 	}
 
+	public void UpdateDisplay(CreatureData data, CostumeData costumeData)
+	{
+		UpdateDisplay(data, costumeData, null);
+	}
+
 	public void UpdateDisplay(CreatureData data, CostumeData costumeData, SoulGearTable[] soulGears)
 	{
 		this.invenCreatureData = null;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UICommon;
 
 
 #region class HeroInfoRebirthGUI

@@ -1,4 +1,4 @@
-public interface IBasicDataContainer
+public interface IBasicDataContainer : IDataContainer
 {
     /// <summary>
     /// Lifecycle hooks called for game, camp turn and turn phases.

@@ -10,6 +10,11 @@ public interface ICharacterAsset : IBasicDataContainer, IDataContainer
 
     Color color { get; set; }
 
+    /// <summary>
+    /// Tints the model, e.g. grey for characters that cannot act now; white restores it.
+    /// </summary>
+    void ChangeTintColor(Color tintColor);
+
     CharacterHUDGUI hud { get; set; }
     EmoticonIcon emoticonGUI { get; set; }
 

@@ -13,4 +13,7 @@ public enum InfinityDungeonEvent
 	RankingRequest,
 	UpdateClearList,
 	ReceiveMyRank,
+
+	// The level changed: the screen loads the data of the new level.
+	Init = ChangeLevelType,
 }

@@ -31,4 +31,5 @@ public enum InventoryCreatureSortType
 	Filter,			//필터에 등록된 정렬방식을 사용.
 	Used,			// 사용한 항목을 하단에 처리.
 	Impossible,
+	Recent = Time,	// 최신순, the default sort.
 }

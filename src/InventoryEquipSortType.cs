@@ -12,4 +12,5 @@ public enum InventoryEquipSortType
 	Grade,			// 4
 	SetItem,		// 5
 	None,			// 6
+	Recent = Time,	// the default sort, newest first.
 }

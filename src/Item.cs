@@ -6,6 +6,17 @@ using UnityEngine;
 [System.Serializable]
 public class Item
 {
+	/// <summary>
+	/// Column numbers for GetValueAtIndex.
+	/// </summary>
+	public enum ColumnName
+	{
+		Id = iItemid,
+		Name = iName,
+		Desc = iDesc,
+		ItemImage = iItemImage,
+	}
+
 	public const byte iItemid = 0; //ItemID	
 	[UnityEngine.SerializeField]
 	private int _itemid = default(int);	

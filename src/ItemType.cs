@@ -6,6 +6,41 @@ using UnityEngine;
 [System.Serializable]
 public class ItemType
 {
+	/// <summary>
+	/// Column numbers for GetValueAtIndex.
+	/// </summary>
+	public enum ColumnName
+	{
+		Id = iItemid,
+		Type = iType,
+		Value = iValue,
+	}
+
+	/// <summary>
+	/// The column an item is looked up by.
+	/// </summary>
+	public enum TypeChecker
+	{
+		Code = iItemid,
+	}
+
+	/// <summary>
+	/// Values of the system item type column, the same numbers as ItemFunctionType.
+	/// </summary>
+	public enum Type
+	{
+		SmeltMaterial = (int)ItemFunctionType.SmeltMaterial,
+		Gene = (int)ItemFunctionType.UnknownGene,
+	}
+
+	/// <summary>
+	/// Lookup columns by what is searched for; a smelt grade is found from the item id.
+	/// </summary>
+	public static class TypeName
+	{
+		public const int SMELT_GRADE = iItemid;
+	}
+
 	public const byte iItemid = 0; //ItemID	
 	[UnityEngine.SerializeField]
 	private int _itemid = default(int);	

@@ -5,6 +5,14 @@ using UnityEngine;
 /// </summary>
 public class ItemTypeManager : ScriptableObject
 {
+	/// <summary>
+	/// Field numbers for GetDataWithValue.
+	/// </summary>
+	public static class InfoByType
+	{
+		public const int ID = ItemType.iItemid;
+	}
+
 	private static ItemTypeManager _instance = null;
 	
 	[UnityEngine.SerializeField]

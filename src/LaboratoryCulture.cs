@@ -24,6 +24,19 @@ public class LaboratoryCulture
 	// "Popup"
 	public const byte iPopup = 7;
 
+	/// <summary>
+	/// Field numbers for LaboratoryCultureManager.GetDataWithValue: the gene item a culture uses.
+	/// </summary>
+	public enum ColumnName
+	{
+		ItemId = iNeedItemid,
+	}
+
+	public enum Property
+	{
+		GeneItemNo = iNeedItemid,
+	}
+
 	// "WorkIdx"
 	[SerializeField]
 	private byte _workIdx = (byte)0;

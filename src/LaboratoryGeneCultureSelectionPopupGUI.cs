@@ -112,7 +112,7 @@ public class LaboratoryGeneCultureSelectionPopupGUI : LaboratoryGeneCulturePopup
 	/// <summary>
 	/// Rebuilds the reward list every time it opens, so rows from a previous gene never carry over.
 	/// </summary>
-	public bool OpenWindow( Protocol.GeneCultureType type, int itemId )
+	public bool OpenWindow( GeneCultureType type, int itemId )
 	{
 		OpenWindow();
 

@@ -28,7 +28,7 @@ public class LaboratoryGeneElement : cUIScrollListBase
 	public int				index;
 	public int				itemId;
 
-	public delegate void OnPressedDetailButtonHandler ( Protocol.GeneCultureType type );
+	public delegate void OnPressedDetailButtonHandler ( GeneCultureType type );
 	public event OnPressedDetailButtonHandler OnPressedDetailButtonEvent;
 
 	/// <summary>
@@ -83,7 +83,7 @@ public class LaboratoryGeneElement : cUIScrollListBase
 		}
 
 		SoundManager.PlayTouchSound(UITouchSoundType.Popup);
-		laboratoryGUI.OpenGeneCultureDetailPopup( Protocol.GeneCultureType.Gene, itemId );
+		laboratoryGUI.OpenGeneCultureDetailPopup( GeneCultureType.Gene, itemId );
 	}
 
 	public delegate void OnSelectOnScrollViewHandler( int index );

@@ -7,6 +7,20 @@ using System;
 [Serializable]
 public class LearnSkillTable
 {
+	/// <summary>
+	/// Field numbers in GetValueAtIndex order; c2 to c4 are the unlock columns of skills 1 to 3.
+	/// </summary>
+	public enum Index
+	{
+		Grade = iGrade,
+		Level = iLevel,
+		c2 = iSkill1,
+		c3 = iSkill2,
+		c4 = iSkill3,
+		loveC2 = iLoveC2,
+		loveC3 = iLoveC3,
+	}
+
 	// "Grade"
 	public const byte iGrade = 0;
 	// "Level"

@@ -277,6 +277,11 @@ public class LimitCountManager
 	/// With an invalid or default limitID the first entry of the type is returned, whatever its own
 	/// ID.
 	/// </summary>
+	public LimitCountInfo GetLimitCountInfo<T>(T limitCountType, long limitID = -1L) where T : struct, IConvertible
+	{
+		return GetLimitCountInfo((LimitCountType)limitCountType.ToInt32(null), limitID);
+	}
+
 	public LimitCountInfo GetLimitCountInfo(LimitCountType limitCountType, long limitID = -1L)
 	{
 		if (!IsEnableLimitCountType(limitCountType))

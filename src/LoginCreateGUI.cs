@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using PublicInfo;
 
 /// <summary>
 /// Account creation window: takes an ID and a nickname and sends them to the server once both pass

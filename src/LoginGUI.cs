@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using PublicInfo;
 
 /// <summary>
 /// Login window: signs in with a typed ID, starts account creation, or logs in as a guest with a

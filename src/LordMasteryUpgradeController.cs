@@ -129,6 +129,14 @@ public class LordMasteryUpgradeController {
     /// The checks run in a fixed order, and the first failure decides which alarm is shown:
     /// required mastery, previous row, open flag, max level, free points, spent points.
     /// </summary>
+    /// <summary>
+    /// As IsLearnableMaster with no alarm shown.
+    /// </summary>
+    public bool IsLearnableMaster( LordMasteryUpgrade masteryUpgrade )
+    {
+        return IsLearnableMaster( masteryUpgrade, false );
+    }
+
     public bool IsLearnableMaster( LordMasteryUpgrade masteryUpgrade, bool isShowAlarmMessage )
     {
         LordMastery lordMastery = masteryUpgrade.originalMastery;

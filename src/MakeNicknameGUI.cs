@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using PublicInfo;
 
 /// <summary>
 /// Nickname window: enforces a 12-character limit and forwards the nickname through NetworkManager.

@@ -2,8 +2,6 @@ using UnityEngine;
 using Holoville.HOTween;
 using System;
 using System.Collections.Generic;
-using ExtensionMethods;
-using Random = RandomUnityPlus;
 
 /// <summary>
 /// Attack state for map objects: effects, sounds and damage are driven by the skill's per-frame VFX

@@ -2,8 +2,6 @@ using UnityEngine;
 using Holoville.HOTween;
 using System;
 using System.Collections.Generic;
-using ExtensionMethods;
-using Random = RandomUnityPlus;
 
 /// <summary>
 /// Scripted movement for map objects along a found path, optionally with the camera following.

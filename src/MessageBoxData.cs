@@ -6,6 +6,15 @@ using System.Collections.Generic;
 /// </summary>
 public class MessageBoxData
 {
+	/// <summary>
+	/// Icon kinds of a message box: DEFAULT is the plain box, ITEM the box with an item portrait.
+	/// </summary>
+	public static class IconType
+	{
+		public const MessageBoxIconType DEFAULT = MessageBoxIconType.None;
+		public const MessageBoxIconType ITEM = MessageBoxIconType.Item;
+	}
+
 	public delegate void DelegateResultHanlder(MessageBoxResult result);
 
 	public string messageText;

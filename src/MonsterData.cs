@@ -105,6 +105,17 @@ public class MonsterData
             _creatureid = value;
         }
     }
+
+    /// <summary>
+    /// The creature table row of the monster's creature id; null when there is none.
+    /// </summary>
+    public CreatureData creatureData
+    {
+        get
+        {
+            return CreatureDataManager.GetData(_creatureid);
+        }
+    }
     
     public byte cognitionRange
     {

@@ -2,8 +2,6 @@ using UnityEngine;
 using Holoville.HOTween;
 using System;
 using System.Collections.Generic;
-using ExtensionMethods;
-using Random = RandomUnityPlus;
 
 /// <summary>
 /// Player or monster movement along a path, followed by updating castable tiles, portal use,

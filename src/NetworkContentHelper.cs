@@ -114,9 +114,9 @@ public class NetworkContentHelper
 		NetworkManager.instance.ShowLoginGUIWithNPA();
 	}
 
-	void OnMessageResultNotHaveCreature(UI.MessageBoxResult result)
+	void OnMessageResultNotHaveCreature(MessageBoxResult result)
 	{
-		if (result.resultType != WindowResultType.YES)
+		if (result.resultType != MessageBoxResultType.YES)
 			return;
 
 		PostLoginFailProcess();

@@ -80,4 +80,25 @@ public static class NetworkDefine
 		serverAddresses = new string[1];
 		serverAddresses[0] = urlJapanGameServer;
 	}
+
+	#region 서버 주소 설정
+	/// <summary>
+	/// Requests are posted to the server named by these settings (environment variables), never to
+	/// the addresses written above. Exception logs have their own setting. With no setting a request
+	/// fails as a network error.
+	/// </summary>
+	public const string ServerAddressSetting = "GAME_SERVER_URL";
+	public const string ExceptionServerAddressSetting = "GAME_EXCEPTION_SERVER_URL";
+
+	public static string GetRequestAddress(string url)
+	{
+		string setting = (url == urlExceptionServer) ? ExceptionServerAddressSetting : ServerAddressSetting;
+		string address = System.Environment.GetEnvironmentVariable(setting);
+
+		if (string.IsNullOrEmpty(address))
+			return null;
+
+		return address.Trim();
+	}
+	#endregion
 }

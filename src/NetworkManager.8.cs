@@ -283,7 +283,8 @@ public partial class NetworkManager : MonoBehaviour, INPListenerType, INPListene
 	}
 
 	// PVP 매칭 요청
-	public bool SendReqPVPMatching(bool isResetMacthing)
+	// Without an argument the request resets the matching (the reset matching button).
+	public bool SendReqPVPMatching(bool isResetMacthing = true)
 	{
 		Packet_REQ_MATCHING_PVP _packet = new Packet_REQ_MATCHING_PVP ();
 		_packet.is_matching = isResetMacthing;

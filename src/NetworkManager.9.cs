@@ -1,6 +1,5 @@
 using NPA;
 using System;
-using UI;
 using UnityEngine;
 
 public partial class NetworkManager : MonoBehaviour, NPA.INPListenerType, NPA.INPListener, NPA.INPRecvNotificationListener, NPA.INPBannerListener, NPA.INPOnCloseListener, NPA.INPPlateListener, NPA.INPRuntimePermissionListener

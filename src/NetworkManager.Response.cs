@@ -418,7 +418,7 @@ public partial class NetworkManager : MonoBehaviour, INPListenerType, INPListene
         int stringTableID = DataFunc.ConvertHexU32(result.coupon_id);
         // The coupon id is read as a hex string-table id; when no entry matches, a fixed fallback
         // entry is shown instead.
-        StringTable stringTable = StringTableManager.GetDataWithValue(0, stringTableID);
+        StringTableManager.StringTable stringTable = StringTableManager.GetDataWithValue(0, stringTableID);
         if (stringTable == null)
         {
             stringTable = StringTableManager.GetDataWithValue(0, 26178);
@@ -652,7 +652,7 @@ public partial class NetworkManager : MonoBehaviour, INPListenerType, INPListene
             List<InventoryEquipmentData> removedList = new List<InventoryEquipmentData>();
 
             List<InventoryCreatureData> changedCreatureList = new List<InventoryCreatureData>();
-            for (int i = 0; i < packet.stuff_array.Length; i++)
+            for (int i = 0; i < packet.stuff_array.Count; i++)
             {
                 InventoryEquipmentData equipInfo = InventoryEquipmentManager.instance.GetItem(packet.stuff_array[i]);
 
@@ -693,7 +693,7 @@ public partial class NetworkManager : MonoBehaviour, INPListenerType, INPListene
         {            
             List<InventoryMonsterData> removedList = new List<InventoryMonsterData>();
 
-            for (int i = 0; i < packet.stuff_array.Length; i++)
+            for (int i = 0; i < packet.stuff_array.Count; i++)
             {                
                 InventoryMonsterData monsterInfo = InventoryMonsterManager.instance.RemoveItem(packet.stuff_array[i]);                
 

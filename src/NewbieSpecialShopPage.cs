@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameDataEnum;
 
 public class NewbieSpecialShopPage : MonoBehaviour {
 	const float UpdateTime = 0.2f;

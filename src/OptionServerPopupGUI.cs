@@ -1,6 +1,4 @@
 using UnityEngine;
-using ClientCommon;
-using DataStructureTable;
 
 /// <summary>
 /// Popup for choosing a server node. The selection lives only in this popup until OK is pressed and

@@ -7,5 +7,14 @@ public enum PVPBattleType
 	AllDefense,
 	OnlyRevengeOffense,
 	OnlyRevengeDefense,
-	Max
+	Max,
+
+	// Names that other screens use for the same lists.
+	All = AllOffense,
+	OffenseAll = AllOffense,
+	DefenseAll = AllDefense,
+	OnlyDeffense = AllDefense,
+	OffenseRevenge = OnlyRevengeOffense,
+	DefenseRevenge = OnlyRevengeDefense,
+	OnlyRevengeDefence = OnlyRevengeDefense,
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameDataEnumerations;
 
 /// <summary>
 /// Season-end reward popup: shows the ranking reward and the grade reward side by side, with up to

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameDataEnumerations;
 
 /// <summary>
 /// Grade up or grade down notice. It plays an opening tween, shows the grade and a message, then

@@ -167,6 +167,14 @@ public class PVPManager
 		_myPVPResetMatchingInfo.SetData(pvpResetMatchingInfo);
 	}
 
+	/// <summary>
+	/// After a paid reset: no reset is left until the next update.
+	/// </summary>
+	public void ResetMyPVPResetMatchingInfo()
+	{
+		ResetMyPVPResetMatchingInfo(0);
+	}
+
 	public void ResetMyPVPResetMatchingInfo(int resetCount)
 	{
 		PVPResetMatchingInfo.Data pvpResetMatchingInfo = new PVPResetMatchingInfo.Data();

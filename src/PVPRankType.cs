@@ -6,5 +6,10 @@ public enum PVPRankType
 	WholeRanking,
 	FriendRanking,
 	PastRanking,
-	Max
+	Max,
+
+	// The lists searched, in order, when a user is looked up in every ranking.
+	Daily = WholeRanking,
+	Weekly = FriendRanking,
+	Season = PastRanking,
 }

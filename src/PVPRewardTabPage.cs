@@ -1,5 +1,4 @@
 using UnityEngine;
-using PVP_RemoteDataTypes;
 
 public class PVPRewardTabPage : PVPSubTabPage
 {

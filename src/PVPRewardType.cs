@@ -8,5 +8,9 @@ public enum PVPRewardType
 	Join,
 	Straight,
 	Grade,
-	Max
+	Max,
+
+	// Ranking rewards (fixed rank) and win rewards (win streak).
+	Ranking = RankConst,
+	Success = Straight,
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameDataEnum;
-using GameDataEnum.Package;
 
 public class PackageShopManager
 {
@@ -415,7 +413,7 @@ public class PackageShopManager
 		}
 
 		// conditionCountry
-		if(Global.IsValidValue(popupEventData.conditionCountry) && NetworkManager.instance.GetCountry() != popupEventData.conditionCountry) {
+		if(Global.IsValidValue(popupEventData.conditionCountry) && (int)NetworkManager.instance.GetCountry() != popupEventData.conditionCountry) {
 			return false;
 		}
 

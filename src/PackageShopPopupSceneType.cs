@@ -8,5 +8,6 @@ public enum PackageShopPopupSceneType
 	DungeonResult,
 	InventoryCreature,
 	PVPMain,
-	Shop
+	Shop,
+	LOBBY = Lobby,
 }

@@ -1,9 +1,7 @@
 using System;
 using System.Text;
 using System.Collections;
-using Core;
 using UnityEngine;
-using AssetBundles;
 
 public class PatchGUI : WindowGUI
 {

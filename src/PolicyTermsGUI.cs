@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Text;
-using AssetBundles;
-using Core;
 
 public class PolicyTermsGUI : WindowGUI
 {

@@ -9,6 +9,15 @@ public class PotentialUpgradeTable
 {
 	public const byte iGrade = 0;
 	public const byte iManastone = 1;
+
+	/// <summary>
+	/// Field numbers for GetValueAtIndex; the grade column holds the potential phase.
+	/// </summary>
+	public enum Index
+	{
+		potentialPhase = iGrade,
+		manastone = iManastone,
+	}
 	
 	#pragma warning disable 0219 // variable assigned but not used.
 	

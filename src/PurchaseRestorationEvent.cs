@@ -8,5 +8,6 @@ public enum PurchaseRestorationEvent
 	NotFoundPurchased,
 	ProceedRestore,
 	Complete,
-	Fail
+	Fail,
+	None,
 }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ClientCommon;
-using DataStructureTable;
 
 /// <summary>
 /// Status popup for restoring purchases. Restoration events toggle which child state object is

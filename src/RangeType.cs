@@ -19,5 +19,6 @@ public enum RangeType : byte
 	Piercing1_Self,
 	Piercing3_Self,
 	Piercing5,
-	Piercing1_Cross_Self
+	Piercing1_Cross_Self,
+	Circle,
 }

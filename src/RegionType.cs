@@ -13,5 +13,7 @@ public enum RegionType : byte
 	GuildRaid,
 	Defense,
 	DefenseNormal,
-	Count
+	Count,
+	// Past Count, which the region table uses for event regions.
+	Summon = Count + 1,
 }

@@ -14,5 +14,9 @@ public enum RepeatPlayEvent
 	DisableControlButton,
 	BackButtonOnRepeat,
 	RegisterBackButtonToTheTop,
-	ChangeAutoSelectMercenary
+	ChangeAutoSelectMercenary,
+	/// <summary>
+	/// The dungeon detail has loaded again and the next round may enter.
+	/// </summary>
+	FinishLoad
 }

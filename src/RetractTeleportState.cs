@@ -1,8 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
 using System;
-using ExtensionMethods;
-using Random = RandomUnityPlus;
 
 /// <summary>
 /// Undoes a teleport by sending the owner back to the linked tile and restoring the origin pushed

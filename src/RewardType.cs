@@ -52,5 +52,12 @@ public enum RewardType : byte
 	InstantlyRebith4to5Grade,
 	DefenseCoin1,
 	DefenseCoin2,
-	DefenseCoin3
+	DefenseCoin3,
+	Neptis,
+	SHOP,
+	Soul,
+
+	Cash = RedRuby,
+	GachaTicket = Gacha,
+	Stamina_PVP = PVPStamina,
 }

@@ -6,4 +6,5 @@ public enum SellItemType
 	None = 0,
     mon,
 	equip,
+	none = None,
 }

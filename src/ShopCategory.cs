@@ -25,6 +25,7 @@ public enum ShopCategory
         Random3PickSetItem = 37,        // 전설의 보물 상자
         NickName = 38,                  // 이름 변경권
         Soulgear = 39,                  // 소울기어(코나틀) 뽑기
+        Hero = 13,                      // 영웅
 }
 
 /// <summary>

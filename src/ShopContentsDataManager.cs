@@ -8,6 +8,14 @@ using Newtonsoft.Json;
 /// </summary>
 public class ShopContentsDataManager : ScriptableObject
 {
+	/// <summary>
+	/// Field numbers for GetDataWithValue. PREVIEW finds the contents row of a shop id.
+	/// </summary>
+	public static class TYPE
+	{
+		public const int PREVIEW = ShopContentsData.iShopId;
+	}
+
 	[SerializeField]
 	ShopContentsData[] _data = new ShopContentsData[0];
 	static ShopContentsDataManager _instance;

@@ -34,4 +34,10 @@ public enum ShopItemCategory : byte
     Nont = 255,
     // 캐쉬(구성상 몰아 놓음)
     Cash = 100,
+
+    // Names used by the package shop for the same values.
+    Cache = Cash,
+    SoulGearData = SoulGear,
+    // 월간 정기배송권, the shop category of the monthly delivery.
+    MonthlyDeliveryData = 31,
 }

@@ -116,7 +116,7 @@ public class SkillBase : IBasicDataContainer, IDataContainer
         return this.effectData[effectIndex].effectValueFactor;
     }
 
-    public float effectInvocationChance(SkillEffectTable skillEffectData)
+    public float effectInvocationChance(SkillEffectTable skillEffectData = null)
     {
         return SkillDataManager.GetEffectChance(this.data, this.level, skillEffectData);
     }

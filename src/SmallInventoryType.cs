@@ -10,6 +10,8 @@ public enum SmallInventoryType
     GuildRaidMercenary,
     SetMyGuildRaidMercenary,
     Count,
+    Default = Count + 1,
+    MyMercenary = Mercenary,
 }
 
 /// <summary>

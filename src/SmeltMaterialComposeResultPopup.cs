@@ -1,5 +1,4 @@
 using UnityEngine;
-using Parameter;
 
 public class SmeltMaterialComposeResultPopup : WindowGUI
 {

@@ -59,6 +59,11 @@ public enum SpawnType : byte
     GuildRaidtype = 4,
     DefenseType = 5,
     None,
+    DungeonInvasionBoss,
+    HiddenMapInvasionBoss,
+    ShadowLordBoss,
+
+    Default = NormalOptionType,
 }
 /// <summary>
 /// The ready messages run from 7 to 12 in spawn order, first to sixth.

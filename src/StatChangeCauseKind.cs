@@ -18,6 +18,9 @@ public enum StatChangeCauseKind : byte
     PotentialWithInEquip,   // 장비의 견제 능력에 의한 변화
     OrgCharacterTagIn, 
     Reraise,
+    Cast,
+    A_NormalizeStat,
+    A_NoInitStat,
 
     Cheat = 255,
 }

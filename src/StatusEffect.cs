@@ -437,7 +437,7 @@ public class StatusEffect : SkillBase
 	/// <summary>
 	/// 즉시 효과가 적용.
 	/// </summary>
-	public void TakeEffect(bool isCalledWhenCastTiming)
+	public void TakeEffect(bool isCalledWhenCastTiming = false)
 	{
 		if (statusEffectData == null)
 			return;

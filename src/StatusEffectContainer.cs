@@ -411,7 +411,7 @@ public class StatusEffectContainer : IBasicDataContainer
 	/// Returns 0 when nothing applies the type. Each value comes from finalEffectValue for the
 	/// effect's own skillEffectId.
 	/// </summary>
-	public float GetSumOfAllTakableEffectValues(SkillEffectType effectType, StatusEffectContainerType containerType)
+	public float GetSumOfAllTakableEffectValues(SkillEffectType effectType, StatusEffectContainerType containerType = StatusEffectContainerType.All)
 	{
 		float sum = 0f;
 		for (int i = 0; i < effectLists.Length; ++i)
@@ -455,7 +455,7 @@ public class StatusEffectContainer : IBasicDataContainer
 	/// <summary>
 	/// Returns float.NegativeInfinity when nothing applies the type.
 	/// </summary>
-	public float GetMaxOfAllTakableEffectValues(SkillEffectType effectType, StatusEffectContainerType containerType)
+	public float GetMaxOfAllTakableEffectValues(SkillEffectType effectType, StatusEffectContainerType containerType = StatusEffectContainerType.All)
 	{
 		float max = float.NegativeInfinity;
 		for (int i = 0; i < effectLists.Length; ++i)

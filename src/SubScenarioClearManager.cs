@@ -162,7 +162,7 @@ public class SubScenarioClearManager
 		return true;
 	}
 
-	public void ReadStoryResponse(int dungeonID, byte reward)
+	public void ReadStoryResponse(int dungeonID, byte reward = 0)
 	{
 		AddSubScenarioClear(dungeonID, reward);
 	}

@@ -8,4 +8,5 @@ public enum SystemNotificationIcon
 
     Mission,//미션 완료
     Max,
+    Achievement = Trophy,
 }

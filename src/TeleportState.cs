@@ -1,8 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
 using System;
-using ExtensionMethods;
-using Random = RandomUnityPlus;
 
 /// <summary>
 /// Moves the owner through a portal tile to its linked tile, records the move so it can be undone,
@@ -113,7 +111,7 @@ public class TeleportState : GameStateWithAsset
             this.owner.RemarkCurrentPosition();
             this.owner.CountMoveableTiles();
             // A short 0.2 second delay before ending the action.
-            this.owner.states.PushToBack<DelayState>(0.2f);
+            this.owner.states.PushToBack<DelayState>(null, 0.2f);
             this.owner.states.PushToBack<EndActionState>();
         }
     }

@@ -42,6 +42,14 @@ public class TweenCount : UITweener {
         }
     }
 
+    /// <summary>
+    /// Seconds of the current run already played.
+    /// </summary>
+    public float flowTime
+    {
+        get { return duration * Mathf.Clamp01(tweenFactor); }
+    }
+
     public void Init()
     {
         this.from = 0f;

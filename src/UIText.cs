@@ -1450,4 +1450,11 @@ public enum UIText
 	/// every existing value unchanged.
 	/// </summary>
 	OptionSleepMode,
+
+	// Keys with no text id in GetString yet; they give an empty string.
+	DimensionBreakInfo_AllClear,
+	DimensionBreakInfo_Restart,
+	LaboratoryPopupReceiptTime01,
+	WithdrawNormal,
+	WithdrawSignoutUser,
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameDefine;
 
 /// <summary>
 /// Listens for interface events and opens the matching pop-up window under the lobby or dungeon

@@ -150,7 +150,11 @@ public enum VALRITOLanguage : byte
     /// None is 254, well above Max, so it never indexes a per-language array and must be checked
     /// before indexing.
     /// </summary>
-    None = 254
+    None = 254,
+
+    // Other names of the two Chinese languages.
+    TraditionChina = Chinese,
+    SimplifiedChina = Chinese_CN,
 }
 /// <summary>
 /// Values are fixed explicitly, so stored save slots keep their meaning only if existing numbers

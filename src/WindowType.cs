@@ -350,4 +350,5 @@ public enum WindowType
 	/// The last member; append new windows after it to keep existing values stable.
 	/// </summary>
 	LevelUpPackagePopupGUI,
+	NONE = None,
 }

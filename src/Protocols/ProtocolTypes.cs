@@ -752,7 +752,7 @@ namespace Protocols
 		public string nick_name;  // 작성자 닉네임
 		public string content;    // 작성내용
 
-		public BoardState state = BoardState.BOARD_STATE_0;
+		public BoardState state = BoardState.Normal;
 
 		/*
 		 * BOARD_STATE_0 = 0		활성화

@@ -1,0 +1,9 @@
+/// <summary>
+/// Result of the age check on purchase.
+/// </summary>
+public enum AgeLimitAgreementType
+{
+	InputFail,
+	Kid,
+	Adult,
+}

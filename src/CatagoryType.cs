@@ -1,0 +1,6 @@
+public enum CatagoryType
+{
+	None,
+	ITEM,
+	CREATURE,
+}

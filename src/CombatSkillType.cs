@@ -1,0 +1,5 @@
+public enum CombatSkillType
+{
+	None = 0,
+	Attack,
+}

@@ -1,0 +1,5 @@
+public enum CouponType
+{
+	Personal,
+	Group,
+}

@@ -1,0 +1,10 @@
+public enum DailyNameType
+{
+	Monday,
+	TuseDay,
+	Wednesday,
+	Thursday,
+	Friday,
+	Saturday,
+	Sunday,
+}

@@ -1,0 +1,6 @@
+public enum DamageAmountType
+{
+	NormalKill,
+	OverKill,
+	OneKill,
+}

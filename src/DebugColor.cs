@@ -1,0 +1,9 @@
+public enum DebugColor
+{
+	White,
+	Red,
+	Green,
+	Blue,
+	Yellow,
+	Cyan,
+}

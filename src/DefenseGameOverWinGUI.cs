@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Victory panel of the game over window for defense dungeons: shows the dungeon score.
+/// </summary>
+public class DefenseGameOverWinGUI : MonoBehaviour
+{
+	[SerializeField]
+	private UILabel uiScore;
+
+	public void UpdateDisplay()
+	{
+		gameObject.SetActive(true);
+
+		if (uiScore != null)
+			uiScore.text = ScoreManager.instance.totalScore.ToString();
+	}
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// Replies of the dimension break packets, passed with the server error code.
+/// </summary>
+public enum DimensionBreakNetworkEventType
+{
+	StartDimensionBreak,
+	StartDimensionBreakSucceed,
+	StartDimensionBreakSucceeded,
+	StartDimensionBreakFailed,
+	ChangeDimensionTeamSucceeded,
+	ChangeDimensionTeamFailed,
+	RematchingCurrentStageSucceeded,
+	RematchingCurrentStageFailed,
+	UpdateDimensionStaminaSucceeded,
+	GetDimensionBreakRankList,
+}

@@ -1,0 +1,8 @@
+public enum DungeonEvent
+{
+	UpdateRegionClearCount,
+	UpdateDungeonClearCount,
+	ReadyDungeonResultData,
+	GetDungeonResultData,
+	FailDungeonResultData,
+}

@@ -1,0 +1,5 @@
+public enum DungeonUIMode
+{
+	BasicMode,
+	LeftHand,
+}

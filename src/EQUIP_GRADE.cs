@@ -1,0 +1,9 @@
+public enum EQUIP_GRADE
+{
+	NONE,
+	NORMAL,
+	MAGIC,
+	RARE,
+	EPIC,
+	LEGEND,
+}

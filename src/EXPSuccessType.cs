@@ -1,0 +1,8 @@
+public enum EXPSuccessType
+{
+	Success,
+	Awesome,
+	EqualJob,
+	SpecialMob,
+	SpecificSpecialMob,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Tabs of the equipment dictionary.
+/// </summary>
+public enum EquipDictionaryTabType
+{
+	Normal,
+	Platinum,
+	Set,
+}

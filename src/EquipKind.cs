@@ -1,0 +1,13 @@
+public enum EquipKind
+{
+	None,
+	Sword,
+	Hammer,
+	Bow,
+	Armor,
+	Shield,
+	Shoes,
+	Brooch,
+	Amulet,
+	Ring,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of equipment as the equipType column holds it.
+/// </summary>
+public enum EquipType
+{
+	Normal,
+	Set,
+	Platinum,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Sort orders of the normal equipment dictionary.
+/// </summary>
+public enum EquipmentNormalDictionarySortType
+{
+	Grade,
+	Quality,
+	Kind,
+}

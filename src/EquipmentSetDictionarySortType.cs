@@ -1,0 +1,7 @@
+public enum EquipmentSetDictionarySortType
+{
+	HighGrade,
+	LowGrade,
+	LowName,
+	Time,
+}

@@ -1,0 +1,7 @@
+public enum EventControlType
+{
+	None,
+	DungeonOff,
+	Reward,
+	TimeAndReward,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// How an event action ended.
+/// </summary>
+public enum ExcutionMode
+{
+	Completion,
+}

@@ -1,0 +1,8 @@
+public enum ExpeditionEvent
+{
+	Start,
+	Finish,
+	Reward,
+	LevelUp,
+	DiscoverArtifact,
+}

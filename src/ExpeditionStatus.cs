@@ -1,0 +1,7 @@
+public enum ExpeditionStatus
+{
+	None,
+	Working,
+	ArtifactWorking,
+	Finish,
+}

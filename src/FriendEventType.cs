@@ -1,0 +1,20 @@
+public enum FriendEventType
+{
+	UpdateGameList,
+	UpdateMakeFriendList,
+	UpdateSearchList,
+	UpdateMaxGameFriendCount,
+	RequestBeFriend,
+	AddFriend,
+	AcceptFriend,
+	RefuseFriend,
+	RemoveFriend,
+	Removed,
+	LeaveFriend,
+	SearchOtherLord,
+	ConfirmAskRecommendUser,
+	SendFriendshipPoint,
+	SendFriendshipPointAll,
+	Visit,
+	VisitFriend,
+}

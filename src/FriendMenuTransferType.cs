@@ -1,0 +1,9 @@
+/// <summary>
+/// Where the friend window returns to when it closes.
+/// </summary>
+public enum FriendMenuTransferType
+{
+	FriendMenuToLobby,
+	FriendMenuToPVPMenu,
+	ExpeditionOrganizer,
+}

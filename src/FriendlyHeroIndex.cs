@@ -1,0 +1,7 @@
+public enum FriendlyHeroIndex
+{
+	Zero,
+	One,
+	Two,
+	Three,
+}

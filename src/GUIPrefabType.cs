@@ -1,0 +1,6 @@
+public enum GUIPrefabType
+{
+	Title,
+	Lobby,
+	Dungeon,
+}

@@ -1,0 +1,4 @@
+public enum GUIPrefabUpdateCMDType
+{
+	CloseAll,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Marks shown on map tiles.
+/// </summary>
+public enum GUITileMarkType
+{
+	None = 0,
+	Destination,
+}

@@ -1,0 +1,6 @@
+public enum GameAgreementEvent
+{
+	OK,
+	ConfirmKidAge,
+	ConfirmAdultAge,
+}

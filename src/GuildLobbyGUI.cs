@@ -1,0 +1,214 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Guild lobby: the guild's name, mark, notice and members, with the manager and attendance
+/// buttons. Members, the master and visitors all open it; visitors see the visited guild.
+/// </summary>
+public class GuildLobbyGUI : WindowGUI
+{
+	#region variables
+	[SerializeField]
+	private UILabel					uiLabelGuildName = null;
+	[SerializeField]
+	private UILabel					uiLabelNotice = null;
+	[SerializeField]
+	private UILabel					uiLabelMemberCount = null;
+	[SerializeField]
+	private UILabel					uiLabelListTitle = null;
+	[SerializeField]
+	private Transform				uiFlagIconParent = null;
+	[SerializeField]
+	private UIScrollView2			uiMemberScroll = null;
+	[SerializeField]
+	private UIButton				uiManagerButton = null;
+	[SerializeField]
+	private UIButton				uiAttendanceButton = null;
+	[SerializeField]
+	private Transform				uiAttendancePopupParent = null;
+	[SerializeField]
+	private UIButton				uiCloseButton = null;
+	#endregion variables
+
+	#region private variable
+	private List<GuildCustomMember>		memberList = new List<GuildCustomMember>();
+	private PortraitIconAsGuildFlagSmall	flagIcon = null;
+	private bool						isInitScroll = false;
+	#endregion private variable
+
+	#region override
+	protected override void Awake()
+	{
+		if (uiLabelListTitle != null)
+			uiLabelListTitle.text = StringTableManager.GetGuildText(GuildText.GuildLobbyListTitle);
+
+		if (uiManagerButton != null)
+			UIEventListener.Get(uiManagerButton.gameObject).onClick += OnClickManager;
+		if (uiAttendanceButton != null)
+			UIEventListener.Get(uiAttendanceButton.gameObject).onClick += OnClickAttendance;
+		if (uiCloseButton != null)
+			UIEventListener.Get(uiCloseButton.gameObject).onClick += OnClickClose;
+
+		InitScroll();
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+
+		if (uiManagerButton != null)
+			UIEventListener.Get(uiManagerButton.gameObject).onClick -= OnClickManager;
+		if (uiAttendanceButton != null)
+			UIEventListener.Get(uiAttendanceButton.gameObject).onClick -= OnClickAttendance;
+		if (uiCloseButton != null)
+			UIEventListener.Get(uiCloseButton.gameObject).onClick -= OnClickClose;
+
+		if (flagIcon != null)
+			UtilFunc.Destroy(flagIcon.gameObject);
+	}
+
+	protected override void OnEnable()
+	{
+		EventGenerator.instance.OnPostAfterReqGuildInfoEvent -= UpdateGuildInfo;
+		EventGenerator.instance.OnPostAfterReqGuildInfoEvent += UpdateGuildInfo;
+
+		UpdateGuildInfo();
+	}
+
+	protected override void OnDisable()
+	{
+		EventGenerator.instance.OnPostAfterReqGuildInfoEvent -= UpdateGuildInfo;
+	}
+	#endregion override
+
+	#region public methods
+	/// <summary>
+	/// Today's attendance was rewarded: the attendance message over the lobby.
+	/// </summary>
+	public void ShowAttendanceRewardGetPopup()
+	{
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GuildWelcomPopupGUI);
+		GuildWelcomPopupGUI popup = GUIManager.instance.GetWindow(WindowType.GuildWelcomPopupGUI) as GuildWelcomPopupGUI;
+		if (popup == null)
+			return;
+
+		popup.SetupMessage(GetGuildName(), GuildSystemManager.instance.GetTodayAttendanceCount.ToString(), GuildWelcomeMessage.Attendance);
+		popup.OpenWindow();
+	}
+	#endregion public methods
+
+	#region private methods
+	private void InitScroll()
+	{
+		if (isInitScroll || uiMemberScroll == null)
+			return;
+
+		WidgetGUIPrefabs prefabs = GUIManager.instance.GetWindow(WindowType.WidgetGUIPrefabs) as WidgetGUIPrefabs;
+		if (prefabs == null || prefabs.guildMemberLobbyItem == null)
+			return;
+
+		uiMemberScroll.Init(0, UpdateItemsAsDraggable, prefabs.guildMemberLobbyItem.gameObject);
+		isInitScroll = true;
+	}
+
+	private string GetGuildName()
+	{
+		GuildCustomInfo guildInfo = GuildSystemManager.instance.guilduserinfo.guildInfo;
+		return (guildInfo != null) ? guildInfo.guild_name : string.Empty;
+	}
+
+	private void UpdateGuildInfo()
+	{
+		GuildCustomInfo guildInfo = GuildSystemManager.instance.guilduserinfo.guildInfo;
+		GuildUserType userType = GuildSystemManager.instance.guilduserinfo.userType;
+
+		if (uiLabelGuildName != null)
+			uiLabelGuildName.text = (guildInfo != null) ? guildInfo.guild_name : string.Empty;
+		if (uiLabelNotice != null)
+			uiLabelNotice.text = (guildInfo != null) ? guildInfo.guild_notice : string.Empty;
+		if (uiLabelMemberCount != null)
+			uiLabelMemberCount.text = (guildInfo != null) ? string.Format("{0}/{1}", guildInfo.guild_count, guildInfo.guild_max_count) : string.Empty;
+
+		// 길드 관리는 길드원만, 방문자는 불가
+		if (uiManagerButton != null)
+			uiManagerButton.gameObject.SetActive(userType == GuildUserType.Member || userType == GuildUserType.Master);
+		if (uiAttendanceButton != null)
+			uiAttendanceButton.gameObject.SetActive(userType != GuildUserType.VisitMember);
+
+		UpdateGuildMark(guildInfo);
+		UpdateMemberList();
+	}
+
+	private void UpdateGuildMark(GuildCustomInfo guildInfo)
+	{
+		if (guildInfo == null || uiFlagIconParent == null)
+			return;
+
+		if (flagIcon == null)
+		{
+			WidgetGUIPrefabs prefabs = GUIManager.instance.GetWindow(WindowType.WidgetGUIPrefabs) as WidgetGUIPrefabs;
+			if (prefabs == null || prefabs.guildPortraitFlagSmall == null)
+				return;
+
+			flagIcon = Instantiate(prefabs.guildPortraitFlagSmall) as PortraitIconAsGuildFlagSmall;
+			UtilFunc.SetTransform(flagIcon.gameObject, uiFlagIconParent, prefabs.guildPortraitFlagSmall.transform);
+			flagIcon.transform.localPosition = Vector3.zero;
+			flagIcon.OpenWindow();
+		}
+
+		flagIcon.UpdateGuildMark(guildInfo.ParsingGuildMarkData());
+	}
+
+	private void UpdateMemberList()
+	{
+		InitScroll();
+
+		List<GuildCustomMember> list = GuildSystemManager.instance.guilduserinfo.guildMemberList;
+		memberList = (list != null) ? list : new List<GuildCustomMember>();
+
+		GuildSystemManager.instance.SwapGuildMember(GuildSwap.GuliPriorityMeWithMaster, memberList);
+
+		if (isInitScroll == false)
+			return;
+
+		uiMemberScroll.UpdateTotalCount(memberList.Count);
+		if (!uiMemberScroll.ResetPosition())
+			uiMemberScroll.UpdateItemCallback();
+	}
+
+	private void UpdateItemsAsDraggable(UIListItem item, int index)
+	{
+		GuildMemberLobbyListItem memberItem = item.Target.GetComponent<GuildMemberLobbyListItem>();
+
+		if (index < 0 || index >= memberList.Count)
+		{
+			memberItem.gameObject.SetActive(false);
+			return;
+		}
+
+		memberItem.gameObject.SetActive(true);
+		memberItem.SetItemData(memberList[index], GuildSystemManager.instance.guilduserinfo.userType);
+	}
+
+	private void OnClickManager(GameObject go)
+	{
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GuildManagerGUI);
+		GUIManager.instance.OpenWindow(WindowType.GuildManagerGUI);
+	}
+
+	private void OnClickAttendance(GameObject go)
+	{
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+
+		GuildSystemManager.instance.ShowGuildMemberAttendance((uiAttendancePopupParent != null) ? uiAttendancePopupParent : transform);
+	}
+
+	private void OnClickClose(GameObject go)
+	{
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+		CloseWindow();
+	}
+	#endregion private methods
+}

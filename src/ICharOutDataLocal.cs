@@ -1,0 +1,6 @@
+/// <summary>
+/// Character data that is kept on the device.
+/// </summary>
+public interface ICharOutDataLocal
+{
+}

@@ -1,0 +1,7 @@
+public enum ITEM_CATEGORY
+{
+	NONE,
+	WEAPON,
+	ARMOR,
+	ACCESSORY,
+}

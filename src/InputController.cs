@@ -1,0 +1,205 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Handles the device back button. Open popups push their close handler; the back button calls
+/// the handler of the popup on top. With no popup open it pauses the battle (through the
+/// registered pause event) or asks whether to quit the game.
+/// </summary>
+public class InputController : MonoBehaviour
+{
+	#region Variable_Member
+
+	private class PopupAction
+	{
+		public UIEventListener.VoidDelegate action;
+		public bool isIgnoreLock;
+	}
+
+	private static InputController _instance = null;
+
+	private List<PopupAction> _popupActions = new List<PopupAction>();
+	private System.Action _pauseEvent = null;
+
+	[SerializeField]
+	private QuitBox _uiQuitBox = null;
+
+	#endregion // Variable_Member
+
+	#region Property
+
+	public static InputController instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = FindObjectOfType<InputController>();
+				if (_instance == null)
+				{
+					GameObject go = new GameObject("InputController");
+					DontDestroyOnLoad(go);
+					_instance = go.AddComponent<InputController>();
+				}
+			}
+			return _instance;
+		}
+	}
+
+	public QuitBox uiQuitBox
+	{
+		get { return _uiQuitBox; }
+		set { _uiQuitBox = value; }
+	}
+
+	/// <summary>
+	/// While an error alarm shows, the back button does nothing.
+	/// </summary>
+	public bool isErrorCodeAlarm { get; set; }
+
+	/// <summary>
+	/// Locks the back button for popups (e.g. during the result direction).
+	/// </summary>
+	public bool isPopupBackButtonLock { get; set; }
+
+	/// <summary>
+	/// Locks the back button while a tutorial step runs; only handlers pushed with isIgnoreLock
+	/// still answer.
+	/// </summary>
+	public bool isTutoBackButtonLock { get; set; }
+
+	/// <summary>
+	/// A tutorial dialogue is on screen and takes the back button.
+	/// </summary>
+	public bool isDialogIngInBackButton { get; set; }
+
+	public int popupCount
+	{
+		get { return _popupActions.Count; }
+	}
+
+	#endregion // Property
+
+	#region Function
+
+	private void Awake()
+	{
+		if (_instance == null)
+		{
+			_instance = this;
+		}
+	}
+
+	private void OnDestroy()
+	{
+		if (_instance == this)
+		{
+			_instance = null;
+		}
+	}
+
+	/// <summary>
+	/// Registers the close handler of a popup that just opened. A handler already registered
+	/// moves to the top.
+	/// </summary>
+	public void PushPopup(UIEventListener.VoidDelegate action, bool isIgnoreLock = false)
+	{
+		if (action == null)
+		{
+			return;
+		}
+
+		RemoveAtPopupAction(action);
+		PopupAction popupAction = new PopupAction();
+		popupAction.action = action;
+		popupAction.isIgnoreLock = isIgnoreLock;
+		_popupActions.Add(popupAction);
+	}
+
+	public void RemoveAtPopupAction(UIEventListener.VoidDelegate action)
+	{
+		for (int i = _popupActions.Count - 1; i >= 0; --i)
+		{
+			if (_popupActions[i].action == action)
+			{
+				_popupActions.RemoveAt(i);
+			}
+		}
+	}
+
+	public void ClearPopupAction()
+	{
+		_popupActions.Clear();
+	}
+
+	/// <summary>
+	/// The back button in battle opens the pause menu.
+	/// </summary>
+	public void RegisterDefaultOnBattlePauseEvent()
+	{
+		_pauseEvent = OpenPauseMenu;
+	}
+
+	/// <summary>
+	/// During the battle tutorial the back button offers to skip the tutorial instead.
+	/// </summary>
+	public void RegisterTutorialOnBattlePauseEvent()
+	{
+		_pauseEvent = null;
+	}
+
+	public void RemovePauseEvent()
+	{
+		_pauseEvent = null;
+	}
+
+	private void OpenPauseMenu()
+	{
+		if (GUIManager.instance != null)
+		{
+			GUIManager.instance.OpenWindow(WindowType.PauseInGameGUI);
+		}
+	}
+
+	/// <summary>
+	/// What the back button does. Returns true when something answered it.
+	/// </summary>
+	public bool ProcessBackButton()
+	{
+		if (isErrorCodeAlarm || isDialogIngInBackButton)
+		{
+			return false;
+		}
+
+		if (_popupActions.Count > 0)
+		{
+			PopupAction top = _popupActions[_popupActions.Count - 1];
+			if (top.isIgnoreLock == false && (isPopupBackButtonLock || isTutoBackButtonLock))
+			{
+				return false;
+			}
+			top.action(null);
+			return true;
+		}
+
+		if (isPopupBackButtonLock || isTutoBackButtonLock)
+		{
+			return false;
+		}
+
+		if (_pauseEvent != null)
+		{
+			_pauseEvent();
+			return true;
+		}
+
+		if (_uiQuitBox != null)
+		{
+			_uiQuitBox.OpenWindow();
+			return true;
+		}
+		return false;
+	}
+
+	#endregion // Function
+}

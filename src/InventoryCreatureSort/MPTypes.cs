@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+
+namespace InventoryCreatureSort
+{
+	/// <summary>
+	/// Higher max MP first.
+	/// </summary>
+	public class MPTypes : InvenItemSortCompare
+	{
+		public MPTypes()
+		{
+		}
+
+		public override int Compare(InventoryCreatureData lhs, InventoryCreatureData rhs)
+		{
+			curType = CompareValue(lhs, rhs);
+			if (curType != 0) return curType;
+
+			return base.Compare(lhs, rhs);
+		}
+
+		public override int CompareValue(InventoryCreatureData lhs, InventoryCreatureData rhs)
+		{
+			return CompareType.CompareValue(lhs.originalMaxMP, rhs.originalMaxMP);
+		}
+	}
+}

@@ -1,0 +1,350 @@
+using UnityEngine;
+
+/// <summary>
+/// The laboratory: three goods facilities (collection of gold, draw cuts of mana stone, receipt of
+/// stamina) with their levels, amounts and counts, and the gene culture with its popups. The
+/// goods managers push their state here; the Direct* calls play what a collection, draw or
+/// receipt just gave.
+/// </summary>
+public class LaboratoryGUI : WindowGUI
+{
+	#region Data
+
+	public class FacilityState
+	{
+		public int level;
+		public int currentExp;
+		public int maxExp;
+		public int currentAmount;
+		public int maxAmount;
+		public int remainTime;
+		public int freeCount;
+		public int maxFreeCount;
+		public int payCount;
+		public int maxPayCount;
+		public int lastDirectAmount;
+		public bool isLastDirectLevelUp;
+	}
+
+	#endregion // Data
+
+	#region Variable_Member
+
+	private static bool _isOpen = false;
+
+	[SerializeField]
+	private LaboratoryGeneCulturePopupGUI _uiGeneCulturePopup = null;
+	[SerializeField]
+	private LaboratoryGeneCultureDetailPopupGUI _uiGeneCultureDetailPopup = null;
+	[SerializeField]
+	private LaboratoryGeneCultureSelectionPopupGUI _uiGeneCultureSelectionPopup = null;
+
+	private FacilityState[] _collections = CreateStates((int)GoodsCollectionType.MaxNum);
+	private FacilityState[] _drawCuts = CreateStates((int)GoodsDrawCutsType.MaxNum);
+	private FacilityState[] _receipts = CreateStates((int)GoodsReceiptType.MaxNum);
+	private int[] _geneCultureRemainTimes = new int[(int)GeneCultureType.MaxNum];
+	private int[] _receiptStartHours = new int[(int)GoodsReceiptType.MaxNum];
+	private float _lastJackpotRatio = 0f;
+	private int _selectedGeneItemId = Global.INVALID_VALUE;
+	private bool _isGeneCultureRunning = false;
+
+	#endregion // Variable_Member
+
+	#region Property
+
+	/// <summary>
+	/// True while the laboratory window is open.
+	/// </summary>
+	public static bool isOpen
+	{
+		get { return _isOpen; }
+	}
+
+	public float lastJackpotRatio
+	{
+		get { return _lastJackpotRatio; }
+	}
+
+	public int selectedGeneItemId
+	{
+		get { return _selectedGeneItemId; }
+	}
+
+	public bool isGeneCultureRunning
+	{
+		get { return _isGeneCultureRunning; }
+	}
+
+	#endregion // Property
+
+	private static FacilityState[] CreateStates(int count)
+	{
+		FacilityState[] states = new FacilityState[count];
+		for (int i = 0; i < count; ++i)
+		{
+			states[i] = new FacilityState();
+		}
+		return states;
+	}
+
+	private static FacilityState Get(FacilityState[] states, int index)
+	{
+		return (index >= 0 && index < states.Length) ? states[index] : new FacilityState();
+	}
+
+	public FacilityState GetCollectionState(GoodsCollectionType type)
+	{
+		return Get(_collections, (int)type);
+	}
+
+	public FacilityState GetDrawCutsState(GoodsDrawCutsType type)
+	{
+		return Get(_drawCuts, (int)type);
+	}
+
+	public FacilityState GetReceiptState(GoodsReceiptType type)
+	{
+		return Get(_receipts, (int)type);
+	}
+
+	#region Window
+
+	public override bool OpenWindow()
+	{
+		_isOpen = true;
+		return base.OpenWindow();
+	}
+
+	public override bool CloseWindow()
+	{
+		_isOpen = false;
+		return base.CloseWindow();
+	}
+
+	/// <summary>
+	/// Shows the state of every facility again.
+	/// </summary>
+	public void RefreshWindow()
+	{
+		if (gameObject.activeSelf == false)
+		{
+			return;
+		}
+		gameObject.SetActive(false);
+		gameObject.SetActive(true);
+	}
+
+	#endregion // Window
+
+	#region Collection
+
+	public void SetCollectionLevel(GoodsCollectionType type, int level, int currentExp, int maxExp)
+	{
+		FacilityState state = Get(_collections, (int)type);
+		state.level = level;
+		state.currentExp = currentExp;
+		state.maxExp = maxExp;
+	}
+
+	public void SetCollectionAmount(GoodsCollectionType type, int currentAmount, int maxAmount, int remainTimeForFull, int immediateCount = 0, int maxImmediateCount = 0, bool isRefresh = false)
+	{
+		FacilityState state = Get(_collections, (int)type);
+		state.currentAmount = currentAmount;
+		state.maxAmount = maxAmount;
+		state.remainTime = remainTimeForFull;
+		state.payCount = immediateCount;
+		state.maxPayCount = maxImmediateCount;
+	}
+
+	public void DirectCollection(GoodsCollectionType type, int amount, bool isLevelUp)
+	{
+		FacilityState state = Get(_collections, (int)type);
+		state.lastDirectAmount = amount;
+		state.isLastDirectLevelUp = isLevelUp;
+		SoundManager.PlaySFX(UISoundType.Reward, gameObject);
+	}
+
+	#endregion // Collection
+
+	#region DrawCuts
+
+	public void SetDrawCutsLevel(GoodsDrawCutsType type, int level, int currentExp, int maxExp)
+	{
+		FacilityState state = Get(_drawCuts, (int)type);
+		state.level = level;
+		state.currentExp = currentExp;
+		state.maxExp = maxExp;
+	}
+
+	public void SetDrawCutsAmount(GoodsDrawCutsType type, int amount)
+	{
+		Get(_drawCuts, (int)type).currentAmount = amount;
+	}
+
+	public void SetDrawCutsCount(GoodsDrawCutsType type, int freeCount, int maxFreeCount, int payCount, int maxPayCount)
+	{
+		FacilityState state = Get(_drawCuts, (int)type);
+		state.freeCount = freeCount;
+		state.maxFreeCount = maxFreeCount;
+		state.payCount = payCount;
+		state.maxPayCount = maxPayCount;
+	}
+
+	/// <summary>
+	/// A draw gave mana stones; a jackpot ratio above 1 plays the jackpot sound.
+	/// </summary>
+	public void DirectDrawCuts(GoodsDrawCutsType type, int amount, float jackpotRatio, bool isLevelUp)
+	{
+		FacilityState state = Get(_drawCuts, (int)type);
+		state.lastDirectAmount = amount;
+		state.isLastDirectLevelUp = isLevelUp;
+		_lastJackpotRatio = jackpotRatio;
+		SoundManager.PlaySFX(jackpotRatio > 1f ? UISoundType.LaboratoryGetManaStoneJackpot : UISoundType.Reward, gameObject);
+	}
+
+	#endregion // DrawCuts
+
+	#region Receipt
+
+	public void SetReceiptLevel(GoodsReceiptType type, int level, int currentExp, int maxExp)
+	{
+		FacilityState state = Get(_receipts, (int)type);
+		state.level = level;
+		state.currentExp = currentExp;
+		state.maxExp = maxExp;
+	}
+
+	public void SetReceiptAmount(GoodsReceiptType type, int currentAmount, int payCount, bool isRefresh)
+	{
+		FacilityState state = Get(_receipts, (int)type);
+		state.currentAmount = currentAmount;
+		state.payCount = payCount;
+	}
+
+	public void SetEnableReceiptHour(GoodsReceiptType type, int startHour)
+	{
+		int index = (int)type;
+		if (index >= 0 && index < _receiptStartHours.Length)
+		{
+			_receiptStartHours[index] = startHour;
+		}
+	}
+
+	public int GetEnableReceiptHour(GoodsReceiptType type)
+	{
+		int index = (int)type;
+		return (index >= 0 && index < _receiptStartHours.Length) ? _receiptStartHours[index] : 0;
+	}
+
+	public void DirectReceipt(GoodsReceiptType type, int amount, bool isLevelUp)
+	{
+		FacilityState state = Get(_receipts, (int)type);
+		state.lastDirectAmount = amount;
+		state.isLastDirectLevelUp = isLevelUp;
+		SoundManager.PlaySFX(UISoundType.Reward, gameObject);
+	}
+
+	#endregion // Receipt
+
+	#region GeneCulture
+
+	/// <summary>
+	/// Seconds until the culture of the type can be charged again.
+	/// </summary>
+	public void SetGeneCultureData(GeneCultureType type, int remainTimeToCharge)
+	{
+		int index = (int)type;
+		if (index >= 0 && index < _geneCultureRemainTimes.Length)
+		{
+			_geneCultureRemainTimes[index] = remainTimeToCharge;
+		}
+		if (_uiGeneCulturePopup != null)
+		{
+			_uiGeneCulturePopup.SetGeneCultureData(remainTimeToCharge);
+		}
+	}
+
+	public int GetGeneCultureRemainTime(GeneCultureType type)
+	{
+		int index = (int)type;
+		return (index >= 0 && index < _geneCultureRemainTimes.Length) ? _geneCultureRemainTimes[index] : 0;
+	}
+
+	public void OpenGeneCulturePopup(GeneCultureType type)
+	{
+		if (_uiGeneCulturePopup != null)
+		{
+			_uiGeneCulturePopup.OpenWindow();
+		}
+	}
+
+	public void OpenGeneCultureDetailPopup(GeneCultureType type, int itemId)
+	{
+		_selectedGeneItemId = itemId;
+		if (_uiGeneCultureDetailPopup != null)
+		{
+			_uiGeneCultureDetailPopup.OpenWindow();
+		}
+	}
+
+	public void OpenGeneCultureSelectionPopup(GeneCultureType type, int itemId)
+	{
+		_selectedGeneItemId = itemId;
+		if (_uiGeneCultureSelectionPopup != null)
+		{
+			_uiGeneCultureSelectionPopup.OpenWindow();
+		}
+	}
+
+	/// <summary>
+	/// The culture was started (isStart) or charged; the popup plays it.
+	/// </summary>
+	public void DirectGeneCulture(GeneCultureType type, bool isStart)
+	{
+		_isGeneCultureRunning = isStart;
+	}
+
+	/// <summary>
+	/// Asks the server to culture the gene (hex item code) with a hero (-1: without).
+	/// </summary>
+	public void SendGeneCulture(string itemCodeHex, int creatureId)
+	{
+		_isGeneCultureRunning = true;
+		NetworkManager.instance.SendGeneCulture(itemCodeHex, creatureId);
+	}
+
+	public void ProcessGeneCultureWithCreature(int creatureId)
+	{
+		if (_uiGeneCulturePopup != null)
+		{
+			_uiGeneCulturePopup.ProcessGeneCulture(creatureId);
+		}
+		if (_uiGeneCultureSelectionPopup != null)
+		{
+			_uiGeneCultureSelectionPopup.CloseWindow();
+		}
+	}
+
+	/// <summary>
+	/// The culture's result: the hero it came with and the gene (null when none was gained).
+	/// </summary>
+	public void ProcessGeneReward(CreatureInfo creatureInfo, GeneData gene, int acquiredGeneCount)
+	{
+		_isGeneCultureRunning = false;
+		if (gene != null && acquiredGeneCount > 0)
+		{
+			SoundManager.PlaySFX(UISoundType.Reward, gameObject);
+		}
+	}
+
+	public void FinishGeneCulture()
+	{
+		_isGeneCultureRunning = false;
+		if (_uiGeneCulturePopup != null)
+		{
+			_uiGeneCulturePopup.NotifyFinishGeneCulture();
+		}
+	}
+
+	#endregion // GeneCulture
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Small shop opened from the battle.
+/// </summary>
+public class MiniShopGUI : WindowGUI
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Window that lists what the player owns (currencies and items).
+/// </summary>
+public class OwnPropertyGUI : WindowGUI
+{
+}

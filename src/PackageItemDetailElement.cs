@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// One item line of the package detail (widget prefab).
+/// </summary>
+public class PackageItemDetailElement : MonoBehaviour
+{
+}

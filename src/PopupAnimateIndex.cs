@@ -1,0 +1,7 @@
+/// <summary>
+/// Tween group ids of popup animations.
+/// </summary>
+public enum PopupAnimateIndex
+{
+	Open = 0,
+}

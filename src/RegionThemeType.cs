@@ -1,0 +1,10 @@
+/// <summary>
+/// Map themes of the dungeon list; DungeonlistTransformManager scales the list per theme.
+/// </summary>
+public enum RegionThemeType
+{
+	Easy,
+	Normal,
+	Hard,
+	Easy3,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Field numbers of the score bonus table (GetValueAtIndex order).
+/// </summary>
+public enum ScoreBonusField
+{
+	Grade,
+	Bonus,
+}

@@ -1,0 +1,97 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the set description rows from the "setitemdesc" bundle asset.
+/// </summary>
+public class SetItemDescManager : ScriptableObject
+{
+	#region Property
+
+	[SerializeField]
+	private SetItemDesc[]	_data = new SetItemDesc[0];
+
+	public SetItemDesc[] data {
+		get {
+			return _data;
+		}
+	}
+
+	private static SetItemDescManager		_instance = null;
+	
+	public static SetItemDescManager instance {
+		get {
+			return LoadInstance();
+		}
+	}
+
+	#endregion // Property
+
+	#region Function
+
+	/// <summary>
+	/// Loads once and caches the result. A null load is retried on the next access.
+	/// </summary>
+	private static SetItemDescManager LoadInstance()
+	{
+		if (null == _instance)
+		{
+			string assetPath = ResourceManager.GetAssetBundlePath("/Resources/datatable", "setitemdesc", false);
+			_instance = ResourceManager.LoadResourceFromAssetBundle<SetItemDescManager>(assetPath, "setitemdesc");
+		}
+		return _instance;
+	}
+
+	public static SetItemDesc GetDataAtIndex(int index)
+	{
+		if(index >= 0 && index < instance.data.Length)
+		{
+			return instance.data[index];
+		}
+	                          
+		return null;
+	}
+
+	/// <summary>
+	/// Compares the text forms, so a byte 3 and an int 3 are equal. The first matching row is
+	/// returned, or null when none matches.
+	/// </summary>
+	public static SetItemDesc GetDataWithValue(int fieldNo, object value)
+	{	
+		foreach(SetItemDesc data in instance.data)
+		{
+			if(data == null)
+				continue;
+
+			object cmp = data.GetValueAtIndex(fieldNo);
+			if(cmp != null && cmp.ToString() == value.ToString())
+			{
+				return data;
+			}
+		}
+		
+		return null;
+	}
+
+	/// <summary>
+	/// Returns the position of the first non-null row whose field text matches, or -1.
+	/// </summary>
+	public static int GetIndexWithValue(int fieldNo, object value)
+	{
+		SetItemDesc[] dataArr = instance.data;
+		for (int i = 0; i < dataArr.Length; ++i)
+		{
+			if(dataArr[i] == null)
+				continue;
+			
+			object cmp = dataArr[i].GetValueAtIndex(fieldNo);
+			if(cmp != null && cmp.ToString() == value.ToString())
+			{
+				return i;
+			}
+		}
+		
+		return -1;
+	}
+
+	#endregion // Function
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Popup codes of short-term attendance books that are told apart by code rather than by length.
+/// </summary>
+public enum ShortAttendancePopupType
+{
+	newUserType = 3,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Skill type column of a skill.
+/// </summary>
+public enum SkillSecondType
+{
+	Passtive = 1,
+}

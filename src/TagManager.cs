@@ -1,0 +1,137 @@
+using UnityEngine;
+
+/// <summary>
+/// Tag battles with a friend's mercenary: the friend (and the hero the friend lends) that may
+/// join the battle, the mercenary character once it is on the map, and a tag that waits to be
+/// carried out after the current move or after a death.
+/// </summary>
+public class TagManager
+{
+	/// <summary>
+	/// The friend who lends the mercenary.
+	/// </summary>
+	public class MercenaryFriendData
+	{
+		public LordFriend info;
+
+		public MercenaryFriendData(LordFriend info)
+		{
+			this.info = info;
+		}
+	}
+
+	private MercenaryFriendData _friendData = null;
+	private InventoryCreatureData _mercenaryCreatureData = null;
+	private Character _mercenaryCharacter = null;
+	private Character _deferredTagTarget = null;
+	private bool _isUsingMercenaryCharacter = false;
+
+	public MercenaryFriendData friendData
+	{
+		get { return _friendData; }
+	}
+
+	public InventoryCreatureData mercenaryCreatureData
+	{
+		get { return _mercenaryCreatureData; }
+	}
+
+	public Character mercenaryCharacter
+	{
+		get { return _mercenaryCharacter; }
+	}
+
+	/// <summary>
+	/// True in a battle where the mercenary can tag in.
+	/// </summary>
+	public bool isUsingMercenaryCharacter
+	{
+		get { return _isUsingMercenaryCharacter; }
+	}
+
+	/// <summary>
+	/// The friend and hero chosen for the next battle.
+	/// </summary>
+	public void SetFriendInfoForMercenary(LordFriend friend, InventoryCreatureData mercenary)
+	{
+		_friendData = friend != null ? new MercenaryFriendData(friend) : null;
+		_mercenaryCreatureData = mercenary;
+	}
+
+	public void ClearFriendInfoForMercenary()
+	{
+		_friendData = null;
+		_mercenaryCreatureData = null;
+		_mercenaryCharacter = null;
+		_deferredTagTarget = null;
+		_isUsingMercenaryCharacter = false;
+	}
+
+	public void StartGame()
+	{
+		_mercenaryCharacter = null;
+		_deferredTagTarget = null;
+		_isUsingMercenaryCharacter = _friendData != null && _mercenaryCreatureData != null;
+	}
+
+	public void SetMercenaryCharacter(Character character)
+	{
+		_mercenaryCharacter = character;
+	}
+
+	public bool IsMercenaryCharacter(Character character)
+	{
+		return character != null && _mercenaryCharacter != null && character == _mercenaryCharacter;
+	}
+
+	/// <summary>
+	/// A member of the player camp died. When it is not the mercenary and the mercenary has not
+	/// joined yet, the mercenary tags in for it once the death has played. Returns how the died
+	/// member's index in the camp moves (0: it does not).
+	/// </summary>
+	public int HandleMercenaryCharacterDie(Character died)
+	{
+		if (_isUsingMercenaryCharacter == false || died == null)
+		{
+			return 0;
+		}
+
+		if (IsMercenaryCharacter(died))
+		{
+			_mercenaryCharacter = null;
+			_isUsingMercenaryCharacter = false;
+			return 0;
+		}
+
+		if (_mercenaryCharacter == null)
+		{
+			_deferredTagTarget = died;
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// Called when a dead member is removed from the map: the tag waiting for it may run now.
+	/// </summary>
+	public void DoDieTagExecution(Character dead)
+	{
+		if (dead != null && dead == _deferredTagTarget)
+		{
+			DoDeferredTagExecution();
+		}
+	}
+
+	/// <summary>
+	/// Carries out a waiting tag. True when one was carried out.
+	/// </summary>
+	public bool DoDeferredTagExecution()
+	{
+		if (_deferredTagTarget == null)
+		{
+			return false;
+		}
+
+		_deferredTagTarget = null;
+		return true;
+	}
+}

@@ -1,0 +1,6 @@
+public enum TeamFaction
+{
+	Ally,
+	Enemy,
+	Max,
+}

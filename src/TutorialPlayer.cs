@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// A player character of a tutorial battle. While a tutorial step waits for a certain tile, the
+/// step's handler decides which touched tiles the character may act on.
+/// </summary>
+public class TutorialPlayer : Player
+{
+	public delegate bool OnTutorialInputHandler(GameMapTile tile);
+
+	/// <summary>
+	/// Asked for each touched tile while a tutorial step runs; true lets the touch through.
+	/// </summary>
+	public event OnTutorialInputHandler OnTutorialInputHandlerEvent;
+
+	private bool _isTutorialProgress = false;
+
+	/// <summary>
+	/// True while a tutorial step is explaining something on this character.
+	/// </summary>
+	public bool isTutorialProgress
+	{
+		get { return _isTutorialProgress; }
+	}
+
+	public void SetTutorialProgress(bool isProgress)
+	{
+		_isTutorialProgress = isProgress;
+	}
+
+	/// <summary>
+	/// Whether a touch on the tile may go on to the character's input: always without a tutorial
+	/// handler, otherwise only when every handler accepts it.
+	/// </summary>
+	public bool IsAcceptTutorialInput(GameMapTile tile)
+	{
+		if (OnTutorialInputHandlerEvent == null)
+			return true;
+
+		foreach (OnTutorialInputHandler handler in OnTutorialInputHandlerEvent.GetInvocationList())
+		{
+			if (handler(tile) == false)
+				return false;
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// Drops every tutorial touch handler.
+	/// </summary>
+	public void RemoveTouchEvent()
+	{
+		OnTutorialInputHandlerEvent = null;
+	}
+
+	public void ResetTutorialInfo()
+	{
+		RemoveTouchEvent();
+		_isTutorialProgress = false;
+	}
+}

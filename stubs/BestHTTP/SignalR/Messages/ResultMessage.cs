@@ -1,0 +1,7 @@
+// Stand-in for BestHTTP's SignalR ResultMessage: the message type that the hub delegates name.
+namespace BestHTTP.SignalR.Messages
+{
+	public sealed class ResultMessage
+	{
+	}
+}

@@ -1,0 +1,31 @@
+// Stands in for NGUI's UIEventListener: per-object input callbacks that the input side raises.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+	public delegate void VectorDelegate(GameObject go, Vector2 delta);
+
+	public object parameter;
+
+	public VoidDelegate onClick;
+	public BoolDelegate onHover;
+	public BoolDelegate onPress;
+	public BoolDelegate onSelect;
+	public VectorDelegate onDrag;
+
+	/// <summary>The listener on this object, added when there is none.</summary>
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+
+	void OnClick() { if (onClick != null) onClick(gameObject); }
+	void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
+	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+	void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
+	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+}

@@ -1,0 +1,93 @@
+// Stand-in for the sign-in and account SDK (NPA): a local account on this device, signed in as a guest.
+// Web pages, sharing and banners are not shown; they report closed at once.
+using System;
+
+namespace NPA
+{
+	public class NPAccount
+	{
+		static readonly NPAccount _instance = new NPAccount();
+		public static NPAccount Instance { get { return _instance; } }
+
+		NPLoginType loginType = NPLoginType.NPLoginTypeNotLogined;
+		NPLocale locale = NPLocale.JA_JP;
+
+		/// <summary>
+		/// Id of the local account, made when it first signs in. A local account has no token.
+		/// </summary>
+		public string UserId { get; private set; }
+		public string UserToken { get { return string.Empty; } }
+
+		public NPAccount()
+		{
+			UserId = string.Empty;
+			Login(null);
+		}
+
+		/// <summary>
+		/// Signs in the local account as a guest and reports the result, as the SDK does when its
+		/// sign-in ends.
+		/// </summary>
+		public void Login(Action<NPResult> onResult)
+		{
+			if (string.IsNullOrEmpty(UserId))
+				UserId = Guid.NewGuid().ToString("N");
+			loginType = NPLoginType.NPLoginTypeGuest;
+			if (onResult != null)
+				onResult(new NPResult(0, string.Empty));
+		}
+
+		public void Logout()
+		{
+			loginType = NPLoginType.NPLoginTypeNotLogined;
+		}
+
+		public NPLoginType GetLoginType()
+		{
+			return loginType;
+		}
+
+		/// <summary>
+		/// No game platform (Google Play games) is linked to a local account.
+		/// </summary>
+		public bool IsEnableGamePlatform()
+		{
+			return false;
+		}
+
+		public NPLocale getLocale()
+		{
+			return locale;
+		}
+
+		public void setLocale(NPLocale npLocale)
+		{
+			locale = npLocale;
+		}
+
+		public NPCountry getCountry()
+		{
+			return NPCountry.Japan;
+		}
+
+		public void ShowWeb(string title, string url)
+		{
+			UnityEngine.Debug.Log("[NPAccount] web view not shown: " + url);
+		}
+
+		public void Share(string title, string content, string url)
+		{
+			UnityEngine.Debug.Log("[NPAccount] share not shown: " + title);
+		}
+
+		public void ShowEndingBanner(INPEndingBannerListener listener)
+		{
+			if (listener != null)
+				listener.OnEndingBannerDismiss();
+		}
+
+		public void DismissEndingBanner()
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: the ears of the scene.
+namespace UnityEngine
+{
+	public class AudioListener : Behaviour
+	{
+		public static float volume { get; set; } = 1f;
+
+		public static bool pause { get; set; }
+	}
+}

@@ -1,0 +1,188 @@
+// Stand-in for the Unity engine: blank stand-ins for assets that are not in the repository.
+// A prefab becomes a GameObject named after the last part of its path, carrying the script of that name
+// (when one exists) and a blank child for each empty saved reference to a GameObject or component,
+// one level further for the components so made, each type once along a chain.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Placeholders
+	{
+		const int Depth = 2;
+		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+		internal static string LastPart(string path)
+		{
+			if (string.IsNullOrEmpty(path))
+				return "New Game Object";
+			string p = path.Replace('\\', '/').TrimEnd('/');
+			int slash = p.LastIndexOf('/');
+			if (slash >= 0)
+				p = p.Substring(slash + 1);
+			int dot = p.LastIndexOf('.');
+			if (dot > 0 && p.Length - dot <= 7)
+				p = p.Substring(0, dot);
+			return p;
+		}
+
+		// A prefab asset: not in the scene and sent no messages until it is instantiated.
+		internal static GameObject BuildPrefab(string path, Type wanted)
+		{
+			EngineLoop.assetDepth++;
+			try
+			{
+				return Build(LastPart(path), wanted);
+			}
+			finally
+			{
+				EngineLoop.assetDepth--;
+			}
+		}
+
+		// An object in the scene, built whole before its scripts get Awake and OnEnable.
+		internal static GameObject BuildInScene(string name, Type wanted)
+		{
+			GameObject go;
+			EngineLoop.buildDepth++;
+			try
+			{
+				go = Build(LastPart(name), wanted);
+			}
+			finally
+			{
+				EngineLoop.buildDepth--;
+			}
+			EngineLoop.Awaken(go);
+			return go;
+		}
+
+		static GameObject Build(string name, Type wanted)
+		{
+			GameObject go = new GameObject(name);
+			Type script = EngineLoop.FindType(name);
+			HashSet<Type> chain = new HashSet<Type>();
+			if (script != null && typeof(Component).IsAssignableFrom(script) && !script.IsAbstract)
+			{
+				Component c = go.AddComponent(script);
+				if (c != null)
+				{
+					chain.Add(script);
+					Fill(c, chain, 1);
+				}
+			}
+			if (wanted != null && typeof(Component).IsAssignableFrom(wanted) && go.GetComponent(wanted) == null && !wanted.IsAbstract)
+			{
+				Component c = go.AddComponent(wanted);
+				if (c != null)
+				{
+					chain.Add(wanted);
+					Fill(c, chain, 1);
+				}
+			}
+			return go;
+		}
+
+		static void Fill(Component owner, HashSet<Type> chain, int level)
+		{
+			if (!(owner is MonoBehaviour))
+				return;
+			for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(Fields))
+				{
+					if (!Cloner.IsSaved(f))
+						continue;
+					Type ft = f.FieldType;
+					bool isGameObject = ft == typeof(GameObject);
+					bool isComponent = typeof(Component).IsAssignableFrom(ft);
+					if (!isGameObject && !isComponent)
+						continue;
+					object current = f.GetValue(owner);
+					if (current is Object && (Object)current)
+						continue;
+					if (chain.Contains(ft))
+						continue;
+					if (isComponent && ft.IsAbstract && ft != typeof(Transform))
+						continue;
+					GameObject child = new GameObject(f.Name);
+					child.transform.SetParent(owner.transform, false);
+					if (isGameObject)
+					{
+						f.SetValue(owner, child);
+						continue;
+					}
+					Component made = ft == typeof(Transform) ? child.transform : child.AddComponent(ft);
+					f.SetValue(owner, made);
+					if (made != null && level < Depth)
+					{
+						chain.Add(ft);
+						Fill(made, chain, level + 1);
+						chain.Remove(ft);
+					}
+				}
+			}
+		}
+
+		// Saved fields that the engine never leaves null: arrays and lists come empty, strings blank,
+		// plain [Serializable] classes made new.
+		internal static void BlankSaved(Object owner)
+		{
+			for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(Fields))
+				{
+					if (!Cloner.IsSaved(f) || f.GetValue(owner) != null)
+						continue;
+					object blank = Blank(f.FieldType);
+					if (blank != null)
+						f.SetValue(owner, blank);
+				}
+			}
+		}
+
+		static object Blank(Type ft)
+		{
+			try
+			{
+				if (ft == typeof(string))
+					return string.Empty;
+				if (ft.IsArray && ft.GetArrayRank() == 1)
+					return Array.CreateInstance(ft.GetElementType(), 0);
+				if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+					return Activator.CreateInstance(ft);
+				if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+					&& ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsGenericType && ft.GetConstructor(Type.EmptyTypes) != null)
+					return Activator.CreateInstance(ft);
+			}
+			catch (Exception)
+			{
+			}
+			return null;
+		}
+
+		// A blank asset of a non-GameObject kind (texture, material, sound...), or null where none can be made.
+		internal static Object BuildAsset(string path, Type wanted)
+		{
+			if (wanted == null || wanted.IsAbstract || wanted == typeof(Object))
+				return null;
+			Object o;
+			if (typeof(ScriptableObject).IsAssignableFrom(wanted))
+			{
+				o = ScriptableObject.CreateInstance(wanted);
+			}
+			else
+			{
+				ConstructorInfo ctor = wanted.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				if (ctor == null)
+					return null;
+				o = (Object)ctor.Invoke(null);
+				EngineLoop.RegisterAsset(o);
+			}
+			if (o != null)
+				o.name = LastPart(path);
+			return o;
+		}
+	}
+}
