@@ -380,7 +380,13 @@ public class ResourceManager : MonoBehaviour
 
 	public static GameObject LoadGUIPrefab(string path)
 	{
-		return Resources.Load(GUIPrefabRoot + "/" + path, typeof(GameObject)) as GameObject;
+		GameObject prefab = Resources.Load(GUIPrefabRoot + "/" + path, typeof(GameObject)) as GameObject;
+		// A window is saved closed: its open state is its active flag (WindowGUI.isOpened).
+		if (prefab != null && prefab.GetComponent<WindowGUI>() != null)
+		{
+			prefab.SetActive(false);
+		}
+		return prefab;
 	}
 
 	public static GameObject LoadGUIPrefab(WidgetType widgetType)

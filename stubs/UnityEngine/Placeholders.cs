@@ -167,6 +167,9 @@ namespace UnityEngine
 		{
 			if (wanted == null || wanted.IsAbstract || wanted == typeof(Object))
 				return null;
+			// A sound that is not there is no sound: callers probe numbered clips until one is missing.
+			if (wanted == typeof(AudioClip))
+				return null;
 			Object o;
 			if (typeof(ScriptableObject).IsAssignableFrom(wanted))
 			{
