@@ -691,6 +691,12 @@ public class EventGenerator : MonoBehaviour
 	public delegate void DelegateChattingChanelChange(ChatTabType type);
 	public event DelegateChattingChanelChange OnChattingChanelChange;
 
+	public void UpdateChattingChanelChange(ChatTabType type)
+	{
+		if (OnChattingChanelChange != null)
+			OnChattingChanelChange(type);
+	}
+
 	public delegate void DelegateChattingGuildNewAlram(bool isNew);
 	public event DelegateChattingGuildNewAlram OnChattingGuildNewAlram;
 
@@ -702,6 +708,12 @@ public class EventGenerator : MonoBehaviour
 
 	public delegate void DelegateChattingJoinWhenGuildJoin();
 	public event DelegateChattingJoinWhenGuildJoin OnChattingJoinWhenGuildJoin;
+
+	public void UpdateChattingJoinWhenGuildJoin()
+	{
+		if (OnChattingJoinWhenGuildJoin != null)
+			OnChattingJoinWhenGuildJoin();
+	}
 
 	#endregion
 

@@ -10,9 +10,9 @@ public static class GameDefs
 
 	public const string GameVersion = "1.0.0";
 	public const string DataVersion = "1";
-	public const string GooglePlayUrl = "market://details?id=com.valrito.game";
+	public const string GooglePlayUrl = "market://details?id=com.game.client";
 	// Java class of the game's Android plug-in (network state, device checks).
-	public const string AndroidActivityName = "com.valrito.game.GameActivity";
+	public const string AndroidActivityName = "com.game.plugin.GameActivity";
 
 	#endregion // Version
 

@@ -82,11 +82,24 @@ public class InputController : MonoBehaviour
 
 	#region Function
 
+	/// <summary>
+	/// The controller is made in code as well as from its prefab, so it builds its own quit box
+	/// when none is set; the box lives under the controller (see QuitBox.CloseWindow).
+	/// </summary>
 	private void Awake()
 	{
 		if (_instance == null)
 		{
 			_instance = this;
+		}
+
+		if (_uiQuitBox == null)
+		{
+			GameObject obj = ResourceManager.CreateGUIPrefab("CommonGroup/QuitBox", gameObject);
+			if (obj != null)
+			{
+				_uiQuitBox = obj.GetComponent<QuitBox>();
+			}
 		}
 	}
 

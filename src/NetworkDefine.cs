@@ -85,10 +85,12 @@ public static class NetworkDefine
 	/// <summary>
 	/// Requests are posted to the server named by these settings (environment variables), never to
 	/// the addresses written above. Exception logs have their own setting. With no setting a request
-	/// fails as a network error.
+	/// fails as a network error. Chat connects to the server of its own setting, or stays
+	/// unconnected without one.
 	/// </summary>
 	public const string ServerAddressSetting = "GAME_SERVER_URL";
 	public const string ExceptionServerAddressSetting = "GAME_EXCEPTION_SERVER_URL";
+	public const string ChatServerAddressSetting = "GAME_CHAT_SERVER_URL";
 
 	public static string GetRequestAddress(string url)
 	{
@@ -99,6 +101,23 @@ public static class NetworkDefine
 			return null;
 
 		return address.Trim();
+	}
+
+	/// <summary>
+	/// Sets urlChatServer from its setting; false (and no chat server) when there is none.
+	/// </summary>
+	public static bool SetChatServerAddress()
+	{
+		string address = System.Environment.GetEnvironmentVariable(ChatServerAddressSetting);
+
+		if (string.IsNullOrEmpty(address) || string.IsNullOrEmpty(address.Trim()))
+		{
+			_urlChatServer = null;
+			return false;
+		}
+
+		urlChatServer = address.Trim().TrimEnd('/');
+		return true;
 	}
 	#endregion
 }

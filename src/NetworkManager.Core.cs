@@ -1532,7 +1532,7 @@ public partial class NetworkManager : MonoBehaviour
 		if (soulGear == null || isReadyChatting() == false)
 			return;
 
-		SendChat(ChatType.SoulGear, string.Format("{0}:{1}:{2}:{3}", (int)getType, soulGear.instanceId, soulGear.dataId, soulGear.enchantCount));
+		SendChatSoulGear(getType, soulGear);
 	}
 	#endregion
 
@@ -2919,41 +2919,181 @@ public partial class NetworkManager : MonoBehaviour
 
 	#region Chatting
 	/// <summary>
-	/// Chat runs on its own server (NetworkDefine.urlChatServer). No chat client is built in, so
-	/// chat stays unconnected: nothing is sent and the chat windows show it as not ready.
+	/// Chat runs on its own Socket.IO server (NetworkDefine.urlChatServer, set from
+	/// NetworkDefine.ChatServerAddressSetting); with no server set it stays unconnected and the chat
+	/// windows show it as not ready. Each packet class travels under the event named after it, and
+	/// the server answers a request under the same name with the ChatResult_ class of that name.
 	/// </summary>
+	private const string ChatEventLogin = "login";				// ChatPacket_Login -> ChatResult_Login
+	private const string ChatEventJoinRoom = "join_room";		// ChatPacket_JoinRoom -> ChatResult_JoinRoom
+	private const string ChatEventLeaveRoom = "leave_room";		// ChatPacket_LeaveRoom -> ChatResult_LeaveRoom
+	private const string ChatEventChat = "chat";				// ChatPacket_Chat, both ways
+	private const string ChatEventAlert = "alert";				// ChatPacket_Alert, from the server
+	private const string ChatEventError = "chat_error";			// ChatResult_Error, from the server
+
+	private const float chattingReconnectSeconds = 10f;
+
+	private BestHTTP.SocketIO.SocketManager chattingSocketManager = null;
 	private bool _isChattingConnected = false;
 	private Dictionary<ChatTabType, int> chattingChannels = new Dictionary<ChatTabType, int>();
 
+	/// <summary>
+	/// Rooms asked for and not yet answered; the server answers join_room in the order asked.
+	/// </summary>
+	private Queue<KeyValuePair<ChatTabType, int>> chattingJoinRequests = new Queue<KeyValuePair<ChatTabType, int>>();
+
 	public bool isReadyChatting()
 	{
-		return _isChattingConnected;
+		return _isChattingConnected && chattingSocketManager != null && chattingSocketManager.Socket.IsOpen;
 	}
 
+	/// <summary>
+	/// Connects to the chat server and logs in; the rooms are joined when the login is answered.
+	/// </summary>
 	public void ChattingConnect()
+	{
+		CancelInvoke("ChattingConnect");
+		ChattingClose();
+
+		if (NetworkDefine.SetChatServerAddress() == false)
+		{
+			Debug.Log("[NetworkManager] chat not connected: no chat server set (" + NetworkDefine.ChatServerAddressSetting + ")");
+			return;
+		}
+
+		Uri address;
+		if (Uri.TryCreate(NetworkDefine.urlChatServer, UriKind.Absolute, out address) == false)
+		{
+			Debug.LogError("[NetworkManager] chat server address is not valid: " + NetworkDefine.urlChatServer);
+			return;
+		}
+
+		chattingSocketManager = new BestHTTP.SocketIO.SocketManager(address);
+
+		BestHTTP.SocketIO.Socket socket = chattingSocketManager.Socket;
+		socket.On(BestHTTP.SocketIO.SocketManager.EventConnect, OnChattingConnect);
+		socket.On(BestHTTP.SocketIO.SocketManager.EventDisconnect, OnChattingDisconnect);
+		socket.On(BestHTTP.SocketIO.SocketManager.EventError, OnChattingDisconnect);
+		socket.On(ChatEventLogin, OnChattingLogin);
+		socket.On(ChatEventJoinRoom, OnChattingJoinRoom);
+		socket.On(ChatEventLeaveRoom, OnChattingLeaveRoom);
+		socket.On(ChatEventChat, OnChattingChat);
+		socket.On(ChatEventAlert, OnChattingAlert);
+		socket.On(ChatEventError, OnChattingError);
+
+		chattingSocketManager.Open();
+	}
+
+	/// <summary>
+	/// Leaves the chat server; nothing more arrives from it.
+	/// </summary>
+	private void ChattingClose()
 	{
 		_isChattingConnected = false;
 		chattingChannels.Clear();
-		Debug.Log("[NetworkManager] chat not connected: no chat client");
+		chattingJoinRequests.Clear();
+
+		if (chattingSocketManager == null)
+			return;
+
+		chattingSocketManager.Socket.Disconnect();
+		chattingSocketManager = null;
 	}
 
 	public void ChattingChannelJoin(int channel, ChatTabType tabType)
 	{
-		chattingChannels[tabType] = channel;
+		if (isReadyChatting() == false)
+			return;
+
+		ChatPacket_JoinRoom packet = new ChatPacket_JoinRoom();
+		packet.room_no = channel;
+		packet.lrd = lordIdx;
+
+		chattingJoinRequests.Enqueue(new KeyValuePair<ChatTabType, int>(tabType, channel));
+		chattingSocketManager.Socket.Emit(ChatEventJoinRoom, packet);
 	}
 
 	public void ChattingChannelLevae(ChatTabType tabType)
 	{
-		chattingChannels.Remove(tabType);
+		if (chattingChannels.Remove(tabType) == false || isReadyChatting() == false)
+			return;
+
+		chattingSocketManager.Socket.Emit(ChatEventLeaveRoom, new ChatPacket_LeaveRoom());
 	}
 
-	private bool SendChat(ChatType chatType, string content)
+	#region Chatting Send
+	/// <summary>
+	/// Sends one chat line: the ChatPacket_ChatInfo (type, tab, link data) travels as the chat_msg of
+	/// a ChatPacket_Chat. False when chat is not connected.
+	/// </summary>
+	private bool SendChat(ChatPacket_ChatInfo info)
 	{
 		if (isReadyChatting() == false)
 			return false;
 
-		Debug.Log(string.Format("[NetworkManager] chat {0}: {1}", chatType, content));
+		info.guild_idx = GuildSystemManager.instance.guildID;
+
+		ChatPacket_Chat chat = new ChatPacket_Chat();
+		chat.from_who = GetChattingNickName();
+		chat.chat_msg = UtilFunc.JsonSerialize(info);
+		chat.chat_time = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+
+		ChattingManager.instance.EnqueueMessage(chat);
+		chattingSocketManager.Socket.Emit(ChatEventChat, chat);
 		return true;
+	}
+
+	/// <summary>
+	/// A chat line about this lord: the lord's id is its link, ChatPacket_Lord its data.
+	/// </summary>
+	private bool SendChatAsLord(ChatType chatType, ChatTabType tabType, string content)
+	{
+		ChatPacket_Lord lord = new ChatPacket_Lord();
+		lord.lord_nick = GetChattingNickName();
+		lord.lord_level = LordUserManager.instance.lordData != null ? LordUserManager.instance.lordData.lordLevel : -1;
+
+		ChatPacket_ChatInfo info = new ChatPacket_ChatInfo();
+		info.type = chatType;
+		info.tab_type = tabType;
+		info.instanceId = GetChattingLordID();
+		info.json_data = UtilFunc.JsonSerialize(lord);
+		info.chat_msg = content;
+		return SendChat(info);
+	}
+
+	private string GetChattingNickName()
+	{
+		LordUser lordUser = LordUserManager.instance.lordUser;
+		return (lordUser != null && lordUser.nickName != null) ? lordUser.nickName : string.Empty;
+	}
+
+	private long GetChattingLordID()
+	{
+		return LordUserManager.instance.lordData != null ? LordUserManager.instance.lordData.lordID : lordIdx;
+	}
+
+	/// <summary>
+	/// The key that tells apart links to the same item.
+	/// </summary>
+	private static string NewChattingLinkKey()
+	{
+		return Guid.NewGuid().ToString("N").Substring(0, 8);
+	}
+
+	/// <summary>
+	/// An item's data goes with its link when it serialises; without it the link opens nothing.
+	/// </summary>
+	private static string SerializeChattingData(object data)
+	{
+		try
+		{
+			return UtilFunc.JsonSerialize(data);
+		}
+		catch (Exception e)
+		{
+			Debug.LogWarning("[NetworkManager] chat link data not sent: " + e.Message);
+			return string.Empty;
+		}
 	}
 
 	public void ChattingSendText(string text, ChatTabType tabType)
@@ -2961,40 +3101,390 @@ public partial class NetworkManager : MonoBehaviour
 		if (string.IsNullOrEmpty(text))
 			return;
 
-		SendChat(ChatType.Message, text);
+		if (SendChatAsLord(ChatType.Normal, tabType, text) == false)
+			ChattingManager.instance.ResponseError(ChattingErrorType.ChattingFail);
 	}
 
 	public void ChattingSendEquipment(InventoryEquipmentData equipment, EquipGoodsGetType getType, int shopDataID)
 	{
-		if (equipment == null)
+		if (equipment == null || isReadyChatting() == false)
 			return;
 
-		SendChat(ChatType.Equipment, string.Format("{0}:{1}:{2}:{3}", (int)getType, equipment.instanceId, equipment.dataId, shopDataID));
+		ChatPacket_Equipment packet = new ChatPacket_Equipment();
+		packet.equipData = equipment;
+		packet.getType = getType;
+		packet.shopDataID = shopDataID;
+		packet.instanceID = equipment.instanceId;
+
+		ChatPacket_ChatInfo info = new ChatPacket_ChatInfo();
+		info.type = ChatType.Equipment;
+		info.tab_type = ChatTabType.Common;
+		info.instanceId = GetChattingLordID();
+		info.random = NewChattingLinkKey();
+		info.chat_msg = equipment.name;
+		info.json_data = SerializeChattingData(packet);
+		SendChat(info);
+	}
+
+	private void SendChatSoulGear(SoulGearGoodsGetType getType, InventorySoulGearData soulGear)
+	{
+		ChatPacket_SoulGear packet = new ChatPacket_SoulGear();
+		packet.soulGearData = soulGear;
+		packet.getType = getType;
+		packet.instanceID = soulGear.instanceId;
+		packet.dataID = soulGear.dataId;
+
+		ChatPacket_ChatInfo info = new ChatPacket_ChatInfo();
+		info.type = ChatType.SoulGear;
+		info.tab_type = ChatTabType.Common;
+		info.instanceId = GetChattingLordID();
+		info.random = NewChattingLinkKey();
+		info.chat_msg = soulGear.name;
+		info.json_data = SerializeChattingData(packet);
+		SendChat(info);
 	}
 
 	public void ChattingSendRebirth(int heroDataID)
 	{
-		SendChat(ChatType.Rebirth, heroDataID.ToString());
+		SendChatAsLord(ChatType.Rebirth, ChatTabType.Common, heroDataID.ToString());
 	}
 
 	public void ChattingSendDungeonClear(DungeonType dungeonType)
 	{
-		SendChat(ChatType.DungeonClear, ((int)dungeonType).ToString());
+		SendChatAsLord(ChatType.DungeonClear, ChatTabType.Common, ((int)dungeonType).ToString());
 	}
 
 	public void ChattingSendCreatureLevelUP(int creatureID)
 	{
-		SendChat(ChatType.CreatureLevelUP, creatureID.ToString());
+		SendChatAsLord(ChatType.CreatureLevelUP, ChatTabType.Common, creatureID.ToString());
 	}
 
+	/// <summary>
+	/// Only the lord level of one hundred and above is announced (the message names level 100).
+	/// </summary>
 	public void ChattingSendLordLevelup(int lordLevel)
 	{
-		SendChat(ChatType.LordLevelUP, lordLevel.ToString());
+		if (lordLevel < 100)
+			return;
+
+		SendChatAsLord(ChatType.LordLevelUP, ChatTabType.Common, lordLevel.ToString());
 	}
 
 	public void ChattingSendGuildEvent(GuildEvent guildEvent, string targetName)
 	{
-		SendChat(ChatType.GuildEvent, string.Format("{0}:{1}", (int)guildEvent, targetName));
+		ChatPacket_ChatInfo info = new ChatPacket_ChatInfo();
+		info.type = ChatType.GuildEvent;
+		info.tab_type = ChatTabType.Guild;
+		info.instanceId = GetChattingLordID();
+		info.guild_event = guildEvent;
+		info.chat_msg = targetName ?? string.Empty;
+		SendChat(info);
 	}
+	#endregion
+
+	#region Chatting Receive
+	/// <summary>
+	/// The first argument of a received event as the given packet class (null when there is none).
+	/// </summary>
+	private static T ReadChatPacket<T>(object[] args) where T : class
+	{
+		if (args == null || args.Length == 0 || args[0] == null)
+			return null;
+
+		try
+		{
+			string json = args[0] as string;
+			return UtilFunc.JsonDeserialize<T>(json ?? UtilFunc.JsonSerialize(args[0]));
+		}
+		catch (Exception e)
+		{
+			Debug.LogWarning(string.Format("[NetworkManager] chat packet {0} not read: {1}", typeof(T).Name, e.Message));
+			return null;
+		}
+	}
+
+	private void OnChattingConnect(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args)
+	{
+		ChatPacket_Login login = new ChatPacket_Login();
+		login.access_code = accessCode ?? string.Empty;
+		login.lord_idx = lordIdx;
+		socket.Emit(ChatEventLogin, login);
+	}
+
+	/// <summary>
+	/// A lost connection (or one never made) is tried again after a while.
+	/// </summary>
+	private void OnChattingDisconnect(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args)
+	{
+		Debug.Log("[NetworkManager] chat disconnected" + (args != null && args.Length > 0 ? ": " + args[0] : string.Empty));
+
+		ChattingClose();
+		ChattingManager.instance.ResponseError(ChattingErrorType.ServerConnectFail);
+		Invoke("ChattingConnect", chattingReconnectSeconds);
+	}
+
+	private void OnChattingLogin(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args)
+	{
+		ChatResult_Login result = ReadChatPacket<ChatResult_Login>(args);
+		if (result == null || result.ERROR != 0)
+		{
+			Debug.LogWarning("[NetworkManager] chat login failed: " + (result != null ? result.ERROR + " " + result.ERROR_MSG : "no reply"));
+			ChattingClose();
+			ChattingManager.instance.ResponseError(ChattingErrorType.ServerConnectFail);
+			return;
+		}
+
+		_isChattingConnected = true;
+
+		ChattingChannelJoin(GameConfig.instance.chattingChannel, ChatTabType.Common);
+
+		long guildID = GuildSystemManager.instance.guildID;
+		if (Global.IsValidValue(guildID))
+			ChattingChannelJoin((int)guildID, ChatTabType.Guild);
+	}
+
+	private void OnChattingJoinRoom(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args)
+	{
+		if (chattingJoinRequests.Count == 0)
+			return;
+
+		KeyValuePair<ChatTabType, int> request = chattingJoinRequests.Dequeue();
+		ChatResult_JoinRoom result = ReadChatPacket<ChatResult_JoinRoom>(args);
+		if (result == null || result.ERROR != 0)
+		{
+			ChattingManager.instance.ResponseError(ChattingErrorType.ChannelJoinFail);
+			return;
+		}
+
+		chattingChannels[request.Key] = request.Value;
+
+		if (request.Key == ChatTabType.Common && request.Value >= 0)
+			GameConfig.instance.chattingChannel = request.Value;
+
+		EventGenerator.instance.UpdateChattingChanelChange(request.Key);
+
+		if (request.Key == ChatTabType.Guild)
+			EventGenerator.instance.UpdateChattingJoinWhenGuildJoin();
+	}
+
+	private void OnChattingLeaveRoom(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args)
+	{
+		ChatResult_LeaveRoom result = ReadChatPacket<ChatResult_LeaveRoom>(args);
+		if (result != null && result.ERROR != 0)
+			Debug.LogWarning("[NetworkManager] chat leave room failed: " + result.ERROR + " " + result.ERROR_MSG);
+	}
+
+	/// <summary>
+	/// A chat line of the rooms joined, this lord's own lines among them. A chat_msg that is not a
+	/// ChatPacket_ChatInfo is a plain line of the common tab.
+	/// </summary>
+	private void OnChattingChat(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args)
+	{
+		ChatPacket_Chat chat = ReadChatPacket<ChatPacket_Chat>(args);
+		if (chat == null)
+			return;
+
+		if (chat.from_who == null)
+			chat.from_who = string.Empty;
+
+		if (LordUserManager.instance.lordUser != null)
+			ChattingManager.instance.DequeueMessage(chat);
+
+		ChatPacket_ChatInfo info = null;
+		try
+		{
+			info = UtilFunc.JsonDeserialize<ChatPacket_ChatInfo>(chat.chat_msg);
+		}
+		catch (Exception)
+		{
+			info = null;
+		}
+
+		if (info == null)
+		{
+			info = new ChatPacket_ChatInfo();
+			info.type = ChatType.Normal;
+			info.tab_type = ChatTabType.Common;
+			info.chat_msg = chat.chat_msg;
+		}
+
+		info.isGM = chat.user_permission > 0;
+
+		if (info.type == ChatType.Normal && ChattingManager.instance.IsContainBlockUser(info.instanceId))
+			return;
+
+		long chatIdx;
+		if (long.TryParse(chat.chat_idx, out chatIdx) && chatIdx > ChattingManager.instance.last_chat_read_idx)
+			ChattingManager.instance.last_chat_read_idx = chatIdx;
+
+		DateTime time;
+		DateTime? chatTime = null;
+		if (DateTime.TryParse(chat.chat_time, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal, out time))
+			chatTime = time;
+
+		ChattingManager.instance.UpdateChattingText(GetChattingLine(chat.from_who, info), info, info.tab_type, chatTime);
+	}
+
+	private void OnChattingAlert(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args)
+	{
+		ChatPacket_Alert alert = ReadChatPacket<ChatPacket_Alert>(args);
+		if (alert == null || string.IsNullOrEmpty(alert.message))
+			return;
+
+		if (alert.lord_idx > 0 && alert.lord_idx != lordIdx)
+			return;
+
+		if (alert.cmd == (int)ChattingAlertCMD.System || alert.cmd == (int)ChattingAlertCMD.Notice)
+			ChattingManager.instance.UpdateChattingText(alert.message, null, ChatTabType.Common);
+	}
+
+	private void OnChattingError(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args)
+	{
+		ChatResult_Error result = ReadChatPacket<ChatResult_Error>(args);
+		Debug.LogWarning("[NetworkManager] chat error: " + (result != null ? result.ERROR + " " + result.ERROR_MSG : string.Empty));
+		ChattingManager.instance.ResponseError(ChattingErrorType.ChattingFail);
+	}
+	#endregion
+
+	#region Chatting Text
+	/// <summary>
+	/// The text of a received line: a plain line is "name : message" with the name linked to the
+	/// sender; the announcements fill their message of the tab (%s/%d in order), their item linked.
+	/// </summary>
+	private string GetChattingLine(string nickName, ChatPacket_ChatInfo info)
+	{
+		string lordLink = GetChattingLink(ChatType.Message, info.instanceId, string.Empty, nickName);
+		bool isGuild = info.tab_type == ChatTabType.Guild;
+
+		switch (info.type)
+		{
+		case ChatType.Normal:
+			return string.Format("{0}{1} : {2}", info.isGM ? "[GM] " : string.Empty, lordLink, info.chat_msg);
+
+		case ChatType.Equipment:
+		{
+			ChatPacket_Equipment equipment = UtilFunc.JsonDeserialize<ChatPacket_Equipment>(info.json_data) ?? new ChatPacket_Equipment();
+			string itemLink = GetChattingLink(ChatType.Equipment, equipment.instanceID, info.random, info.chat_msg);
+			switch (equipment.getType)
+			{
+			case EquipGoodsGetType.Gacha:
+				return FillChattingMessage(isGuild ? ClientMessage.ChatGuildGetEquipInGacha : ClientMessage.ChatGetEquipInGacha, nickName, itemLink);
+			case EquipGoodsGetType.GachaCash:
+				return FillChattingMessage(isGuild ? ClientMessage.ChatGuildGetEquipInGachaCash : ClientMessage.ChatGetEquipInGachaCash, nickName, itemLink);
+			case EquipGoodsGetType.Transcend:
+				return FillChattingMessage(ClientMessage.ChatGetEquipmentInTranscend, nickName, itemLink);
+			default:
+				return FillChattingMessage(isGuild ? ClientMessage.ChatGuildGetEquipInDrop : ClientMessage.ChatGetEquipInDrop, nickName, string.Empty, itemLink);
+			}
+		}
+
+		case ChatType.SoulGear:
+		{
+			ChatPacket_SoulGear soulGear = UtilFunc.JsonDeserialize<ChatPacket_SoulGear>(info.json_data) ?? new ChatPacket_SoulGear();
+			ClientMessage message = ClientMessage.ChatSoulGearGetCommon;
+			if (soulGear.getType == SoulGearGoodsGetType.Package)
+				message = ClientMessage.ChatSoulGearGetSummonItemCommon;
+			else if (soulGear.getType == SoulGearGoodsGetType.GradeUpSoulGear)
+				message = ClientMessage.ChatSoulGearGetGradeCommon;
+			// each Guild message is its Common message plus one
+			if (isGuild)
+				message = message + 1;
+			return FillChattingMessage(message, nickName, info.chat_msg);
+		}
+
+		case ChatType.Rebirth:
+			return FillChattingMessage(isGuild ? ClientMessage.ChatGuildRebith : ClientMessage.ChatRebith, lordLink, GetChattingCreatureName(info.chat_msg));
+
+		case ChatType.DungeonClear:
+			return FillChattingMessage(isGuild ? ClientMessage.ChatGuildClearInfinityDungeon : ClientMessage.ChatClearInfinityDungeon, lordLink, GetChattingDungeonName(info.chat_msg));
+
+		case ChatType.CreatureLevelUP:
+			return FillChattingMessage(isGuild ? ClientMessage.ChatGuildCretureLevelup : ClientMessage.ChatCretureLevelup, lordLink, GetChattingCreatureName(info.chat_msg), GameRule.GetMaxLevelAsRebirth(4).ToString());
+
+		case ChatType.LordLevelUP:
+			return FillChattingMessage(isGuild ? ClientMessage.ChatGuildLordLevelOverHundred : ClientMessage.ChatLordLevelOverHundred, lordLink);
+
+		case ChatType.GuildEvent:
+			switch (info.guild_event)
+			{
+			case GuildEvent.Create:
+				return FillChattingMessage(ClientMessage.ChatGuildBuilt, nickName, info.chat_msg);
+			case GuildEvent.GuildJoinning:
+				return FillChattingMessage(ClientMessage.ChatGuildJoining, nickName, info.chat_msg);
+			case GuildEvent.GuildJoined:
+				return FillChattingMessage(ClientMessage.ChatGuildJoined, info.chat_msg);
+			case GuildEvent.GuildMasterAccept:
+				return FillChattingMessage(ClientMessage.ChatGuildJoinedByMaster, info.chat_msg, string.Empty);
+			case GuildEvent.GuildOut:
+				return FillChattingMessage(ClientMessage.ChatGuildOutted, nickName, info.chat_msg);
+			case GuildEvent.GuildMasterTakeover:
+				return FillChattingMessage(ClientMessage.ChatGuildTakeover, string.Empty, info.chat_msg);
+			case GuildEvent.GuildMemberEliminating:
+				return FillChattingMessage(ClientMessage.ChatGuildEliminating, string.Empty, info.chat_msg);
+			default:
+				return info.chat_msg;
+			}
+
+		default:
+			return info.chat_msg;
+		}
+	}
+
+	/// <summary>
+	/// An NGUI link that ChattingLinkManager reads back: "type,hex id[,key]".
+	/// </summary>
+	private static string GetChattingLink(ChatType chatType, long instanceID, string random, string text)
+	{
+		string link = string.Format("{0},{1:X}", chatType, (uint)instanceID);
+		if (string.IsNullOrEmpty(random) == false)
+			link += "," + random;
+
+		return string.Format("[url={0}]{1}[/url]", link, text);
+	}
+
+	/// <summary>
+	/// Fills the %s/%d of a message in order; a message without text shows the values.
+	/// </summary>
+	private static string FillChattingMessage(ClientMessage message, params string[] values)
+	{
+		string format = StringTableManager.GetString(message);
+		if (string.IsNullOrEmpty(format))
+			return string.Join(" ", values);
+
+		System.Text.StringBuilder builder = new System.Text.StringBuilder();
+		int next = 0;
+		for (int i = 0; i < format.Length; ++i)
+		{
+			if (format[i] == '%' && i + 1 < format.Length && (format[i + 1] == 's' || format[i + 1] == 'd'))
+			{
+				builder.Append(next < values.Length ? values[next] : string.Empty);
+				++next;
+				++i;
+				continue;
+			}
+			builder.Append(format[i]);
+		}
+		return builder.ToString();
+	}
+
+	private static string GetChattingCreatureName(string dataID)
+	{
+		int id;
+		if (int.TryParse(dataID, out id) == false)
+			return dataID;
+
+		CreatureData data = CreatureDataManager.GetData(id);
+		return (data != null && string.IsNullOrEmpty(data.name) == false) ? data.name : dataID;
+	}
+
+	private static string GetChattingDungeonName(string dungeonType)
+	{
+		int type;
+		if (int.TryParse(dungeonType, out type) == false)
+			return dungeonType;
+
+		return ((DungeonType)type).ToString();
+	}
+	#endregion
 	#endregion
 }

@@ -150,15 +150,21 @@ public class ResourceManager : MonoBehaviour
 	/// <summary>
 	/// Loads an asset. A table (a ScriptableObject with a serialized row array) is created and
 	/// filled from data/datatable/NAME.csv, one row per CSV record through the row class's own
-	/// ReadData; without the file the table stays empty. Any other asset goes through
-	/// Resources.Load.
+	/// ReadData; without the file there is no table (null), so that callers fall back to another
+	/// language's table. Any other asset goes through Resources.Load.
 	/// </summary>
 	public static T LoadResourceFromAssetBundle<T>(string path, string name, bool isCache = true, bool isUnload = true) where T : UnityEngine.Object
 	{
 		if (typeof(ScriptableObject).IsAssignableFrom(typeof(T)))
 		{
+			string text = ReadTableText(name);
+			if (text == null)
+			{
+				return null;
+			}
+
 			ScriptableObject table = ScriptableObject.CreateInstance(typeof(T));
-			FillTable(table, name);
+			FillTable(table, text);
 			return table as T;
 		}
 
@@ -173,7 +179,7 @@ public class ResourceManager : MonoBehaviour
 	/// <summary>
 	/// Fills the first serialized array field whose element class has ReadData(CsvReader).
 	/// </summary>
-	private static void FillTable(ScriptableObject table, string name)
+	private static void FillTable(ScriptableObject table, string text)
 	{
 		FieldInfo rowField = null;
 		MethodInfo readData = null;
@@ -203,31 +209,27 @@ public class ResourceManager : MonoBehaviour
 
 		Type rowType = rowField.FieldType.GetElementType();
 		List<object> rows = new List<object>();
-		string text = ReadTableText(name);
-		if (text != null)
+		using (StringReader stringReader = new StringReader(text))
 		{
-			using (StringReader stringReader = new StringReader(text))
+			CsvHelper.CsvReader reader = new CsvHelper.CsvReader(stringReader);
+			while (reader.Read())
 			{
-				CsvHelper.CsvReader reader = new CsvHelper.CsvReader(stringReader);
-				while (reader.Read())
+				if (reader.IsRecordEmpty())
 				{
-					if (reader.IsRecordEmpty())
-					{
-						continue;
-					}
-
-					object row = Activator.CreateInstance(rowType);
-					try
-					{
-						readData.Invoke(row, new object[] { reader });
-					}
-					catch (TargetInvocationException)
-					{
-						// A header line or a line whose columns do not parse as the row's fields.
-						continue;
-					}
-					rows.Add(row);
+					continue;
 				}
+
+				object row = Activator.CreateInstance(rowType);
+				try
+				{
+					readData.Invoke(row, new object[] { reader });
+				}
+				catch (TargetInvocationException)
+				{
+					// A header line or a line whose columns do not parse as the row's fields.
+					continue;
+				}
+				rows.Add(row);
 			}
 		}
 

@@ -10,6 +10,9 @@ using UnityEngine;
 public static class Program
 {
 	const float FrameSeconds = 1f / 30f;
+	// How long the game may be quiet before the start calls it stuck: longer than the game's own waits
+	// (the patch step waits 15 seconds for server information before it goes on with the default).
+	const int QuietSeconds = 20;
 
 	// Scenes in build order, each with the scripts of its start objects.
 	static readonly string[] sceneNames = { "LogoScene", "CyletixGTLogoScene", "TitleScene", "GameScene" };
@@ -17,7 +20,7 @@ public static class Program
 	{
 		new string[] { "CyletixLogoSceneManager" },
 		new string[] { "CyletixGTLogoSceneManager" },
-		new string[] { "TitleSceneManager" },
+		new string[] { "TitleSceneManager", "PacketLockManager" },
 		new string[] { "GameRule", "GUIManager", "GameApp" },
 	};
 
@@ -66,8 +69,8 @@ public static class Program
 				Thread.Sleep(ahead);
 			EngineLoop.Tick(FrameSeconds);
 			frame++;
-			if (frame - lastActivityFrame > 30 * 10)
-				stopReason = "nothing has happened for 10 seconds";
+			if (frame - lastActivityFrame > QuietSeconds * 30)
+				stopReason = "nothing has happened for " + QuietSeconds + " seconds";
 		}
 		if (stopReason == null)
 			stopReason = "the frame limit (" + maxFrames + ") was reached";
@@ -110,6 +113,12 @@ public static class Program
 			lastProblem = message;
 			if (message.Contains("SocketException") || message.Contains("Connection refused") || message.Contains("No such host"))
 				stopReason = "no game server answers";
+		}
+		else if (type == LogType.Warning && message.Contains("no server address is set"))
+		{
+			// The game's requests fail as a lost network when no server is set; nothing goes on from there.
+			lastProblem = message;
+			stopReason = "no game server is set";
 		}
 	}
 }
