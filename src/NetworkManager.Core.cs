@@ -2929,7 +2929,7 @@ public partial class NetworkManager : MonoBehaviour
 	private const string ChatEventLeaveRoom = "leave_room";		// ChatPacket_LeaveRoom -> ChatResult_LeaveRoom
 	private const string ChatEventChat = "chat";				// ChatPacket_Chat, both ways
 	private const string ChatEventAlert = "alert";				// ChatPacket_Alert, from the server
-	private const string ChatEventError = "chat_error";			// ChatResult_Error, from the server
+	private const string ChatEventError = "chat_error";			// ChatResult_Error, from the server ("error" is the connection's own)
 
 	private const float chattingReconnectSeconds = 10f;
 
@@ -3219,8 +3219,8 @@ public partial class NetworkManager : MonoBehaviour
 		Debug.Log("[NetworkManager] chat disconnected" + (args != null && args.Length > 0 ? ": " + args[0] : string.Empty));
 
 		ChattingClose();
-		ChattingManager.instance.ResponseError(ChattingErrorType.ServerConnectFail);
 		Invoke("ChattingConnect", chattingReconnectSeconds);
+		ChattingManager.instance.ResponseError(ChattingErrorType.ServerConnectFail);
 	}
 
 	private void OnChattingLogin(BestHTTP.SocketIO.Socket socket, BestHTTP.SocketIO.Packet packet, params object[] args)

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -23,6 +24,7 @@ public class ChatTests
 	public void ChatTextSentThroughTheChatServerArrivesInTheChatLog()
 	{
 		EngineLoop.Reset();
+		JoinChatLogToEventGenerator();
 		ChattingManager.instance.Init();
 
 		using (EchoChatServer server = new EchoChatServer())
@@ -66,10 +68,57 @@ public class ChatTests
 		EngineLoop.Reset();
 	}
 
+	[Fact]
+	public void ChatWithoutItsServerStaysUnconnected()
+	{
+		EngineLoop.Reset();
+
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+
+		Environment.SetEnvironmentVariable(NetworkDefine.ChatServerAddressSetting, "http://127.0.0.1:" + port);
+		try
+		{
+			NetworkManager.instance.ChattingConnect();
+			RunFramesUntil(() => false, TimeSpan.FromSeconds(1));
+			Assert.False(NetworkManager.instance.isReadyChatting());
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable(NetworkDefine.ChatServerAddressSetting, null);
+			NetworkManager.instance.ChattingConnect();
+			EngineLoop.Reset();
+		}
+	}
+
+	/// <summary>
+	/// ChattingManager (a plain singleton) takes its lines from the EventGenerator it met when it was
+	/// made; EngineLoop.Reset destroys that one between tests, so the log is joined to the current
+	/// one unless it already is (the game itself has one EventGenerator for its whole run).
+	/// </summary>
+	static void JoinChatLogToEventGenerator()
+	{
+		EventGenerator generator = EventGenerator.instance;
+		FieldInfo field = typeof(EventGenerator).GetField("OnChattingAdd", BindingFlags.Instance | BindingFlags.NonPublic);
+		Delegate current = (Delegate)field.GetValue(generator);
+		if (current != null && Array.Exists(current.GetInvocationList(), d => d.Target == ChattingManager.instance))
+			return;
+
+		MethodInfo handler = typeof(ChattingManager).GetMethod("OnChattingEvent", BindingFlags.Instance | BindingFlags.NonPublic);
+		generator.OnChattingAdd += (EventGenerator.DelegateChattingAdd)Delegate.CreateDelegate(typeof(EventGenerator.DelegateChattingAdd), ChattingManager.instance, handler);
+	}
+
 	static bool RunFramesUntil(Func<bool> done)
 	{
+		return RunFramesUntil(done, Limit);
+	}
+
+	static bool RunFramesUntil(Func<bool> done, TimeSpan limit)
+	{
 		Stopwatch watch = Stopwatch.StartNew();
-		while (watch.Elapsed < Limit)
+		while (watch.Elapsed < limit)
 		{
 			EngineLoop.Tick(0.02f);
 			if (done())
