@@ -32,4 +32,52 @@ public class CreatureRebirthResult
 		beforeStat.Clear();
 		afterStat.Clear();
 	}
+
+	/// <summary>
+	/// Records the creature's stats before the rebirth; called before the server's values are
+	/// applied to it.
+	/// </summary>
+	public void SetBeforeCreature(InventoryCreatureData creature)
+	{
+		Clear();
+		baseCreature = creature;
+		if (creature == null)
+			return;
+
+		beforeHP = StatContainer.CalculateMaxHp(creature);
+		beforeMP = StatContainer.CalculateMaxMp(creature);
+		beforeAP = StatContainer.CalculateAP(creature);
+		beforeDR = StatContainer.CalculateDR(creature);
+		beforeCombat = GameRule.GetCombatPower(creature);
+		FillStats(beforeStat, beforeHP, beforeMP, beforeAP, beforeDR);
+	}
+
+	/// <summary>
+	/// Records the creature's stats after the rebirth.
+	/// </summary>
+	public void SetAfterCreature(InventoryCreatureData creature)
+	{
+		baseCreature = creature;
+		if (creature == null)
+			return;
+
+		afterHP = StatContainer.CalculateMaxHp(creature);
+		afterMP = StatContainer.CalculateMaxMp(creature);
+		afterAP = StatContainer.CalculateAP(creature);
+		afterDR = StatContainer.CalculateDR(creature);
+		afterCombat = GameRule.GetCombatPower(creature);
+		FillStats(afterStat, afterHP, afterMP, afterAP, afterDR);
+	}
+
+	/// <summary>
+	/// In HeroStatType order: HP, MP, AP, DR.
+	/// </summary>
+	private static void FillStats(List<float> stats, float hp, float mp, float ap, float dr)
+	{
+		stats.Clear();
+		stats.Add(hp);
+		stats.Add(mp);
+		stats.Add(ap);
+		stats.Add(dr);
+	}
 }

@@ -127,6 +127,12 @@ public class EventGenerator : MonoBehaviour
 	public delegate void DelegatePotentialRestore(PotentialRestoreResultType resultType);
 	public event DelegatePotentialRestore OnPotentialRestore;
 
+	public void UpdatePotentialRestore(PotentialRestoreResultType resultType)
+	{
+		if (OnPotentialRestore != null)
+			OnPotentialRestore(resultType);
+	}
+
 	public delegate void DelegateScoreTable(ScoreTableType tableType, int value);
 	public event DelegateScoreTable OnScoreTable;
 
@@ -225,8 +231,20 @@ public class EventGenerator : MonoBehaviour
 	public delegate void DelegateLaboratoryOpenComplete();
 	public event DelegateLaboratoryOpenComplete OnLaboratoryOpenComplete;
 
+	public void UpdateLaboratoryOpenComplete()
+	{
+		if (OnLaboratoryOpenComplete != null)
+			OnLaboratoryOpenComplete();
+	}
+
 	public delegate void DelegateUpdateDailyData();
 	public event DelegateUpdateDailyData OnUpdateDailyData;
+
+	public void UpdateDailyData()
+	{
+		if (OnUpdateDailyData != null)
+			OnUpdateDailyData();
+	}
 
 	public delegate void DelegatePostAttendanceEvent();
 	public event DelegatePostAttendanceEvent OnPostAttendanceEvent;
@@ -239,6 +257,12 @@ public class EventGenerator : MonoBehaviour
 
 	public delegate void DelegateUpdateNewUserAttendanceButton();
 	public event DelegateUpdateNewUserAttendanceButton OnUpdateNewUserAttendanceButtonEvent;
+
+	public void UpdateNewUserAttendanceButton()
+	{
+		if (OnUpdateNewUserAttendanceButtonEvent != null)
+			OnUpdateNewUserAttendanceButtonEvent();
+	}
 
 	#endregion
 
@@ -292,6 +316,12 @@ public class EventGenerator : MonoBehaviour
 	public delegate void DelegateItemInventory(ItemInventoryEventType invenEvent, int dataID, InventoryItemData invenItem);
 	public event DelegateItemInventory OnItemInventory;
 
+	public void UpdateItemInventory(ItemInventoryEventType invenEvent, int dataID, InventoryItemData invenItem)
+	{
+		if (OnItemInventory != null)
+			OnItemInventory(invenEvent, dataID, invenItem);
+	}
+
 	public delegate void DelegateCangeEventCoin(CoinEventStateType stateType);
 	public event DelegateCangeEventCoin OnChangeEventCoin;
 
@@ -325,6 +355,12 @@ public class EventGenerator : MonoBehaviour
 
 	public delegate void DelegateRebirthMaxAlram(int heroDataID);
 	public event DelegateRebirthMaxAlram OnRebirthMaxAlram;
+
+	public void UpdateRebirthMaxAlram(int heroDataID)
+	{
+		if (OnRebirthMaxAlram != null)
+			OnRebirthMaxAlram(heroDataID);
+	}
 
 	public delegate void DelegateMonsterInventory(MonsterInventoryEventType invenEvent);
 	public event DelegateMonsterInventory OnMonsterInventory;
@@ -507,8 +543,20 @@ public class EventGenerator : MonoBehaviour
 	public delegate void DelegateDungeonClear(int dungeonID, bool isFirstClear);
 	public event DelegateDungeonClear OnDungeonClear;
 
+	public void UpdateDungeonClear(int dungeonID, bool isFirstClear)
+	{
+		if (OnDungeonClear != null)
+			OnDungeonClear(dungeonID, isFirstClear);
+	}
+
 	public delegate void DelegateDungeonClearAlram(DungeonType type);
 	public event DelegateDungeonClearAlram OnDungeonClearAlram;
+
+	public void UpdateDungeonClearAlram(DungeonType type)
+	{
+		if (OnDungeonClearAlram != null)
+			OnDungeonClearAlram(type);
+	}
 
 	public delegate void DelegateDungeonResultReward(DungeonResultRewardType type);
 	public event DelegateDungeonResultReward OnDungeonResultReward;
@@ -548,6 +596,12 @@ public class EventGenerator : MonoBehaviour
 
 	public delegate void DelegateNormalStartGameCompleted();
 	public event DelegateNormalStartGameCompleted OnNormalStartGameCompletedEvent;
+
+	public void UpdateNormalStartGameCompleted()
+	{
+		if (OnNormalStartGameCompletedEvent != null)
+			OnNormalStartGameCompletedEvent();
+	}
 
 	public delegate void DelegateDungeonBoardNetwork(BoardNetworkEventType eventType, ErrorCodes errorCode);
 	public event DelegateDungeonBoardNetwork OnDungeonBoardNetworkEvent;

@@ -98,6 +98,11 @@ public class InfinityDungeonScheduleManager : ScriptableObject
 	}
 
 	#region Save Data Cache
+	public void SetScheduleData(InfinityDungeonSchedule[] data)
+	{
+		this._data = data;
+	}
+
 	public void SaveDataCache()
 	{
 		string dataString = UtilFunc.JsonSerialize(this._data);

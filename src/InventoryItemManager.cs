@@ -57,6 +57,7 @@ public class InventoryItemManager
 			item = GetItem(itemID);
 		}
 
+		ItemInventoryEventType invenEvent = ItemInventoryEventType.UpdateItem;
 		if (info.item_count <= 0)
 		{
 			if (item != null)
@@ -64,6 +65,7 @@ public class InventoryItemManager
 				_items.Remove(item);
 			}
 			item = null;
+			invenEvent = ItemInventoryEventType.RemoveItem;
 		}
 		else if (item != null)
 		{
@@ -73,11 +75,13 @@ public class InventoryItemManager
 		{
 			item = new InventoryItemData(info);
 			_items.Add(item);
+			invenEvent = ItemInventoryEventType.AddItem;
 		}
 
 		if (EventGenerator.instance != null)
 		{
 			EventGenerator.instance.UpdateItem(itemID);
+			EventGenerator.instance.UpdateItemInventory(invenEvent, itemID, item);
 		}
 		return item;
 	}

@@ -112,12 +112,29 @@ public class LaboratoryGUI : WindowGUI
 	public override bool OpenWindow()
 	{
 		_isOpen = true;
-		return base.OpenWindow();
+		bool isSucc = base.OpenWindow();
+
+		// The laboratory shows its top bar with the lord info, as the shop does.
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.LaborartoryTopMenu);
+		LaboratoryTopInfoGUI topInfoGUI = GUIManager.instance.GetWindow(WindowType.LaborartoryTopMenu) as LaboratoryTopInfoGUI;
+		if (topInfoGUI != null)
+		{
+			topInfoGUI.OpenWindowInLaboratory(MenuType.Laboratory);
+		}
+
+		EventGenerator.instance.UpdateLaboratoryOpenComplete();
+		return isSucc;
 	}
 
 	public override bool CloseWindow()
 	{
 		_isOpen = false;
+
+		// The top bar opened with the laboratory closes with it.
+		if (GUIManager.instance != null)
+		{
+			GUIManager.instance.CloseWindow(WindowType.LaborartoryTopMenu);
+		}
 		return base.CloseWindow();
 	}
 

@@ -1101,6 +1101,8 @@ public partial class NetworkManager : MonoBehaviour
 		}
 
 		ApplyLordInfo(result.lord_info);
+		if (result.potential_info != null)
+			SetCreatureUpgradeResult(packet.origin_idx, -1, new List<PotentialInfo>() { result.potential_info });
 		ApplyPotential(packet.origin_idx, result.potential_info, CreatureInventoryEventType.PotentialUpgrade);
 		NotifyAchievements(result.daily_achieve, result.daily_achieve_code, result.permanent_achieve_arr);
 	}
@@ -1121,6 +1123,7 @@ public partial class NetworkManager : MonoBehaviour
 
 		// Ten results wait for the player's choice; the creature keeps its potential until then.
 		potentialMultiInfo = result.potential_info;
+		SetCreatureUpgradeResult(packet.origin_idx, result.potential_info);
 
 		EventGenerator.instance.UpdateInventoryCreature(CreatureInventoryEventType.PotentialUpgrade, packet.origin_idx, true);
 		NotifyAchievements(result.daily_achieve, result.daily_achieve_code, result.permanent_achieve_arr);
@@ -1134,6 +1137,8 @@ public partial class NetworkManager : MonoBehaviour
 		if (result.ERROR != ErrorCodes.SUCCESS)
 		{
 			AlarmManager.instance.AlarmServerMessage(result.CMD, result);
+			// The lobby waits for this reply before its next check.
+			EventGenerator.instance.UpdatePotentialRestore(PotentialRestoreResultType.RestoreNonExist);
 			return;
 		}
 
@@ -1141,7 +1146,76 @@ public partial class NetworkManager : MonoBehaviour
 		potentialMultiInfo = result.potential_info;
 		if (result.potential_info != null)
 		{
+			SetCreatureUpgradeResult(result.potential_info.crs_idx, result.potential_info);
 			EventGenerator.instance.UpdateInventoryCreature(CreatureInventoryEventType.PotentialUpgrade, result.potential_info.crs_idx, true);
+		}
+
+		EventGenerator.instance.UpdatePotentialRestore(result.potential_info != null ? PotentialRestoreResultType.RestoreExist : PotentialRestoreResultType.RestoreNonExist);
+	}
+
+	/// <summary>
+	/// The ten candidates of a ten-times upgrade, each with the kind, phase and level of the draw.
+	/// </summary>
+	private void SetCreatureUpgradeResult(long creatureInstanceID, PotentialMultiInfo multiInfo)
+	{
+		if (multiInfo == null)
+		{
+			ItemTransfromResultContainer.instance.creatureUpgradeResult.Clear();
+			return;
+		}
+
+		int[] codes = new int[] { multiInfo.pt_code1, multiInfo.pt_code2, multiInfo.pt_code3, multiInfo.pt_code4, multiInfo.pt_code5,
+			multiInfo.pt_code6, multiInfo.pt_code7, multiInfo.pt_code8, multiInfo.pt_code9, multiInfo.pt_code10 };
+
+		List<PotentialInfo> afterInfos = new List<PotentialInfo>();
+		foreach (int code in codes)
+		{
+			PotentialInfo info = new PotentialInfo();
+			info.pt_no = multiInfo.pt_no;
+			info.pt_code = code;
+			info.pt_phase = multiInfo.pt_phase;
+			info.pt_level = multiInfo.pt_level;
+			afterInfos.Add(info);
+		}
+
+		SetCreatureUpgradeResult(creatureInstanceID, multiInfo.idx, afterInfos);
+	}
+
+	/// <summary>
+	/// Keeps a potential upgrade for its result window: the creature's potential of that kind as
+	/// it is now, the potentials after (one, or ten to choose from) and the creature's combat power
+	/// with each. Called before the creature takes a new potential.
+	/// </summary>
+	private void SetCreatureUpgradeResult(long creatureInstanceID, long potentialMultiID, List<PotentialInfo> afterInfos)
+	{
+		CreatureUpgradeResult upgradeResult = ItemTransfromResultContainer.instance.creatureUpgradeResult;
+		upgradeResult.Clear();
+
+		InventoryCreatureData creature = InventoryCreatureManager.instance.GetItem(creatureInstanceID);
+		if (creature == null || afterInfos.Count == 0)
+			return;
+
+		// pt_no is 1-based: a pt_no of 1 is potentials[0].
+		int potentialNo = afterInfos[0].pt_no - 1;
+		PotentialData beforePotential = new PotentialData();
+		if (potentialNo >= 0 && potentialNo < creature.potentials.Length)
+			beforePotential.DeepCopy(creature.potentials[potentialNo]);
+
+		upgradeResult.SetBeforeBaseCreature(creature, beforePotential);
+		upgradeResult.potentialMulitiID = potentialMultiID;
+
+		int beforeCombatPower = GameRule.GetCombatPower(creature);
+		int beforePotentialCombatPower = GameRule.GetCombatPowerOfPotential(beforePotential);
+		upgradeResult.beforeCombatPower = beforeCombatPower;
+
+		foreach (PotentialInfo info in afterInfos)
+		{
+			PotentialData afterPotential = new PotentialData();
+			afterPotential.CopyPotential(info);
+			upgradeResult.SetAfterBaseCreature(afterPotential);
+
+			// The creature's power with this potential in place of the one before.
+			upgradeResult.afterCombatPower.Add(beforeCombatPower - beforePotentialCombatPower + GameRule.GetCombatPowerOfPotential(afterPotential));
 		}
 	}
 
@@ -1298,7 +1372,7 @@ public partial class NetworkManager : MonoBehaviour
 		}
 
 		if (result.rebirth_creature != null)
-			InventoryCreatureManager.instance.UpdateItem(result.rebirth_creature.crs_idx, result.rebirth_creature);
+			ApplyRebirthCreature(result.rebirth_creature);
 
 		ApplyLordInfo(result.lord_info);
 		NotifyAchievements(false, null, result.permanent_achieve_arr);
@@ -1318,11 +1392,30 @@ public partial class NetworkManager : MonoBehaviour
 		}
 
 		if (result.creature != null)
-			InventoryCreatureManager.instance.UpdateItem(result.creature.crs_idx, result.creature);
+			ApplyRebirthCreature(result.creature);
 
 		ApplyItems(result.item_list);
 		NotifyAchievements(false, null, result.permanent_achieve_arr);
 		EventGenerator.instance.UpdateInventoryCreature(CreatureInventoryEventType.Rebirth, packet.crs_idx, true);
+	}
+
+	/// <summary>
+	/// Applies the reborn creature and keeps its stats before and after for the rebirth result
+	/// popup. The last rebirth (the fourth) is announced in the chat.
+	/// </summary>
+	private void ApplyRebirthCreature(CreatureInfo creatureInfo)
+	{
+		CreatureRebirthResult rebirthResult = ItemTransfromResultContainer.instance.creatureRebirthResult;
+		InventoryCreatureData creature = InventoryCreatureManager.instance.GetItem(creatureInfo.crs_idx);
+		rebirthResult.SetBeforeCreature(creature);
+
+		InventoryCreatureManager.instance.UpdateItem(creatureInfo.crs_idx, creatureInfo);
+
+		creature = InventoryCreatureManager.instance.GetItem(creatureInfo.crs_idx);
+		rebirthResult.SetAfterCreature(creature);
+
+		if (creature != null && creature.rebirthCount == 4)
+			EventGenerator.instance.UpdateRebirthMaxAlram(creature.dataId);
 	}
 	#endregion
 
@@ -1365,13 +1458,26 @@ public partial class NetworkManager : MonoBehaviour
 
 		ApplyLordInfo(result.lord_info);
 
+		// The smelt direction shows the equipment as it was, the material spent and the
+		// equipment as it is now.
+		EquipmentSmeltResult smeltResult = ItemTransfromResultContainer.instance.equipmentSmeltResult;
+		smeltResult.Clear();
+		InventoryEquipmentData baseEquipment = InventoryEquipmentManager.instance.GetItem(packet.base_idx);
+		if (baseEquipment != null)
+			smeltResult.postEquipTable = baseEquipment.data;
+
 		if (result.equipment != null)
 			InventoryEquipmentManager.instance.UpdateItem(result.equipment);
+		smeltResult.baseEquipmentData = InventoryEquipmentManager.instance.GetItem(packet.base_idx);
 
 		if (result.metal_info != null)
 		{
+			int metalItemID = DataFunc.ConvertHexU32(result.metal_info.item_code);
+			smeltResult.meterialItemDataID = metalItemID;
+			smeltResult.meterialItemCount = InventoryItemManager.instance.GetItemCount(metalItemID) - result.metal_info.item_count;
+
 			InventoryItemManager.instance.UpdateItem(result.metal_info);
-			EventGenerator.instance.UpdateItem(DataFunc.ConvertHexU32(result.metal_info.item_code));
+			EventGenerator.instance.UpdateItem(metalItemID);
 		}
 
 		ApplyEquipBooks(result.equip_books);
@@ -1436,6 +1542,46 @@ public partial class NetworkManager : MonoBehaviour
 			return;
 		}
 
+		// The result popup shows each disassembled equipment with what it gave, so the equipment
+		// is read before it leaves the inventory.
+		EquipmentDisAssemblyResult disAssemblyResult = ItemTransfromResultContainer.instance.equipmentDisAssemblyResult;
+		disAssemblyResult.disassembles.Clear();
+		disAssemblyResult.equipInstanceList.Clear();
+		disAssemblyResult.rewardAlchemyCount = 0;
+		disAssemblyResult.setModEquipInstanceID = -1;
+
+		if (result.disassembles != null)
+		{
+			foreach (DisassembleReward reward in result.disassembles)
+			{
+				DisassemblyRewardResult rewardResult = new DisassemblyRewardResult();
+				rewardResult.equip_instance_id = reward.equip_idx;
+				rewardResult.reward_gold = reward.reward_gold;
+
+				InventoryEquipmentData equipment = InventoryEquipmentManager.instance.GetItem(reward.equip_idx);
+				if (equipment != null)
+				{
+					rewardResult.equip_id = equipment.dataId;
+					rewardResult.equip_enchant_count = equipment.enchantCount;
+					rewardResult.isTranscend = equipment.IsTranscend();
+				}
+
+				if (reward.reward_smelt_item != null && string.IsNullOrEmpty(reward.reward_smelt_item.item_code) == false)
+				{
+					rewardResult.smelt_item_id = DataFunc.ConvertHexU32(reward.reward_smelt_item.item_code);
+					rewardResult.smelt_item_count = reward.reward_smelt_item.item_count;
+				}
+
+				if (reward.reward_convert_item != null && string.IsNullOrEmpty(reward.reward_convert_item.item_code) == false)
+				{
+					rewardResult.convert_item_id = DataFunc.ConvertHexU32(reward.reward_convert_item.item_code);
+					rewardResult.convert_item_count = reward.reward_convert_item.item_count;
+				}
+
+				disAssemblyResult.disassembles.Add(rewardResult);
+			}
+		}
+
 		// The disassembled equipment leaves the inventory; what it gave is in the items.
 		if (packet.equip_list != null)
 		{
@@ -1452,6 +1598,30 @@ public partial class NetworkManager : MonoBehaviour
 				InventoryItemManager.instance.UpdateItem(itemInfo);
 				EventGenerator.instance.UpdateItem(DataFunc.ConvertHexU32(itemInfo.item_code));
 			}
+		}
+
+		// A full alchemy gauge turns into equipment, shown as stones in the result popup.
+		if (result.alchemy != null)
+		{
+			if (result.alchemy.item != null)
+				InventoryItemManager.instance.UpdateItem(result.alchemy.item);
+
+			if (result.alchemy.set_equipments_count != null)
+				LordUserManager.instance.lordUser.SetAlcemySetCount(result.alchemy.set_equipments_count.grade, result.alchemy.set_equipments_count.current_count);
+
+			if (result.alchemy.equipments != null)
+			{
+				foreach (EquipmentInfo equipmentInfo in result.alchemy.equipments)
+				{
+					InventoryEquipmentData equipment = new InventoryEquipmentData(equipmentInfo);
+					InventoryEquipmentManager.instance.AddItem(equipment);
+					InventoryEquipmentManager.instance.SaveNewEquipmentOptain(equipment.instanceId);
+					disAssemblyResult.equipInstanceList.Add(equipment.instanceId);
+				}
+				disAssemblyResult.rewardAlchemyCount = disAssemblyResult.equipInstanceList.Count;
+			}
+
+			disAssemblyResult.setModEquipInstanceID = result.alchemy.set_equipment_index;
 		}
 
 		ApplyLordInfo(result.lord_info);
@@ -1635,6 +1805,7 @@ public partial class NetworkManager : MonoBehaviour
 		LordUserManager.instance.dungeonClientReward.DungeonStart(result.game_reward, result.is_win_box);
 
 		GameApp.instance.LoadingGUI(false);
+		EventGenerator.instance.UpdateNormalStartGameCompleted();
 		GameApp.instance.StartGameStage(true);
 	}
 
@@ -1817,6 +1988,15 @@ public partial class NetworkManager : MonoBehaviour
 		{
 			DungeonManager.instance.UpdateClearStage(result.clear_stage);
 			EventGenerator.instance.DungeonEvent(DungeonEvent.UpdateDungeonClearCount);
+
+			// The clear is recorded first: the listeners look it up.
+			int clearDungeonID = DataFunc.ConvertHexU32(result.clear_stage.dg_code);
+			bool isFirstClear = result.first_clear_reward != null && result.first_clear_reward.is_first_clear;
+			EventGenerator.instance.UpdateDungeonClear(clearDungeonID, isFirstClear);
+
+			DungeonData clearDungeonData = DungeonDataManager.GetData(clearDungeonID);
+			if (clearDungeonData != null)
+				EventGenerator.instance.UpdateDungeonClearAlram((DungeonType)clearDungeonData.dgType);
 		}
 
 		if (lordUser.gold > prevGold)
@@ -1867,6 +2047,7 @@ public partial class NetworkManager : MonoBehaviour
 		LimitCountManager.instance.ResetDaliyData(LimitCountPeriodType.Daily);
 		ApplyDailyCounts(result.daily_counts);
 		EventGenerator.instance.DungeonEvent(DungeonEvent.UpdateDungeonClearCount);
+		EventGenerator.instance.UpdateDailyData();
 	}
 
 	private void OnClearTutorial(string postString, string responseString)
@@ -1948,11 +2129,65 @@ public partial class NetworkManager : MonoBehaviour
 
 		DungeonInfinityManager.instance.yymm = result.yymm;
 
-		// The schedule rows come with the tables; the reply says which version the client holds.
+		// A new schedule comes with the reply and is kept on the device; otherwise the kept one
+		// is used.
 		if (result.is_update)
+		{
+			ApplyInfinitySchedule(result.system_infinity_data, result.system_infinity_stage);
 			DungeonInfinityManager.instance.infinityDungeonSystemListVersion = result.system_infinity_update_idx;
+			EventGenerator.instance.UpdateInfinityDungeonEvent(InfinityDungeonEvent.UpdateScheduleData, false);
+		}
+		else if (InfinityDungeonScheduleManager.instance.IsHaveDataCache())
+		{
+			InfinityDungeonScheduleManager.instance.LoadDataCacheFast();
+		}
 
 		DungeonInfinityManager.instance.LoadInfinityDungeonSchedule();
+
+		if (DungeonInfinityManager.instance.VerificationInfinityDungeon())
+			EventGenerator.instance.UpdateInfinityDungeonEvent(InfinityDungeonEvent.UpdateInifnityData, true);
+		else
+			EventGenerator.instance.UpdateInfinityDungeonEvent(InfinityDungeonEvent.EnterPreventByNotUpdate, true);
+	}
+
+	/// <summary>
+	/// The month's stages (map, minimap) go onto the stage table by position, as the kept copy is
+	/// read back; the schedule rows (month, dungeon, stage, turns and extra levels) replace the
+	/// schedule table. Both are kept on the device.
+	/// </summary>
+	private void ApplyInfinitySchedule(List<InfinityData> infinityDatas, List<InfinityStage> infinityStages)
+	{
+		if (infinityDatas != null)
+		{
+			InfinityDungeonData[] stageTable = InfinityDungeonDataManager.instance.data;
+			for (int i = 0; i < stageTable.Length && i < infinityDatas.Count; i++)
+			{
+				stageTable[i].stageId = DataFunc.ConvertHexU32(infinityDatas[i].stage_id);
+				stageTable[i].mapPrefeb = infinityDatas[i].map_prefeb;
+				stageTable[i].miNo = (byte)infinityDatas[i].mi_no;
+			}
+			DungeonInfinityManager.instance.SaveInfinityDungeonData();
+		}
+
+		if (infinityStages != null)
+		{
+			InfinityDungeonSchedule[] schedules = new InfinityDungeonSchedule[infinityStages.Count];
+			for (int i = 0; i < schedules.Length; i++)
+			{
+				InfinityStage stage = infinityStages[i];
+				InfinityDungeonSchedule schedule = new InfinityDungeonSchedule();
+				schedule.stageMonth = (byte)stage.stage_month;
+				schedule.dgId = DataFunc.ConvertHexU32(stage.dg_code);
+				schedule.stageId = DataFunc.ConvertHexU32(stage.stage_id);
+				schedule.endTurn = (byte)stage.end_turn;
+				schedule.extraLevel = stage.extra_level;
+				schedule.extraSkillLevel = (byte)stage.extra_skill_level;
+				schedule.monsterFirstTurn = (byte)stage.monster_first_turn;
+				schedules[i] = schedule;
+			}
+			InfinityDungeonScheduleManager.instance.SetScheduleData(schedules);
+			InfinityDungeonScheduleManager.instance.SaveDataCache();
+		}
 	}
 
 	private void OnGetInfinityDungeonClear(string postString, string responseString)
@@ -1971,6 +2206,11 @@ public partial class NetworkManager : MonoBehaviour
 				DungeonInfinityManager.instance.AddDungeonClear(infinityClear);
 			}
 		}
+
+		// Outside the login the list was asked for by the infinity dungeon, which enters once it
+		// has the list.
+		if (GameApp.instance.gameSceneType != GameSceneType.TITLE)
+			EventGenerator.instance.UpdateInfinityDungeonEvent(InfinityDungeonEvent.UpdateClearList, true);
 
 		networkContentHelper.ProcessLogin();
 	}
@@ -2440,6 +2680,9 @@ public partial class NetworkManager : MonoBehaviour
 	private void OnResponseReleaseNewUserAttendanceList(string postString, string responseString)
 	{
 		ApplyShortTermAttendance(postString, responseString, false);
+
+		// The attendance page waits for this reply before its button takes a press again.
+		EventGenerator.instance.UpdateNewUserAttendanceButton();
 	}
 
 	private bool ApplyShortTermAttendance(string postString, string responseString, bool isContinueOnError = true)
