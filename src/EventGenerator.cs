@@ -106,6 +106,12 @@ public class EventGenerator : MonoBehaviour
 	public delegate void DelegateTagEvent(TagEventType tagEventType);
 	public event DelegateTagEvent OnTagEvent;
 
+	public void TagEvent(TagEventType tagEventType)
+	{
+		if (OnTagEvent != null)
+			OnTagEvent(tagEventType);
+	}
+
 	public delegate void DelegateChangePromotionProgress(PromotionProgress progress);
 	public event DelegateChangePromotionProgress OnChangePromotionProgress;
 

@@ -322,7 +322,29 @@ public class GameStage : MonoBehaviour
 			camp.StartGame();
 		}
 		BattleManager.instance.StartGame();
+		RegisterBattleButtonEvents();
 		UpdatePassiveEffectInvocations(UpdatingInvocationTiming.EnvironmentChanged);
+	}
+
+	/// <summary>
+	/// The lord skill button casts (or reserves) the lord skill, the friend button tags the
+	/// mercenary in.
+	/// </summary>
+	private void RegisterBattleButtonEvents()
+	{
+		LordSkillGUI lordSkillGUI = GUIManager.instance.GetWindow(WindowType.LordSkillGUI) as LordSkillGUI;
+		if (lordSkillGUI != null)
+		{
+			lordSkillGUI.OnLordSkillButtonPressedEvent -= LordActiveSkillManager.instance.OnLordSkillButtonPressed;
+			lordSkillGUI.OnLordSkillButtonPressedEvent += LordActiveSkillManager.instance.OnLordSkillButtonPressed;
+		}
+
+		FriendChangeGUI friendChangeGUI = GUIManager.instance.GetWindow(WindowType.FriendChangeGUI) as FriendChangeGUI;
+		if (friendChangeGUI != null)
+		{
+			friendChangeGUI.OnFriendChangeButtonPressedEvent -= BattleManager.instance.tagManager.OnFriendChangeButtonPressed;
+			friendChangeGUI.OnFriendChangeButtonPressedEvent += BattleManager.instance.tagManager.OnFriendChangeButtonPressed;
+		}
 	}
 
 	public void ChangeAsGraphicsOption(int graphicQuality)
@@ -381,6 +403,9 @@ public class GameStage : MonoBehaviour
 			break;
 		case StageObjectType.GuildLorder:
 		case StageObjectType.LordCharacter:
+			type = typeof(LordPlayer);
+			camp = _playerCamp;
+			break;
 		case StageObjectType.NpcLordCharacter:
 			type = typeof(Ruler);
 			camp = _systemCamp;
@@ -397,6 +422,10 @@ public class GameStage : MonoBehaviour
 			return null;
 		}
 
+		if (string.IsNullOrEmpty(tag) == false)
+		{
+			character.gametag.Init(tag);
+		}
 		character.transform.parent = transform;
 		character.transform.localScale = Vector3.one * scale;
 		if (tile != null && character.assets != null)

@@ -169,6 +169,116 @@ public class LordActiveSkillManager
 		_currentSkill = null;
 	}
 
+	#region Cast
+
+	/// <summary>
+	/// The lord skill button was pressed: while auto play runs the skill is reserved and cast
+	/// before the next hero acts (Player.ExecuteReservedLordSkill), and a second press cancels the
+	/// reservation; otherwise it is cast now.
+	/// </summary>
+	public void OnLordSkillButtonPressed(int skillID)
+	{
+		if (GameConfig.instance.isAutoPlay)
+		{
+			bool isReserve = BattleManager.instance.isReserveLordSkill == false;
+			BattleManager.instance.SetReserveLordSkill(isReserve);
+			GUIManager.instance.uiGameGUI.ShowSystemMessageOnHUD(StringTableManager.GetString(isReserve ? BattleString.ReserveLordSkillOnAutoPlay : BattleString.CancelLordSkillOnAutoPlay));
+			return;
+		}
+
+		Action(skillID);
+	}
+
+	/// <summary>
+	/// Casts a lord skill: the lord is called onto the map and LordPlayerAction plays the skill,
+	/// which clears the current skill when it ends. Only one skill may run at a time; returns
+	/// whether the skill was cast.
+	/// </summary>
+	public bool Action(int skillID)
+	{
+		if (_currentSkill != null)
+		{
+			return false;
+		}
+
+		ActiveData activeData = ActiveDataManager.GetData(skillID);
+		if (activeData == null)
+		{
+			return false;
+		}
+
+		LordActiveSkill lordActiveSkill = new LordActiveSkill();
+		lordActiveSkill.activeData = activeData;
+		_currentSkill = new LordActiveSkillBase(activeData, lordActiveSkill.resultSkillValue);
+
+		if (CallLordPlayer(skillID, lordActiveSkill) == false)
+		{
+			// A failed call leaves no current skill, so the next press is not blocked.
+			_currentSkill = null;
+			return false;
+		}
+
+		GUIManager.instance.uiGameGUI.ShowLordSkillTitle(activeData.name);
+		return true;
+	}
+
+	/// <summary>
+	/// Spawns the lord as GuildSkill spawns the guild lord: on the tile of the first living boss
+	/// (so the camera frames it), else of the first opponent, else of the first hero.
+	/// </summary>
+	private bool CallLordPlayer(int skillID, LordActiveSkill lordActiveSkill)
+	{
+		Character currentMember = GameStage.instance.currentMember;
+		if (currentMember == null)
+		{
+			return false;
+		}
+
+		currentMember.UnsetGameObjectMarks(true);
+
+		GameMapTile lordTile = null;
+		foreach (Character opponent in GameStage.instance.opponentCamp)
+		{
+			if (opponent != null && opponent.stats.IsDead() == false && opponent.gametag.IsContainName("Boss"))
+			{
+				lordTile = opponent.assets.tile;
+				break;
+			}
+		}
+		if (lordTile == null && GameStage.instance.opponentCamp.Count > 0)
+		{
+			lordTile = GameStage.instance.opponentCamp[0].assets.tile;
+		}
+		if (lordTile == null)
+		{
+			lordTile = GameStage.instance.playerCamp[0].assets.tile;
+		}
+		if (lordTile == null)
+		{
+			return false;
+		}
+
+		GameCamera.MoveTo(lordTile, 0f, 0f);
+
+		LordPlayer lordPlayer = GameStage.instance.SpawnObject(StageObjectType.LordCharacter, skillID, lordTile, DirectionType.Front, 1f, string.Empty, false) as LordPlayer;
+		if (lordPlayer == null)
+		{
+			return false;
+		}
+
+		LordPlayerAction lordPlayerAction = lordPlayer.gameObject.GetComponent<LordPlayerAction>();
+		if (lordPlayerAction == null)
+		{
+			lordPlayerAction = lordPlayer.gameObject.AddComponent<LordPlayerAction>();
+		}
+
+		// The lord skill data names no camp to tint, so none is tinted.
+		lordPlayerAction.Init(lordPlayer, skillID, lordActiveSkill, GameCampType.MaxNum);
+		return true;
+	}
+
+	#endregion // Cast
+
 	/// <summary>
 	/// Forgets everything learned (log-out).
 	/// </summary>

@@ -65,6 +65,7 @@ public class LordSkillGUI : WindowGUI
 	{
 		if (uiSkillButton != null)
 			UIEventListener.Get(uiSkillButton.gameObject).onClick += OnSkillButtonPressed;
+		Player.OnReservedLordSkillEvent += OnReservedLordSkill;
 	}
 
 	protected override void OnEnable()
@@ -82,6 +83,7 @@ public class LordSkillGUI : WindowGUI
 	{
 		if (uiSkillButton != null)
 			UIEventListener.Get(uiSkillButton.gameObject).onClick -= OnSkillButtonPressed;
+		Player.OnReservedLordSkillEvent -= OnReservedLordSkill;
 	}
 
 	#endregion // MonoBehaviour
@@ -163,6 +165,14 @@ public class LordSkillGUI : WindowGUI
 		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
 		if (OnLordSkillButtonPressedEvent != null)
 			OnLordSkillButtonPressedEvent(LordActiveSkillManager.instance.selectedBattleSkillID);
+	}
+
+	/// <summary>
+	/// The lord skill reserved during auto play is cast before the hero acts.
+	/// </summary>
+	private bool OnReservedLordSkill(Player player)
+	{
+		return LordActiveSkillManager.instance.Action(LordActiveSkillManager.instance.selectedBattleSkillID);
 	}
 
 	/// <summary>

@@ -131,7 +131,60 @@ public class TagManager
 			return false;
 		}
 
+		Character target = _deferredTagTarget;
 		_deferredTagTarget = null;
+		TagInMercenary(target);
 		return true;
 	}
+
+	#region Tag In
+
+	/// <summary>
+	/// The player calls the mercenary in (TagExecutionType.Manual): it takes the place of the hero
+	/// whose turn it is. During a move the tag is reserved until the move has ended (MoveState),
+	/// and a second press cancels the reservation.
+	/// </summary>
+	public void OnFriendChangeButtonPressed(InventoryCreatureData mercenary)
+	{
+		if (BattleManager.instance.isCharacterMoving == false)
+		{
+			_deferredTagTarget = GameStage.instance.currentMember;
+			DoDeferredTagExecution();
+			return;
+		}
+
+		_deferredTagTarget = (_deferredTagTarget == null) ? GameStage.instance.currentMember : null;
+		GUIManager.instance.uiGameGUI.ShowSystemMessageOnHUD(StringTableManager.GetString(_deferredTagTarget != null ? BattleString.ReserveTagCharacter : BattleString.CancelReserveTagCharacter));
+	}
+
+	/// <summary>
+	/// The mercenary tags in for the hero whose turn it is (TagDirType.PlayerToMercenary): the hero
+	/// tags out, and the mercenary stands on its tile at its place in the turn order and takes the
+	/// turn. A hero no longer in the player camp (one that died) is left as it is.
+	/// </summary>
+	private void TagInMercenary(Character target)
+	{
+		Camp camp = GameStage.instance.playerCamp;
+		int index = camp.FindIndexOfMember(target);
+		if (index < 0)
+		{
+			return;
+		}
+
+		GameMapTile tile = target.assets.tile;
+		Character mercenary = GameStage.instance.SpawnObject(StageObjectType.Player, _mercenaryCreatureData.dataId, tile, DirectionType.Front, 1f, "MercenaryTag", false, null, _mercenaryCreatureData);
+		if (mercenary == null)
+		{
+			return;
+		}
+
+		camp.TagOutMember(target);
+		camp.TagInMember(index, mercenary, tile);
+		_mercenaryCharacter = mercenary;
+
+		EventGenerator.instance.TagEvent(TagEventType.MercenaryCharacterTagIn);
+		camp.StartMemberTurn(mercenary);
+	}
+
+	#endregion // Tag In
 }
