@@ -15,13 +15,4 @@ public class ChallengeIslandStateTrigger : MonoBehaviour
 	public int passedTurn { get { return _passedTurn; } }
 	public bool isTriggered { get { return _triggerTurn > 0 && _passedTurn >= _triggerTurn; } }
 
-	public void ResetTrigger()
-	{
-		_passedTurn = 0;
-	}
-
-	public void PassTurn()
-	{
-		++_passedTurn;
-	}
 }

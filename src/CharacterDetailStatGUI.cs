@@ -55,16 +55,6 @@ public class CharacterDetailStatGUI : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Opens or closes the stat detail popup and tells the listeners.
-	/// </summary>
-	public void OpenDetailPopup(bool isOpen)
-	{
-		isDetailPopupOpen = isOpen;
-		if (uiStatDetailPopup != null) uiStatDetailPopup.SetActive(isOpen);
-		if (OnDetailPopupOpenEvent != null) OnDetailPopupOpenEvent(isOpen);
-	}
-	
-	/// <summary>
 	/// Another panel opened or closed its popup: this panel's popup closes either way.
 	/// </summary>
 	public void OpenOtherDetailPopup(bool isOpen)

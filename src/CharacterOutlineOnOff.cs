@@ -17,9 +17,4 @@ public class CharacterOutlineOnOff : MonoBehaviour
 
 	public bool isOn { get { return _isOn; } }
 
-	public bool SetOutline(bool isOn)
-	{
-		_isOn = isOn;
-		return GameRule.CharacterOutlineOnOff(gameObject, isOn, _materialMode);
-	}
 }

@@ -54,13 +54,6 @@ public class ContentsShopManager
 		_startItemID = startItemID;
 	}
 
-	public void ClearOpenUITab()
-	{
-		_openTabMenu = ShopContentMenuType.None;
-		_openTabIndex = 0;
-		_startItemID = -1;
-	}
-
 	/// <summary>
 	/// True when the item can be bought count times: its purchase limit is not reached and the
 	/// lord holds the price (purchaseNum of the purchaseType currency for each). A price in a

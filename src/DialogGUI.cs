@@ -10,13 +10,6 @@ public class DialogGUI : WindowGUI
 	[SerializeField]
 	private UILabel uiText;
 
-	public void ShowDialog(string speakerName, string text)
-	{
-		uiName.text = speakerName;
-		uiText.text = text;
-		OpenWindow();
-	}
-
 	public void CloseDialog()
 	{
 		uiName.text = string.Empty;

@@ -434,25 +434,6 @@ public class DungeonManager
 		return clear;
 	}
 
-	public DungeonClear UpdateInfinityClear(InfinityClear info)
-	{
-		if (info == null)
-			return null;
-
-		int dungeonID = DataFunc.ConvertHexU32(info.dg_code);
-		DungeonClear clear;
-		if (_dungeonClears.TryGetValue(dungeonID, out clear))
-		{
-			clear.UpdateDungeonClear(info);
-		}
-		else
-		{
-			clear = new DungeonClear(info);
-			_dungeonClears.Add(dungeonID, clear);
-		}
-		return clear;
-	}
-
 	/// <summary>
 	/// Sets the daily clear count of a dungeon from the server's limit count record.
 	/// </summary>

@@ -75,20 +75,6 @@ public class ExpeditionOrganizerGUI : WindowGUI
 
 	#region Public
 
-	/// <summary>
-	/// Starts a new make-up for the expedition slot and region; nothing is chosen yet.
-	/// </summary>
-	public void SetExpedition(byte expeditionIndex, int regionCode)
-	{
-		_expeditionIndex = expeditionIndex;
-		_regionCode = regionCode;
-		_selectedMyCreature = null;
-		for (int i = 0; i < _organizingFriends.Length; ++i)
-			_organizingFriends[i] = null;
-
-		UpdateDisplay();
-	}
-
 	public InventoryCreatureData GetSelectedMyCreature()
 	{
 		return _selectedMyCreature;

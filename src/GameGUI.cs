@@ -249,11 +249,6 @@ public class GameGUI : WindowGUI
 		}
 	}
 
-	public bool IsPartGUIActive(GameGUIType part)
-	{
-		return (_activeParts & (int)part) != 0;
-	}
-
 	public void MapObjectHud(bool isShow)
 	{
 		_isShowMapObjectHud = isShow;
@@ -393,27 +388,9 @@ public class GameGUI : WindowGUI
 		}
 	}
 
-	public bool HasTileMark(GameMapTile tile, GUITileMarkType markType)
-	{
-		GUITileMarkType current;
-		return tile != null && _tileMarks.TryGetValue(tile, out current) && current == markType;
-	}
-
 	#endregion // TileMark
 
 	#region Tutorial
-
-	/// <summary>
-	/// Whether the detail info of the character may open; without a tutorial step it may.
-	/// </summary>
-	public bool IsEnableDetailInfo(Character target)
-	{
-		if (OnTutorialDetailInfoEvent == null)
-		{
-			return true;
-		}
-		return OnTutorialDetailInfoEvent(target);
-	}
 
 	public void RemoveTutorialEvent()
 	{

@@ -117,23 +117,5 @@ public class HeroInfoMenuGUI : WindowGUI
 		GUIManager.instance.OpenWindow(WindowType.MainLobby);
 	}
 
-	/// <summary>
-	/// The back button: the window this one was opened from comes back.
-	/// </summary>
-	public void OnBackButtonAtMenu()
-	{
-		CloseWindow();
-		switch (_backMenuType)
-		{
-		case HeroInfoMenuTrasnferType.HeroInfoMenuToCretureInventory:
-			GUIManager.instance.OpenWindow(WindowType.InventoryCreature);
-			break;
-		case HeroInfoMenuTrasnferType.HeroInfoMenuToLobby:
-			GUIManager.instance.OpenWindow(WindowType.MainLobby);
-			break;
-		}
-		_backMenuType = HeroInfoMenuTrasnferType.None;
-	}
-
 	#endregion // Function
 }

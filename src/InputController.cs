@@ -140,11 +140,6 @@ public class InputController : MonoBehaviour
 		}
 	}
 
-	public void ClearPopupAction()
-	{
-		_popupActions.Clear();
-	}
-
 	/// <summary>
 	/// The back button in battle opens the pause menu.
 	/// </summary>
@@ -172,46 +167,6 @@ public class InputController : MonoBehaviour
 		{
 			GUIManager.instance.OpenWindow(WindowType.PauseInGameGUI);
 		}
-	}
-
-	/// <summary>
-	/// What the back button does. Returns true when something answered it.
-	/// </summary>
-	public bool ProcessBackButton()
-	{
-		if (isErrorCodeAlarm || isDialogIngInBackButton)
-		{
-			return false;
-		}
-
-		if (_popupActions.Count > 0)
-		{
-			PopupAction top = _popupActions[_popupActions.Count - 1];
-			if (top.isIgnoreLock == false && (isPopupBackButtonLock || isTutoBackButtonLock))
-			{
-				return false;
-			}
-			top.action(null);
-			return true;
-		}
-
-		if (isPopupBackButtonLock || isTutoBackButtonLock)
-		{
-			return false;
-		}
-
-		if (_pauseEvent != null)
-		{
-			_pauseEvent();
-			return true;
-		}
-
-		if (_uiQuitBox != null)
-		{
-			_uiQuitBox.OpenWindow();
-			return true;
-		}
-		return false;
 	}
 
 	#endregion // Function

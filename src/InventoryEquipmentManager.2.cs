@@ -203,11 +203,6 @@ public class InventoryEquipmentManager
 		return _newOptainItems.Contains(instanceId);
 	}
 
-	public void RemoveNewOptain(long instanceId)
-	{
-		_newOptainItems.Remove(instanceId);
-	}
-
 	/// <summary>
 	/// The piece the divert tutorial works on: the first one no hero wears, -1 when there is none.
 	/// </summary>

@@ -57,16 +57,4 @@ public class InventorySoulGearData : InventoryDataBase
 		return item != null && item.instanceId == instanceId && item.dataId == dataId;
 	}
 
-	/// <summary>
-	/// The server form of this gear.
-	/// </summary>
-	public SoulGearInfo ToSoulGearInfo()
-	{
-		SoulGearInfo info = new SoulGearInfo();
-		info.sg_idx = _instanceId;
-		info.sg_code = dataId.ToString("X");
-		info.crs_idx = creatureInstanceID;
-		info.enchant_cnt = enchantCount;
-		return info;
-	}
 }

@@ -92,21 +92,6 @@ public class LaboratoryGUI : WindowGUI
 		return (index >= 0 && index < states.Length) ? states[index] : new FacilityState();
 	}
 
-	public FacilityState GetCollectionState(GoodsCollectionType type)
-	{
-		return Get(_collections, (int)type);
-	}
-
-	public FacilityState GetDrawCutsState(GoodsDrawCutsType type)
-	{
-		return Get(_drawCuts, (int)type);
-	}
-
-	public FacilityState GetReceiptState(GoodsReceiptType type)
-	{
-		return Get(_receipts, (int)type);
-	}
-
 	#region Window
 
 	public override bool OpenWindow()
@@ -247,12 +232,6 @@ public class LaboratoryGUI : WindowGUI
 		}
 	}
 
-	public int GetEnableReceiptHour(GoodsReceiptType type)
-	{
-		int index = (int)type;
-		return (index >= 0 && index < _receiptStartHours.Length) ? _receiptStartHours[index] : 0;
-	}
-
 	public void DirectReceipt(GoodsReceiptType type, int amount, bool isLevelUp)
 	{
 		FacilityState state = Get(_receipts, (int)type);
@@ -279,12 +258,6 @@ public class LaboratoryGUI : WindowGUI
 		{
 			_uiGeneCulturePopup.SetGeneCultureData(remainTimeToCharge);
 		}
-	}
-
-	public int GetGeneCultureRemainTime(GeneCultureType type)
-	{
-		int index = (int)type;
-		return (index >= 0 && index < _geneCultureRemainTimes.Length) ? _geneCultureRemainTimes[index] : 0;
 	}
 
 	public void OpenGeneCulturePopup(GeneCultureType type)

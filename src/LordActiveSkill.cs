@@ -34,13 +34,4 @@ public class LordActiveSkill
 		return (flag & checkFlag) == checkFlag;
 	}
 	
-	/// <summary>
-	/// Counts a turn off; false once the effect has run out.
-	/// </summary>
-	public bool DecreaseTurn()
-	{
-		if (remainTurn <= 0) return false;
-		remainTurn--;
-		return true;
-	}
 }

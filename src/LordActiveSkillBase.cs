@@ -23,19 +23,6 @@ public class LordActiveSkillBase
 
 	public List<MultiTarget> multiTargets = new List<MultiTarget>();
 
-	public void AddTarget(Character target)
-	{
-		if (target == null)
-		{
-			return;
-		}
-		MultiTarget multiTarget = new MultiTarget();
-		multiTarget.target = target;
-		multiTarget.excuteSkillValue = skillValue;
-		multiTarget.accruedValue = 0f;
-		multiTargets.Add(multiTarget);
-	}
-
 	/// <summary>
 	/// hitCount is zero-based; the last hit is totalHitCount - 1.
 	/// </summary>

@@ -17,17 +17,6 @@ public class PlayerQuestAI : PlayerAI
 
 	public List<PLAYERAITYPE> quests { get { return _quests; } }
 
-	public void AddQuest(PLAYERAITYPE quest)
-	{
-		if (quest != PLAYERAITYPE.NONE && _quests.Contains(quest) == false)
-			_quests.Add(quest);
-	}
-
-	public void ClearQuest()
-	{
-		_quests.Clear();
-	}
-
 	public bool HasQuest(PLAYERAITYPE quest)
 	{
 		return _quests.Contains(quest);

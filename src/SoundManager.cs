@@ -174,11 +174,6 @@ public class SoundManager : MonoBehaviour
 		_instance._loops.Remove(owner);
 	}
 
-	public bool IsPlayingLoop(GameObject owner)
-	{
-		return owner != null && _loops.ContainsKey(owner);
-	}
-
 	public void MuteLoopSound(bool mute)
 	{
 		_isMuteLoop = mute;

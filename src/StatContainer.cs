@@ -373,11 +373,6 @@ public class StatContainer : IDataContainer
 		return true;
 	}
 
-	public void ReserveRevive()
-	{
-		_isReviveReserved = true;
-	}
-
 	#endregion // Hp Mp
 
 	#region Skill

@@ -49,15 +49,6 @@ public class TagManager
 		get { return _isUsingMercenaryCharacter; }
 	}
 
-	/// <summary>
-	/// The friend and hero chosen for the next battle.
-	/// </summary>
-	public void SetFriendInfoForMercenary(LordFriend friend, InventoryCreatureData mercenary)
-	{
-		_friendData = friend != null ? new MercenaryFriendData(friend) : null;
-		_mercenaryCreatureData = mercenary;
-	}
-
 	public void ClearFriendInfoForMercenary()
 	{
 		_friendData = null;
@@ -72,11 +63,6 @@ public class TagManager
 		_mercenaryCharacter = null;
 		_deferredTagTarget = null;
 		_isUsingMercenaryCharacter = _friendData != null && _mercenaryCreatureData != null;
-	}
-
-	public void SetMercenaryCharacter(Character character)
-	{
-		_mercenaryCharacter = character;
 	}
 
 	public bool IsMercenaryCharacter(Character character)

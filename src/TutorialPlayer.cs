@@ -29,23 +29,6 @@ public class TutorialPlayer : Player
 	}
 
 	/// <summary>
-	/// Whether a touch on the tile may go on to the character's input: always without a tutorial
-	/// handler, otherwise only when every handler accepts it.
-	/// </summary>
-	public bool IsAcceptTutorialInput(GameMapTile tile)
-	{
-		if (OnTutorialInputHandlerEvent == null)
-			return true;
-
-		foreach (OnTutorialInputHandler handler in OnTutorialInputHandlerEvent.GetInvocationList())
-		{
-			if (handler(tile) == false)
-				return false;
-		}
-		return true;
-	}
-
-	/// <summary>
 	/// Drops every tutorial touch handler.
 	/// </summary>
 	public void RemoveTouchEvent()

@@ -48,11 +48,6 @@ public static class UtilFunc
 		return _gameTimeZoneOffset;
 	}
 
-	public static void SetGameTimeZoneOffset(int minutes)
-	{
-		_gameTimeZoneOffset = minutes;
-	}
-
 	/// <summary>
 	/// "+09:00" style text of an offset in minutes.
 	/// </summary>
