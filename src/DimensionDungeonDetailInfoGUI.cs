@@ -48,6 +48,11 @@ public class DimensionDungeonDetailInfoGUI : WindowGUI
 
 		UIEventListener.Get(uiRematchingButton.gameObject).onClick += OnRematchingButtonPressed;
 		UIEventListener.Get(uiEnterButton.gameObject).onClick += OnEnterButtonPressed;
+
+		// Kept from Awake to OnDestroy, as the normal dungeon detail does, so a started game closes
+		// this window even while it is disabled.
+		EventGenerator.instance.OnDimensionBreakStartGameCompletedEvent -= OnEventDimensionBreakStartGameCompleted;
+		EventGenerator.instance.OnDimensionBreakStartGameCompletedEvent += OnEventDimensionBreakStartGameCompleted;
 	}
 
 	protected override void OnEnable()
@@ -71,6 +76,9 @@ public class DimensionDungeonDetailInfoGUI : WindowGUI
 
 		if (uiEnterButton != null)
 			UIEventListener.Get(uiEnterButton.gameObject).onClick -= OnEnterButtonPressed;
+
+		if (EventGenerator.instance != null)
+			EventGenerator.instance.OnDimensionBreakStartGameCompletedEvent -= OnEventDimensionBreakStartGameCompleted;
 	}
 
 	public override bool OpenWindow()
@@ -173,6 +181,11 @@ public class DimensionDungeonDetailInfoGUI : WindowGUI
 			currentDungeonData = stageInfo.dungeonData;
 
 		UpdateDisplay();
+	}
+
+	private void OnEventDimensionBreakStartGameCompleted()
+	{
+		CloseWindow();
 	}
 
 	#endregion

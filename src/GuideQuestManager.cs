@@ -45,6 +45,13 @@ public class GuideQuestManager
         // The instance is built in a static field, so the quest tables must be loaded before this
         // class is first touched.
         InitGuideQuestClear();
+
+        // Lives as long as the instance, which is never replaced, so it is not removed again.
+        if (EventGenerator.instance != null)
+        {
+            EventGenerator.instance.OnAchievementReward -= OnEventShowAchievementReward;
+            EventGenerator.instance.OnAchievementReward += OnEventShowAchievementReward;
+        }
     }
 
     static readonly GuideQuestManager _instance = new GuideQuestManager();

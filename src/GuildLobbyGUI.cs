@@ -71,6 +71,10 @@ public class GuildLobbyGUI : WindowGUI
 	{
 		EventGenerator.instance.OnPostAfterReqGuildInfoEvent -= UpdateGuildInfo;
 		EventGenerator.instance.OnPostAfterReqGuildInfoEvent += UpdateGuildInfo;
+		EventGenerator.instance.OnGuildNotice -= OnGuildNotice;
+		EventGenerator.instance.OnGuildNotice += OnGuildNotice;
+		EventGenerator.instance.OnGuildLobbyCloseEvent -= OnGuildLobbyClose;
+		EventGenerator.instance.OnGuildLobbyCloseEvent += OnGuildLobbyClose;
 
 		UpdateGuildInfo();
 	}
@@ -78,6 +82,8 @@ public class GuildLobbyGUI : WindowGUI
 	protected override void OnDisable()
 	{
 		EventGenerator.instance.OnPostAfterReqGuildInfoEvent -= UpdateGuildInfo;
+		EventGenerator.instance.OnGuildNotice -= OnGuildNotice;
+		EventGenerator.instance.OnGuildLobbyCloseEvent -= OnGuildLobbyClose;
 	}
 	#endregion override
 
@@ -208,6 +214,30 @@ public class GuildLobbyGUI : WindowGUI
 	private void OnClickClose(GameObject go)
 	{
 		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+		CloseWindow();
+	}
+
+	/// <summary>
+	/// The server took the master's new notice or introduction: it is kept in the guild info
+	/// (notice 0, introduction 1) and the notice shown here follows it.
+	/// </summary>
+	private void OnGuildNotice(int inputType, string message)
+	{
+		if (inputType == (int)NickNameInputType.EditGuildNotice)
+			GuildSystemManager.instance.SetGuildMasterNotice(0, message);
+		else if (inputType == (int)NickNameInputType.EditGuildIntroduce)
+			GuildSystemManager.instance.SetGuildMasterNotice(1, message);
+
+		GuildCustomInfo guildInfo = GuildSystemManager.instance.guilduserinfo.guildInfo;
+		if (uiLabelNotice != null)
+			uiLabelNotice.text = (guildInfo != null) ? guildInfo.guild_notice : string.Empty;
+	}
+
+	/// <summary>
+	/// Another lord is being visited: the lobby makes way for the visit screens.
+	/// </summary>
+	private void OnGuildLobbyClose()
+	{
 		CloseWindow();
 	}
 	#endregion private methods

@@ -47,6 +47,9 @@ public class HeroInfoPotentialUPGUI : WindowGUI
 			if (uiPotentialSlots[i] != null)
 				UIEventListener.Get(uiPotentialSlots[i].gameObject).onClick += OnPotentialSlotPressed;
 		}
+
+		EventGenerator.instance.OnPotentialPopupEvent -= OnPotentialPopupEvent;
+		EventGenerator.instance.OnPotentialPopupEvent += OnPotentialPopupEvent;
 	}
 
 	protected override void OnDestroy()
@@ -56,6 +59,9 @@ public class HeroInfoPotentialUPGUI : WindowGUI
 			if (uiPotentialSlots[i] != null)
 				UIEventListener.Get(uiPotentialSlots[i].gameObject).onClick -= OnPotentialSlotPressed;
 		}
+
+		if (EventGenerator.instance != null)
+			EventGenerator.instance.OnPotentialPopupEvent -= OnPotentialPopupEvent;
 	}
 
 	#endregion // MonoBehaviour
@@ -181,6 +187,39 @@ public class HeroInfoPotentialUPGUI : WindowGUI
 		{
 			uiSlotUpgradePopup.SetPotentialData(_invenCreatureData, _invenCreatureData.potentials[index], index);
 			uiSlotUpgradePopup.OpenWindow();
+		}
+	}
+
+	/// <summary>
+	/// A roll result is ready: the result popup is filled for the selected slot and opened. The
+	/// show events go on to the popup, and ShowReady (the pick is done) closes it and refreshes the
+	/// slots.
+	/// </summary>
+	private void OnPotentialPopupEvent(PotentialPopupEventType type)
+	{
+		if (uiResultPopup == null)
+			return;
+
+		switch (type)
+		{
+		case PotentialPopupEventType.ResultGrade1Ready:
+		case PotentialPopupEventType.ResultGrade10Ready:
+			if (_invenCreatureData == null || _invenCreatureData.potentials == null || _selectedIndex < 0 || _selectedIndex >= _invenCreatureData.potentials.Length)
+				return;
+
+			uiResultPopup.UpdateDisplay(_invenCreatureData, _invenCreatureData.potentials[_selectedIndex], _selectedIndex);
+			uiResultPopup.OpenWindow();
+			break;
+		case PotentialPopupEventType.ResultGrade1Show:
+		case PotentialPopupEventType.ResultGrade10Show:
+			uiResultPopup.OnPotentialPopupEvent(type);
+			break;
+		case PotentialPopupEventType.ShowReady:
+			if (uiResultPopup.isOpened)
+				uiResultPopup.CloseWindow();
+
+			UpdateDisplay(_invenCreatureData);
+			break;
 		}
 	}
 
