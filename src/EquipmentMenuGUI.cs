@@ -26,6 +26,16 @@ public class EquipmentMenuGUI : WindowGUI
 	private bool[] _blockQualities = null;
 	private bool[] _blockParts = null;
 
+	/// <summary>
+	/// Detail popup of the inventory equipment selected; made from the widget prefab on first use.
+	/// </summary>
+	private EquipmentDetailPopup _detailPopup = null;
+
+	/// <summary>
+	/// Equipment kept while the player answers the confirm for wearing a belonging item.
+	/// </summary>
+	private InventoryEquipmentData _wearConfirmEquip = null;
+
 	#endregion // Variable_Member
 
 	#region Property
@@ -72,6 +82,42 @@ public class EquipmentMenuGUI : WindowGUI
 
 	#endregion // Property
 
+	#region MonoBehaviour func
+
+	protected override void Awake()
+	{
+		base.Awake();
+
+		if (rightInventory != null)
+			rightInventory.OnSelectItemEvent += OnSelectInventoryItem;
+	}
+
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		EventGenerator.instance.OnEquipInventory += OnEquipInventory;
+	}
+
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+		if (EventGenerator.instance != null)
+			EventGenerator.instance.OnEquipInventory -= OnEquipInventory;
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+
+		if (rightInventory != null)
+			rightInventory.OnSelectItemEvent -= OnSelectInventoryItem;
+
+		if (_detailPopup != null)
+			_detailPopup.OnWearButtonEvent -= OnWearButtonPressed;
+	}
+
+	#endregion // MonoBehaviour func
+
 	#region Display
 
 	/// <summary>
@@ -91,7 +137,8 @@ public class EquipmentMenuGUI : WindowGUI
 
 		if (rightInventory != null)
 		{
-			rightInventory.ClearSelectItems(false);
+			// The inventory lists the equipment of the slot asked for (all of it without a slot).
+			rightInventory.InitEquipMenu(InventoryKind.Equipment, 1, grade, category, default(EquipQuality), -1, _menuType, null);
 			if (Global.IsValidValue(equipmentID))
 				rightInventory.AddSelectItem(equipmentID);
 			rightInventory.UpdateDisplayAllItem();
@@ -147,6 +194,7 @@ public class EquipmentMenuGUI : WindowGUI
 	/// </summary>
 	public void ClosePopupWindow()
 	{
+		CloseDetailPopup();
 		CloseIfOpened(WindowType.EquipmentGradeUp);
 		CloseIfOpened(WindowType.EquipmentSmelt);
 		CloseIfOpened(WindowType.EquipmentOptionChange);
@@ -198,4 +246,99 @@ public class EquipmentMenuGUI : WindowGUI
 	}
 
 	#endregion // Popup
+
+	#region DetailPopup
+
+	private void OpenDetailPopup(InventoryEquipmentData equipData)
+	{
+		if (_detailPopup == null)
+		{
+			WidgetGUIPrefabs widgetGUIPrefabs = GUIManager.instance.GetWindow(WindowType.WidgetGUIPrefabs) as WidgetGUIPrefabs;
+			EquipmentDetailPopup prefab = widgetGUIPrefabs.equipmentDetailPopupInEquipMenu;
+			if (prefab == null)
+				return;
+
+			_detailPopup = Instantiate(prefab) as EquipmentDetailPopup;
+			UtilFunc.SetTransform(_detailPopup.gameObject, transform, prefab.transform);
+			_detailPopup.OnWearButtonEvent += OnWearButtonPressed;
+		}
+
+		_detailPopup.UpdateDisplay(equipData, default(EquipmentDetailPopupType));
+	}
+
+	private void CloseDetailPopup()
+	{
+		if (_detailPopup != null && _detailPopup.isOpened)
+			_detailPopup.CloseWindow();
+	}
+
+	#endregion // DetailPopup
+
+	#region EventHandler
+
+	/// <summary>
+	/// Selecting equipment in the inventory shows its detail popup; taking the selection off
+	/// closes it.
+	/// </summary>
+	private void OnSelectInventoryItem(InventoryDataBase item, bool isSelect)
+	{
+		InventoryEquipmentData equipData = item as InventoryEquipmentData;
+		if (isSelect && equipData != null)
+			OpenDetailPopup(equipData);
+		else
+			CloseDetailPopup();
+	}
+
+	/// <summary>
+	/// Wear asks the server to put the equipment on the hero the menu was opened for; a belonging
+	/// item is confirmed first. Nothing changes before the reply. Take-off is not handled here.
+	/// </summary>
+	private void OnWearButtonPressed(InventoryEquipmentData equipData, bool isWear)
+	{
+		if (isWear == false)
+			return;
+
+		if (equipData.isBelong())
+		{
+			_wearConfirmEquip = equipData;
+			AlarmManager.instance.AlarmClientMessageSelectType(StringTableManager.GetString(ClientMessage.ConfirmEquipSetWithBelong), OnConfirmWearBelong);
+			return;
+		}
+
+		NetworkManager.instance.SendSetEquipment(_selectedCreatureID, equipData.instanceId, false);
+	}
+
+	private void OnConfirmWearBelong(MessageBoxResult result)
+	{
+		InventoryEquipmentData equipData = _wearConfirmEquip;
+		_wearConfirmEquip = null;
+
+		if (result.resultType != MessageBoxResultType.OK || equipData == null)
+			return;
+
+		NetworkManager.instance.SendSetEquipment(_selectedCreatureID, equipData.instanceId, false);
+	}
+
+	/// <summary>
+	/// The hero wears the equipment: it leaves the inventory list, so the popup closes and the
+	/// list is read again.
+	/// </summary>
+	private void OnEquipInventory(EquipInventoryEventType invenEvent, long instanceID, bool isSuccess, long creatureInstanceID)
+	{
+		if (invenEvent != EquipInventoryEventType.SetEquipment || isSuccess == false)
+			return;
+
+		if (creatureInstanceID != _selectedCreatureID)
+			return;
+
+		if (Global.IsValidValue(instanceID))
+			_selectedEquipmentID = instanceID;
+
+		CloseDetailPopup();
+
+		if (rightInventory != null)
+			rightInventory.AllUpdateItems(false);
+	}
+
+	#endregion // EventHandler
 }
