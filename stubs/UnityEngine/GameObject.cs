@@ -10,6 +10,8 @@ namespace UnityEngine
 		internal bool activeSelfFlag = true;
 		internal bool keepOnLoad;
 		internal bool isAsset;
+		// Built for a prefab or scene object that is not in the repository: carries the script the code asks of it.
+		internal bool placeholder;
 		Transform transformComponent;
 
 		public GameObject() : this("New Game Object")
@@ -123,7 +125,7 @@ namespace UnityEngine
 				RequireComponent req = (RequireComponent)a;
 				foreach (Type r in new Type[] { req.first, req.second, req.third })
 				{
-					if (r != null && GetComponent(r) == null)
+					if (r != null && FindComponent(r) == null)
 						AddComponent(r);
 				}
 			}
@@ -153,6 +155,12 @@ namespace UnityEngine
 		}
 
 		public Component GetComponent(Type type)
+		{
+			Component own = FindComponent(type);
+			return own == null && placeholder && !destroyed && type != null ? Placeholders.Carry(this, type) : own;
+		}
+
+		internal Component FindComponent(Type type)
 		{
 			if (destroyed || type == null)
 				return null;
@@ -227,7 +235,7 @@ namespace UnityEngine
 		{
 			if (destroyed || (!includeInactive && !activeInHierarchy))
 				return null;
-			Component own = GetComponent(type);
+			Component own = FindComponent(type);
 			if (own != null)
 				return own;
 			foreach (Transform child in transformComponent.ChildList())
@@ -292,7 +300,7 @@ namespace UnityEngine
 			{
 				if (!t.gameObject.activeInHierarchy)
 					continue;
-				Component c = t.gameObject.GetComponent(type);
+				Component c = t.gameObject.FindComponent(type);
 				if (c != null)
 					return c;
 			}

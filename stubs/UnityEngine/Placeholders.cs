@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: blank stand-ins for assets that are not in the repository.
 // A prefab becomes a GameObject named after the last part of its path, carrying the script of that name
-// (when one exists) and a blank child for each empty saved reference to a GameObject or component,
-// one level further for the components so made, each type once along a chain.
+// (when one exists), or else the script the code first asks of it, and a blank child for each empty saved
+// reference to a GameObject or component, one level further for the components so made, each type once
+// along a chain. [HideInInspector] fields are not saved there: they stay as the code sets them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -61,6 +62,7 @@ namespace UnityEngine
 		static GameObject Build(string name, Type wanted)
 		{
 			GameObject go = new GameObject(name);
+			go.placeholder = true;
 			Type script = EngineLoop.FindType(name);
 			HashSet<Type> chain = new HashSet<Type>();
 			if (script != null && typeof(Component).IsAssignableFrom(script) && !script.IsAbstract)
@@ -72,7 +74,7 @@ namespace UnityEngine
 					Fill(c, chain, 1);
 				}
 			}
-			if (wanted != null && typeof(Component).IsAssignableFrom(wanted) && go.GetComponent(wanted) == null && !wanted.IsAbstract)
+			if (wanted != null && typeof(Component).IsAssignableFrom(wanted) && go.FindComponent(wanted) == null && !wanted.IsAbstract)
 			{
 				Component c = go.AddComponent(wanted);
 				if (c != null)
@@ -84,6 +86,40 @@ namespace UnityEngine
 			return go;
 		}
 
+		// The script asked of a placeholder that carries none yet, or one derived from the script it
+		// carries, which it takes the place of while that one has not woken (the code may first ask a
+		// prefab for a window's base class, then its copy for the window).
+		internal static Component Carry(GameObject go, Type type)
+		{
+			if (type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type))
+				return null;
+			MonoBehaviour carried = null;
+			foreach (Component c in go.components)
+			{
+				if (c is MonoBehaviour && !c.destroyed)
+				{
+					if (carried != null)
+						return null;
+					carried = (MonoBehaviour)c;
+				}
+			}
+			if (carried != null && (carried.awoken || !carried.GetType().IsAssignableFrom(type)))
+				return null;
+			Component made = go.AddComponent(type);
+			if (made == null)
+				return null;
+			if (carried != null)
+			{
+				Cloner.CopyFields(carried, made, null);
+				go.RemoveComponent(carried);
+				carried.destroyed = true;
+			}
+			HashSet<Type> chain = new HashSet<Type>();
+			chain.Add(type);
+			Fill(made, chain, 1);
+			return made;
+		}
+
 		static void Fill(Component owner, HashSet<Type> chain, int level)
 		{
 			if (!(owner is MonoBehaviour))
@@ -92,7 +128,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (!Cloner.IsSaved(f))
+					if (!Cloner.IsSaved(f) || f.IsDefined(typeof(HideInInspector), true))
 						continue;
 					Type ft = f.FieldType;
 					bool isGameObject = ft == typeof(GameObject);
