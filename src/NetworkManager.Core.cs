@@ -212,7 +212,7 @@ public partial class NetworkManager : MonoBehaviour
 
 		yield return null;
 
-		Debug.LogWarning(string.Format("[NetworkManager] {0} not sent: no server address is set ({1})", packet.CMD, NetworkDefine.ServerAddressSetting));
+		Debug.LogWarning(string.Format("[NetworkManager] {0} not sent: no server address is set ({1}): {2}", packet.CMD, NetworkDefine.ServerAddressSetting, postString));
 
 		string responseString = "{\"CMD\":\"" + packet.CMD + "\", \"ERROR\":" + NetworkErrorPostFailed + "}";
 		ResultPacket result = ParseRecievePacket<ResultPacket>(packet, responseString);
