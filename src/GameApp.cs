@@ -93,6 +93,18 @@ public class GameApp : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 	}
 
+	/// <summary>
+	/// The game scene starts at the title: the window sets are built, the scene's system prefabs
+	/// made, and the title opens.
+	/// </summary>
+	private void Start()
+	{
+		_gameSceneType = GameSceneType.Title;
+		GUIManager.instance.guiPrefabListManager.Create();
+		EventGenerator.instance.UpdateGameSceneEvent(GameSceneEvent.CreatePrefab);
+		GUIManager.instance.OpenWindow(WindowType.Title);
+	}
+
 	private void OnApplicationQuit()
 	{
 		_isQuitingGame = true;
@@ -111,23 +123,25 @@ public class GameApp : MonoBehaviour
 	#region Flow
 
 	/// <summary>
-	/// After log-in: the game data is ready, so the lobby comes up.
+	/// The login is over (failed, given up or moved to another server): back to the title.
 	/// </summary>
 	public void InitializeGame()
 	{
-		_isLoadingGameStage = false;
-		_isRestoreGameStage = false;
-		EnterLobby();
+		ResetLodingGameStage();
+		_gameSceneType = GameSceneType.Title;
+		EventGenerator.instance.UpdateGameSceneEvent(GameSceneEvent.LogOut);
 	}
 
+	/// <summary>
+	/// After log-in: the game data is ready, so the lobby's window sets are built and the lobby
+	/// comes up.
+	/// </summary>
 	public void EnterLobby()
 	{
 		_gameSceneType = GameSceneType.Lobby;
 		_isLoadingGameStage = false;
-		if (GUIManager.instance != null)
-		{
-			GUIManager.instance.OpenWindow(WindowType.MainLobby);
-		}
+		EventGenerator.instance.UpdateGameSceneEvent(GameSceneEvent.LoginToLobby);
+		GUIManager.instance.OpenWindow(WindowType.MainLobby);
 		SoundManager.PlayBGM(SoundSceneType.Lobby);
 	}
 
@@ -207,10 +221,11 @@ public class GameApp : MonoBehaviour
 	public void LogOut(LogOutType logOutType)
 	{
 		Debug.Log("LogOut: " + logOutType.ToString());
-		ResetLodingGameStage();
-		_gameSceneType = GameSceneType.Title;
+		GameConfig.instance.logOutType = logOutType;
+		NetworkManager.instance.SendLogout();
+		NetworkManager.instance.Clear();
 		GameSnapShotSystem.instance.DestroySnapShot();
-		Application.LoadLevel("TitleScene");
+		InitializeGame();
 	}
 
 	/// <summary>

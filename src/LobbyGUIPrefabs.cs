@@ -20,11 +20,12 @@ public class LobbyGUIPrefabs : GUIPrefabs
 	}
 
 	/// <summary>
-	/// The main lobby is the one window that always exists in the lobby; the rest come on request.
+	/// The main lobby and its lord info top bar always exist in the lobby; the rest come on request.
 	/// </summary>
 	public void CreateGUI()
 	{
 		registeredWindows[WindowType.MainLobby] = GUIManager.instance.CreateGUI<MainLobbyGUI>(WindowType.MainLobby, transform);
+		registeredWindows[WindowType.LordInfo] = GUIManager.instance.CreateGUI<LordInfoGUI>(WindowType.LordInfo, transform);
 	}
 
 	private void OnGUIEvent(GUIEventType guiEvent, WindowType windowType)

@@ -209,10 +209,9 @@ public partial class NetworkManager : MonoBehaviour
 	private IEnumerator PostWithoutServer(PacketCmd packet, string postString, WWWOnPacket onCompleteFunc)
 	{
 		PacketLockManager.instance.Lock(packet.CMD);
+		Debug.LogWarning(string.Format("[NetworkManager] {0} not sent: no server address is set ({1}): {2}", packet.CMD, NetworkDefine.ServerAddressSetting, postString));
 
 		yield return null;
-
-		Debug.LogWarning(string.Format("[NetworkManager] {0} not sent: no server address is set ({1}): {2}", packet.CMD, NetworkDefine.ServerAddressSetting, postString));
 
 		string responseString = "{\"CMD\":\"" + packet.CMD + "\", \"ERROR\":" + NetworkErrorPostFailed + "}";
 		ResultPacket result = ParseRecievePacket<ResultPacket>(packet, responseString);
@@ -2995,7 +2994,7 @@ public partial class NetworkManager : MonoBehaviour
 
 	public void ShowLoginGUIWithNPA()
 	{
-		GUIManager.instance.OpenWindow(WindowType.NPALogin);
+		GUIManager.instance.OpenWindow(WindowType.Login);
 	}
 
 	/// <summary>

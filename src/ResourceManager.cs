@@ -351,6 +351,8 @@ public class ResourceManager : MonoBehaviour
 	/// Resource path of a window's prefab, "UnionGroup/CLASSNAME", where CLASSNAME is the window
 	/// class: the type name itself, or the name with "GUI" added when only that class exists.
 	/// </summary>
+	private const string WindowFolder = "UnionGroup";
+
 	public static string GetPathGUI(WindowType windowType)
 	{
 		if (windowType == WindowType.None)
@@ -367,7 +369,7 @@ public class ResourceManager : MonoBehaviour
 				prefabName = prefabName + "GUI";
 			}
 		}
-		return "UnionGroup/" + prefabName;
+		return WindowFolder + "/" + prefabName;
 	}
 
 	private static Type FindGameType(string name)
@@ -383,8 +385,9 @@ public class ResourceManager : MonoBehaviour
 	public static GameObject LoadGUIPrefab(string path)
 	{
 		GameObject prefab = Resources.Load(GUIPrefabRoot + "/" + path, typeof(GameObject)) as GameObject;
-		// A window is saved closed: its open state is its active flag (WindowGUI.isOpened).
-		if (prefab != null && prefab.GetComponent<WindowGUI>() != null)
+		// A window is saved closed: its open state is its active flag (WindowGUI.isOpened). Windows
+		// are the prefabs of the windows' folder (GetPathGUI) and any other whose script is a window.
+		if (prefab != null && (path.StartsWith(WindowFolder + "/") || prefab.GetComponent<MonoBehaviour>() is WindowGUI))
 		{
 			prefab.SetActive(false);
 		}

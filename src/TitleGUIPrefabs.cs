@@ -23,6 +23,7 @@ public class TitleGUIPrefabs : GUIPrefabs
         Transform parentTransform = transform;
 
         registeredWindows[WindowType.Title] = GUIManager.instance.CreateGUI<TitleGUI>(WindowType.Title, parentTransform) as WindowGUI;
+        registeredWindows[WindowType.Login] = GUIManager.instance.CreateGUI<LoginGUI>(WindowType.Login, parentTransform) as WindowGUI;
 
 		// The title banner is skipped when returning after a language or server-node change.
 		if(GameConfig.instance.logOutType != LogOutType.ChangeLanguage && GameConfig.instance.logOutType != LogOutType.ChangeServerNode)

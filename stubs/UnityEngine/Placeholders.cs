@@ -91,7 +91,7 @@ namespace UnityEngine
 		// prefab for a window's base class, then its copy for the window).
 		internal static Component Carry(GameObject go, Type type)
 		{
-			if (type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type))
+			if (type.IsAbstract || type == typeof(MonoBehaviour) || !typeof(MonoBehaviour).IsAssignableFrom(type))
 				return null;
 			MonoBehaviour carried = null;
 			foreach (Component c in go.components)
