@@ -23,7 +23,7 @@ public class GuiTests
 	[Fact]
 	public void WindowOpensAndClosesThroughTheGuiManager()
 	{
-		EngineLoop.Reset();
+		Game.Reset();
 		EngineLoop.CreateSceneObject("GUIManager");
 		EngineLoop.Tick(0.03f);
 		GUIManager gui = GUIManager.instance;
@@ -40,16 +40,17 @@ public class GuiTests
 		Assert.False(gui.CloseWindow(WindowType.Blind));
 		Assert.False(window.isOpened);
 		Assert.Equal(1, closes);
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 
 	[Fact]
 	public void MessageBoxRequestedWhileOneIsOpenWaitsForTheAnswer()
 	{
-		EngineLoop.Reset();
+		Game.Reset();
 		EngineLoop.CreateSceneObject("GUIManager");
-		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
+		new GameObject("GameApp").AddComponent<GameApp>();
 		EngineLoop.Tick(0.03f);
+		GameApp.instance.gameSceneType = GameSceneType.Lobby;
 		MessageBoxManager manager = MessageBoxManager.instance;
 		MessageBoxData first = Box("first");
 		MessageBoxData second = Box("second");
@@ -68,16 +69,17 @@ public class GuiTests
 
 		PressOK(manager.messageBox);
 		Assert.False(manager.messageBox.isOpened);
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 
 	[Fact]
 	public void MessageBoxRequestedDuringLoginWhileOneIsOpenIsDropped()
 	{
-		EngineLoop.Reset();
+		Game.Reset();
 		EngineLoop.CreateSceneObject("GUIManager");
-		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.LOGIN;
+		new GameObject("GameApp").AddComponent<GameApp>();
 		EngineLoop.Tick(0.03f);
+		GameApp.instance.gameSceneType = GameSceneType.LOGIN;
 		MessageBoxManager manager = MessageBoxManager.instance;
 		MessageBoxData first = Box("first");
 		MessageBoxData second = Box("second");
@@ -88,6 +90,6 @@ public class GuiTests
 		PressOK(manager.messageBox);
 
 		Assert.False(manager.messageBox.isOpened);
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 }

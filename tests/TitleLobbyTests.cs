@@ -25,7 +25,7 @@ public class TitleLobbyTests
 	[Fact]
 	public void ServerInfoLeadsToTheGameSceneAndItsTitle()
 	{
-		EngineLoop.Reset();
+		Game.Reset();
 		Server.Listen();
 		EngineLoop.SceneLoadRequested += CreateScene;
 		try
@@ -44,7 +44,7 @@ public class TitleLobbyTests
 		finally
 		{
 			EngineLoop.SceneLoadRequested -= CreateScene;
-			EngineLoop.Reset();
+			Game.Reset();
 		}
 	}
 }
