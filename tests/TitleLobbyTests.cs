@@ -36,7 +36,7 @@ public class TitleLobbyTests
 			TitleSceneManager.instance.OpenPatchUI();
 			Assert.True(RunUntil(() => Server.Sent("GET_SERVER_INFO") != null));
 
-			Server.Reply("OnGetServerInfo", "GET_SERVER_INFO", "{\"CMD\":\"GET_SERVER_INFO\",\"ERROR\":0,\"s_state\":1}");
+			Assert.True(Server.Reply("GET_SERVER_INFO", "{\"CMD\":\"GET_SERVER_INFO\",\"ERROR\":0,\"s_state\":1}"));
 
 			Assert.True(RunUntil(() => GameApp.instance != null && GUIManager.instance.IsOpen(WindowType.Title)));
 			Assert.Equal(GameSceneType.Title, GameApp.instance.gameSceneType);
