@@ -130,7 +130,7 @@ public class LordMenuGUI : WindowGUI
 		LordMasteryUpgradeController.instance.Init();
 
 		if (uiLordInfoMenu != null)
-			uiLordInfoMenu.gameObject.SetActive(true);
+			uiLordInfoMenu.UpdateLordInfo();
 		if (uiMasteryPage != null)
 			uiMasteryPage.SetActive(false);
 
