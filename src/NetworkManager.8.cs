@@ -151,6 +151,7 @@ public partial class NetworkManager : MonoBehaviour, INPListenerType, INPListene
 		{
 			// The wait timer is reset only when the send was accepted.
 			PacketLockManager.instance.waitingServerTime = 0.0f;
+			AddPacketResend (_packet.CMD, _packet, new WWWOnPacket (OnClearGuideQuestSub));
 		}
 
 		return isSend;
