@@ -1,6 +1,9 @@
 // Stand-in for the sign-in and account SDK (NPA): a local account on this device, signed in as a guest.
+// The account id and the locale are kept in a file under persistentDataPath, so each start signs in
+// the same account in the same language.
 // Web pages, sharing and banners are not shown; they report closed at once.
 using System;
+using System.IO;
 
 namespace NPA
 {
@@ -18,10 +21,20 @@ namespace NPA
 		public string UserId { get; private set; }
 		public string UserToken { get { return string.Empty; } }
 
+		static string SavePath { get { return Path.Combine(UnityEngine.Application.persistentDataPath, "NPAccount.txt"); } }
+
 		public NPAccount()
 		{
-			UserId = string.Empty;
+			string[] saved = File.Exists(SavePath) ? File.ReadAllLines(SavePath) : new string[0];
+			UserId = saved.Length > 0 ? saved[0] : string.Empty;
+			if (saved.Length > 1)
+				Enum.TryParse(saved[1], out locale);
 			Login(null);
+		}
+
+		void Save()
+		{
+			File.WriteAllLines(SavePath, new[] { UserId, locale.ToString() });
 		}
 
 		/// <summary>
@@ -31,7 +44,10 @@ namespace NPA
 		public void Login(Action<NPResult> onResult)
 		{
 			if (string.IsNullOrEmpty(UserId))
+			{
 				UserId = Guid.NewGuid().ToString("N");
+				Save();
+			}
 			loginType = NPLoginType.NPLoginTypeGuest;
 			if (onResult != null)
 				onResult(new NPResult(0, string.Empty));
@@ -63,6 +79,7 @@ namespace NPA
 		public void setLocale(NPLocale npLocale)
 		{
 			locale = npLocale;
+			Save();
 		}
 
 		public NPCountry getCountry()
