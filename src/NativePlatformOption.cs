@@ -1,14 +1,15 @@
 using Newtonsoft.Json;
 
 /// <summary>
-/// Device notification options. Each value is the index of the chosen toggle: 0 is on, 1 is off.
+/// Device notification options. Each value is the index of the chosen toggle: 0 is off ("No"), 1 is
+/// on ("Ok"); all are on until the player turns one off.
 /// A change is written back to the file the options came from.
 /// </summary>
 public class NativePlatformOption : ILocalOption
 {
-	private int _optionPushLab = 0;
-	private int _optionPushExpedition = 0;
-	private int _optionRemotePush = 0;
+	private int _optionPushLab = 1;
+	private int _optionPushExpedition = 1;
+	private int _optionRemotePush = 1;
 
 	[JsonIgnore]
 	public string filePath { get; set; }
@@ -31,9 +32,9 @@ public class NativePlatformOption : ILocalOption
 		set { _optionRemotePush = value; Save(); }
 	}
 
-	public bool isPushLabOn { get { return optionPushLab == 0; } }
-	public bool isPushExpeditionOn { get { return optionPushExpedition == 0; } }
-	public bool isRemotePushOn { get { return optionRemotePush == 0; } }
+	public bool isPushLabOn { get { return optionPushLab == 1; } }
+	public bool isPushExpeditionOn { get { return optionPushExpedition == 1; } }
+	public bool isRemotePushOn { get { return optionRemotePush == 1; } }
 
 	private void Save()
 	{

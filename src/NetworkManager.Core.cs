@@ -52,6 +52,11 @@ public partial class NetworkManager : MonoBehaviour
 	private long _lordIdx = -1;
 	private string _accessCode = string.Empty;
 	private string _siteID = string.Empty;
+	/// <summary>
+	/// The seed of the last GET_SERVER_INFO or LOGOUT reply; with the login code it makes the key of
+	/// the session that the next login starts.
+	/// </summary>
+	private string _seed = string.Empty;
 	private bool _isEnableLivePacket = false;
 	private int _packetNo = 0;
 	private GameUpdateStatus _gameUpdateStatus = GameUpdateStatus.None;
@@ -450,7 +455,29 @@ public partial class NetworkManager : MonoBehaviour
 			return;
 		}
 
+		// An account on its way out is offered back; OK cancels the withdrawal of the account that
+		// logged in.
+		if (result.ERROR == ErrorCodes.ERROR_UNREGISTER)
+		{
+			MessageBoxData messageBoxData = new MessageBoxData();
+			messageBoxData.messageText = StringTableManager.GetString(UIText.WithdrawRollback);
+			messageBoxData.messageBoxButtonType = MessageBoxShowType.OK_CANCEL;
+			messageBoxData.AddExpandParam(packet.site_user_id);
+			messageBoxData.OnResultHandler += OnClickUnregisterRollback;
+			MessageBoxManager.instance.RequestOpen(ref messageBoxData);
+			return;
+		}
+
 		ProcessLoginResult(packet, result);
+	}
+
+	private void OnClickUnregisterRollback(MessageBoxResult result)
+	{
+		if (result.resultType != MessageBoxResultType.OK)
+			return;
+
+		// The login sent the account id encrypted with the default key.
+		SendUnregisterCancel(NetworkYelshoi.instance.BanderoYelshoiString((string)result.expandParams[0], true));
 	}
 
 	private void OnCreateAccount(string postString, string responseString)
@@ -483,9 +510,18 @@ public partial class NetworkManager : MonoBehaviour
 		_lordIdx = result.lord_idx;
 		_accessCode = result.access_code;
 		if (packet != null)
+		{
 			_siteID = packet.site_user_id;
+			NetworkYelshoi.instance.MakeYelshoi(packet.login_code, _seed);
+		}
 
 		isEnableLivePacket = true;
+		UtilFunc.userLoginLocalTime = DateTime.Now;
+
+		LordUser lordUser = LordUserManager.instance.lordUser;
+		lordUser.attendanceCheckCount = result.attend_count;
+		lordUser.attendanceTotalCount = result.attend_accum_count;
+		lordUser.SetShortAttendance(result.attend_short_list);
 
 		NotifyAchievements(result.daily_achieve, result.daily_achieve_code, result.permanent_achieve_arr);
 
@@ -494,6 +530,9 @@ public partial class NetworkManager : MonoBehaviour
 		{
 			SendChangeTimeZone(utcOffset);
 		}
+
+		// The red dots keep their save tags from here, before the lord's inventories arrive.
+		GUIManager.instance.menuNotifyManager.Create();
 
 		SendGetMyInfo();
 	}
@@ -517,6 +556,9 @@ public partial class NetworkManager : MonoBehaviour
 		// The local login is dropped even when the server did not answer, so the next login starts
 		// clean.
 		Clear();
+
+		if (result.ERROR == ErrorCodes.SUCCESS)
+			_seed = result.seed;
 
 		if (result.ERROR != ErrorCodes.SUCCESS && result.ERROR != ErrorCodes.ERROR_NOT_CONNECTED_NETWORK)
 		{
@@ -565,6 +607,8 @@ public partial class NetworkManager : MonoBehaviour
 			AlarmManager.instance.AlarmServerMessage(result.CMD, result, ResendGetServerInfo);
 			return;
 		}
+
+		_seed = result.seed;
 
 		if (result.s_state != ServerState.Success)
 		{
@@ -634,6 +678,10 @@ public partial class NetworkManager : MonoBehaviour
 		LordUserManager.instance.UpdateServerData(result.my_info, true);
 		lordLine = result.line;
 		hiredSoldierIdx = result.hired_soldier_idx;
+
+		GameScheduler.instance.leftTimeToUpdateDailyData = result.left_seconds;
+		GameScheduler.instance.leftTimeToMidnightInULT = result.midnight_left_seconds;
+		EventManager.instance.midnightOffsetMinute = result.midnight_add_minutes;
 
 		if (result.gene_list != null)
 		{
@@ -3045,11 +3093,11 @@ public partial class NetworkManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The push option as the option window stores it: 0 is on, 1 is off.
+	/// The push option as the option window stores it: 0 is off, 1 is on.
 	/// </summary>
 	public void NPASetPushOnOff(int option)
 	{
-		NPASetPushOnOff(option == 0);
+		NPASetPushOnOff(option == 1);
 	}
 	#endregion
 
@@ -3082,14 +3130,23 @@ public partial class NetworkManager : MonoBehaviour
 		return pushID;
 	}
 
+	/// <summary>
+	/// A notice the player turned off in the options is not reserved: -1 is the id of no notice.
+	/// </summary>
 	public int ReserveLocalPushForExpedition(LocalPushType pushType, int minutes, string regionName)
 	{
-		return ReserveLocalPush(pushType, minutes, regionName);
+		if (GameConfig.instance.nativePlatformOption.isPushExpeditionOn == false)
+			return -1;
+
+		return ReserveLocalPush(pushType, minutes, string.Format(StringTableManager.GetString(pushType), regionName));
 	}
 
 	public int ReserveLocalPushForReceiptStamina(int minutes)
 	{
-		return ReserveLocalPush(LocalPushType.RECHARGE_STAMINA, minutes, string.Empty);
+		if (GameConfig.instance.nativePlatformOption.isPushLabOn == false)
+			return -1;
+
+		return ReserveLocalPush(LocalPushType.EnableReceiptStamina, minutes, StringTableManager.GetString(LocalPushType.EnableReceiptStamina));
 	}
 
 	public void CancelLocalPush(int pushID)
