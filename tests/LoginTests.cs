@@ -65,6 +65,129 @@ public class LoginTests
 		EngineLoop.Reset();
 	}
 
+	static void Press(Component window, string button)
+	{
+		foreach (UIButton uiButton in window.GetComponentsInChildren<UIButton>(true))
+		{
+			if (uiButton.name == button)
+				UIEventListener.Get(uiButton.gameObject).onClick(uiButton.gameObject);
+		}
+	}
+
+	[Fact]
+	public void UnregisteredAccountIsOfferedItsRollback()
+	{
+		StartGameScene();
+		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.LOGIN;
+		EngineLoop.Tick(0.03f);
+		MessageBoxGUI box = MessageBoxManager.instance.messageBox;
+		string post = "{\"CMD\":\"LOGIN_ANDROID\",\"site_user_id\":\"aWQ=\",\"login_code\":\"c1\"}";
+
+		Reply("OnLogin", post, "{\"ERROR\":251}");
+		Assert.True(box.isOpened);
+		Assert.Equal("take the account back?", box.messageBoxData.messageText);
+		Assert.Equal(MessageBoxShowType.OK_CANCEL, box.messageBoxData.messageBoxButtonType);
+		Press(box, "uiCancelButton");
+		Assert.False(box.isOpened);
+		Assert.Equal(-1, NetworkManager.instance.lordIdx);
+
+		// OK sends the rollback of the account id the login sent, which goes out under the default
+		// key: that key is in the hidden strings, which are not here.
+		Reply("OnLogin", post, "{\"ERROR\":251}");
+		TypeInitializationException hidden = Assert.Throws<TypeInitializationException>(() => Press(box, "uiOKButton"));
+		Assert.Equal("StringTable", hidden.TypeName);
+		EngineLoop.Reset();
+	}
+
+	[Fact]
+	public void GuideQuestClearLostToTheNetworkIsSentAgainFromTheRetryBox()
+	{
+		StartGameScene();
+		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
+		EngineLoop.Tick(0.03f);
+
+		Assert.True(NetworkManager.instance.SendGuideQuestSubClear(0x101, 0x1011, 1));
+		EngineLoop.Tick(0.03f);
+		MessageBoxGUI box = MessageBoxManager.instance.messageBox;
+		Assert.True(box.isOpened);
+		Server.Listen();
+		Press(box, "uiOKButton");
+		EngineLoop.Tick(0.03f);
+
+		Assert.Contains("\"quest_code_sub\":4113", Server.Sent("CLEAR_LOBBY_QUEST"));
+		NetworkManager.instance.Clear();
+		EngineLoop.Reset();
+	}
+
+	static OptionNotificationTabPage NotificationPage()
+	{
+		GameObject go = new GameObject("OptionNotificationTabPage");
+		go.SetActive(false);
+		OptionNotificationTabPage page = go.AddComponent<OptionNotificationTabPage>();
+		foreach (FieldInfo field in typeof(OptionNotificationTabPage).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		{
+			GameObject child = new GameObject(field.Name);
+			child.transform.SetParent(go.transform, false);
+			if (field.FieldType.IsArray == false)
+			{
+				field.SetValue(page, child.AddComponent(field.FieldType));
+				continue;
+			}
+			// a pair of toggles (or their labels): index 0 is "No", 1 is "Ok"
+			Array pair = Array.CreateInstance(field.FieldType.GetElementType(), 2);
+			for (int i = 0; i < 2; ++i)
+			{
+				GameObject item = new GameObject(field.Name + i);
+				item.transform.SetParent(child.transform, false);
+				Component component = item.AddComponent(field.FieldType.GetElementType());
+				if (component is UIToggle)
+					((UIToggle)component).group = 1;
+				pair.SetValue(component, i);
+			}
+			field.SetValue(page, pair);
+		}
+		go.SetActive(true);
+		return page;
+	}
+
+	static void Choose(OptionNotificationTabPage page, string toggles, int index)
+	{
+		UIToggle[] pair = (UIToggle[])typeof(OptionNotificationTabPage).GetField(toggles, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+		pair[index].value = true;
+	}
+
+	[Fact]
+	public void NotificationOptionsTurnTheNoticesOnAndOff()
+	{
+		StartGameScene();
+		NativePlatformOption option = GameConfig.instance.nativePlatformOption;
+		option.optionPushLab = 1;
+		option.optionPushExpedition = 1;
+		option.optionRemotePush = 1;
+		OptionNotificationTabPage page = NotificationPage();
+		NetworkManager network = NetworkManager.instance;
+
+		Choose(page, "uiToggleGameLabNotify", 0);
+		Choose(page, "uiToggleNoticeNotify", 0);
+
+		Assert.Equal(-1, network.ReserveLocalPushForReceiptStamina(30));
+		Assert.False(network.isEnableRemotePush);
+		int expedition = network.ReserveLocalPushForExpedition(LocalPushType.Expedition_Normal, 10, "first");
+		Assert.Equal("first expedition is back", network.reservedLocalPushes[expedition].text);
+
+		Choose(page, "uiToggleGameLabNotify", 1);
+		Choose(page, "uiToggleGameExpeditionNotify", 0);
+		Choose(page, "uiToggleNoticeNotify", 1);
+
+		int stamina = network.ReserveLocalPushForReceiptStamina(30);
+		Assert.Equal("stamina to receive", network.reservedLocalPushes[stamina].text);
+		Assert.Equal(-1, network.ReserveLocalPushForExpedition(LocalPushType.Expedition_Normal, 10, "first"));
+		Assert.True(network.isEnableRemotePush);
+		network.CancelLocalPush(expedition);
+		network.CancelLocalPush(stamina);
+		EngineLoop.Reset();
+	}
+
 	[Fact]
 	public void LordDataSetsTheDailyAndMonthlyRefreshTimes()
 	{
