@@ -27,7 +27,7 @@ public class LoginTests
 
 	static void StartGameScene()
 	{
-		EngineLoop.Reset();
+		Game.Reset();
 		Server.Listen();
 		NetworkManager.instance.Clear();
 		EngineLoop.CreateSceneObject("PacketLockManager");
@@ -43,7 +43,8 @@ public class LoginTests
 		string heroNew = UtilFunc.VALRITOSaveFilePath(VALRITOSaveDataType.VALRITOUserData, "NotifyNewGetHero");
 		ES2.Save("101", heroNew);
 
-		Server.Reply("OnGetServerInfo", "GET_SERVER_INFO", "{\"ERROR\":0,\"seed\":\"s1\",\"s_state\":1}");
+		NetworkManager.instance.SendGetServerInfo();
+		Assert.True(Server.Reply("GET_SERVER_INFO", "{\"ERROR\":0,\"seed\":\"s1\",\"s_state\":1}"));
 		Reply("OnLogin", "{\"CMD\":\"LOGIN_ANDROID\",\"site_user_id\":\"id\",\"login_code\":\"c1\"}",
 			"{\"ERROR\":0,\"lord_idx\":7,\"access_code\":\"a7\",\"zone_offset\":" + UtilFunc.GetUtcOffset()
 			+ ",\"attend_count\":3,\"attend_accum_count\":12,\"attend_short_list\":[{\"popup_code\":1,\"now_count\":2,\"due_days\":8}]}");
@@ -62,7 +63,7 @@ public class LoginTests
 		EventGenerator.instance.UpdateMenuNotify(MenuNotifyType.ShowNewHero, false);
 		Assert.False(ES2.Exists(heroNew));
 		NetworkManager.instance.Clear();
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 
 	static void Press(Component window, string button)
@@ -96,7 +97,7 @@ public class LoginTests
 		Reply("OnLogin", post, "{\"ERROR\":251}");
 		TypeInitializationException hidden = Assert.Throws<TypeInitializationException>(() => Press(box, "uiOKButton"));
 		Assert.Equal("StringTable", hidden.TypeName);
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 
 	[Fact]
@@ -116,7 +117,7 @@ public class LoginTests
 
 		Assert.Contains("\"quest_code_sub\":4113", Server.Sent("CLEAR_LOBBY_QUEST"));
 		NetworkManager.instance.Clear();
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 
 	static OptionNotificationTabPage NotificationPage()
@@ -185,7 +186,7 @@ public class LoginTests
 		Assert.True(network.isEnableRemotePush);
 		network.CancelLocalPush(expedition);
 		network.CancelLocalPush(stamina);
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 
 	[Fact]
@@ -198,7 +199,8 @@ public class LoginTests
 			new GameObject("GameScheduler").AddComponent<GameScheduler>();
 		LordUserManager.instance.lordUser.monthlyDeliveryRemainCount = 5;
 
-		Server.Reply("OnGetMyInfo", "GET_MY_INFO", "{\"ERROR\":0,\"my_info\":{},\"left_seconds\":3600,\"midnight_left_seconds\":7200,\"midnight_add_minutes\":300}");
+		NetworkManager.instance.SendGetMyInfo();
+		Assert.True(Server.Reply("GET_MY_INFO", "{\"ERROR\":0,\"my_info\":{},\"left_seconds\":3600,\"midnight_left_seconds\":7200,\"midnight_add_minutes\":300}"));
 
 		Assert.InRange(GameRule.instance.GetLimitTime(LimitCountPeriodType.Daily) - UtilFunc.GetUtcNow(), TimeSpan.FromSeconds(3590), TimeSpan.FromSeconds(3600));
 		Assert.Equal(300, EventManager.instance.midnightOffsetMinute);
@@ -209,6 +211,6 @@ public class LoginTests
 		EngineLoop.Tick(0.03f);
 		Assert.NotNull(Server.Sent("REQ_MONTHLY_DELIVERY"));
 		LordUserManager.instance.lordUser.monthlyDeliveryRemainCount = 0;
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 }
