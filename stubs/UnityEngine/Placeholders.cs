@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine: blank stand-ins for assets that are not in the repository.
 // A prefab becomes a GameObject named after the last part of its path, carrying the script of that name
 // (when one exists), or else the script the code first asks of it, and a blank child for each empty saved
-// reference to a GameObject or component, one level further for the components so made, each type once
-// along a chain. [HideInInspector] fields are not saved there: they stay as the code sets them.
+// reference to a GameObject or component (a slot of an array that the code sized counts as one), one level
+// further for the components so made, each type once along a chain. [HideInInspector] fields are not saved there: they stay as the code sets them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	internal static class Placeholders
 	{
-		const int Depth = 2;
+		const int Depth = 3;
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		internal static string LastPart(string path)
@@ -130,35 +130,51 @@ namespace UnityEngine
 				{
 					if (!Cloner.IsSaved(f) || f.IsDefined(typeof(HideInInspector), true))
 						continue;
-					Type ft = f.FieldType;
-					bool isGameObject = ft == typeof(GameObject);
-					bool isComponent = typeof(Component).IsAssignableFrom(ft);
-					if (!isGameObject && !isComponent)
-						continue;
 					object current = f.GetValue(owner);
+					Array slots = current as Array;
+					if (slots != null && f.FieldType.GetArrayRank() == 1)
+					{
+						// An array the code sized: each empty slot is an empty saved reference.
+						for (int i = 0; i < slots.Length; i++)
+						{
+							if (!(slots.GetValue(i) is Object && (Object)slots.GetValue(i)))
+								slots.SetValue(Blank(owner, f.Name + i, f.FieldType.GetElementType(), chain, level), i);
+						}
+						continue;
+					}
 					if (current is Object && (Object)current)
 						continue;
-					if (chain.Contains(ft))
-						continue;
-					if (isComponent && ft.IsAbstract && ft != typeof(Transform))
-						continue;
-					GameObject child = new GameObject(f.Name);
-					child.transform.SetParent(owner.transform, false);
-					if (isGameObject)
-					{
-						f.SetValue(owner, child);
-						continue;
-					}
-					Component made = ft == typeof(Transform) ? child.transform : child.AddComponent(ft);
-					f.SetValue(owner, made);
-					if (made != null && level < Depth)
-					{
-						chain.Add(ft);
-						Fill(made, chain, level + 1);
-						chain.Remove(ft);
-					}
+					object made = Blank(owner, f.Name, f.FieldType, chain, level);
+					if (made != null)
+						f.SetValue(owner, made);
 				}
 			}
+		}
+
+		// A blank child standing for an empty reference to a GameObject or component, or null for
+		// other types (and for a type already made along this chain).
+		static object Blank(Component owner, string name, Type ft, HashSet<Type> chain, int level)
+		{
+			bool isGameObject = ft == typeof(GameObject);
+			bool isComponent = typeof(Component).IsAssignableFrom(ft);
+			if (!isGameObject && !isComponent)
+				return null;
+			if (chain.Contains(ft))
+				return null;
+			if (isComponent && ft.IsAbstract && ft != typeof(Transform))
+				return null;
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(owner.transform, false);
+			if (isGameObject)
+				return child;
+			Component made = ft == typeof(Transform) ? child.transform : child.AddComponent(ft);
+			if (made != null && level < Depth)
+			{
+				chain.Add(ft);
+				Fill(made, chain, level + 1);
+				chain.Remove(ft);
+			}
+			return made;
 		}
 
 		// Saved fields that the engine never leaves null: arrays and lists come empty, strings blank,
