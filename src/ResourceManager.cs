@@ -349,7 +349,7 @@ public class ResourceManager : MonoBehaviour
 
 	/// <summary>
 	/// Resource path of a window's prefab, "UnionGroup/CLASSNAME", where CLASSNAME is the window
-	/// class: the type name itself, or the name with "GUI" added when only that class exists.
+	/// class: the type name itself, or the name with "GUI" added when only that window class exists.
 	/// </summary>
 	private const string WindowFolder = "UnionGroup";
 
@@ -364,7 +364,8 @@ public class ResourceManager : MonoBehaviour
 		if (_windowPrefabNames.TryGetValue(windowType, out prefabName) == false)
 		{
 			prefabName = windowType.ToString();
-			if (FindGameType(prefabName) == null && FindGameType(prefabName + "GUI") != null)
+			Type window = FindGameType(prefabName + "GUI");
+			if (FindGameType(prefabName) == null && window != null && typeof(WindowGUI).IsAssignableFrom(window))
 			{
 				prefabName = prefabName + "GUI";
 			}

@@ -3,14 +3,11 @@ using Xunit;
 
 public class TitleLobbyTests
 {
-	// The game scene's start objects, as the start creates them.
-	static readonly string[] gameSceneStarts = { "GameRule", "GUIManager", "SystemPrefabCreator", "GUIMovieManager", "GameScheduler", "EventPostGenerator", "GameApp" };
-
 	static void CreateScene(string sceneName, int index)
 	{
 		if (sceneName == "GameScene")
 		{
-			foreach (string className in gameSceneStarts)
+			foreach (string className in Game.sceneStarts)
 				EngineLoop.CreateSceneObject(className);
 		}
 	}
@@ -48,81 +45,84 @@ public class TitleLobbyTests
 		}
 	}
 
-	static void Press(WindowGUI window, string button)
-	{
-		foreach (UIButton b in window.GetComponentsInChildren<UIButton>(true))
-		{
-			if (b.name == button)
-				UIEventListener.Get(b.gameObject).onClick(b.gameObject);
-		}
-	}
-
-	// The saved content of a window's prefab that the code indexes: the art, which is not in the
-	// repository, holds these many objects in the field.
-	static void SaveInPrefab(WindowType window, string field, int count)
-	{
-		GameObject prefab = (GameObject)Resources.Load(ResourceManager.GUIPrefabRoot + "/" + ResourceManager.GetPathGUI(window), typeof(GameObject));
-		Component script = prefab.GetComponent<MonoBehaviour>();
-		System.Reflection.FieldInfo f = script.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-		System.Type element = f.FieldType.GetElementType();
-		System.Array items = System.Array.CreateInstance(element, count);
-		for (int i = 0; i < count; i++)
-		{
-			GameObject item = new GameObject(field + i);
-			item.transform.SetParent(prefab.transform, false);
-			items.SetValue(element == typeof(GameObject) ? (object)item : item.AddComponent(element), i);
-		}
-		f.SetValue(script, items);
-	}
-
-	// The game scene at its title, as the title scene leaves it.
-	static void StartAtTitle()
-	{
-		Game.Reset();
-		Server.Listen();
-		foreach (string className in gameSceneStarts)
-			EngineLoop.CreateSceneObject(className);
-		EngineLoop.CreateSceneObject("PacketLockManager");
-		EngineLoop.Tick(0.1f);
-	}
-
-	// What the lord's data replies hold beyond success, where a reply always carries a list.
-	static readonly System.Collections.Generic.Dictionary<string, string> loginReplies = new System.Collections.Generic.Dictionary<string, string>
-	{
-		{ "GET_CLEAR_LOBBY_QUEST", ",\"lobby_quest_list\":[]" },
-	};
-
-	// A lord logs in from the title and the server answers every request of the login.
-	static void LogIn()
-	{
-		Press(GUIManager.instance.GetWindow(WindowType.Title), "uiTouchStartButton");
-		Assert.True(GUIManager.instance.IsOpen(WindowType.Login));
-		// The login packet carries a hidden string, so it is not sent here: its reply is handed on.
-		Server.Deliver("OnLogin", "{\"CMD\":\"LOGIN_ANDROID\",\"login_code\":\"c1\"}", "{\"CMD\":\"LOGIN\",\"ERROR\":0,\"lord_idx\":7,\"access_code\":\"a1\",\"zone_offset\":" + UtilFunc.GetUtcOffset() + "}");
-		Assert.True(Server.Reply("GET_MY_INFO", "{\"CMD\":\"GET_MY_INFO\",\"ERROR\":0,\"my_info\":{\"lord_idx\":7,\"nick_name\":\"lord\",\"lord_level\":1,\"gender\":1}}"));
-		Assert.True(Server.Reply("GET_MY_CREATURE_INFO", "{\"CMD\":\"GET_MY_CREATURE_INFO\",\"ERROR\":0,\"creatures\":[{\"crs_idx\":1,\"crs_code\":\"110011\",\"crs_level\":1}]}"));
-		foreach (string cmd in Server.Waiting())
-		{
-			string data;
-			loginReplies.TryGetValue(cmd, out data);
-			Assert.True(Server.Reply(cmd, "{\"CMD\":\"" + cmd + "\",\"ERROR\":0" + data + "}"));
-		}
-		EngineLoop.Tick(0.1f);
-	}
-
 	[Fact]
 	public void LoginRepliesBringUpTheLobbyWithItsLordInfoBar()
 	{
-		StartAtTitle();
+		Game.StartAtTitle();
 		try
 		{
-			SaveInPrefab(WindowType.MainLobby, "uiButtonScrollArrows", 2);
-			LogIn();
+			Game.LogIn();
 
 			Assert.Equal(GameSceneType.Lobby, GameApp.instance.gameSceneType);
 			Assert.True(GUIManager.instance.IsOpen(WindowType.MainLobby));
 			Assert.NotNull(GUIManager.instance.GetWindow(WindowType.LordInfo));
 			Assert.Null(GUIManager.instance.GetWindow(WindowType.Title));
+		}
+		finally
+		{
+			Game.Reset();
+		}
+	}
+
+	[Fact]
+	public void LogOutSendsItAndReturnsToTheTitle()
+	{
+		Game.StartAtTitle();
+		try
+		{
+			Game.LogIn();
+
+			GameApp.instance.LogOut(LogOutType.UserLogOut);
+
+			Assert.NotNull(Server.Sent("LOGOUT"));
+			Assert.Equal(LogOutType.UserLogOut, GameConfig.instance.logOutType);
+			Assert.Equal(GameSceneType.Title, GameApp.instance.gameSceneType);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.Title));
+			Assert.Null(GUIManager.instance.GetWindow(WindowType.MainLobby));
+		}
+		finally
+		{
+			Game.Reset();
+		}
+	}
+
+	// Asks the window sets for every window type, as OpenWindow does for a window not yet there.
+	static System.Collections.Generic.List<string> CreateEveryWindow()
+	{
+		System.Collections.Generic.List<string> failed = new System.Collections.Generic.List<string>();
+		foreach (WindowType type in System.Enum.GetValues(typeof(WindowType)))
+		{
+			try
+			{
+				EventGenerator.instance.UpdateGUI(GUIEventType.Create, type);
+			}
+			catch (System.Exception e)
+			{
+				failed.Add(type + ": " + e.Message);
+			}
+		}
+		return failed;
+	}
+
+	[Fact]
+	public void EachWindowSetCreatesTheWindowsItRegisters()
+	{
+		Game.StartAtTitle();
+		try
+		{
+			Assert.Empty(CreateEveryWindow());
+			Assert.NotNull(GUIManager.instance.GetWindow(WindowType.CreateAccount));
+
+			Game.LogIn();
+			Assert.Empty(CreateEveryWindow());
+			Assert.NotNull(GUIManager.instance.GetWindow(WindowType.HeroInfo));
+			Assert.NotNull(GUIManager.instance.GetWindow(WindowType.DungeonList));
+
+			GameApp.instance.gameSceneType = GameSceneType.Dungeon;
+			EventGenerator.instance.UpdateGameSceneEvent(GameSceneEvent.LobbyToDungeon);
+			EngineLoop.Tick(0.1f);
+			Assert.Empty(CreateEveryWindow());
+			Assert.NotNull(GUIManager.instance.GetWindow(WindowType.GameOver));
 		}
 		finally
 		{
