@@ -1,9 +1,11 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The hero info window: one hero (owned, or a table hero not owned yet) shown in one of the hero
 /// menus (detail stats, skills, potential, level-up, rebirth, equipment). It remembers where it
-/// was opened from, so its back button returns there.
+/// was opened from, so its back button returns there. Each menu has its page; the level-up page
+/// composes EXP from monsters chosen in the monster inventory, the skill page levels up a skill.
 /// </summary>
 public class HeroInfoMenuGUI : WindowGUI
 {
@@ -11,6 +13,29 @@ public class HeroInfoMenuGUI : WindowGUI
 
 	[SerializeField]
 	private HeroInfoPotentialUPGUI _uiMenuPotentailUP = null;
+	[SerializeField]
+	private HeroInfoDetailInfoGUI uiMenuDetailInfo = null;
+	[SerializeField]
+	private HeroInfoRebirthGUI uiMenuRebirth = null;
+	[SerializeField]
+	private HeroInfoEquipmentGUI uiMenuEquipment = null;
+	[SerializeField]
+	private GameObject uiMenuLevelUP = null;
+	[SerializeField]
+	private GameObject uiMenuSkillInfo = null;
+
+	/// <summary>
+	/// One tab per HeroMenuType, in its order.
+	/// </summary>
+	[SerializeField]
+	private SpriteOnOff[] uiMenuButtons = new SpriteOnOff[0];
+	[SerializeField]
+	private UIButton uiEXPComposeButton = null;
+	/// <summary>
+	/// One level-up button per skill slot of the hero (skillId 0 to 3).
+	/// </summary>
+	[SerializeField]
+	private UIButton[] uiSkillLevelUpButtons = new UIButton[0];
 
 	private InventoryCreatureData _invenCreatureData = null;
 	private CreatureData _creatureData = null;
@@ -51,6 +76,37 @@ public class HeroInfoMenuGUI : WindowGUI
 
 	#endregion // Property
 
+	#region MonoBehaviour
+
+	protected override void Awake()
+	{
+		for (int i = 0; i < uiMenuButtons.Length; ++i)
+		{
+			if (uiMenuButtons[i] != null)
+				UIEventListener.Get(uiMenuButtons[i].gameObject).onClick += OnMenuButtonPressed;
+		}
+
+		if (uiEXPComposeButton != null)
+			UIEventListener.Get(uiEXPComposeButton.gameObject).onClick += OnEXPComposeButtonPressed;
+
+		for (int i = 0; i < uiSkillLevelUpButtons.Length; ++i)
+		{
+			if (uiSkillLevelUpButtons[i] != null)
+				UIEventListener.Get(uiSkillLevelUpButtons[i].gameObject).onClick += OnSkillLevelUpButtonPressed;
+		}
+
+		// Kept while closed: the monster inventory opened for the EXP compose comes back here.
+		EventGenerator.instance.OnMonsterInventoryBackEvent += OnMonsterInventoryBack;
+	}
+
+	protected override void OnDestroy()
+	{
+		if (EventGenerator.instance != null)
+			EventGenerator.instance.OnMonsterInventoryBackEvent -= OnMonsterInventoryBack;
+	}
+
+	#endregion // MonoBehaviour
+
 	#region Function
 
 	public void SetBackMenu(HeroInfoMenuTrasnferType backMenuType)
@@ -66,6 +122,7 @@ public class HeroInfoMenuGUI : WindowGUI
 		_invenCreatureData = invenData;
 		_creatureData = invenData != null ? invenData.data : null;
 		_currentMenu = menuType;
+		UpdateMenu();
 	}
 
 	/// <summary>
@@ -76,6 +133,7 @@ public class HeroInfoMenuGUI : WindowGUI
 		_invenCreatureData = null;
 		_creatureData = data;
 		_currentMenu = HeroMenuType.DetailStat;
+		UpdateMenu();
 	}
 
 	/// <summary>
@@ -88,6 +146,7 @@ public class HeroInfoMenuGUI : WindowGUI
 			OnSelectItemAtInvenData(invenData, HeroMenuType.DetailStat);
 		}
 		_currentMenu = HeroMenuType.DetailStat;
+		UpdateMenu();
 	}
 
 	/// <summary>
@@ -98,7 +157,64 @@ public class HeroInfoMenuGUI : WindowGUI
 		if (_invenCreatureData == null && _creatureData == null && InventoryCreatureManager.instance.count > 0)
 		{
 			OnSelectItemAtInvenData(InventoryCreatureManager.instance.GetItem(0), _currentMenu);
+			return;
 		}
+		UpdateMenu();
+	}
+
+	/// <summary>
+	/// Opens the page of the current menu for the hero shown and closes the others. A hero not
+	/// owned has only the detail page.
+	/// </summary>
+	private void UpdateMenu()
+	{
+		if (_invenCreatureData == null)
+			_currentMenu = HeroMenuType.DetailStat;
+
+		for (int i = 0; i < uiMenuButtons.Length; ++i)
+		{
+			if (uiMenuButtons[i] != null)
+				uiMenuButtons[i].state = (i == (int)_currentMenu) ? ButtonState.On : ButtonState.Off;
+		}
+
+		ShowPage(uiMenuDetailInfo, HeroMenuType.DetailStat);
+		ShowPage(_uiMenuPotentailUP, HeroMenuType.Potential);
+		ShowPage(uiMenuRebirth, HeroMenuType.Rebirth);
+		ShowPage(uiMenuEquipment, HeroMenuType.Equipment);
+		if (uiMenuLevelUP != null)
+			uiMenuLevelUP.SetActive(_currentMenu == HeroMenuType.LevelUP);
+		if (uiMenuSkillInfo != null)
+			uiMenuSkillInfo.SetActive(_currentMenu == HeroMenuType.SkillInfo);
+
+		switch (_currentMenu)
+		{
+		case HeroMenuType.DetailStat:
+			if (_invenCreatureData != null)
+				uiMenuDetailInfo.UpdateDisplay(_invenCreatureData);
+			else if (_creatureData != null)
+				uiMenuDetailInfo.UpdateDisplay(_creatureData, null, null);
+			break;
+		case HeroMenuType.Potential:
+			_uiMenuPotentailUP.UpdateDisplay(_invenCreatureData);
+			break;
+		case HeroMenuType.Rebirth:
+			uiMenuRebirth.UpdateDisplay(_invenCreatureData);
+			break;
+		case HeroMenuType.Equipment:
+			uiMenuEquipment.UpdateDisplay(_invenCreatureData);
+			break;
+		}
+	}
+
+	private void ShowPage(WindowGUI page, HeroMenuType menuType)
+	{
+		if (page == null)
+			return;
+
+		if (_currentMenu == menuType)
+			page.OpenWindow();
+		else if (page.isOpened)
+			page.CloseWindow();
 	}
 
 	public void OpenDetailMenu()
@@ -118,4 +234,94 @@ public class HeroInfoMenuGUI : WindowGUI
 	}
 
 	#endregion // Function
+
+	#region Event
+
+	private void OnMenuButtonPressed(GameObject go)
+	{
+		for (int i = 0; i < uiMenuButtons.Length; ++i)
+		{
+			if (uiMenuButtons[i] != null && uiMenuButtons[i].gameObject == go)
+			{
+				SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+				OnSelectItemAtInvenData(_invenCreatureData, (HeroMenuType)i);
+				return;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The level-up page: the monster inventory opens to choose the monsters whose EXP the hero
+	/// takes; its OK sends them.
+	/// </summary>
+	private void OnEXPComposeButtonPressed(GameObject go)
+	{
+		if (_invenCreatureData == null)
+			return;
+
+		string failMessage = string.Empty;
+		if (GameRule.CanCreatureComposeEXP(_invenCreatureData.instanceId, true, out failMessage) == false)
+		{
+			SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
+			AlarmManager.instance.AlarmClientMessage(failMessage);
+			return;
+		}
+
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.InventoryMonster);
+		InventoryMonsterGUI inventory = GUIManager.instance.GetWindow(WindowType.InventoryMonster) as InventoryMonsterGUI;
+		inventory.Init(InventoryKind.Monster, 10);
+		inventory.expComposeCreature = _invenCreatureData;
+		inventory.SetSelectMode(InventorySelectModeType.Ingredient);
+		inventory.SetBackMenu(MonsterInventoryTransferMenuType.MonsterInventoryToHeroInfo);
+		inventory.OnSelectItemsEvent -= OnSelectEXPIngredients;
+		inventory.OnSelectItemsEvent += OnSelectEXPIngredients;
+
+		CloseWindow();
+		inventory.OpenInventory();
+	}
+
+	private void OnSelectEXPIngredients(List<long> selectedItems)
+	{
+		InventoryMonsterGUI inventory = GUIManager.instance.GetWindow(WindowType.InventoryMonster) as InventoryMonsterGUI;
+		inventory.OnSelectItemsEvent -= OnSelectEXPIngredients;
+
+		if (_invenCreatureData != null && selectedItems.Count > 0)
+			NetworkManager.instance.SendSumExpCreature(_invenCreatureData.instanceId, new List<long>(selectedItems));
+	}
+
+	private void OnMonsterInventoryBack(MonsterInventoryTransferMenuType type)
+	{
+		if (type != MonsterInventoryTransferMenuType.MonsterInventoryToHeroInfo)
+			return;
+
+		OpenWindow();
+		UpdateMenu();
+	}
+
+	/// <summary>
+	/// The skill page: a skill of the hero goes up one level when the rule allows it.
+	/// </summary>
+	private void OnSkillLevelUpButtonPressed(GameObject go)
+	{
+		int index = System.Array.FindIndex(uiSkillLevelUpButtons, button => button != null && button.gameObject == go);
+		if (index < 0 || _invenCreatureData == null)
+			return;
+
+		int skillID = _invenCreatureData.skillId(index);
+		SkillData skillData = SkillDataManager.GetData(skillID);
+		SkillLevelTable skillLevelTable = SkillLevelTableManager.GetData(skillID);
+		bool isUsePerpectGene = false;
+		if (GameRule.instance.IsEnableSkillLevelUp(_invenCreatureData, skillData, skillLevelTable, _invenCreatureData.SkillBaseLevel(skillID), true, out isUsePerpectGene, true) == false)
+		{
+			SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
+			return;
+		}
+
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+		NetworkManager.instance.SendSkillLevelupCreature(GameRule.GetCreatureID(_invenCreatureData.dataId), skillID);
+	}
+
+	#endregion // Event
 }

@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Potential page of the hero info menu: the hero's potential slots with their texts. A slot is
-/// selected by touch or by OnPotentialSelect; touching the selected slot opens its upgrade popup.
+/// selected by touch or by OnPotentialSelect; touching the selected slot opens its upgrade popup,
+/// or, while it is locked, asks to unlock it. The remodel buttons roll the selected slot once or
+/// ten times and the back button takes the slot back to its potential before.
 /// ClosePopupWindow closes the popups opened over the page.
 /// </summary>
 public class HeroInfoPotentialUPGUI : WindowGUI
@@ -16,8 +18,16 @@ public class HeroInfoPotentialUPGUI : WindowGUI
 	[SerializeField] private PotentialSlotUpgradeGUI uiSlotUpgradePopup = null;
 	[SerializeField] private HeroInfoPotentialUPResultGUI uiResultPopup = null;
 
+	[SerializeField] private UIButton uiRenovateButton = null;
+	[SerializeField] private UIButton uiRenovate10Button = null;
+	[SerializeField] private UIButton uiBackToBeforeButton = null;
+
 	private InventoryCreatureData _invenCreatureData = null;
 	private int _selectedIndex = -1;
+	/// <summary>
+	/// The slot whose unlock was asked for, until its reply; -1 when none.
+	/// </summary>
+	private int _unlockIndex = -1;
 
 	#endregion // Variable_Member
 
@@ -50,6 +60,17 @@ public class HeroInfoPotentialUPGUI : WindowGUI
 
 		EventGenerator.instance.OnPotentialPopupEvent -= OnPotentialPopupEvent;
 		EventGenerator.instance.OnPotentialPopupEvent += OnPotentialPopupEvent;
+		EventGenerator.instance.OnInventoryCreature += OnGameInventory;
+
+		if (uiRenovateButton != null)
+			UIEventListener.Get(uiRenovateButton.gameObject).onClick += OnRenovateButtonPressed;
+		if (uiRenovate10Button != null)
+			UIEventListener.Get(uiRenovate10Button.gameObject).onClick += OnRenovate10ButtonPressed;
+		if (uiBackToBeforeButton != null)
+		{
+			uiBackToBeforeButton.titleText = StringTableManager.GetString(UIText.BackToBeforeButtonTitile);
+			UIEventListener.Get(uiBackToBeforeButton.gameObject).onClick += OnBackToBeforeButtonPressed;
+		}
 	}
 
 	protected override void OnDestroy()
@@ -61,7 +82,10 @@ public class HeroInfoPotentialUPGUI : WindowGUI
 		}
 
 		if (EventGenerator.instance != null)
+		{
 			EventGenerator.instance.OnPotentialPopupEvent -= OnPotentialPopupEvent;
+			EventGenerator.instance.OnInventoryCreature -= OnGameInventory;
+		}
 	}
 
 	#endregion // MonoBehaviour
@@ -183,6 +207,12 @@ public class HeroInfoPotentialUPGUI : WindowGUI
 			return;
 		}
 
+		if (IsLocked(index))
+		{
+			AskUnlock(index);
+			return;
+		}
+
 		if (uiSlotUpgradePopup != null)
 		{
 			uiSlotUpgradePopup.SetPotentialData(_invenCreatureData, _invenCreatureData.potentials[index], index);
@@ -218,6 +248,114 @@ public class HeroInfoPotentialUPGUI : WindowGUI
 			if (uiResultPopup.isOpened)
 				uiResultPopup.CloseWindow();
 
+			UpdateDisplay(_invenCreatureData);
+			break;
+		}
+	}
+
+	/// <summary>
+	/// A slot not opened yet has no phase.
+	/// </summary>
+	private bool IsLocked(int index)
+	{
+		return _invenCreatureData.potentials[index].potentialPhase <= 0;
+	}
+
+	/// <summary>
+	/// Slots 2 to 5 open on the player's word; the first slot is never locked.
+	/// </summary>
+	private void AskUnlock(int index)
+	{
+		if (index < 1)
+			return;
+
+		_unlockIndex = index;
+		MessageBoxData data = new MessageBoxData();
+		data.messageText = StringTableManager.GetString(ClientMessage.UnlockPotential2 + (index - 1));
+		data.messageBoxButtonType = MessageBoxShowType.OK_CANCEL;
+		data.OnResultHandler += OnUnlockConfirm;
+		MessageBoxManager.instance.RequestOpen(ref data);
+	}
+
+	private void OnUnlockConfirm(MessageBoxResult result)
+	{
+		if (result.resultType != MessageBoxResultType.OK)
+		{
+			_unlockIndex = -1;
+			return;
+		}
+
+		NetworkManager.instance.SendUnlockPotential(_invenCreatureData.instanceId, _invenCreatureData.potentials[_unlockIndex].instanceID);
+	}
+
+	/// <summary>
+	/// The selected slot, when it is open; null (with a cancel sound) otherwise.
+	/// </summary>
+	private PotentialData GetSelectedOpenPotential()
+	{
+		if (_invenCreatureData == null || _invenCreatureData.potentials == null || _selectedIndex < 0 || _selectedIndex >= _invenCreatureData.potentials.Length || IsLocked(_selectedIndex))
+		{
+			SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
+			return null;
+		}
+
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+		return _invenCreatureData.potentials[_selectedIndex];
+	}
+
+	private void OnRenovateButtonPressed(GameObject go)
+	{
+		PotentialData potential = GetSelectedOpenPotential();
+		if (potential != null)
+			NetworkManager.instance.SendPotentialRenovate(_invenCreatureData.instanceId, potential.instanceID);
+	}
+
+	private void OnRenovate10ButtonPressed(GameObject go)
+	{
+		PotentialData potential = GetSelectedOpenPotential();
+		if (potential != null)
+			NetworkManager.instance.SendPotential10Renovate(_invenCreatureData.instanceId, potential.instanceID);
+	}
+
+	private void OnBackToBeforeButtonPressed(GameObject go)
+	{
+		PotentialData potential = GetSelectedOpenPotential();
+		if (potential != null)
+			NetworkManager.instance.Send_RollbackGradeUpCreature(_invenCreatureData.instanceId, potential.instanceID);
+	}
+
+	/// <summary>
+	/// A remodel of the hero shown brings up its result: the ten-result view when a multi result
+	/// came. An unlock reply tells of the slot opened.
+	/// </summary>
+	private void OnGameInventory(CreatureInventoryEventType invenEvent, long instanceID, bool isSuccess)
+	{
+		if (isOpened == false || isSuccess == false || _invenCreatureData == null || _invenCreatureData.instanceId != instanceID)
+			return;
+
+		switch (invenEvent)
+		{
+		case CreatureInventoryEventType.PotentialUpgrade:
+			if (NetworkManager.instance.potentialMultiInfo != null)
+			{
+				EventGenerator.instance.UpdatePotentailPopupEvent(PotentialPopupEventType.ResultGrade10Ready);
+				EventGenerator.instance.UpdatePotentailPopupEvent(PotentialPopupEventType.ResultGrade10Show);
+			}
+			else
+			{
+				EventGenerator.instance.UpdatePotentailPopupEvent(PotentialPopupEventType.ResultGrade1Ready);
+				EventGenerator.instance.UpdatePotentailPopupEvent(PotentialPopupEventType.ResultGrade1Show);
+			}
+			break;
+		case CreatureInventoryEventType.UpgradePotentialSlot:
+			if (_unlockIndex >= 1)
+			{
+				AlarmManager.instance.AlarmClientMessage(StringTableManager.GetString(ClientMessage.SuccessUnlockPotential2 + (_unlockIndex - 1)));
+				_unlockIndex = -1;
+			}
+			UpdateDisplay(_invenCreatureData);
+			break;
+		case CreatureInventoryEventType.PotentialUpgradeRollback:
 			UpdateDisplay(_invenCreatureData);
 			break;
 		}

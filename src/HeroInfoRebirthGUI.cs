@@ -498,6 +498,7 @@ public class HeroInfoRebirthGUI : WindowGUI
         beforeDataID = rebirthData.creatureId;
         afterDataID = rebirthData.creatureId2;
 
+        EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.HeroRebirthTicketPopupGUI);
         uiRebirthTicketPopupGUI = GUIManager.instance.GetWindow(WindowType.HeroRebirthTicketPopupGUI) as HeroRebirthTicketPopupGUI;
         uiRebirthTicketPopupGUI.UpdateDisplay(invenCreatureData, GetRebirthCouponCount(invenCreatureData.rebirthCount));
         uiRebirthTicketPopupGUI.OpenWindow();

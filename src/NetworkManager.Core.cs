@@ -725,6 +725,13 @@ public partial class NetworkManager : MonoBehaviour
 			}
 		}
 
+		// Asked again after a reset in the lobby: the mastery window starts over from the new levels.
+		if (GameApp.instance.gameSceneType != GameSceneType.TITLE)
+		{
+			LordMasteryUpgradeController.instance.Init();
+			EventGenerator.instance.UpdateMasteryController(LordSkillMsteryEventType.Init);
+		}
+
 		networkContentHelper.ProcessLogin();
 	}
 
@@ -1091,15 +1098,7 @@ public partial class NetworkManager : MonoBehaviour
 			return;
 		}
 
-		if (result.mastery_info != null)
-		{
-			foreach (MasteryInfo masteryInfo in result.mastery_info)
-			{
-				LordUserManager.instance.lordData.lordMasteryPower.UpdateActiveMastery(masteryInfo);
-			}
-		}
-
-		ApplyLordInfo(result.lord_info);
+		LordMasteryUpgradeController.instance.ExcuteLearnMastery(result.lord_info, result.mastery_info);
 	}
 
 	private void OnResetMastery(string postString, string responseString)
@@ -1354,17 +1353,24 @@ public partial class NetworkManager : MonoBehaviour
 			return;
 		}
 
-		// The material creatures are used up.
+		// The material monsters are used up.
 		if (packet.stuff_idx_list != null)
 		{
 			foreach (long stuffIdx in packet.stuff_idx_list)
 			{
-				InventoryCreatureManager.instance.RemoveItem(stuffIdx);
+				InventoryMonsterManager.instance.RemoveItem(stuffIdx);
 			}
 		}
 
+		// The compose result (its grade and the hero before and after) is kept for its display.
+		CreatureEXPResult expResult = ItemTransfromResultContainer.instance.creatureEXPResult;
+		InventoryCreatureData creature = InventoryCreatureManager.instance.GetItem(packet.origin_idx);
+		expResult.SetPostBaseCreature(creature);
+		expResult.resultType = (ResultType)result.s_result;
+
 		if (result.creature != null)
 			InventoryCreatureManager.instance.UpdateItem(result.creature.crs_idx, result.creature);
+		expResult.SetCurrentBaseCreature(creature);
 
 		ApplyLordValue(info => { info.gold = result.left_gold; info.cash_gold = result.left_cash_gold; });
 
@@ -1396,6 +1402,7 @@ public partial class NetworkManager : MonoBehaviour
 		}
 
 		EventGenerator.instance.UpdateInventoryCreature(CreatureInventoryEventType.OpenFirstSkill, result.creature != null ? result.creature.crs_idx : -1, true);
+		GuideQuestManager.instance.SkillLevelUpQuest(result.creature);
 	}
 
 	private void OnRebirthCreature(string postString, string responseString)
