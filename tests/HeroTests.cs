@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Protocols;
+
+public class HeroTests
+{
+	const long HeroIdx = 501;
+
+	static InventoryCreatureData Lobby()
+	{
+		EngineLoop.Reset();
+		Environment.SetEnvironmentVariable(NetworkDefine.ServerAddressSetting, null);
+		EngineLoop.CreateSceneObject("PacketLockManager");
+		EngineLoop.CreateSceneObject("GUIManager");
+		EngineLoop.CreateSceneObject("GameRule");
+		EngineLoop.CreateSceneObject("EventPostGenerator");
+		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
+		new GameObject("LobbyGUIPrefabs").AddComponent<LobbyGUIPrefabs>();
+		GUIManager.instance.RegisterGUI(WindowType.WidgetGUIPrefabs, new GameObject("WidgetGUIPrefabs").AddComponent<WidgetGUIPrefabs>());
+		EngineLoop.Tick(0.03f);
+		InventoryCreatureManager.instance.Clear();
+		CreatureInfo info = new CreatureInfo();
+		info.crs_idx = HeroIdx;
+		info.crs_code = "130011";
+		info.crs_level = 1;
+		info.grade = 1;
+		InventoryCreatureData hero = new InventoryCreatureData(info, LordType.Game);
+		InventoryCreatureManager.instance.AddItem(hero);
+		return hero;
+	}
+
+	static HeroInfoMenuGUI OpenHeroInfo(InventoryCreatureData hero, HeroMenuType menu)
+	{
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.HeroInfo);
+		HeroInfoMenuGUI window = GUIManager.instance.GetWindow(WindowType.HeroInfo) as HeroInfoMenuGUI;
+		Deepen(window, 2);
+		window.SetBackMenu(HeroInfoMenuTrasnferType.HeroInfoMenuToCretureInventory);
+		window.OpenWindow();
+		window.OnSelectItemAtInvenData(hero, menu);
+		return window;
+	}
+
+	/// <summary>
+	/// The rows a prefab holds in a list field (the placeholders leave lists empty).
+	/// </summary>
+	static void Rows(Component owner, string field, int count)
+	{
+		FieldInfo f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		Type element = f.FieldType.GetElementType();
+		Array rows = Array.CreateInstance(element, count);
+		for (int i = 0; i < count; ++i)
+		{
+			GameObject row = new GameObject(field + i);
+			row.transform.SetParent(owner.transform, false);
+			rows.SetValue(element == typeof(GameObject) ? (object)row : row.AddComponent(element), i);
+		}
+		f.SetValue(owner, rows);
+	}
+
+	/// <summary>
+	/// The widgets a prefab holds below the depth the placeholders fill: each empty saved reference
+	/// of the window's scripts gets a blank child, as deep as asked.
+	/// </summary>
+	static void Deepen(Component window, int levels)
+	{
+		for (int level = 0; level < levels; ++level)
+		{
+			foreach (MonoBehaviour script in window.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				for (Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				{
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+					{
+						Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+						bool isObject = type == typeof(GameObject);
+						bool saved = f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+						if (!saved || f.IsDefined(typeof(HideInInspector), true) || (!isObject && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)))
+							continue;
+						Array entries = f.FieldType.IsArray ? (Array)f.GetValue(script) : null;
+						for (int i = 0; i < (entries != null ? entries.Length : 1); ++i)
+						{
+							UnityEngine.Object current = (entries != null ? entries.GetValue(i) : f.GetValue(script)) as UnityEngine.Object;
+							if (current)
+								continue;
+							GameObject child = new GameObject(f.Name);
+							child.transform.SetParent(script.transform, false);
+							object made = isObject ? (object)child : child.AddComponent(type);
+							if (entries != null)
+								entries.SetValue(made, i);
+							else
+								f.SetValue(script, made);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	static T Page<T>(WindowGUI window, string field) where T : class
+	{
+		return window.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window) as T;
+	}
+
+	[Fact]
+	public void HeroInfoOpensThePageOfTheChosenMenu()
+	{
+		InventoryCreatureData hero = Lobby();
+		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.DetailStat);
+		WindowGUI detail = Page<WindowGUI>(window, "uiMenuDetailInfo");
+		Assert.True(detail.isOpened);
+		Assert.False(window.uiMenuPotentailUP.isOpened);
+
+		window.OnSelectItemAtInvenData(hero, HeroMenuType.Potential);
+		Assert.False(detail.isOpened);
+		Assert.True(window.uiMenuPotentailUP.isOpened);
+		Assert.Same(hero, window.uiMenuPotentailUP.invenCreatureData);
+
+		Component rebirth = Page<Component>(window, "uiMenuRebirth");
+		Rows(rebirth, "uiIngredientParent", 3);
+		Rows(rebirth, "uiIngredientCount", 3);
+		Rows(rebirth, "rebirthButtonPosition", 2);
+		window.OnSelectItemAtInvenData(hero, HeroMenuType.Rebirth);
+		Assert.True(Page<WindowGUI>(window, "uiMenuRebirth").isOpened);
+		Assert.False(window.uiMenuPotentailUP.isOpened);
+
+		window.OnSelectItemAtInvenData(hero, HeroMenuType.LevelUP);
+		Assert.True(Page<GameObject>(window, "uiMenuLevelUP").activeSelf);
+		Assert.False(Page<WindowGUI>(window, "uiMenuRebirth").isOpened);
+		EngineLoop.Reset();
+	}
+}
