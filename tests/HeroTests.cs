@@ -11,15 +11,16 @@ public class HeroTests
 
 	static InventoryCreatureData Lobby()
 	{
-		EngineLoop.Reset();
-		Environment.SetEnvironmentVariable(NetworkDefine.ServerAddressSetting, null);
+		Game.Reset();
+		Server.Listen();
 		EngineLoop.CreateSceneObject("PacketLockManager");
-		EngineLoop.CreateSceneObject("GUIManager");
-		EngineLoop.CreateSceneObject("GameRule");
 		EngineLoop.CreateSceneObject("EventPostGenerator");
-		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
-		new GameObject("LobbyGUIPrefabs").AddComponent<LobbyGUIPrefabs>();
-		GUIManager.instance.RegisterGUI(WindowType.WidgetGUIPrefabs, new GameObject("WidgetGUIPrefabs").AddComponent<WidgetGUIPrefabs>());
+		foreach (string className in new[] { "GameRule", "GUIManager", "SystemPrefabCreator", "GUIMovieManager", "GameScheduler", "GameApp" })
+			EngineLoop.CreateSceneObject(className);
+		EngineLoop.Tick(0.03f);
+		// the lobby's window sets, as the log-in builds them (the lobby window itself is not opened)
+		GameApp.instance.gameSceneType = GameSceneType.Lobby;
+		EventGenerator.instance.UpdateGameSceneEvent(GameSceneEvent.LoginToLobby);
 		EngineLoop.Tick(0.03f);
 		InventoryCreatureManager.instance.Clear();
 		CreatureInfo info = new CreatureInfo();
@@ -129,6 +130,6 @@ public class HeroTests
 		window.OnSelectItemAtInvenData(hero, HeroMenuType.LevelUP);
 		Assert.True(Page<GameObject>(window, "uiMenuLevelUP").activeSelf);
 		Assert.False(Page<WindowGUI>(window, "uiMenuRebirth").isOpened);
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 }
