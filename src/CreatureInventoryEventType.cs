@@ -20,4 +20,5 @@ public enum CreatureInventoryEventType
 	PotentialUpgradeRollback,
 	UpgradePotentialSlot,
 	UpdateSoulGearEquip,
+	UnlockPotentialSlot,
 }

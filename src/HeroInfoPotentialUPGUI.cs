@@ -347,7 +347,7 @@ public class HeroInfoPotentialUPGUI : WindowGUI
 				EventGenerator.instance.UpdatePotentailPopupEvent(PotentialPopupEventType.ResultGrade1Show);
 			}
 			break;
-		case CreatureInventoryEventType.UpgradePotentialSlot:
+		case CreatureInventoryEventType.UnlockPotentialSlot:
 			if (_unlockIndex >= 1)
 			{
 				AlarmManager.instance.AlarmClientMessage(StringTableManager.GetString(ClientMessage.SuccessUnlockPotential2 + (_unlockIndex - 1)));

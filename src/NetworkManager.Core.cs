@@ -1322,7 +1322,7 @@ public partial class NetworkManager : MonoBehaviour
 
 		ApplyLordValue(info => info.manastone = result.left_manastone);
 
-		ApplyPotential(packet.origin_idx, result.potential, CreatureInventoryEventType.UpgradePotentialSlot);
+		ApplyPotential(packet.origin_idx, result.potential, CreatureInventoryEventType.UnlockPotentialSlot);
 	}
 
 	private void OnUpgradePotentialSlot(string postString, string responseString)

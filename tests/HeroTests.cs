@@ -28,6 +28,12 @@ public class HeroTests
 		info.crs_code = "130011";
 		info.crs_level = 1;
 		info.grade = 1;
+		// an open first slot and a locked second one
+		info.potentials = new List<PotentialInfo>
+		{
+			new PotentialInfo { idx = 9001, pt_no = 1, pt_code = 1, pt_phase = 1 },
+			new PotentialInfo { idx = 9002, pt_no = 2, pt_code = 0, pt_phase = 0 },
+		};
 		InventoryCreatureData hero = new InventoryCreatureData(info, LordType.Game);
 		InventoryCreatureManager.instance.AddItem(hero);
 		return hero;
@@ -100,6 +106,11 @@ public class HeroTests
 		}
 	}
 
+	static void Press(Component button)
+	{
+		UIEventListener.Get(button.gameObject).onClick(button.gameObject);
+	}
+
 	static T Page<T>(WindowGUI window, string field) where T : class
 	{
 		return window.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window) as T;
@@ -130,6 +141,81 @@ public class HeroTests
 		window.OnSelectItemAtInvenData(hero, HeroMenuType.LevelUP);
 		Assert.True(Page<GameObject>(window, "uiMenuLevelUP").activeSelf);
 		Assert.False(Page<WindowGUI>(window, "uiMenuRebirth").isOpened);
+		Game.Reset();
+	}
+
+	/// <summary>
+	/// The potential page with the result popup's ten result columns.
+	/// </summary>
+	static HeroInfoPotentialUPGUI PotentialPage(InventoryCreatureData hero)
+	{
+		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.Potential);
+		HeroInfoPotentialUPGUI page = window.uiMenuPotentailUP;
+		Component result = Page<Component>(page, "uiResultPopup");
+		foreach (string column in new[] { "uiAfterPotentialValue", "uiAfterCombat", "uiButtonSelectAfter", "uiStatRiseParent" })
+			Rows(result, column, 10);
+		page.OnPotentialSelect(9001);
+		return page;
+	}
+
+	static object ResultShown(HeroInfoPotentialUPGUI page)
+	{
+		WindowGUI result = Page<WindowGUI>(page, "uiResultPopup");
+		Assert.True(result.isOpened);
+		return result.GetType().GetField("currentEventType", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(result);
+	}
+
+	[Fact]
+	public void PotentialRemodelShowsItsOneOrTenResults()
+	{
+		InventoryCreatureData hero = Lobby();
+		HeroInfoPotentialUPGUI page = PotentialPage(hero);
+
+		Press(Page<UIButton>(page, "uiRenovateButton"));
+		Assert.Contains("\"origin_idx\":501", Server.Sent("GRADEUP_CREATURE"));
+		Assert.Contains("\"potential_idx\":9001", Server.Sent("GRADEUP_CREATURE"));
+		Assert.True(Server.Reply("GRADEUP_CREATURE", "{\"CMD\":\"GRADEUP_CREATURE\",\"ERROR\":0,\"potential_info\":{\"idx\":9001,\"pt_no\":1,\"pt_code\":2,\"pt_phase\":1}}"));
+		Assert.Equal(PotentialPopupEventType.ResultGrade1Show, ResultShown(page));
+		Assert.Equal(2, hero.potentials[0].dataID);
+		Page<WindowGUI>(page, "uiResultPopup").CloseWindow();
+
+		Press(Page<UIButton>(page, "uiRenovate10Button"));
+		Assert.Contains("\"potential_idx\":9001", Server.Sent("GRADEUP_MULTI_CREATURE"));
+		Assert.True(Server.Reply("GRADEUP_MULTI_CREATURE", "{\"CMD\":\"GRADEUP_MULTI_CREATURE\",\"ERROR\":0,\"potential_info\":{\"idx\":77,\"crs_idx\":501,\"pt_no\":1,\"pt_phase\":1,\"pt_code1\":3,\"pt_code10\":4}}"));
+		Assert.Equal(PotentialPopupEventType.ResultGrade10Show, ResultShown(page));
+		Assert.Equal(10, ItemTransfromResultContainer.instance.creatureUpgradeResult.afterCombatPower.Count);
+		Game.Reset();
+	}
+
+	[Fact]
+	public void LockedPotentialSlotOpensOnThePlayersWord()
+	{
+		InventoryCreatureData hero = Lobby();
+		HeroInfoPotentialUPGUI page = PotentialPage(hero);
+		page.OnPotentialSelect(9002);
+
+		// a locked slot is not remodelled
+		Press(Page<UIButton>(page, "uiRenovateButton"));
+		Assert.Null(Server.Sent("GRADEUP_CREATURE"));
+
+		// touching the selected locked slot asks to open it
+		Rows(page, "uiPotentialSlots", 2);
+		SpriteOnOff slot = Page<SpriteOnOff[]>(page, "uiPotentialSlots")[1];
+		typeof(HeroInfoPotentialUPGUI).GetMethod("OnPotentialSlotPressed", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { slot.gameObject });
+		MessageBoxGUI box = MessageBoxManager.instance.messageBox;
+		Assert.True(box.isOpened);
+		Assert.Null(Server.Sent("UNLOCK_POTENTIAL"));
+		foreach (UIButton button in box.GetComponentsInChildren<UIButton>(true))
+		{
+			if (button.name == "uiOKButton")
+				Press(button);
+		}
+
+		Assert.Contains("\"potential_idx\":9002", Server.Sent("UNLOCK_POTENTIAL"));
+		Assert.True(Server.Reply("UNLOCK_POTENTIAL", "{\"CMD\":\"UNLOCK_POTENTIAL\",\"ERROR\":0,\"left_manastone\":5,\"potential\":{\"idx\":9002,\"pt_no\":2,\"pt_code\":1,\"pt_phase\":1}}"));
+		Assert.Equal(1, hero.potentials[1].potentialPhase);
+		// the success alarm
+		Assert.True(box.isOpened);
 		Game.Reset();
 	}
 }
