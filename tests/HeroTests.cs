@@ -218,4 +218,32 @@ public class HeroTests
 		Assert.True(box.isOpened);
 		Game.Reset();
 	}
+
+	[Fact]
+	public void EXPComposeSendsTheChosenMonstersAndUsesThemUp()
+	{
+		InventoryCreatureData hero = Lobby();
+		InventoryMonsterManager.instance.Clear();
+		InventoryMonsterManager.instance.AddItem(new InventoryMonsterData(CreatureDataManager.GetData(0x130012), 601, 1));
+		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.LevelUP);
+
+		Press(Page<UIButton>(window, "uiEXPComposeButton"));
+		InventoryMonsterGUI inventory = GUIManager.instance.GetWindow(WindowType.InventoryMonster) as InventoryMonsterGUI;
+		Assert.True(inventory.isOpened);
+		Assert.False(window.isOpened);
+		Assert.Same(hero, inventory.expComposeCreature);
+
+		typeof(InventoryBaseGUI).GetMethod("OnSelectItemProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(inventory, new object[] { 601L, true });
+		Press(Page<UIButton>(inventory, "uiOKSellButton"));
+		Assert.True(window.isOpened);
+		Assert.Contains("\"stuff_idx_list\":[601]", Server.Sent("SUMEXP_CREATURE"));
+
+		Assert.True(Server.Reply("SUMEXP_CREATURE", "{\"CMD\":\"SUMEXP_CREATURE\",\"ERROR\":0,\"s_result\":2,\"left_gold\":10,\"creature\":{\"crs_idx\":501,\"crs_code\":\"130011\",\"crs_level\":2,\"grade\":1,\"experience\":150}}"));
+		Assert.Null(InventoryMonsterManager.instance.GetItem(601L));
+		Assert.NotNull(InventoryCreatureManager.instance.GetItem(HeroIdx));
+		CreatureEXPResult result = ItemTransfromResultContainer.instance.creatureEXPResult;
+		Assert.Equal(ResultType.Great, result.resultType);
+		Assert.Equal(1, result.gainedLevel);
+		Game.Reset();
+	}
 }
