@@ -246,4 +246,34 @@ public class HeroTests
 		Assert.Equal(1, result.gainedLevel);
 		Game.Reset();
 	}
+
+	[Fact]
+	public void SkillLevelsUpOnlyWithTheGenesItNeeds()
+	{
+		InventoryCreatureData hero = Lobby();
+		int geneID = GameRule.GetCreatureID(hero.dataId);
+		GeneDataManager.instance.Clear();
+		GeneData gene = new GeneData(geneID, 10);
+		GeneDataManager.instance.geneContainer.Add(gene);
+		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.SkillInfo);
+		Assert.True(Page<GameObject>(window, "uiMenuSkillInfo").activeSelf);
+		Rows(window, "uiSkillLevelUpButtons", 1);
+		MethodInfo press = typeof(HeroInfoMenuGUI).GetMethod("OnSkillLevelUpButtonPressed", BindingFlags.Instance | BindingFlags.NonPublic);
+		GameObject button = Page<UIButton[]>(window, "uiSkillLevelUpButtons")[0].gameObject;
+
+		// the skill table asks 10 genes for level 2
+		gene.haveCount = 9;
+		press.Invoke(window, new object[] { button });
+		Assert.Null(Server.Sent("SKILL_LEVELUP_CREATURE"));
+
+		gene.haveCount = 10;
+		press.Invoke(window, new object[] { button });
+		Assert.Contains("\"skill_code\":\"5A1\"", Server.Sent("SKILL_LEVELUP_CREATURE"));
+		Assert.Contains("\"gene_code\":\"" + geneID.ToString("X") + "\"", Server.Sent("SKILL_LEVELUP_CREATURE"));
+
+		Assert.True(Server.Reply("SKILL_LEVELUP_CREATURE", "{\"CMD\":\"SKILL_LEVELUP_CREATURE\",\"ERROR\":0,\"creature\":{\"crs_idx\":501,\"crs_code\":\"130011\",\"crs_level\":1,\"grade\":1,\"skill_level_01\":2},\"gene_info\":{\"gene_code\":\"" + geneID.ToString("X") + "\",\"gene_count\":0}}"));
+		Assert.Equal(2, hero.SkillBaseLevel(0x5A1));
+		Assert.Equal(0, gene.haveCount);
+		Game.Reset();
+	}
 }
