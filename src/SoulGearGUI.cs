@@ -2,9 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Soul gear window of one hero: the soul gears the hero can wear, and which it wears. Opened from
-/// the hero info (an owned hero or a hero from the table) and, as a preview, from a package shop
-/// item (isPackageShopPreview).
+/// Soul gear window of one hero: the soul gears the hero can wear (one list row each), and which it
+/// wears. The selected gear is summoned, worn (or taken off) and graded up, summons and grade-ups
+/// with the soul gear material item. Opened from the hero info (an owned hero or a hero from the
+/// table) and, as a preview, from a package shop item (isPackageShopPreview).
 /// </summary>
 public class SoulGearGUI : WindowGUI
 {
@@ -13,15 +14,21 @@ public class SoulGearGUI : WindowGUI
 	[SerializeField]
 	private UILabel					uiCreatureName;
 	[SerializeField]
-	private UILabel[]				uiSoulGearNames		= new UILabel[0];
-	[SerializeField]
-	private SpriteOnOff[]			uiSoulGearWeared	= new SpriteOnOff[0];
+	private Transform				uiListParent;
 	[SerializeField]
 	private GameObject				uiCloseButton;
+	[SerializeField]
+	private UIButton				uiSummonButton;
+	[SerializeField]
+	private UIButton				uiWearButton;
+	[SerializeField]
+	private UIButton				uiGradeUpButton;
 
 	private InventoryCreatureData	_invenCreatureData	= null;
 	private CreatureData			_creatureData		= null;
 	private List<SoulGearTable>		_soulGears			= new List<SoulGearTable>();
+	private List<SoulGearListItem>	_listItems			= new List<SoulGearListItem>();
+	private SoulGearTable			_selectedSoulGear	= null;
 	private bool					_isPackageShopPreview = false;
 	#endregion // Variable_Member
 
@@ -51,6 +58,12 @@ public class SoulGearGUI : WindowGUI
 
 		if (uiCloseButton != null)
 			UIEventListener.Get(uiCloseButton).onClick += OnCloseButtonPressed;
+		if (uiSummonButton != null)
+			UIEventListener.Get(uiSummonButton.gameObject).onClick += OnSummonButtonPressed;
+		if (uiWearButton != null)
+			UIEventListener.Get(uiWearButton.gameObject).onClick += OnWearButtonPressed;
+		if (uiGradeUpButton != null)
+			UIEventListener.Get(uiGradeUpButton.gameObject).onClick += OnGradeUpButtonPressed;
 	}
 
 	protected override void OnEnable()
@@ -108,39 +121,46 @@ public class SoulGearGUI : WindowGUI
 				_soulGears.Add(soulGear);
 		}
 
-		for (int i = 0; i < uiSoulGearNames.Length; ++i)
+		// One row per soul gear, made from the widget prefab the first time it is needed.
+		WidgetGUIPrefabs widget = GUIManager.instance.GetWindow(WindowType.WidgetGUIPrefabs) as WidgetGUIPrefabs;
+		for (int i = _listItems.Count; i < _soulGears.Count; ++i)
 		{
-			if (uiSoulGearNames[i] == null)
-				continue;
-
-			bool isShow = i < _soulGears.Count;
-			uiSoulGearNames[i].gameObject.SetActive(isShow);
-			if (isShow)
-				uiSoulGearNames[i].text = _soulGears[i].name;
+			SoulGearListItem prefab = widget.soulGearListItem;
+			SoulGearListItem item = Instantiate(prefab) as SoulGearListItem;
+			UtilFunc.SetTransform(item.gameObject, uiListParent, prefab.transform);
+			_listItems.Add(item);
 		}
 
-		for (int i = 0; i < uiSoulGearWeared.Length; ++i)
+		for (int i = 0; i < _listItems.Count; ++i)
 		{
-			if (uiSoulGearWeared[i] == null)
-				continue;
-
-			bool isWeared = i < _soulGears.Count && IsWeared(_soulGears[i]);
-			uiSoulGearWeared[i].state = isWeared ? ButtonState.On : ButtonState.Off;
+			bool isShow = i < _soulGears.Count;
+			_listItems[i].gameObject.SetActive(isShow);
+			if (isShow)
+				_listItems[i].UpdateDisplay(_soulGears[i], IsWeared(_soulGears[i]));
 		}
 	}
 
+	/// <summary>
+	/// The hero's soul gear of this kind, when it has been summoned.
+	/// </summary>
+	private InventorySoulGearData GetOwned(SoulGearTable soulGear)
+	{
+		if (_invenCreatureData == null || soulGear == null)
+			return null;
+
+		return _invenCreatureData.retentionSoulGear.Find(gear => gear != null && gear.dataId == soulGear.soulgearId);
+	}
+
+	/// <summary>
+	/// Worn is the gear in the hero's slot of its part (a wear reply puts a new record there).
+	/// </summary>
 	private bool IsWeared(SoulGearTable soulGear)
 	{
 		if (_invenCreatureData == null || soulGear == null)
 			return false;
 
-		List<InventorySoulGearData> retention = _invenCreatureData.retentionSoulGear;
-		for (int i = 0; i < retention.Count; ++i)
-		{
-			if (retention[i] != null && retention[i].dataId == soulGear.soulgearId && retention[i].creatureInstanceID == _invenCreatureData.instanceId)
-				return true;
-		}
-		return false;
+		InventorySoulGearData active = _invenCreatureData.GetActiveSoulGear((SoulGearParts)soulGear.partsType);
+		return active != null && active.dataId == soulGear.soulgearId;
 	}
 	#endregion // Display
 
@@ -153,6 +173,9 @@ public class SoulGearGUI : WindowGUI
 
 		switch (soulGearEvent)
 		{
+		case SoulGearEvent.SelectSoulGear:
+			_selectedSoulGear = _soulGears.Find(soulGear => soulGear.soulgearId == soulGearID);
+			break;
 		case SoulGearEvent.PutSoulGearOnServer:
 		case SoulGearEvent.PutSoulGearOffServer:
 		case SoulGearEvent.SuccessGradeUp:
@@ -160,6 +183,77 @@ public class SoulGearGUI : WindowGUI
 			UpdateDisplay();
 			break;
 		}
+	}
+
+	/// <summary>
+	/// The selected gear when something can be done with it here; null (with a cancel sound)
+	/// otherwise.
+	/// </summary>
+	private SoulGearTable GetSelectedToChange()
+	{
+		if (_isPackageShopPreview || _invenCreatureData == null || _selectedSoulGear == null)
+		{
+			SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
+			return null;
+		}
+		return _selectedSoulGear;
+	}
+
+	/// <summary>
+	/// The soul gear material item, or a cancel sound and null without one.
+	/// </summary>
+	private InventoryItemData GetMaterial()
+	{
+		InventoryItemData material = InventoryItemManager.instance.GetItem(ItemFunctionType.SoulGearChange);
+		if (material == null || material.count <= 0)
+		{
+			SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
+			return null;
+		}
+		return material;
+	}
+
+	private void OnSummonButtonPressed(GameObject go)
+	{
+		SoulGearTable soulGear = GetSelectedToChange();
+		if (soulGear == null || GetOwned(soulGear) != null)
+			return;
+
+		InventoryItemData material = GetMaterial();
+		if (material == null)
+			return;
+
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+		EventGenerator.instance.SoulGearEvent(SoulGearEvent.TrySummonSoulGer, soulGear.soulgearId, -1L);
+		NetworkManager.instance.SendSoulGearMake(soulGear.soulgearId, material.instanceId);
+	}
+
+	/// <summary>
+	/// Wears the selected gear, or takes it off when the hero wears it already.
+	/// </summary>
+	private void OnWearButtonPressed(GameObject go)
+	{
+		InventorySoulGearData owned = GetOwned(GetSelectedToChange());
+		if (owned == null)
+			return;
+
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+		long creatureInstanceID = IsWeared(owned.data) ? Global.INVALID_VALUE_LONG : _invenCreatureData.instanceId;
+		NetworkManager.instance.SendSetSoulGear(creatureInstanceID, owned.instanceId);
+	}
+
+	private void OnGradeUpButtonPressed(GameObject go)
+	{
+		InventorySoulGearData owned = GetOwned(GetSelectedToChange());
+		if (owned == null)
+			return;
+
+		InventoryItemData material = GetMaterial();
+		if (material == null)
+			return;
+
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+		NetworkManager.instance.SendSoulGearEnchant(owned.instanceId, material.instanceId);
 	}
 
 	private void OnCloseButtonPressed(GameObject go)

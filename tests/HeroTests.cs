@@ -111,7 +111,7 @@ public class HeroTests
 		UIEventListener.Get(button.gameObject).onClick(button.gameObject);
 	}
 
-	static T Page<T>(WindowGUI window, string field) where T : class
+	static T Page<T>(Component window, string field) where T : class
 	{
 		return window.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window) as T;
 	}
@@ -274,6 +274,35 @@ public class HeroTests
 		Assert.True(Server.Reply("SKILL_LEVELUP_CREATURE", "{\"CMD\":\"SKILL_LEVELUP_CREATURE\",\"ERROR\":0,\"creature\":{\"crs_idx\":501,\"crs_code\":\"130011\",\"crs_level\":1,\"grade\":1,\"skill_level_01\":2},\"gene_info\":{\"gene_code\":\"" + geneID.ToString("X") + "\",\"gene_count\":0}}"));
 		Assert.Equal(2, hero.SkillBaseLevel(0x5A1));
 		Assert.Equal(0, gene.haveCount);
+		Game.Reset();
+	}
+
+	[Fact]
+	public void SoulGearIsSummonedAndWornFromTheHeroInfo()
+	{
+		InventoryCreatureData hero = Lobby();
+		InventoryItemManager.instance.Clear();
+		InventoryItemManager.instance.UpdateItem(new ItemInfo { item_idx = 801, item_code = "170001", item_count = 2 });
+		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.DetailStat);
+		Press(Page<UIButton>(Page<WindowGUI>(window, "uiMenuDetailInfo"), "uiSoulGearButton"));
+		SoulGearGUI soulGear = GUIManager.instance.GetWindow(WindowType.SoulGearGUI) as SoulGearGUI;
+		Assert.True(soulGear.isOpened);
+		Assert.False(window.isOpened);
+
+		SoulGearListItem row = soulGear.GetComponentInChildren<SoulGearListItem>(true);
+		Assert.Equal(0xA01, row.data.soulgearId);
+		UIEventListener.Get(row.gameObject).onClick(row.gameObject);
+		Press(Page<UIButton>(soulGear, "uiSummonButton"));
+		Assert.Contains("\"sg_code\":\"A01\"", Server.Sent("SOULGEAR_MAKE"));
+		Assert.Contains("\"item_idx\":801", Server.Sent("SOULGEAR_MAKE"));
+		Assert.True(Server.Reply("SOULGEAR_MAKE", "{\"CMD\":\"SOULGEAR_MAKE\",\"ERROR\":0,\"soulgear\":{\"sg_idx\":701,\"sg_code\":\"A01\",\"crs_idx\":-1,\"enchant_cnt\":1},\"item_list\":[{\"item_idx\":801,\"item_code\":\"170001\",\"item_count\":1}]}"));
+		Assert.Equal(701, hero.retentionSoulGear[0].instanceId);
+
+		Press(Page<UIButton>(soulGear, "uiWearButton"));
+		Assert.Contains("\"sg_idx\":701", Server.Sent("SOULGEAR_SET"));
+		Assert.Contains("\"crs_idx\":501", Server.Sent("SOULGEAR_SET"));
+		Assert.True(Server.Reply("SOULGEAR_SET", "{\"CMD\":\"SOULGEAR_SET\",\"ERROR\":0,\"soulgears\":[{\"sg_idx\":701,\"sg_code\":\"A01\",\"crs_idx\":501,\"enchant_cnt\":1}]}"));
+		Assert.Equal(ButtonState.On, Page<SpriteOnOff>(row, "uiWeared").state);
 		Game.Reset();
 	}
 }
