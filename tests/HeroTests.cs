@@ -305,4 +305,37 @@ public class HeroTests
 		Assert.Equal(ButtonState.On, Page<SpriteOnOff>(row, "uiWeared").state);
 		Game.Reset();
 	}
+
+	static HeroInfoRebirthGUI RebirthPage(InventoryCreatureData hero)
+	{
+		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.DetailStat);
+		HeroInfoRebirthGUI page = Page<HeroInfoRebirthGUI>(window, "uiMenuRebirth");
+		Rows(page, "uiIngredientParent", 3);
+		Rows(page, "uiIngredientCount", 3);
+		Rows(page, "rebirthButtonPosition", 2);
+		window.OnSelectItemAtInvenData(hero, HeroMenuType.Rebirth);
+		return page;
+	}
+
+	[Fact]
+	public void InstantRebirthUsesATicketFromItsPopup()
+	{
+		InventoryCreatureData hero = Lobby();
+		InventoryItemManager.instance.Clear();
+		InventoryItemManager.instance.UpdateItem(new ItemInfo { item_idx = 802, item_code = "190001", item_count = 1 });
+		HeroInfoRebirthGUI page = RebirthPage(hero);
+
+		Press(Page<SpriteOnOff>(page, "uiInstantlyRebirthButton"));
+		HeroRebirthTicketPopupGUI popup = GUIManager.instance.GetWindow(WindowType.HeroRebirthTicketPopupGUI) as HeroRebirthTicketPopupGUI;
+		Assert.True(popup.isOpened);
+		Assert.Equal(1, popup.ticketCount);
+
+		Press(Page<SpriteOnOff>(popup, "uiOKButton"));
+		Assert.Contains("\"item_idx\":802", Server.Sent("REBIRTH_CREATURE_USE_ITEM"));
+		Assert.True(Server.Reply("REBIRTH_CREATURE_USE_ITEM", "{\"CMD\":\"REBIRTH_CREATURE_USE_ITEM\",\"ERROR\":0,\"creature\":{\"crs_idx\":501,\"crs_code\":\"130012\",\"crs_level\":1,\"grade\":2},\"item_list\":[{\"item_idx\":802,\"item_code\":\"190001\",\"item_count\":0}]}"));
+		Assert.Equal(0x130012, hero.dataId);
+		Assert.Equal(1, hero.rebirthCount);
+		Assert.Equal(0, InventoryItemManager.instance.GetItemCount(802L));
+		Game.Reset();
+	}
 }
