@@ -338,4 +338,19 @@ public class HeroTests
 		Assert.Equal(0, InventoryItemManager.instance.GetItemCount(802L));
 		Game.Reset();
 	}
+
+	[Fact]
+	public void RebirthAtTheLevelItNeedsTurnsTheHeroIntoItsRebornForm()
+	{
+		InventoryCreatureData hero = Lobby();
+		LordUserManager.instance.lordUser.gold = 1000;
+		HeroInfoRebirthGUI page = RebirthPage(hero);
+
+		Press(Page<SpriteOnOff>(page, "uiRebirthButtonOnOff"));
+		Assert.Contains("\"crs_idx\":501", Server.Sent("REBIRTH_CREATURE"));
+		Assert.True(Server.Reply("REBIRTH_CREATURE", "{\"CMD\":\"REBIRTH_CREATURE\",\"ERROR\":0,\"rebirth_creature\":{\"crs_idx\":501,\"crs_code\":\"130012\",\"crs_level\":1,\"grade\":2}}"));
+		Assert.Equal(0x130012, hero.dataId);
+		Assert.Same(hero, ItemTransfromResultContainer.instance.creatureRebirthResult.baseCreature);
+		Game.Reset();
+	}
 }
