@@ -14,8 +14,7 @@ public class HeroTests
 		Game.Reset();
 		Server.Listen();
 		EngineLoop.CreateSceneObject("PacketLockManager");
-		EngineLoop.CreateSceneObject("EventPostGenerator");
-		foreach (string className in new[] { "GameRule", "GUIManager", "SystemPrefabCreator", "GUIMovieManager", "GameScheduler", "GameApp" })
+		foreach (string className in new[] { "GameRule", "GUIManager", "SystemPrefabCreator", "GUIMovieManager", "GameScheduler", "EventPostGenerator", "GameApp" })
 			EngineLoop.CreateSceneObject(className);
 		EngineLoop.Tick(0.03f);
 		// the lobby's window sets, as the log-in builds them (the lobby window itself is not opened)
@@ -43,7 +42,6 @@ public class HeroTests
 	{
 		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.HeroInfo);
 		HeroInfoMenuGUI window = GUIManager.instance.GetWindow(WindowType.HeroInfo) as HeroInfoMenuGUI;
-		Deepen(window, 2);
 		window.SetBackMenu(HeroInfoMenuTrasnferType.HeroInfoMenuToCretureInventory);
 		window.OpenWindow();
 		window.OnSelectItemAtInvenData(hero, menu);
@@ -65,45 +63,6 @@ public class HeroTests
 			rows.SetValue(element == typeof(GameObject) ? (object)row : row.AddComponent(element), i);
 		}
 		f.SetValue(owner, rows);
-	}
-
-	/// <summary>
-	/// The widgets a prefab holds below the depth the placeholders fill: each empty saved reference
-	/// of the window's scripts gets a blank child, as deep as asked.
-	/// </summary>
-	static void Deepen(Component window, int levels)
-	{
-		for (int level = 0; level < levels; ++level)
-		{
-			foreach (MonoBehaviour script in window.GetComponentsInChildren<MonoBehaviour>(true))
-			{
-				for (Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-				{
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
-					{
-						Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-						bool isObject = type == typeof(GameObject);
-						bool saved = f.IsPublic || f.IsDefined(typeof(SerializeField), true);
-						if (!saved || f.IsDefined(typeof(HideInInspector), true) || (!isObject && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)))
-							continue;
-						Array entries = f.FieldType.IsArray ? (Array)f.GetValue(script) : null;
-						for (int i = 0; i < (entries != null ? entries.Length : 1); ++i)
-						{
-							UnityEngine.Object current = (entries != null ? entries.GetValue(i) : f.GetValue(script)) as UnityEngine.Object;
-							if (current)
-								continue;
-							GameObject child = new GameObject(f.Name);
-							child.transform.SetParent(script.transform, false);
-							object made = isObject ? (object)child : child.AddComponent(type);
-							if (entries != null)
-								entries.SetValue(made, i);
-							else
-								f.SetValue(script, made);
-						}
-					}
-				}
-			}
-		}
 	}
 
 	static void Press(Component button)
