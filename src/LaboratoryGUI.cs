@@ -316,20 +316,38 @@ public class LaboratoryGUI : WindowGUI
 	}
 
 	/// <summary>
-	/// The culture's result: the hero it came with and the gene (null when none was gained).
+	/// The culture's result: the hero it came with and the gene (null when none was gained). A hero
+	/// not owned yet joins the inventory as a hero from genes; the culture is then over.
 	/// </summary>
 	public void ProcessGeneReward(CreatureInfo creatureInfo, GeneData gene, int acquiredGeneCount)
 	{
-		_isGeneCultureRunning = false;
 		if (gene != null && acquiredGeneCount > 0)
 		{
 			SoundManager.PlaySFX(UISoundType.Reward, gameObject);
 		}
+
+		if (creatureInfo != null && InventoryCreatureManager.instance.GetItem(creatureInfo.crs_idx) == null)
+		{
+			InventoryCreatureData invenCreature = new InventoryCreatureData(creatureInfo, LordType.Normal);
+			InventoryCreatureManager.instance.AddItem(invenCreature);
+			RewardPopupManager.instance.AddRewardHero(invenCreature, RecruitType.DNA);
+			EventGenerator.instance.UpdateInventoryCreature(CreatureInventoryEventType.OptainHeroFromGene, invenCreature.instanceId);
+		}
+		else if (creatureInfo != null)
+		{
+			InventoryCreatureManager.instance.UpdateItem(creatureInfo.crs_idx, creatureInfo);
+		}
+
+		FinishGeneCulture();
 	}
 
+	/// <summary>
+	/// The culture is over (its reply came, or failed): the popup may close again and takes input.
+	/// </summary>
 	public void FinishGeneCulture()
 	{
 		_isGeneCultureRunning = false;
+		GeneCultureManager.instance.isGeneCulturing = false;
 		if (_uiGeneCulturePopup != null)
 		{
 			_uiGeneCulturePopup.NotifyFinishGeneCulture();

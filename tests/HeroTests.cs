@@ -65,6 +65,24 @@ public class HeroTests
 		f.SetValue(owner, rows);
 	}
 
+	/// <summary>
+	/// The widgets of a popup that is a plain class in its window (the placeholders fill only
+	/// scripts).
+	/// </summary>
+	static void Widgets(object popup)
+	{
+		for (Type t = popup.GetType(); t != typeof(object); t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+			{
+				if (f.FieldType == typeof(GameObject))
+					f.SetValue(popup, new GameObject(f.Name));
+				else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+					f.SetValue(popup, new GameObject(f.Name).AddComponent(f.FieldType));
+			}
+		}
+	}
+
 	static void Press(Component button)
 	{
 		UIEventListener.Get(button.gameObject).onClick(button.gameObject);
@@ -346,6 +364,30 @@ public class HeroTests
 		Assert.Equal(0, controller.masteryUpContainer[0].reservedLevel);
 		Assert.Equal(LordSkillMsteryEventType.Init, raised[raised.Count - 1]);
 		EventGenerator.instance.OnUpdateMasteryController -= raised.Add;
+		Game.Reset();
+	}
+
+	[Fact]
+	public void GeneCultureRewardJoinsTheHeroAndEndsTheCulture()
+	{
+		Lobby();
+		InventoryCreatureManager.instance.Clear();
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.LaboratoryGUI);
+		LaboratoryGUI laboratory = GUIManager.instance.GetWindow(WindowType.LaboratoryGUI) as LaboratoryGUI;
+		laboratory.OpenWindow();
+		Widgets(Page<object>(laboratory, "_uiGeneCulturePopup"));
+		laboratory.OpenGeneCulturePopup(GeneCultureType.Gene);
+
+		// what the culture popup does with a chosen gene
+		GUIManager.instance.OpenWindow(WindowType.InputBreaker);
+		laboratory.SendGeneCulture("C0001", 0x130011);
+		GeneCultureManager.instance.isGeneCulturing = true;
+		Assert.Contains("\"creature_id\":\"130011\"", Server.Sent("REQ_TRANSFORM_GENE"));
+
+		Assert.True(Server.Reply("REQ_TRANSFORM_GENE", "{\"CMD\":\"REQ_TRANSFORM_GENE\",\"ERROR\":0,\"lab_info\":{\"left_time\":60},\"reward_creature\":{\"crs_idx\":502,\"crs_code\":\"130011\",\"crs_level\":1,\"grade\":1}}"));
+		Assert.NotNull(InventoryCreatureManager.instance.GetItem(502L));
+		Assert.False(GeneCultureManager.instance.isGeneCulturing);
+		Assert.False(GUIManager.instance.IsOpen(WindowType.InputBreaker));
 		Game.Reset();
 	}
 }
