@@ -144,6 +144,7 @@ public class HeroInfoMenuGUI : WindowGUI
 		if (invenData != null)
 		{
 			OnSelectItemAtInvenData(invenData, HeroMenuType.DetailStat);
+			return;
 		}
 		_currentMenu = HeroMenuType.DetailStat;
 		UpdateMenu();
