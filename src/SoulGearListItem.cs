@@ -13,8 +13,6 @@ public class SoulGearListItem : MonoBehaviour
 
 	private SoulGearTable	_data = null;
 
-	public SoulGearTable data { get { return _data; } }
-
 	private void Awake()
 	{
 		UIEventListener.Get(gameObject).onClick += OnClickSelect;

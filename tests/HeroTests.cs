@@ -97,7 +97,14 @@ public class HeroTests
 	public void HeroInfoOpensThePageOfTheChosenMenu()
 	{
 		InventoryCreatureData hero = Lobby();
-		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.DetailStat);
+		// the hero's icon touched in the hero inventory
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.InventoryCreature);
+		InventoryCreatureGUI inventory = GUIManager.instance.GetWindow(WindowType.InventoryCreature) as InventoryCreatureGUI;
+		PortraitIconAsPlayerInven icon = new GameObject("icon").AddComponent<PortraitIconAsPlayerInven>();
+		icon.invenCreatureData = hero;
+		typeof(InventoryCreatureGUI).GetMethod("OnSelectItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(inventory, new object[] { icon });
+		HeroInfoMenuGUI window = GUIManager.instance.GetWindow(WindowType.HeroInfo) as HeroInfoMenuGUI;
+		Assert.True(window.isOpened);
 		WindowGUI detail = Page<WindowGUI>(window, "uiMenuDetailInfo");
 		Assert.True(detail.isOpened);
 		Assert.False(window.uiMenuPotentailUP.isOpened);
@@ -267,7 +274,7 @@ public class HeroTests
 		Assert.False(window.isOpened);
 
 		SoulGearListItem row = soulGear.GetComponentInChildren<SoulGearListItem>(true);
-		Assert.Equal(0xA01, row.data.soulgearId);
+		Assert.Equal(0xA01, Page<SoulGearTable>(row, "_data").soulgearId);
 		UIEventListener.Get(row.gameObject).onClick(row.gameObject);
 		Press(Page<UIButton>(soulGear, "uiSummonButton"));
 		Assert.Contains("\"sg_code\":\"A01\"", Server.Sent("SOULGEAR_MAKE"));
