@@ -150,7 +150,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void PotentialRemodelShowsItsOneOrTenResults()
+	public void PotentialRemodelShowsItsOneOrTenResultsAndGoesBack()
 	{
 		InventoryCreatureData hero = Lobby();
 		HeroInfoPotentialUPGUI page = PotentialPage(hero);
@@ -162,6 +162,12 @@ public class HeroTests
 		Assert.Equal(PotentialPopupEventType.ResultGrade1Show, ResultShown(page));
 		Assert.Equal(2, hero.potentials[0].dataID);
 		Page<WindowGUI>(page, "uiResultPopup").CloseWindow();
+
+		// back to the potential before
+		Press(Page<UIButton>(page, "uiBackToBeforeButton"));
+		Assert.Contains("\"rollback_idx\":9001", Server.Sent("ROLLBACK_GRADEUP_CREATURE"));
+		Assert.True(Server.Reply("ROLLBACK_GRADEUP_CREATURE", "{\"CMD\":\"ROLLBACK_GRADEUP_CREATURE\",\"ERROR\":0,\"potential\":{\"idx\":9001,\"pt_no\":1,\"pt_code\":1,\"pt_phase\":1}}"));
+		Assert.Equal(1, hero.potentials[0].dataID);
 
 		Press(Page<UIButton>(page, "uiRenovate10Button"));
 		Assert.Contains("\"potential_idx\":9001", Server.Sent("GRADEUP_MULTI_CREATURE"));
