@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine: blank stand-ins for assets that are not in the repository.
 // A prefab becomes a GameObject named after the last part of its path, carrying the script of that name
 // (when one exists), or else the script the code first asks of it, and a blank child for each empty saved
-// reference to a GameObject or component (a slot of an array that the code sized counts as one), one level
-// further for the components so made, each type once along a chain. [HideInInspector] fields are not saved there: they stay as the code sets them.
+// reference to a GameObject or component (a slot of an array that the code sized counts as one, and so do
+// the references of the plain [Serializable] objects a script holds), one level further for the components
+// so made, each type once along a chain. [HideInInspector] fields are not saved there: they stay as the code sets them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -122,15 +123,27 @@ namespace UnityEngine
 
 		static void Fill(Component owner, HashSet<Type> chain, int level)
 		{
-			if (!(owner is MonoBehaviour))
-				return;
-			for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			if (owner is MonoBehaviour)
+				Fill(owner, owner, chain, level);
+		}
+
+		// The saved references of a script, and of the plain [Serializable] objects it holds, which
+		// the engine saves inside it.
+		static void Fill(object target, Component owner, HashSet<Type> chain, int level)
+		{
+			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
 					if (!Cloner.IsSaved(f) || f.IsDefined(typeof(HideInInspector), true))
 						continue;
-					object current = f.GetValue(owner);
+					object current = f.GetValue(target);
+					if (target is Component && current != null && !(current is Object) && f.FieldType.IsClass
+						&& f.FieldType.IsDefined(typeof(SerializableAttribute), false))
+					{
+						Fill(current, owner, chain, level);
+						continue;
+					}
 					Array slots = current as Array;
 					if (slots != null && f.FieldType.GetArrayRank() == 1)
 					{
@@ -146,7 +159,7 @@ namespace UnityEngine
 						continue;
 					object made = Blank(owner, f.Name, f.FieldType, chain, level);
 					if (made != null)
-						f.SetValue(owner, made);
+						f.SetValue(target, made);
 				}
 			}
 		}
