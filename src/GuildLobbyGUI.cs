@@ -28,6 +28,10 @@ public class GuildLobbyGUI : WindowGUI
 	private Transform				uiAttendancePopupParent = null;
 	[SerializeField]
 	private UIButton				uiCloseButton = null;
+	[SerializeField]
+	private UIButton				uiNoticeButton = null;
+	[SerializeField]
+	private UIButton				uiLeaveButton = null;
 	#endregion variables
 
 	#region private variable
@@ -48,6 +52,10 @@ public class GuildLobbyGUI : WindowGUI
 			UIEventListener.Get(uiAttendanceButton.gameObject).onClick += OnClickAttendance;
 		if (uiCloseButton != null)
 			UIEventListener.Get(uiCloseButton.gameObject).onClick += OnClickClose;
+		if (uiNoticeButton != null)
+			UIEventListener.Get(uiNoticeButton.gameObject).onClick += OnClickNotice;
+		if (uiLeaveButton != null)
+			UIEventListener.Get(uiLeaveButton.gameObject).onClick += OnClickLeave;
 
 		InitScroll();
 	}
@@ -62,6 +70,10 @@ public class GuildLobbyGUI : WindowGUI
 			UIEventListener.Get(uiAttendanceButton.gameObject).onClick -= OnClickAttendance;
 		if (uiCloseButton != null)
 			UIEventListener.Get(uiCloseButton.gameObject).onClick -= OnClickClose;
+		if (uiNoticeButton != null)
+			UIEventListener.Get(uiNoticeButton.gameObject).onClick -= OnClickNotice;
+		if (uiLeaveButton != null)
+			UIEventListener.Get(uiLeaveButton.gameObject).onClick -= OnClickLeave;
 
 		if (flagIcon != null)
 			UtilFunc.Destroy(flagIcon.gameObject);
@@ -75,6 +87,8 @@ public class GuildLobbyGUI : WindowGUI
 		EventGenerator.instance.OnGuildNotice += OnGuildNotice;
 		EventGenerator.instance.OnGuildLobbyCloseEvent -= OnGuildLobbyClose;
 		EventGenerator.instance.OnGuildLobbyCloseEvent += OnGuildLobbyClose;
+		EventGenerator.instance.OnGuildOpenLobbyEvent -= OnGuildOpenLobby;
+		EventGenerator.instance.OnGuildOpenLobbyEvent += OnGuildOpenLobby;
 
 		UpdateGuildInfo();
 	}
@@ -84,6 +98,7 @@ public class GuildLobbyGUI : WindowGUI
 		EventGenerator.instance.OnPostAfterReqGuildInfoEvent -= UpdateGuildInfo;
 		EventGenerator.instance.OnGuildNotice -= OnGuildNotice;
 		EventGenerator.instance.OnGuildLobbyCloseEvent -= OnGuildLobbyClose;
+		EventGenerator.instance.OnGuildOpenLobbyEvent -= OnGuildOpenLobby;
 	}
 	#endregion override
 
@@ -140,6 +155,17 @@ public class GuildLobbyGUI : WindowGUI
 			uiManagerButton.gameObject.SetActive(userType == GuildUserType.Member || userType == GuildUserType.Master);
 		if (uiAttendanceButton != null)
 			uiAttendanceButton.gameObject.SetActive(userType != GuildUserType.VisitMember);
+		// 공지 수정은 길드장만, 탈퇴는 길드원 (길드장은 해산)
+		if (uiNoticeButton != null)
+		{
+			uiNoticeButton.titleText = StringTableManager.GetGuildText(GuildText.GuildWriteTitle);
+			uiNoticeButton.gameObject.SetActive(userType == GuildUserType.Master);
+		}
+		if (uiLeaveButton != null)
+		{
+			uiLeaveButton.titleText = StringTableManager.GetGuildText(userType == GuildUserType.Master ? GuildText.GuildDisbandButton : GuildText.GuildLeaveTitle);
+			uiLeaveButton.gameObject.SetActive(userType == GuildUserType.Member || userType == GuildUserType.Master);
+		}
 
 		UpdateGuildMark(guildInfo);
 		UpdateMemberList();
@@ -211,6 +237,52 @@ public class GuildLobbyGUI : WindowGUI
 		GuildSystemManager.instance.ShowGuildMemberAttendance((uiAttendancePopupParent != null) ? uiAttendancePopupParent : transform);
 	}
 
+	private void OnClickNotice(GameObject go)
+	{
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GuildWritePopupGUI);
+		GUIManager.instance.OpenWindow(WindowType.GuildWritePopupGUI);
+	}
+
+	/// <summary>
+	/// The master is asked to disband the guild, a member to leave it; the answer OK sends it.
+	/// </summary>
+	private void OnClickLeave(GameObject go)
+	{
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+
+		if (GuildSystemManager.instance.guilduserinfo.userType == GuildUserType.Master)
+			AlarmManager.instance.AlarmClientMessageSelectType(StringTableManager.GetGuildText(GuildText.GuildDismissComfirmMessage), OnDisbandAnswer);
+		else
+			AlarmManager.instance.AlarmClientMessageSelectType(StringTableManager.GetGuildText(GuildText.GuildAskLeaveMessage), OnLeaveAnswer);
+	}
+
+	private void OnLeaveAnswer(MessageBoxResult result)
+	{
+		if (result.resultType != eMessageReturnType.OK)
+			return;
+
+		GuildSystemManager.instance.SetGuildDirectingEvent(GuildDirectingEvent.OutGuildMember, GetDirectingData());
+		NetworkManager.instance.SendMemberLeave(GuildSystemManager.instance.guilduserinfo.guildInfo.guild_idx);
+	}
+
+	private void OnDisbandAnswer(MessageBoxResult result)
+	{
+		if (result.resultType != eMessageReturnType.OK)
+			return;
+
+		GuildSystemManager.instance.SetGuildDirectingEvent(GuildDirectingEvent.GuildDisband, GetDirectingData());
+		NetworkManager.instance.SendDisbandGuild();
+	}
+
+	private GuildReserveEventData GetDirectingData()
+	{
+		GuildReserveEventData data = new GuildReserveEventData();
+		data.guildname = GetGuildName();
+		return data;
+	}
+
 	private void OnClickClose(GameObject go)
 	{
 		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
@@ -239,6 +311,16 @@ public class GuildLobbyGUI : WindowGUI
 	private void OnGuildLobbyClose()
 	{
 		CloseWindow();
+	}
+
+	/// <summary>
+	/// The guild the player belongs to changed (left it, or a guild is visited): the lobby makes way
+	/// for the guild screen of the new state.
+	/// </summary>
+	private void OnGuildOpenLobby(GuildUserType userType)
+	{
+		CloseWindow();
+		GuildSystemManager.instance.OpenGuildMenuType();
 	}
 	#endregion private methods
 }

@@ -226,6 +226,9 @@ public class LobbyGUIPrefabs : GUIPrefabs
 		case WindowType.GuildWelcomPopupGUI:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<GuildWelcomPopupGUI>(windowType, parentTransform);
 			break;
+		case WindowType.GuildWritePopupGUI:
+			registeredWindows[windowType] = GUIManager.instance.CreateGUI<GuildNoticePopupGUI>(windowType, parentTransform);
+			break;
 		case WindowType.HeroBoard:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<HeroBoardGUI>(windowType, parentTransform);
 			break;

@@ -1,0 +1,198 @@
+using System.Collections;
+using System.Reflection;
+using Protocols;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Requests the game sends with no server set: each waits a frame for its network error reply.
+/// Take reads the packet text of the one waiting for the command and answers it instead, as a
+/// server would, through the handler the request named.
+/// </summary>
+static class Wire
+{
+	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+	public static string Take(string cmd)
+	{
+		IList routines = (IList)typeof(EngineLoop).GetField("routines", Any).GetValue(null);
+		foreach (Coroutine c in routines)
+		{
+			object root = typeof(Coroutine).GetField("root", Any).GetValue(c);
+			if (root == null || root.GetType().Name.Contains("PostWithoutServer") == false)
+				continue;
+			PacketCmd packet = (PacketCmd)root.GetType().GetField("packet", Any).GetValue(root);
+			if (packet.CMD != cmd)
+				continue;
+			NetworkManager.instance.StopCoroutine(c);
+			PacketLockManager.instance.Unlock(cmd, ErrorCodes.SUCCESS);
+			return (string)root.GetType().GetField("postString", Any).GetValue(root);
+		}
+		return null;
+	}
+
+	public static void Reply(string handler, string post, string response)
+	{
+		typeof(NetworkManager).GetMethod(handler, Any).Invoke(NetworkManager.instance, new object[] { post, response });
+	}
+
+	public static void Press(Component owner, string field)
+	{
+		object value = owner.GetType().GetField(field, Any).GetValue(owner);
+		GameObject go = value is GameObject ? (GameObject)value : ((Component)value).gameObject;
+		UIEventListener.Get(go).onClick(go);
+	}
+
+	public static T Field<T>(object owner, string field)
+	{
+		for (System.Type t = owner.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, Any | BindingFlags.DeclaredOnly);
+			if (f != null)
+				return (T)f.GetValue(owner);
+		}
+		return default(T);
+	}
+
+	/// <summary>
+	/// The lobby scene as the tests need it: the GUI manager, the lobby window set and the widgets.
+	/// </summary>
+	public static void Lobby()
+	{
+		EngineLoop.Reset();
+		EngineLoop.CreateSceneObject("GUIManager");
+		EngineLoop.CreateSceneObject("PacketLockManager");
+		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
+		new GameObject("LobbyGUIPrefabs").AddComponent<LobbyGUIPrefabs>();
+		EngineLoop.Tick(0.03f);
+	}
+
+	/// <summary>
+	/// Windows are kept by the GUI manager across scenes: the set that made them takes them down.
+	/// </summary>
+	public static void Done()
+	{
+		LobbyGUIPrefabs lobby = Object.FindObjectOfType<LobbyGUIPrefabs>();
+		if (lobby != null)
+			lobby.DestroyAllGUI();
+		EngineLoop.Reset();
+	}
+
+	public static void PressOK()
+	{
+		foreach (UIButton button in MessageBoxManager.instance.messageBox.GetComponentsInChildren<UIButton>(true))
+		{
+			if (button.name == "uiOKButton")
+				UIEventListener.Get(button.gameObject).onClick(button.gameObject);
+		}
+	}
+}
+
+public class GuildTests
+{
+	static GuildInfo Guild(long masterId, string notice)
+	{
+		GuildInfo info = new GuildInfo();
+		info.guild_idx = 77;
+		info.guild_name = "knights";
+		info.guild_master_lord_idx = masterId;
+		info.guild_notice = notice;
+		info.guild_intro = "intro";
+		return info;
+	}
+
+	static GuildLobbyGUI OpenLobby(long masterId)
+	{
+		Wire.Lobby();
+		GuildSystemManager.instance.SetMyGuildInfo(Guild(masterId, "old notice"), null);
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GuildLobbyGUI);
+		GUIManager.instance.OpenWindow(WindowType.GuildLobbyGUI);
+		return GUIManager.instance.GetWindow(WindowType.GuildLobbyGUI) as GuildLobbyGUI;
+	}
+
+	[Fact]
+	public void MasterEditsTheNoticeAndTheLobbyShowsIt()
+	{
+		GuildLobbyGUI lobby = OpenLobby(LordUserManager.instance.myLordData.lordID);
+		try
+		{
+			Assert.True(Wire.Field<UIButton>(lobby, "uiNoticeButton").gameObject.activeSelf);
+			Wire.Press(lobby, "uiNoticeButton");
+			GuildNoticePopupGUI editor = GUIManager.instance.GetWindow(WindowType.GuildWritePopupGUI) as GuildNoticePopupGUI;
+			Assert.True(editor.isOpened);
+			Assert.Equal("old notice", Wire.Field<UIInput>(editor, "uiInputNotice").value);
+
+			Wire.Field<UIInput>(editor, "uiInputNotice").value = "new notice";
+			Wire.Press(editor, "uiOkButton");
+
+			string post = Wire.Take("REQ_MANAGE_GUILD");
+			Assert.Contains("\"manage_idx\":5", post);
+			Assert.Contains("\"guild_message\":\"new notice\"", post);
+			Assert.False(editor.isOpened);
+			Wire.Reply("OnGetModifyMessageGuild", post, "{\"CMD\":\"REQ_MANAGE_GUILD\",\"ERROR\":0}");
+
+			Assert.Equal("new notice", GuildSystemManager.instance.guilduserinfo.guildInfo.guild_notice);
+			Assert.Equal("new notice", Wire.Field<UILabel>(lobby, "uiLabelNotice").text);
+			Assert.Null(Wire.Take("REQ_MANAGE_GUILD"));
+		}
+		finally
+		{
+			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
+			Wire.Done();
+		}
+	}
+
+	[Fact]
+	public void MemberLeavesAndTheNoMemberScreenTellsOfIt()
+	{
+		GuildLobbyGUI lobby = OpenLobby(LordUserManager.instance.myLordData.lordID + 1);
+		try
+		{
+			Assert.False(Wire.Field<UIButton>(lobby, "uiNoticeButton").gameObject.activeSelf);
+			Wire.Press(lobby, "uiLeaveButton");
+			Assert.Null(Wire.Take("REQ_DO_GUILD"));
+			Wire.PressOK();
+
+			string post = Wire.Take("REQ_DO_GUILD");
+			Assert.Contains("\"guild_idx\":77", post);
+			Wire.Reply("OnGetMemberLeave", post, "{\"CMD\":\"REQ_DO_GUILD\",\"ERROR\":0}");
+			Assert.Equal(GuildUserType.NoMember, GuildSystemManager.instance.guilduserinfo.userType);
+			post = Wire.Take("REQ_SEARCH_GUILD");
+			Wire.Reply("OnGetRecommendGuildListAfterLeaveGuild", post, "{\"CMD\":\"REQ_SEARCH_GUILD\",\"ERROR\":0,\"guild_lists\":[]}");
+			for (int i = 0; i < 10; i++)
+				EngineLoop.Tick(0.05f);
+
+			Assert.False(lobby.isOpened);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.GuildNagativePopupGUI));
+		}
+		finally
+		{
+			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
+			Wire.Done();
+		}
+	}
+
+	[Fact]
+	public void MasterDisbandsAndTheLobbyCloses()
+	{
+		GuildLobbyGUI lobby = OpenLobby(LordUserManager.instance.myLordData.lordID);
+		try
+		{
+			Wire.Press(lobby, "uiLeaveButton");
+			Wire.PressOK();
+
+			Assert.Null(Wire.Take("REQ_DO_GUILD"));
+			string post = Wire.Take("REQ_DESTROY_GUILD");
+			Wire.Reply("OnGetDisbandGuild", post, "{\"CMD\":\"REQ_DESTROY_GUILD\",\"ERROR\":0}");
+
+			Assert.False(lobby.isOpened);
+			Assert.Equal(GuildUserType.NoMember, GuildSystemManager.instance.guilduserinfo.userType);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.GuildNagativePopupGUI));
+		}
+		finally
+		{
+			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
+			Wire.Done();
+		}
+	}
+}
