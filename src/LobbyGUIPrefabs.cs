@@ -193,6 +193,9 @@ public class LobbyGUIPrefabs : GUIPrefabs
 		case WindowType.GuildLobbyGUI:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<GuildLobbyGUI>(windowType, parentTransform);
 			break;
+		case WindowType.GuildMarkPopupGUI:
+			registeredWindows[windowType] = GUIManager.instance.CreateGUI<GuildMarkPopupGUI>(windowType, parentTransform);
+			break;
 		case WindowType.GuildManagerGUI:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<GuildManagerGUI>(windowType, parentTransform);
 			break;

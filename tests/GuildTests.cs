@@ -64,6 +64,8 @@ static class Wire
 		EngineLoop.CreateSceneObject("PacketLockManager");
 		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
 		new GameObject("LobbyGUIPrefabs").AddComponent<LobbyGUIPrefabs>();
+		EngineLoop.CreateSceneObject("GameRule");
+		GUIManager.instance.RegisterGUI(WindowType.WidgetGUIPrefabs, new GameObject("widgetGUIPrefabs").AddComponent<WidgetGUIPrefabs>());
 		EngineLoop.Tick(0.03f);
 	}
 
@@ -75,6 +77,7 @@ static class Wire
 		LobbyGUIPrefabs lobby = Object.FindObjectOfType<LobbyGUIPrefabs>();
 		if (lobby != null)
 			lobby.DestroyAllGUI();
+		GUIManager.instance.UnregisterGUI(WindowType.WidgetGUIPrefabs);
 		EngineLoop.Reset();
 	}
 
@@ -188,6 +191,78 @@ public class GuildTests
 			Assert.False(lobby.isOpened);
 			Assert.Equal(GuildUserType.NoMember, GuildSystemManager.instance.guilduserinfo.userType);
 			Assert.True(GUIManager.instance.IsOpen(WindowType.GuildNagativePopupGUI));
+		}
+		finally
+		{
+			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
+			Wire.Done();
+		}
+	}
+
+	static GuildMarkPopupGUI OpenMarkEditor()
+	{
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GuildMarkPopupGUI);
+		GUIManager.instance.OpenWindow(WindowType.GuildMarkPopupGUI);
+		return GUIManager.instance.GetWindow(WindowType.GuildMarkPopupGUI) as GuildMarkPopupGUI;
+	}
+
+	static void Choose(GuildMarkPopupGUI editor, int index)
+	{
+		GameObject element = editor.GetComponentsInChildren<IconGuildMarkElement>()[index].gameObject;
+		UIEventListener.Get(element).onClick(element);
+	}
+
+	// Mark table rows (TestSetup): mark_a, mark_b, mark_c with colours FF0000, 00FF00, 0000FF.
+	[Fact]
+	public void MarkChosenWhileMakingAGuildGoesToTheCreationTab()
+	{
+		Wire.Lobby();
+		string[] chosen = null;
+		EventGenerator.DelegateCompleteChangeMark heard = data => chosen = data;
+		EventGenerator.instance.OnCompleteChangeMark += heard;
+		try
+		{
+			GuildSystemManager.instance.GetImaginalMarkData(true);
+			GuildMarkPopupGUI editor = OpenMarkEditor();
+			Assert.Equal(3, editor.GetComponentsInChildren<IconGuildMarkElement>().Length);
+
+			Choose(editor, 1);
+			Wire.Press(editor, "uiOkButton");
+
+			Assert.Equal(new[] { "mark_b", "FF0000", "edge_a", "FF0000" }, chosen);
+			Assert.False(editor.isOpened);
+			Assert.Null(Wire.Take("GUILD_MARK"));
+		}
+		finally
+		{
+			EventGenerator.instance.OnCompleteChangeMark -= heard;
+			Wire.Done();
+		}
+	}
+
+	[Fact]
+	public void MasterChangesTheGuildMark()
+	{
+		Wire.Lobby();
+		GuildInfo info = Guild(LordUserManager.instance.myLordData.lordID, "notice");
+		info.guild_emblem_panel = 1 << 6 | 1;
+		info.guild_emblem_logo = 1 << 6 | 1;
+		GuildSystemManager.instance.SetMyGuildInfo(info, null);
+		try
+		{
+			GuildMarkPopupGUI editor = OpenMarkEditor();
+			Choose(editor, 2);
+			Wire.Press(editor, "uiOkButton");
+
+			string post = Wire.Take("GUILD_MARK");
+			Assert.Contains("\"guild_idx\":77", post);
+			Assert.Contains("\"panel\":" + (3 << 6 | 1), post);
+			Assert.Contains("\"logo\":" + (1 << 6 | 1), post);
+			Assert.True(editor.isOpened);
+			Wire.Reply("OnGetGuildMarkChange", post, "{\"CMD\":\"GUILD_MARK\",\"ERROR\":0,\"guild_info\":{\"guild_idx\":77,\"guild_emblem_panel\":193,\"guild_emblem_logo\":65}}");
+
+			Assert.False(editor.isOpened);
+			Assert.Equal("mark_c", GuildSystemManager.instance.guilduserinfo.guildInfo.ParsingGuildMarkData()[0]);
 		}
 		finally
 		{
