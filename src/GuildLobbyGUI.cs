@@ -89,6 +89,8 @@ public class GuildLobbyGUI : WindowGUI
 		EventGenerator.instance.OnGuildLobbyCloseEvent += OnGuildLobbyClose;
 		EventGenerator.instance.OnGuildOpenLobbyEvent -= OnGuildOpenLobby;
 		EventGenerator.instance.OnGuildOpenLobbyEvent += OnGuildOpenLobby;
+		EventGenerator.instance.OnGuildAttendanceEvent -= OnGuildAttendance;
+		EventGenerator.instance.OnGuildAttendanceEvent += OnGuildAttendance;
 
 		UpdateGuildInfo();
 	}
@@ -99,6 +101,7 @@ public class GuildLobbyGUI : WindowGUI
 		EventGenerator.instance.OnGuildNotice -= OnGuildNotice;
 		EventGenerator.instance.OnGuildLobbyCloseEvent -= OnGuildLobbyClose;
 		EventGenerator.instance.OnGuildOpenLobbyEvent -= OnGuildOpenLobby;
+		EventGenerator.instance.OnGuildAttendanceEvent -= OnGuildAttendance;
 	}
 	#endregion override
 
@@ -311,6 +314,20 @@ public class GuildLobbyGUI : WindowGUI
 	private void OnGuildLobbyClose()
 	{
 		CloseWindow();
+	}
+
+	/// <summary>
+	/// The lobby was entered with no reward of today to show: a member asks for the previous day's
+	/// attendance once a day (REQUESTATTREWARD); its reply brings the attendance reward list.
+	/// </summary>
+	private void OnGuildAttendance()
+	{
+		GuildUserType userType = GuildSystemManager.instance.guilduserinfo.userType;
+		if (userType != GuildUserType.Member && userType != GuildUserType.Master)
+			return;
+
+		if (GuildSystemManager.instance.VesrifyTime(GuildPathType.REQUESTATTREWARD, false))
+			NetworkManager.instance.SendGetPreviousDayAttendanceCount(0);
 	}
 
 	/// <summary>

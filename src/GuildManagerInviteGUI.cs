@@ -76,8 +76,7 @@ public class GuildManagerInviteGUI : WindowGUI {
 
 	public override bool OpenWindow()
 	{
-		// UpdateRecommendMember gets a null list here; what it does with that is up to
-		// GuildSystemManager.
+		// The recommended players are asked for; the reply fills the list and redraws it.
 		UpdateMember();
 		return base.OpenWindow();
 	}
@@ -170,8 +169,7 @@ public class GuildManagerInviteGUI : WindowGUI {
 
 	private void UpdateMember()
 	{
-		List<GuildMember> recommendMemberlist = null;
-		GuildSystemManager.instance.UpdateRecommendMember(recommendMemberlist);
+		NetworkManager.instance.SendRecommedInvitedMemberList();
 	}
 
 	private IEnumerator IeButtonStateDelay()

@@ -65,6 +65,7 @@ static class Wire
 		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
 		new GameObject("LobbyGUIPrefabs").AddComponent<LobbyGUIPrefabs>();
 		EngineLoop.CreateSceneObject("GameRule");
+		EngineLoop.CreateSceneObject("GameScheduler");
 		GUIManager.instance.RegisterGUI(WindowType.WidgetGUIPrefabs, new GameObject("widgetGUIPrefabs").AddComponent<WidgetGUIPrefabs>());
 		EngineLoop.Tick(0.03f);
 	}
@@ -267,6 +268,55 @@ public class GuildTests
 		finally
 		{
 			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
+			Wire.Done();
+		}
+	}
+
+	[Fact]
+	public void InviteTabListsTheRecommendedPlayersTheServerSends()
+	{
+		Wire.Lobby();
+		GuildSystemManager.instance.SetMyGuildInfo(Guild(LordUserManager.instance.myLordData.lordID, "notice"), null);
+		try
+		{
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GuildManagerGUI);
+			GuildManagerGUI manager = GUIManager.instance.GetWindow(WindowType.GuildManagerGUI) as GuildManagerGUI;
+			manager.gameObject.SetActive(true);
+			manager.OpenTab(GuildManagerTabType.Invite);
+
+			string post = Wire.Take("GET_REQ_LIST");
+			Assert.NotNull(post);
+			Wire.Reply("OnGetRecommedInvitedMemberList", post, "{\"CMD\":\"GET_REQ_LIST\",\"ERROR\":0,\"req_list\":[{\"guild_lord_idx\":5,\"guild_member_nick\":\"alice\"},{\"guild_lord_idx\":6,\"guild_member_nick\":\"bob\"}]}");
+
+			Assert.Equal(new long[] { 5, 6 }, GuildSystemManager.instance.guildInviteRecommendMemberlist.ConvertAll(m => m.guild_lord_idx));
+			GuildManagerInviteGUI invite = Wire.Field<GuildManagerInviteGUI>(manager, "uiInviteUI");
+			Assert.Equal(2, Wire.Field<UIScrollView2>(invite, "uiGuildScroll").totalCount);
+		}
+		finally
+		{
+			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
+			Wire.Done();
+		}
+	}
+
+	[Fact]
+	public void LobbyAsksForTheAttendanceRewardOnceADay()
+	{
+		OpenLobby(LordUserManager.instance.myLordData.lordID + 1);
+		try
+		{
+			EventGenerator.instance.UpdateGuildAttedance();
+			string post = Wire.Take("GET_REWARD_GUILD");
+			Wire.Reply("OnGetPreviousDayAttendanceCount", post, "{\"CMD\":\"GET_REWARD_GUILD\",\"ERROR\":0,\"reward_count\":3}");
+
+			Assert.Equal(3, GuildSystemManager.instance.GetYesterdayAttendanceCount);
+			Assert.NotNull(Wire.Take("GET_ATTENDANCE_GUILD_LIST"));
+			EventGenerator.instance.UpdateGuildAttedance();
+			Assert.Null(Wire.Take("GET_REWARD_GUILD"));
+		}
+		finally
+		{
+			GuildSystemManager.instance.ClearGuildMyInfo();
 			Wire.Done();
 		}
 	}
