@@ -1,40 +1,14 @@
-using System.Collections;
 using System.Reflection;
 using Protocols;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Requests the game sends with no server set: each waits a frame for its network error reply.
-/// Take reads the packet text of the one waiting for the command and answers it instead, as a
-/// server would, through the handler the request named.
+/// The lobby scene of the guild, PVP, board and mercenary tests, and the presses they make.
 /// </summary>
 static class Wire
 {
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-
-	public static string Take(string cmd)
-	{
-		IList routines = (IList)typeof(EngineLoop).GetField("routines", Any).GetValue(null);
-		foreach (Coroutine c in routines)
-		{
-			object root = typeof(Coroutine).GetField("root", Any).GetValue(c);
-			if (root == null || root.GetType().Name.Contains("PostWithoutServer") == false)
-				continue;
-			PacketCmd packet = (PacketCmd)root.GetType().GetField("packet", Any).GetValue(root);
-			if (packet.CMD != cmd)
-				continue;
-			NetworkManager.instance.StopCoroutine(c);
-			PacketLockManager.instance.Unlock(cmd, ErrorCodes.SUCCESS);
-			return (string)root.GetType().GetField("postString", Any).GetValue(root);
-		}
-		return null;
-	}
-
-	public static void Reply(string handler, string post, string response)
-	{
-		typeof(NetworkManager).GetMethod(handler, Any).Invoke(NetworkManager.instance, new object[] { post, response });
-	}
 
 	public static void Press(Component owner, string field)
 	{
@@ -59,27 +33,17 @@ static class Wire
 	/// </summary>
 	public static void Lobby()
 	{
-		EngineLoop.Reset();
+		Game.Reset();
+		Server.Listen();
 		EngineLoop.CreateSceneObject("GUIManager");
 		EngineLoop.CreateSceneObject("PacketLockManager");
-		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
+		GameApp app = new GameObject("GameApp").AddComponent<GameApp>();
 		new GameObject("LobbyGUIPrefabs").AddComponent<LobbyGUIPrefabs>();
 		EngineLoop.CreateSceneObject("GameRule");
 		EngineLoop.CreateSceneObject("GameScheduler");
 		GUIManager.instance.RegisterGUI(WindowType.WidgetGUIPrefabs, new GameObject("widgetGUIPrefabs").AddComponent<WidgetGUIPrefabs>());
 		EngineLoop.Tick(0.03f);
-	}
-
-	/// <summary>
-	/// Windows are kept by the GUI manager across scenes: the set that made them takes them down.
-	/// </summary>
-	public static void Done()
-	{
-		LobbyGUIPrefabs lobby = Object.FindObjectOfType<LobbyGUIPrefabs>();
-		if (lobby != null)
-			lobby.DestroyAllGUI();
-		GUIManager.instance.UnregisterGUI(WindowType.WidgetGUIPrefabs);
-		EngineLoop.Reset();
+		app.gameSceneType = GameSceneType.Lobby;
 	}
 
 	public static void PressOK()
@@ -129,20 +93,20 @@ public class GuildTests
 			Wire.Field<UIInput>(editor, "uiInputNotice").value = "new notice";
 			Wire.Press(editor, "uiOkButton");
 
-			string post = Wire.Take("REQ_MANAGE_GUILD");
+			string post = Server.Sent("REQ_MANAGE_GUILD");
 			Assert.Contains("\"manage_idx\":5", post);
 			Assert.Contains("\"guild_message\":\"new notice\"", post);
 			Assert.False(editor.isOpened);
-			Wire.Reply("OnGetModifyMessageGuild", post, "{\"CMD\":\"REQ_MANAGE_GUILD\",\"ERROR\":0}");
+			Assert.True(Server.Reply("REQ_MANAGE_GUILD", "{\"CMD\":\"REQ_MANAGE_GUILD\",\"ERROR\":0}"));
 
 			Assert.Equal("new notice", GuildSystemManager.instance.guilduserinfo.guildInfo.guild_notice);
 			Assert.Equal("new notice", Wire.Field<UILabel>(lobby, "uiLabelNotice").text);
-			Assert.Null(Wire.Take("REQ_MANAGE_GUILD"));
+			Assert.DoesNotContain("REQ_MANAGE_GUILD", Server.Waiting());
 		}
 		finally
 		{
 			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
-			Wire.Done();
+			Game.Reset();
 		}
 	}
 
@@ -154,15 +118,14 @@ public class GuildTests
 		{
 			Assert.False(Wire.Field<UIButton>(lobby, "uiNoticeButton").gameObject.activeSelf);
 			Wire.Press(lobby, "uiLeaveButton");
-			Assert.Null(Wire.Take("REQ_DO_GUILD"));
+			Assert.DoesNotContain("REQ_DO_GUILD", Server.Waiting());
 			Wire.PressOK();
 
-			string post = Wire.Take("REQ_DO_GUILD");
+			string post = Server.Sent("REQ_DO_GUILD");
 			Assert.Contains("\"guild_idx\":77", post);
-			Wire.Reply("OnGetMemberLeave", post, "{\"CMD\":\"REQ_DO_GUILD\",\"ERROR\":0}");
+			Assert.True(Server.Reply("REQ_DO_GUILD", "{\"CMD\":\"REQ_DO_GUILD\",\"ERROR\":0}"));
 			Assert.Equal(GuildUserType.NoMember, GuildSystemManager.instance.guilduserinfo.userType);
-			post = Wire.Take("REQ_SEARCH_GUILD");
-			Wire.Reply("OnGetRecommendGuildListAfterLeaveGuild", post, "{\"CMD\":\"REQ_SEARCH_GUILD\",\"ERROR\":0,\"guild_lists\":[]}");
+			Assert.True(Server.Reply("REQ_SEARCH_GUILD", "{\"CMD\":\"REQ_SEARCH_GUILD\",\"ERROR\":0,\"guild_lists\":[]}"));
 			for (int i = 0; i < 10; i++)
 				EngineLoop.Tick(0.05f);
 
@@ -172,7 +135,7 @@ public class GuildTests
 		finally
 		{
 			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
-			Wire.Done();
+			Game.Reset();
 		}
 	}
 
@@ -185,9 +148,8 @@ public class GuildTests
 			Wire.Press(lobby, "uiLeaveButton");
 			Wire.PressOK();
 
-			Assert.Null(Wire.Take("REQ_DO_GUILD"));
-			string post = Wire.Take("REQ_DESTROY_GUILD");
-			Wire.Reply("OnGetDisbandGuild", post, "{\"CMD\":\"REQ_DESTROY_GUILD\",\"ERROR\":0}");
+			Assert.DoesNotContain("REQ_DO_GUILD", Server.Waiting());
+			Assert.True(Server.Reply("REQ_DESTROY_GUILD", "{\"CMD\":\"REQ_DESTROY_GUILD\",\"ERROR\":0}"));
 
 			Assert.False(lobby.isOpened);
 			Assert.Equal(GuildUserType.NoMember, GuildSystemManager.instance.guilduserinfo.userType);
@@ -196,7 +158,7 @@ public class GuildTests
 		finally
 		{
 			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
-			Wire.Done();
+			Game.Reset();
 		}
 	}
 
@@ -232,12 +194,12 @@ public class GuildTests
 
 			Assert.Equal(new[] { "mark_b", "FF0000", "edge_a", "FF0000" }, chosen);
 			Assert.False(editor.isOpened);
-			Assert.Null(Wire.Take("GUILD_MARK"));
+			Assert.DoesNotContain("GUILD_MARK", Server.Waiting());
 		}
 		finally
 		{
 			EventGenerator.instance.OnCompleteChangeMark -= heard;
-			Wire.Done();
+			Game.Reset();
 		}
 	}
 
@@ -255,12 +217,12 @@ public class GuildTests
 			Choose(editor, 2);
 			Wire.Press(editor, "uiOkButton");
 
-			string post = Wire.Take("GUILD_MARK");
+			string post = Server.Sent("GUILD_MARK");
 			Assert.Contains("\"guild_idx\":77", post);
 			Assert.Contains("\"panel\":" + (3 << 6 | 1), post);
 			Assert.Contains("\"logo\":" + (1 << 6 | 1), post);
 			Assert.True(editor.isOpened);
-			Wire.Reply("OnGetGuildMarkChange", post, "{\"CMD\":\"GUILD_MARK\",\"ERROR\":0,\"guild_info\":{\"guild_idx\":77,\"guild_emblem_panel\":193,\"guild_emblem_logo\":65}}");
+			Assert.True(Server.Reply("GUILD_MARK", "{\"CMD\":\"GUILD_MARK\",\"ERROR\":0,\"guild_info\":{\"guild_idx\":77,\"guild_emblem_panel\":193,\"guild_emblem_logo\":65}}"));
 
 			Assert.False(editor.isOpened);
 			Assert.Equal("mark_c", GuildSystemManager.instance.guilduserinfo.guildInfo.ParsingGuildMarkData()[0]);
@@ -268,7 +230,7 @@ public class GuildTests
 		finally
 		{
 			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
-			Wire.Done();
+			Game.Reset();
 		}
 	}
 
@@ -284,9 +246,11 @@ public class GuildTests
 			manager.gameObject.SetActive(true);
 			manager.OpenTab(GuildManagerTabType.Invite);
 
-			string post = Wire.Take("GET_REQ_LIST");
-			Assert.NotNull(post);
-			Wire.Reply("OnGetRecommedInvitedMemberList", post, "{\"CMD\":\"GET_REQ_LIST\",\"ERROR\":0,\"req_list\":[{\"guild_lord_idx\":5,\"guild_member_nick\":\"alice\"},{\"guild_lord_idx\":6,\"guild_member_nick\":\"bob\"}]}");
+			// the manager asks for its join requests with the same command, before the tab asks
+			Assert.Equal(2, Server.Waiting().FindAll(cmd => cmd == "GET_REQ_LIST").Count);
+			string reply = "{\"CMD\":\"GET_REQ_LIST\",\"ERROR\":0,\"req_list\":[{\"guild_lord_idx\":5,\"guild_member_nick\":\"alice\"},{\"guild_lord_idx\":6,\"guild_member_nick\":\"bob\"}]}";
+			Assert.True(Server.Reply("GET_REQ_LIST", reply));
+			Assert.True(Server.Reply("GET_REQ_LIST", reply));
 
 			Assert.Equal(new long[] { 5, 6 }, GuildSystemManager.instance.guildInviteRecommendMemberlist.ConvertAll(m => m.guild_lord_idx));
 			GuildManagerInviteGUI invite = Wire.Field<GuildManagerInviteGUI>(manager, "uiInviteUI");
@@ -295,7 +259,7 @@ public class GuildTests
 		finally
 		{
 			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
-			Wire.Done();
+			Game.Reset();
 		}
 	}
 
@@ -306,18 +270,17 @@ public class GuildTests
 		try
 		{
 			EventGenerator.instance.UpdateGuildAttedance();
-			string post = Wire.Take("GET_REWARD_GUILD");
-			Wire.Reply("OnGetPreviousDayAttendanceCount", post, "{\"CMD\":\"GET_REWARD_GUILD\",\"ERROR\":0,\"reward_count\":3}");
+			Assert.True(Server.Reply("GET_REWARD_GUILD", "{\"CMD\":\"GET_REWARD_GUILD\",\"ERROR\":0,\"reward_count\":3}"));
 
 			Assert.Equal(3, GuildSystemManager.instance.GetYesterdayAttendanceCount);
-			Assert.NotNull(Wire.Take("GET_ATTENDANCE_GUILD_LIST"));
+			Assert.Contains("GET_ATTENDANCE_GUILD_LIST", Server.Waiting());
 			EventGenerator.instance.UpdateGuildAttedance();
-			Assert.Null(Wire.Take("GET_REWARD_GUILD"));
+			Assert.DoesNotContain("GET_REWARD_GUILD", Server.Waiting());
 		}
 		finally
 		{
 			GuildSystemManager.instance.ClearGuildMyInfo();
-			Wire.Done();
+			Game.Reset();
 		}
 	}
 }
