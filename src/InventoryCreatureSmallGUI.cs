@@ -151,6 +151,8 @@ public class InventoryCreatureSmallGUI : WindowGUI {
 		// closed that way mid-step.
 		if (TutorialManager.instance.curTutorialState != TutorialNumbering.HiredSoldier) { InputController.instance.PushPopup(CallBackButton); }
 
+		EventGenerator.instance.OnSmallInventory += OnSmallInventory;
+
 		// Every optional control is hidden here and left for the active component to show, so
 		// nothing from the previous mode stays visible.
 		scrollDungeon.gameObject.SetActive(false);
@@ -192,6 +194,8 @@ public class InventoryCreatureSmallGUI : WindowGUI {
 	protected override void OnDisable() {
 		// InputController may already be gone when the scene is torn down, hence the null check.
 		if (InputController.instance != null) { InputController.instance.RemoveAtPopupAction(CallBackButton); }
+
+		if (EventGenerator.instance != null) { EventGenerator.instance.OnSmallInventory -= OnSmallInventory; }
 
 		// Illustrations are cleared on disable to release them while the popup is hidden.
 		if (currentSmallComponent != null) {
@@ -290,6 +294,16 @@ public class InventoryCreatureSmallGUI : WindowGUI {
 		_sortMyGuildRaidMecenaryType = GetSortType(guidRaidMercenarySortType, index);
 		currentSmallComponent.Sort();
 		currentSmallComponent.UpdateAllItemAtCurrentIndex();
+	}
+
+	// The hero chosen as my mercenary is sent; the reply refreshes the friend list.
+	void OnSmallInventory(SmallInventoryType inventoryType, long selectedInstanceID, long secondInstanceID, bool isSelect)
+	{
+		if (inventoryType != SmallInventoryType.Mercenary)
+			return;
+
+		NetworkManager.instance.SendSetHiredSoldier(selectedInstanceID);
+		GUIManager.instance.CloseWindow(WindowType.InventoryCreatureSmall);
 	}
 
 	void OnClickExit(GameObject go)
