@@ -13,9 +13,12 @@ public class BoardTabPage : MonoBehaviour
 	private GameObject		uiReadMoreButton;
 	[SerializeField]
 	private UILabel			uiReadMoreLabel;
+	[SerializeField]
+	private UIScrollView2	uiBoardScroll;
 
 	private BoardBaseGUI	_owner;
 	private string			_boardCode		= string.Empty;
+	private bool			_isInitScroll	= false;
 
 	public string boardCode { get { return _boardCode; } }
 
@@ -81,9 +84,20 @@ public class BoardTabPage : MonoBehaviour
 		_owner.SendReadBoardContents(_boardCode, nextId);
 	}
 
+	/// <summary>
+	/// Shows the held posts in the list (BoardListItem rows), the empty label when there are none,
+	/// and the read-more button while a next page is there.
+	/// </summary>
 	public void UpdateDisplay()
 	{
 		int count = contents.Count;
+
+		InitScroll();
+		if (_isInitScroll)
+		{
+			uiBoardScroll.UpdateTotalCount(count);
+			uiBoardScroll.ResetPosition();
+		}
 
 		if (uiEmptyLabel != null)
 			uiEmptyLabel.gameObject.SetActive(count == 0);
@@ -95,6 +109,32 @@ public class BoardTabPage : MonoBehaviour
 				&& Global.IsValidValue(_owner.boardContentManager.GetNextBoardContentId(_boardCode));
 			uiReadMoreButton.SetActive(hasMore);
 		}
+	}
+
+	private void InitScroll()
+	{
+		if (_isInitScroll || uiBoardScroll == null)
+			return;
+
+		WidgetGUIPrefabs prefabs = GUIManager.instance.GetWindow(WindowType.WidgetGUIPrefabs) as WidgetGUIPrefabs;
+		if (prefabs == null)
+			return;
+
+		uiBoardScroll.Init(0, UpdateItemsAsDraggable, prefabs.boardListItem.gameObject);
+		_isInitScroll = true;
+	}
+
+	private void UpdateItemsAsDraggable(UIListItem item, int index)
+	{
+		List<BoardBaseContent> shown = contents;
+		if (index < 0 || index >= shown.Count)
+		{
+			item.Target.SetActive(false);
+			return;
+		}
+
+		item.Target.SetActive(true);
+		item.Target.GetComponent<BoardListItem>().SetItemData(this, shown[index]);
 	}
 
 	private void OnReadMoreButtonPressed(GameObject go)
