@@ -307,6 +307,9 @@ public class LobbyGUIPrefabs : GUIPrefabs
 		case WindowType.OverlapSkillPopup:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<OverlapSKillDetailPopup>(windowType, parentTransform);
 			break;
+		case WindowType.PVP:
+			registeredWindows[windowType] = GUIManager.instance.CreateGUI<PVPGUI>(windowType, parentTransform);
+			break;
 		case WindowType.PVPGetReward:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<PVPGetRewardGUI>(windowType, parentTransform);
 			break;

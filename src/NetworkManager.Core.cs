@@ -2517,7 +2517,13 @@ public partial class NetworkManager : MonoBehaviour
 		{
 			foreach (RankingList rankingList in result.ranking_list)
 			{
-				PVPUserRankManager.instance.AddUserRankInfo(PVPRankType.WholeRanking, new PVPUserRankInfo(rankingList));
+				rankingList.ranking_num++;
+				PVPUserRankInfo userData = PVPUserRankManager.instance.GetUserRankInfo(PVPRankType.WholeRanking, rankingList.lord_idx);
+
+				if (userData != null)
+					userData.Update(rankingList);
+				else
+					PVPUserRankManager.instance.AddUserRankInfo(PVPRankType.WholeRanking, new PVPUserRankInfo(rankingList));
 			}
 		}
 		PVPUserRankManager.instance.SortAndSCR(PVPRankType.WholeRanking);

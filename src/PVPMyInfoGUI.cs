@@ -61,12 +61,14 @@ public class PVPMyInfoGUI : WindowGUI
 
 		if (uiHonorShopButton != null)		UIEventListener.Get(uiHonorShopButton.gameObject).onClick += OnHonorShopButtonPressed;
 		if (uiComposePVPTeamButton != null)	UIEventListener.Get(uiComposePVPTeamButton.gameObject).onClick += OnComposePVPTeamButtonPressed;
+		if (uiGetRewardButton != null)		UIEventListener.Get(uiGetRewardButton.gameObject).onClick += OnGetRewardButtonPressed;
 	}
 
 	protected override void OnDestroy()
 	{
 		if (uiHonorShopButton != null)		UIEventListener.Get(uiHonorShopButton.gameObject).onClick -= OnHonorShopButtonPressed;
 		if (uiComposePVPTeamButton != null)	UIEventListener.Get(uiComposePVPTeamButton.gameObject).onClick -= OnComposePVPTeamButtonPressed;
+		if (uiGetRewardButton != null)		UIEventListener.Get(uiGetRewardButton.gameObject).onClick -= OnGetRewardButtonPressed;
 
 		// Icons are instantiated copies rather than scene children owned elsewhere, so they are
 		// destroyed here with the window.
@@ -199,8 +201,12 @@ public class PVPMyInfoGUI : WindowGUI
         }
 	}
 
+    /// <summary>
+    /// The season reward can be claimed while one is waiting for a registered team.
+    /// </summary>
     public void SetEnableGetRewardButton(bool isEnable)
     {
+        uiGetRewardButton.state = (isEnable && PVPManager.instance.myRankInfo.hasSeasonReward) ? ButtonState.On : ButtonState.Off;
     }
 
 	public void UpdateMyPVPTeamInfo()
@@ -273,6 +279,18 @@ public class PVPMyInfoGUI : WindowGUI
         SoundManager.PlayTouchSound(UITouchSoundType.Popup);
         ContentsShopManager.instance.SetOpenUITab(ShopContentMenuType.Honor, 0, -1);
         NetworkManager.instance.SendShopDataList();
+    }
+
+    private void OnGetRewardButtonPressed(GameObject go)
+    {
+        if (uiGetRewardButton.state != ButtonState.On)
+        {
+            SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
+            return;
+        }
+
+        SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+        NetworkManager.instance.SendReqMyPVPReward();
     }
 
     private void OnComposePVPTeamButtonPressed(GameObject go)

@@ -1,0 +1,86 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class PVPTests
+{
+	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+	// The PVP window prefab with its ranking tab: the tab button and the page with its list.
+	static PVPRankingTabPage WireRankingTab(PVPGUI pvp, out GameObject tabButton)
+	{
+		PVPRankingTabPage page = new GameObject("uiRankingTabPage").AddComponent<PVPRankingTabPage>();
+		page.transform.SetParent(pvp.transform, false);
+		UIScrollView2 scroll = new GameObject("uiRankingScroll").AddComponent<UIScrollView2>();
+		scroll.transform.SetParent(page.transform, false);
+		typeof(PVPRankingTabPage).GetField("uiRankingScroll", Any).SetValue(page, scroll);
+		SpriteOnOff button = new GameObject("uiTabButton").AddComponent<SpriteOnOff>();
+		button.transform.SetParent(pvp.transform, false);
+		((SpriteOnOff[])typeof(PVPGUI).GetField("uiTabButton", Any).GetValue(pvp))[(int)PVPTabPageType.Ranking] = button;
+		((PVPSubTabPage[])typeof(PVPGUI).GetField("uiTabPages", Any).GetValue(pvp))[(int)PVPTabPageType.Ranking] = page;
+		tabButton = button.gameObject;
+		return page;
+	}
+
+	static string Ranks(int from, int to)
+	{
+		return string.Join(",", Enumerable.Range(from, to - from + 1).Select(i =>
+			"{\"ranking_num\":" + i + ",\"lord_idx\":" + (100 + i) + ",\"pvp_point\":" + (1000 - i) + ",\"nick_name\":\"p" + i + "\"}"));
+	}
+
+	static PVPGUI OpenPVP(out PVPRankingTabPage page, out GameObject rankingTab)
+	{
+		Wire.Lobby();
+		for (int i = 0; i < 4; i++)
+			PVPManager.instance.myPVPTeam.SetMember(0, i, 9000 + i);
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.PVP);
+		PVPGUI pvp = GUIManager.instance.GetWindow(WindowType.PVP) as PVPGUI;
+		page = WireRankingTab(pvp, out rankingTab);
+		GUIManager.instance.OpenWindow(WindowType.PVP);
+		return pvp;
+	}
+
+	[Fact]
+	public void PVPWindowShowsMyRankTheRankingAndClaimsTheSeasonReward()
+	{
+		PVPRankingTabPage page;
+		GameObject rankingTab;
+		PVPGUI pvp = OpenPVP(out page, out rankingTab);
+		try
+		{
+			Assert.True(pvp.isOpened);
+			Assert.True(Server.Reply("GET_MY_RANKING_INFO_PVP", "{\"CMD\":\"GET_MY_RANKING_INFO_PVP\",\"ERROR\":0,\"my_rank\":3,\"my_score\":500,\"has_season_reward\":true}"));
+			PVPMyInfoGUI myInfo = Wire.Field<PVPMyInfoGUI>(pvp, "uiMyInfo");
+			Assert.Equal(3, PVPManager.instance.myRankInfo.rank);
+			Assert.Equal(ButtonState.On, Wire.Field<SpriteOnOff>(myInfo, "uiGetRewardButton").state);
+
+			UIEventListener.Get(rankingTab).onClick(rankingTab);
+			Assert.Contains("\"rank_page\":10", Server.Sent("GET_WHOLE_RANKING_PVP"));
+			Assert.True(Server.Reply("GET_WHOLE_RANKING_PVP", "{\"CMD\":\"GET_WHOLE_RANKING_PVP\",\"ERROR\":0,\"ranking_list\":[" + Ranks(0, 9) + "]}"));
+
+			PVPRankingListItem[] rows = page.GetComponentsInChildren<PVPRankingListItem>();
+			Assert.Equal(11, rows.Length);
+			Assert.Equal(1, PVPUserRankManager.instance.GetUserRankInfoAt(PVPRankType.WholeRanking, 0).rank);
+			GameObject readMore = Wire.Field<UIButton>(rows[10], "uiReadMoreButton").gameObject;
+			UIEventListener.Get(readMore).onClick(readMore);
+			Assert.Contains("\"rank_page\":20", Server.Sent("GET_WHOLE_RANKING_PVP"));
+			Assert.True(Server.Reply("GET_WHOLE_RANKING_PVP", "{\"CMD\":\"GET_WHOLE_RANKING_PVP\",\"ERROR\":0,\"ranking_list\":[" + Ranks(9, 10) + "]}"));
+
+			Assert.Equal(11, PVPUserRankManager.instance.GetCount(PVPRankType.WholeRanking));
+			Assert.Equal(11, PVPUserRankManager.instance.GetUserRankInfoAt(PVPRankType.WholeRanking, 10).rank);
+
+			Wire.Press(myInfo, "uiGetRewardButton");
+			Assert.True(Server.Reply("REQ_MY_REWARD_PVP", "{\"CMD\":\"REQ_MY_REWARD_PVP\",\"ERROR\":0,\"my_rank\":3}"));
+			Assert.False(PVPManager.instance.myRankInfo.hasSeasonReward);
+			Assert.Equal(ButtonState.Off, Wire.Field<SpriteOnOff>(myInfo, "uiGetRewardButton").state);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.PVPGetReward));
+		}
+		finally
+		{
+			PVPUserRankManager.instance.Clear();
+			PVPManager.instance.myPVPTeam.Clear();
+			Game.Reset();
+		}
+	}
+}
