@@ -84,3 +84,58 @@ public class PVPTests
 		}
 	}
 }
+
+public class PVPNoticeTests
+{
+	static PVPGUI OpenPVP()
+	{
+		Wire.Lobby();
+		for (int i = 0; i < 4; i++)
+			PVPManager.instance.myPVPTeam.SetMember(0, i, 9000 + i);
+		// the lord info bar the PVP screens share, with no cost slots
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.LordInfo);
+		FieldInfo costs = typeof(LordInfoGUI).GetField("uiCostElements", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		costs.SetValue(GUIManager.instance.GetWindow(WindowType.LordInfo), System.Array.CreateInstance(costs.FieldType.GetElementType(), 0));
+		GUIManager.instance.OpenWindow(WindowType.PVP);
+		Server.Reply("GET_MY_RANKING_INFO_PVP", "{\"CMD\":\"GET_MY_RANKING_INFO_PVP\",\"ERROR\":0}");
+		return GUIManager.instance.GetWindow(WindowType.PVP) as PVPGUI;
+	}
+
+	[Fact]
+	public void CheckTimeSendsThePlayerBackToThePVPLobby()
+	{
+		PVPGUI pvp = OpenPVP();
+		try
+		{
+			EventGenerator.instance.UpdatePVPCheckTime();
+
+			Assert.False(pvp.isOpened);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.PVPLobby));
+			Assert.True(MessageBoxManager.instance.messageBox.isOpened);
+		}
+		finally
+		{
+			PVPManager.instance.myPVPTeam.Clear();
+			Game.Reset();
+		}
+	}
+
+	[Fact]
+	public void PVPWindowComesBackWhenAVisitFromTheRankingEnds()
+	{
+		PVPGUI pvp = OpenPVP();
+		try
+		{
+			pvp.gameObject.SetActive(false);
+			EventGenerator.instance.UpdatePVPPopupGUIClosed(WindowType.MainLobby);
+
+			Assert.True(pvp.isOpened);
+			Assert.Contains("GET_MY_RANKING_INFO_PVP", Server.Waiting());
+		}
+		finally
+		{
+			PVPManager.instance.myPVPTeam.Clear();
+			Game.Reset();
+		}
+	}
+}
