@@ -158,7 +158,7 @@ public class GuildLobbyGUI : WindowGUI
 			uiManagerButton.gameObject.SetActive(userType == GuildUserType.Member || userType == GuildUserType.Master);
 		if (uiAttendanceButton != null)
 			uiAttendanceButton.gameObject.SetActive(userType != GuildUserType.VisitMember);
-		// 공지 수정은 길드장만, 탈퇴는 길드원 (길드장은 해산)
+		// Only the master writes the notice; a member leaves, the master disbands
 		if (uiNoticeButton != null)
 		{
 			uiNoticeButton.titleText = StringTableManager.GetGuildText(GuildText.GuildWriteTitle);
