@@ -3,14 +3,14 @@
 /// </summary>
 public enum DimensionBreakNetworkEventType
 {
-	StartDimensionBreak,
-	StartDimensionBreakSucceed,
 	StartDimensionBreakSucceeded,
+	StartDimensionBreakSucceed = StartDimensionBreakSucceeded,
+	StartDimensionBreak = StartDimensionBreakSucceeded,
 	StartDimensionBreakFailed,
 	ChangeDimensionTeamSucceeded,
 	ChangeDimensionTeamFailed,
 	RematchingCurrentStageSucceeded,
 	RematchingCurrentStageFailed,
 	UpdateDimensionStaminaSucceeded,
-	GetDimensionBreakRankList,
+	GetDimensionBreakRankList = StartDimensionBreakSucceeded,
 }

@@ -53,9 +53,9 @@ public class DungeonGUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Opens the list window of a region, by the kind of the region: the dimension break goes
-	/// through its own manager, defense regions open the defense list, daily and lost island
-	/// regions the daily list, and any other region the dungeon list.
+	/// Opens the list window of a region, by the kind of the region: defense regions open the
+	/// defense list, daily and lost island regions the daily list, and any other region (the
+	/// dimension break among them, once its match is in) the dungeon list.
 	/// </summary>
 	public void OnEnterDungeonList(int regionID)
 	{
@@ -64,12 +64,6 @@ public class DungeonGUIManager : MonoBehaviour
 			return;
 
 		RegionType regionType = (RegionType)regionData.regionType;
-		if (regionType == RegionType.Dimension)
-		{
-			DimensionBreakManager.instance.OnEnterDungeonList(regionID);
-			return;
-		}
-
 		CloseDungeonWindow();
 		GUIManager.instance.CloseWindow(WindowType.MainLobby);
 		DungeonManager.instance.SetCurrentRegion(regionID);
@@ -91,8 +85,7 @@ public class DungeonGUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Chooses a dungeon and opens its detail window: the scenario, guild raid, defense or normal
-	/// one by the kind of the dungeon and its region.
+	/// Chooses a dungeon and opens its detail window, which picks the panel for the dungeon.
 	/// </summary>
 	public void OnEnterDungeonDetail(int dungeonID)
 	{
@@ -103,19 +96,8 @@ public class DungeonGUIManager : MonoBehaviour
 		DungeonManager.instance.SetCurrentDungeon(dungeonID);
 		DungeonManager.instance.recentDungeonDetail = dungeonID;
 
-		RegionData regionData = DungeonManager.instance.curRegion;
-		RegionType regionType = (regionData != null) ? (RegionType)regionData.regionType : RegionType.Normal;
-
-		WindowType windowType = WindowType.DungeonInfoNormal;
-		if (regionType == RegionType.GuildRaid)
-			windowType = WindowType.DungeonInfoGuildRaid;
-		else if (regionType == RegionType.Defense || regionType == RegionType.DefenseNormal)
-			windowType = WindowType.DefenseDetailInfoGUI;
-		else if (GameRule.instance.IsScenarioDungeonType((DungeonType)dungeonData.dgType))
-			windowType = WindowType.DungeonInfoScenario;
-
 		GUIManager.instance.CloseWindow(WindowType.MainLobby);
-		ShowWindow(windowType);
+		ShowWindow(WindowType.DungeonInfo);
 	}
 
 	/// <summary>

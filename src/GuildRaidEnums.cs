@@ -31,7 +31,7 @@ public enum GuildRaidEventType
 	ReceiveRewardFail,
 	WhildCheckTime,
 	// 길드 레이드 정보를 정상적으로 받음
-	Correct,
+	Correct = OpenGuildRaidList,
 }
 
 public enum GuildRaidGuildRankType

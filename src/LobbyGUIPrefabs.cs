@@ -100,6 +100,9 @@ public class LobbyGUIPrefabs : GUIPrefabs
 		case WindowType.DungeonInfinityRewardPopup:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<DungeonInfinityRewardPopupUI>(windowType, parentTransform);
 			break;
+		case WindowType.DungeonInfo:
+			registeredWindows[windowType] = GUIManager.instance.CreateGUI<DungeonDetailInfoGUI>(windowType, parentTransform);
+			break;
 		case WindowType.DungeonInfoDimension:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<DimensionDungeonDetailInfoGUI>(windowType, parentTransform);
 			break;
