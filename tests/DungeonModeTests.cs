@@ -70,4 +70,29 @@ public class DungeonModeTests
 			EngineLoop.Reset();
 		}
 	}
+
+	[Fact]
+	public void DimensionBreakMatchOpensItsDungeonList()
+	{
+		Lobby();
+		try
+		{
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.PVPLobby);
+			GUIManager.instance.OpenWindow(WindowType.PVPLobby);
+			DimensionBreakManager.instance.OnEnterDungeonList(1280);
+			EngineLoop.Tick(0.03f);
+			Assert.Contains("\"dg_code\":\"500010\"", Server.Sent("REQ_STAGE_MATCHING"));
+
+			Server.Reply("OnReqDimensionStageMatching", "REQ_STAGE_MATCHING", "{\"ERROR\":0,\"stage\":1,\"dg_code\":\"500010\",\"is_continue\":false,\"is_clear\":0}");
+			EngineLoop.Tick(0.03f);
+
+			Assert.False(GUIManager.instance.IsOpen(WindowType.PVPLobby));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonList));
+			Assert.Equal(1280, DungeonManager.instance.curRegionId);
+		}
+		finally
+		{
+			EngineLoop.Reset();
+		}
+	}
 }

@@ -1,6 +1,7 @@
 // Stands in for NGUI's UIScrollView: moves its content inside the clip region of its panel.
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	public delegate void OnScrollDragHandler(float value);
