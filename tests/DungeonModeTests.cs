@@ -5,6 +5,16 @@ using Xunit;
 
 public class DungeonModeTests
 {
+	static GameObject lobby;
+
+	// Windows close while the managers they unsubscribe from still stand, and leave the window list.
+	static void Leave()
+	{
+		lobby.SetActive(false);
+		lobby.GetComponent<LobbyGUIPrefabs>().DestroyAllGUI();
+		EngineLoop.Reset();
+	}
+
 	static void Lobby()
 	{
 		EngineLoop.Reset();
@@ -12,8 +22,10 @@ public class DungeonModeTests
 		EngineLoop.CreateSceneObject("GUIManager");
 		EngineLoop.CreateSceneObject("PacketLockManager");
 		EngineLoop.CreateSceneObject("GameRule");
+		EngineLoop.CreateSceneObject("GameScheduler");
 		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
 		EngineLoop.CreateSceneObject("LobbyGUIPrefabs");
+		lobby = GameObject.Find("LobbyGUIPrefabs");
 		EmptyLists(WindowType.LordInfo);
 		EngineLoop.Tick(0.03f);
 	}
@@ -67,7 +79,7 @@ public class DungeonModeTests
 		finally
 		{
 			AttackTeamManager.instance.Clear();
-			EngineLoop.Reset();
+			Leave();
 		}
 	}
 
@@ -92,7 +104,31 @@ public class DungeonModeTests
 		}
 		finally
 		{
-			EngineLoop.Reset();
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void GuildRaidListComesUpWithTheServersRaidInfo()
+	{
+		Lobby();
+		try
+		{
+			GUIManager.instance.dungeonGUIManager.OnEnterDungeonList(1024);
+			EngineLoop.Tick(0.03f);
+			Assert.NotNull(Server.Sent("GET_MAIN_RAID_GUILD"));
+			DungeonGuildRaidListGUI list = GUIManager.instance.GetWindow(WindowType.DungeonList).GetComponentInChildren<DungeonGuildRaidListGUI>(true);
+			SpriteOnOff serverOnOff = (SpriteOnOff)typeof(DungeonGuildRaidListGUI).GetField("uiServerOnOff", Fields).GetValue(list);
+			Assert.Equal(ButtonState.Off, serverOnOff.state);
+
+			Server.Reply("OnGuildRaidList", "GET_MAIN_RAID_GUILD", "{\"ERROR\":0,\"week_count\":3,\"my_score\":120}");
+
+			Assert.Equal(ButtonState.On, serverOnOff.state);
+			Assert.Equal(120, GuildRaidManager.instance.myScore);
+		}
+		finally
+		{
+			Leave();
 		}
 	}
 }
