@@ -7,25 +7,25 @@ public class DungeonModeTests
 {
 	static GameObject lobby;
 
-	// Windows close while the managers they unsubscribe from still stand, and leave the window list.
+	// Windows close while the managers they unsubscribe from still stand.
 	static void Leave()
 	{
 		lobby.SetActive(false);
-		lobby.GetComponent<LobbyGUIPrefabs>().DestroyAllGUI();
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 
+	// The game scene's start objects, as the start creates them; the login builds the lobby's sets
+	// (the main lobby window itself is left closed).
 	static void Lobby()
 	{
-		EngineLoop.Reset();
+		Game.Reset();
 		Server.Listen();
-		EngineLoop.CreateSceneObject("GUIManager");
-		EngineLoop.CreateSceneObject("PacketLockManager");
-		EngineLoop.CreateSceneObject("GameRule");
-		EngineLoop.CreateSceneObject("GameScheduler");
-		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
-		EngineLoop.CreateSceneObject("LobbyGUIPrefabs");
-		lobby = GameObject.Find("LobbyGUIPrefabs");
+		foreach (string className in new[] { "GameRule", "GUIManager", "SystemPrefabCreator", "GUIMovieManager", "GameScheduler", "GameApp", "PacketLockManager" })
+			EngineLoop.CreateSceneObject(className);
+		EngineLoop.Tick(0.03f);
+		GameApp.instance.gameSceneType = GameSceneType.Lobby;
+		EventGenerator.instance.UpdateGameSceneEvent(GameSceneEvent.LoginToLobby);
+		lobby = Object.FindObjectOfType<LobbyGUIPrefabs>().gameObject;
 		EmptyLists(WindowType.LordInfo);
 		EngineLoop.Tick(0.03f);
 	}
@@ -92,10 +92,9 @@ public class DungeonModeTests
 			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.PVPLobby);
 			GUIManager.instance.OpenWindow(WindowType.PVPLobby);
 			DimensionBreakManager.instance.OnEnterDungeonList(1280);
-			EngineLoop.Tick(0.03f);
 			Assert.Contains("\"dg_code\":\"500010\"", Server.Sent("REQ_STAGE_MATCHING"));
 
-			Server.Reply("OnReqDimensionStageMatching", "REQ_STAGE_MATCHING", "{\"ERROR\":0,\"stage\":1,\"dg_code\":\"500010\",\"is_continue\":false,\"is_clear\":0}");
+			Assert.True(Server.Reply("REQ_STAGE_MATCHING", "{\"ERROR\":0,\"stage\":1,\"dg_code\":\"500010\",\"is_continue\":false,\"is_clear\":0}"));
 			EngineLoop.Tick(0.03f);
 
 			Assert.False(GUIManager.instance.IsOpen(WindowType.PVPLobby));
@@ -115,13 +114,11 @@ public class DungeonModeTests
 		try
 		{
 			GUIManager.instance.dungeonGUIManager.OnEnterDungeonList(1024);
-			EngineLoop.Tick(0.03f);
-			Assert.NotNull(Server.Sent("GET_MAIN_RAID_GUILD"));
 			DungeonGuildRaidListGUI list = GUIManager.instance.GetWindow(WindowType.DungeonList).GetComponentInChildren<DungeonGuildRaidListGUI>(true);
 			SpriteOnOff serverOnOff = (SpriteOnOff)typeof(DungeonGuildRaidListGUI).GetField("uiServerOnOff", Fields).GetValue(list);
 			Assert.Equal(ButtonState.Off, serverOnOff.state);
 
-			Server.Reply("OnGuildRaidList", "GET_MAIN_RAID_GUILD", "{\"ERROR\":0,\"week_count\":3,\"my_score\":120}");
+			Assert.True(Server.Reply("GET_MAIN_RAID_GUILD", "{\"ERROR\":0,\"week_count\":3,\"my_score\":120}"));
 
 			Assert.Equal(ButtonState.On, serverOnOff.state);
 			Assert.Equal(120, GuildRaidManager.instance.myScore);
