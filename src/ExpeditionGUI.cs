@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Expedition window: one page per ExpeditionTabType, picked with the tab buttons. Only the page of
-/// the current tab is open.
+/// the current tab is open. The list shows one row per expedition slot; a reward the server gives
+/// opens the reward window in its place.
 /// </summary>
 public class ExpeditionGUI : WindowGUI
 {
@@ -12,6 +14,10 @@ public class ExpeditionGUI : WindowGUI
 	private UIButton[] uiTabButtons = new UIButton[(int)ExpeditionTabType.Max];
 	[SerializeField]
 	private UIButton uiExitButton;
+	[SerializeField]
+	private GameObject uiExpeditionListParent;
+
+	private List<ExpeditionListItem> _listItems = new List<ExpeditionListItem>();
 
 	private ExpeditionTabType _currentTab = ExpeditionTabType.ExpeditionList;
 
@@ -29,8 +35,10 @@ public class ExpeditionGUI : WindowGUI
 				UIEventListener.Get(uiTabButtons[i].gameObject).onClick += OnTabButtonPressed;
 		}
 		UIEventListener.Get(uiExitButton.gameObject).onClick += OnExitButtonPressed;
+		EventGenerator.instance.OnUpdateExpedition += OnUpdateExpedition;
 
 		OnClickTab(_currentTab);
+		UpdateExpeditionList();
 	}
 
 	protected override void OnDisable()
@@ -42,6 +50,8 @@ public class ExpeditionGUI : WindowGUI
 		}
 		if (uiExitButton != null)
 			UIEventListener.Get(uiExitButton.gameObject).onClick -= OnExitButtonPressed;
+		if (EventGenerator.instance != null)
+			EventGenerator.instance.OnUpdateExpedition -= OnUpdateExpedition;
 	}
 
 	public void OnClickTab(ExpeditionTabType tab)
@@ -67,6 +77,42 @@ public class ExpeditionGUI : WindowGUI
 	{
 		CloseWindow();
 		GUIManager.instance.OpenWindow(WindowType.MainLobby);
+	}
+
+	private void UpdateExpeditionList()
+	{
+		List<ExpeditionInfo> expeditions = ExpeditionManager.instance.expeditionContainer;
+		for (int i = 0; i < expeditions.Count; ++i)
+		{
+			if (_listItems.Count <= i)
+			{
+				WidgetGUIPrefabs widget = GUIManager.instance.GetWindow(WindowType.WidgetGUIPrefabs) as WidgetGUIPrefabs;
+				ExpeditionListItem prefab = widget.expeditionListItem;
+				ExpeditionListItem item = Instantiate(prefab) as ExpeditionListItem;
+				UtilFunc.SetTransform(item.gameObject, uiExpeditionListParent.transform, prefab.transform);
+				_listItems.Add(item);
+			}
+			_listItems[i].UpdateDisplay(expeditions[i]);
+		}
+	}
+
+	/// <summary>
+	/// The reward of an expedition is shown in the reward window, read while its slot still holds
+	/// the expedition; other changes refresh the list.
+	/// </summary>
+	private void OnUpdateExpedition(ExpeditionEvent expeditionEvent, long param)
+	{
+		if (expeditionEvent != ExpeditionEvent.Reward)
+		{
+			UpdateExpeditionList();
+			return;
+		}
+
+		CloseWindow();
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.ExpedetionReward);
+		ExpeditionRewardGUI rewardGUI = GUIManager.instance.GetWindow(WindowType.ExpedetionReward) as ExpeditionRewardGUI;
+		rewardGUI.OpenWindow();
+		rewardGUI.SetReward();
 	}
 
 	private void OnTabButtonPressed(GameObject go)

@@ -2847,7 +2847,11 @@ public partial class NetworkManager : MonoBehaviour
 			return;
 		}
 
-		ApplyLordInfo(result.lord_info);
+		// The reward window reads what the reward brought, counted against the lord and hero before
+		// the reply's values replace them.
+		int eventCoin = result.event_coin_info != null ? result.event_coin_info.ecoin_count - LordUserManager.instance.lordUser.eventCoin : 0;
+		ExpeditionManager.instance.expeditionServerReward.ProcessReward(ExpeditionManager.instance.GetExpedition(packet.ex_idx), result.ex_slot,
+			packet.use_cash ? result.price_jewelry : 0, result.lord_info, result.creature_info, eventCoin, result.gene, result.gene_creature, result.item);
 
 		if (result.creature_info != null)
 			InventoryCreatureManager.instance.UpdateItem(result.creature_info.crs_idx, result.creature_info);

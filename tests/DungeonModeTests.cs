@@ -20,7 +20,7 @@ public class DungeonModeTests
 	{
 		Game.Reset();
 		Server.Listen();
-		foreach (string className in new[] { "GameRule", "GUIManager", "SystemPrefabCreator", "GUIMovieManager", "GameScheduler", "GameApp", "PacketLockManager" })
+		foreach (string className in new[] { "GameRule", "GUIManager", "SystemPrefabCreator", "GUIMovieManager", "GameScheduler", "GameApp", "PacketLockManager", "EventPostGenerator" })
 			EngineLoop.CreateSceneObject(className);
 		EngineLoop.Tick(0.03f);
 		GameApp.instance.gameSceneType = GameSceneType.Lobby;
@@ -125,6 +125,42 @@ public class DungeonModeTests
 		}
 		finally
 		{
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void FinishedExpeditionsRewardComesUpInTheRewardWindow()
+	{
+		Lobby();
+		try
+		{
+			InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 77, crs_code = "101", crs_level = 3, experience = 10 }, LordType.Game));
+			LordUserManager.instance.UpdateServerData(new LordInfo { gold = 100, ex_level = 1 });
+			ExpeditionManager.instance.UpdateExpedition(new ExpeditionGroupInfo { ex_idx = 5, ex_slot = 0, region_code = "A2", my_crs_idx = 77, ex_time = 60, left_seconds = -10, friend_idx_1 = -1, friend_idx_2 = -1 });
+			EmptyLists(WindowType.ExpedetionReward);
+			WindowGUI rewardWindow = GUIManager.instance.GetWindow(WindowType.ExpedetionReward);
+			SetField(rewardWindow.GetComponentInChildren<GradesGroupGUI>(true), "uiGrades", Enumerable.Range(0, 5).Select(i => new GameObject("grade")).ToArray());
+			foreach (TweenSlider gauge in rewardWindow.GetComponentsInChildren<TweenSlider>(true))
+				gauge.gameObject.AddComponent<UISlider>();
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Expedetion);
+			GUIManager.instance.GetWindow(WindowType.Expedetion).OpenWindow();
+			ExpeditionListItem item = GUIManager.instance.GetWindow(WindowType.Expedetion).GetComponentInChildren<ExpeditionListItem>(true);
+
+			Press((Component)typeof(ExpeditionListItem).GetField("uiRewardButton", Fields).GetValue(item));
+			Assert.Contains("\"ex_idx\":5", Server.Sent("EXPEDITION_RESULT"));
+			Assert.True(Server.Reply("EXPEDITION_RESULT", "{\"ERROR\":0,\"ex_slot\":0,\"lord_info\":{\"gold\":250},\"creature_info\":{\"crs_idx\":77,\"crs_code\":\"101\",\"crs_level\":4,\"experience\":5}}"));
+
+			Assert.True(GUIManager.instance.IsOpen(WindowType.ExpedetionReward));
+			Assert.False(GUIManager.instance.IsOpen(WindowType.Expedetion));
+			Assert.Equal(150, ExpeditionManager.instance.expeditionServerReward.rewardGold);
+			Assert.Equal(1, ExpeditionManager.instance.expeditionServerReward.rewardCreatureLevel);
+			Assert.Equal(ExpeditionStatus.None, ExpeditionManager.instance.GetExpeditionAtIndex(0).status);
+		}
+		finally
+		{
+			ExpeditionManager.instance.Clear();
+			InventoryCreatureManager.instance.Clear();
 			Leave();
 		}
 	}
