@@ -164,4 +164,36 @@ public class DungeonModeTests
 			Leave();
 		}
 	}
+
+	[Fact]
+	public void SubStoryIsReadAndThenRewarded()
+	{
+		Lobby();
+		try
+		{
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.SubScenario);
+			(GUIManager.instance.GetWindow(WindowType.SubScenario) as SubScenarioMenuGUI).UpdateDisplay();
+			SubSceneElement[] episodes = GUIManager.instance.GetWindow(WindowType.SubScenario).GetComponentsInChildren<SubSceneElement>(true);
+			Assert.Single(episodes);
+			UIButton button = (UIButton)typeof(SubSceneElement).GetField("uiButton", Fields).GetValue(episodes[0]);
+			GameObject rewardMark = (GameObject)typeof(SubSceneElement).GetField("uiRewardMark", Fields).GetValue(episodes[0]);
+
+			Press(button);
+			Assert.Contains("\"ss_code\":1", Server.Sent("READ_SUB_STORY"));
+			Assert.True(Server.Reply("READ_SUB_STORY", "{\"ERROR\":0}"));
+			Assert.True(rewardMark.activeSelf);
+
+			Press(button);
+			Assert.Contains("\"ss_code\":1", Server.Sent("RECV_REWARD_SUB_STORY"));
+			Assert.True(Server.Reply("RECV_REWARD_SUB_STORY", "{\"ERROR\":0,\"lord_info\":{\"gold\":300}}"));
+			Assert.False(rewardMark.activeSelf);
+			Assert.True(SubScenarioClearManager.instance.IsSubScenarioGetReward(1));
+			Assert.Equal(300, LordUserManager.instance.lordUser.gold);
+		}
+		finally
+		{
+			SubScenarioClearManager.instance.Clear();
+			Leave();
+		}
+	}
 }
