@@ -26,7 +26,6 @@ public class DungeonModeTests
 		GameApp.instance.gameSceneType = GameSceneType.Lobby;
 		EventGenerator.instance.UpdateGameSceneEvent(GameSceneEvent.LoginToLobby);
 		lobby = Object.FindObjectOfType<LobbyGUIPrefabs>().gameObject;
-		EmptyLists(WindowType.LordInfo);
 		EngineLoop.Tick(0.03f);
 	}
 
@@ -61,7 +60,7 @@ public class DungeonModeTests
 		try
 		{
 			DungeonManager.instance.SetCurrentRegion(0xA2);
-			EmptyLists(WindowType.DungeonInfoNormal);
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.DungeonInfoNormal);
 			SetField(GUIManager.instance.GetWindow(WindowType.DungeonInfoNormal), "uiDungeonTypeEmblems", new[] { new GameObject("normal"), new GameObject("boss") });
 			GUIManager.instance.dungeonGUIManager.OnEnterDungeonDetail(0xA2010);
 			EngineLoop.Tick(0.03f);
@@ -138,9 +137,8 @@ public class DungeonModeTests
 			InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 77, crs_code = "101", crs_level = 3, experience = 10 }, LordType.Game));
 			LordUserManager.instance.UpdateServerData(new LordInfo { gold = 100, ex_level = 1 });
 			ExpeditionManager.instance.UpdateExpedition(new ExpeditionGroupInfo { ex_idx = 5, ex_slot = 0, region_code = "A2", my_crs_idx = 77, ex_time = 60, left_seconds = -10, friend_idx_1 = -1, friend_idx_2 = -1 });
-			EmptyLists(WindowType.ExpedetionReward);
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.ExpedetionReward);
 			WindowGUI rewardWindow = GUIManager.instance.GetWindow(WindowType.ExpedetionReward);
-			SetField(rewardWindow.GetComponentInChildren<GradesGroupGUI>(true), "uiGrades", Enumerable.Range(0, 5).Select(i => new GameObject("grade")).ToArray());
 			foreach (TweenSlider gauge in rewardWindow.GetComponentsInChildren<TweenSlider>(true))
 				gauge.gameObject.AddComponent<UISlider>();
 			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Expedetion);
