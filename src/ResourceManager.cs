@@ -338,7 +338,6 @@ public class ResourceManager : MonoBehaviour
 	private static readonly Dictionary<WindowType, string> _windowPrefabNames = new Dictionary<WindowType, string>()
 	{
 		{ WindowType.Patch, "PatchGUI" },
-		{ WindowType.DungeonList, "DungeonListMenuGUI" },
 		{ WindowType.PackageShopSingleGUI, "PackageShopFixedGUI" },
 		{ WindowType.PackageShopTripleGUI, "PackageShopFixedGUI" },
 		{ WindowType.PackageShopQuadGUI, "PackageShopFixedGUI" },

@@ -1,4 +1,3 @@
-using System.Linq;
 using Protocols;
 using UnityEngine;
 using Xunit;
@@ -29,23 +28,12 @@ public class DungeonModeTests
 		EngineLoop.Tick(0.03f);
 	}
 
-	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly;
+	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
 
 	// What the prefab's art holds and a blank placeholder lacks.
 	static void SetField(object target, string field, object value)
 	{
-		target.GetType().GetField(field, Fields & ~System.Reflection.BindingFlags.DeclaredOnly).SetValue(target, value);
-	}
-
-	// A blank prefab's lists are empty: arrays the scripts size in their field initializers hold no slots.
-	static void EmptyLists(WindowType windowType)
-	{
-		EventGenerator.instance.UpdateGUI(GUIEventType.Create, windowType);
-		foreach (MonoBehaviour script in GUIManager.instance.GetWindow(windowType).GetComponentsInChildren<MonoBehaviour>(true))
-			for (System.Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (System.Reflection.FieldInfo f in t.GetFields(Fields))
-					if (f.GetValue(script) is System.Array list && list.Length > 0 && list.Cast<object>().All(x => x == null))
-						f.SetValue(script, System.Array.CreateInstance(f.FieldType.GetElementType(), 0));
+		target.GetType().GetField(field, Fields).SetValue(target, value);
 	}
 
 	static void Press(Component button)
