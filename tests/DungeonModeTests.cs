@@ -70,6 +70,26 @@ public class DungeonModeTests
 		}
 	}
 
+	// The detail window hands a scenario dungeon to the scenario panel, and the normal panel is not made.
+	[Fact]
+	public void ScenarioDungeonDetailShowsTheScenarioPanel()
+	{
+		Lobby();
+		try
+		{
+			DungeonManager.instance.SetCurrentRegion(0xA2);
+			GUIManager.instance.dungeonGUIManager.OnEnterDungeonDetail(0xA2020);
+
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonInfo));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonInfoScenario));
+			Assert.Null(GUIManager.instance.GetWindow(WindowType.DungeonInfoNormal));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
 	[Fact]
 	public void DimensionBreakMatchOpensItsDungeonList()
 	{
@@ -133,7 +153,10 @@ public class DungeonModeTests
 			GUIManager.instance.GetWindow(WindowType.Expedetion).OpenWindow();
 			ExpeditionListItem item = GUIManager.instance.GetWindow(WindowType.Expedetion).GetComponentInChildren<ExpeditionListItem>(true);
 
-			Press((Component)typeof(ExpeditionListItem).GetField("uiRewardButton", Fields).GetValue(item));
+			UIButton rewardButton = (UIButton)typeof(ExpeditionListItem).GetField("uiRewardButton", Fields).GetValue(item);
+			Assert.True(rewardButton.gameObject.activeSelf);
+
+			Press(rewardButton);
 			Assert.Contains("\"ex_idx\":5", Server.Sent("EXPEDITION_RESULT"));
 			Assert.True(Server.Reply("EXPEDITION_RESULT", "{\"ERROR\":0,\"ex_slot\":0,\"lord_info\":{\"gold\":250},\"creature_info\":{\"crs_idx\":77,\"crs_code\":\"101\",\"crs_level\":4,\"experience\":5}}"));
 
@@ -147,6 +170,27 @@ public class DungeonModeTests
 		{
 			ExpeditionManager.instance.Clear();
 			InventoryCreatureManager.instance.Clear();
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void ExpeditionStillOutOffersNoReward()
+	{
+		Lobby();
+		try
+		{
+			LordUserManager.instance.UpdateServerData(new LordInfo { ex_level = 1 });
+			ExpeditionManager.instance.UpdateExpedition(new ExpeditionGroupInfo { ex_idx = 6, ex_slot = 0, region_code = "A2", my_crs_idx = 77, ex_time = 60, left_seconds = 600, friend_idx_1 = -1, friend_idx_2 = -1 });
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Expedetion);
+			GUIManager.instance.GetWindow(WindowType.Expedetion).OpenWindow();
+			ExpeditionListItem item = GUIManager.instance.GetWindow(WindowType.Expedetion).GetComponentInChildren<ExpeditionListItem>(true);
+
+			Assert.False(((UIButton)typeof(ExpeditionListItem).GetField("uiRewardButton", Fields).GetValue(item)).gameObject.activeSelf);
+		}
+		finally
+		{
+			ExpeditionManager.instance.Clear();
 			Leave();
 		}
 	}
