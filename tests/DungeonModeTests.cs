@@ -14,11 +14,12 @@ public class DungeonModeTests
 	}
 
 	// The game scene's start objects, as the start creates them; the login builds the lobby's sets
-	// (the main lobby window itself is left closed).
+	// (the main lobby window itself is left closed) for a lord who owns no heroes yet.
 	static void Lobby()
 	{
 		Game.Reset();
 		Server.Listen();
+		InventoryCreatureManager.instance.Clear();
 		foreach (string className in new[] { "GameRule", "GUIManager", "SystemPrefabCreator", "GUIMovieManager", "GameScheduler", "GameApp", "PacketLockManager", "EventPostGenerator" })
 			EngineLoop.CreateSceneObject(className);
 		EngineLoop.Tick(0.03f);
