@@ -100,10 +100,11 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// Scripts copy their saved fields (public or [SerializeField]); engine parts copy all their state.
-		internal static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
+		// Scripts, and the plain [Serializable] objects saved inside them, copy their saved fields (public or
+		// [SerializeField]); engine parts copy all their state.
+		internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
-			bool script = from is MonoBehaviour || from is ScriptableObject;
+			bool script = from is MonoBehaviour || from is ScriptableObject || !(from is Object);
 			for (Type t = from.GetType(); t != null && t != typeof(Object); t = t.BaseType)
 			{
 				if (t == typeof(MonoBehaviour) || t == typeof(Behaviour) || t == typeof(Component) || t == typeof(ScriptableObject))
@@ -155,6 +156,15 @@ namespace UnityEngine
 				IList copy = (IList)Activator.CreateInstance(type);
 				foreach (object item in source)
 					copy.Add(Remap(item, map));
+				return copy;
+			}
+			// A plain [Serializable] object is saved inside its script: the copy holds its own, whose
+			// references to the original's parts are the copy's parts.
+			if (type.IsClass && !(value is string) && !(value is Delegate) && !type.IsGenericType
+				&& type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)
+			{
+				object copy = Activator.CreateInstance(type);
+				CopyFields(value, copy, map);
 				return copy;
 			}
 			return value;
