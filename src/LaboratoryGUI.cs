@@ -94,6 +94,33 @@ public class LaboratoryGUI : WindowGUI
 
 	#region Window
 
+	// The gene culture popups are plain parts of this window: they wake, start and go with it.
+	protected override void Awake()
+	{
+		base.Awake();
+		_uiGeneCulturePopup.Awake();
+		_uiGeneCultureDetailPopup.Awake();
+		_uiGeneCultureSelectionPopup.Awake();
+	}
+
+	protected override void Start()
+	{
+		base.Start();
+		_uiGeneCulturePopup.Start();
+		_uiGeneCultureDetailPopup.Start();
+		_uiGeneCultureSelectionPopup.Start();
+		_uiGeneCulturePopup.OnPressedCloseButtonEvent += OnCloseGeneCulturePopup;
+	}
+
+	protected override void OnDestroy()
+	{
+		_uiGeneCulturePopup.OnPressedCloseButtonEvent -= OnCloseGeneCulturePopup;
+		_uiGeneCulturePopup.OnDestroy();
+		_uiGeneCultureDetailPopup.OnDestroy();
+		_uiGeneCultureSelectionPopup.OnDestroy();
+		base.OnDestroy();
+	}
+
 	public override bool OpenWindow()
 	{
 		_isOpen = true;
@@ -264,8 +291,17 @@ public class LaboratoryGUI : WindowGUI
 	{
 		if (_uiGeneCulturePopup != null)
 		{
-			_uiGeneCulturePopup.OpenWindow();
+			_uiGeneCulturePopup.OpenWindow(type);
 		}
+	}
+
+	/// <summary>
+	/// The culture popup closed, which it cannot while a culture runs: a gene it showed ready in
+	/// the device is out again.
+	/// </summary>
+	private void OnCloseGeneCulturePopup(GeneCultureType type)
+	{
+		DirectGeneCulture(type, false);
 	}
 
 	public void OpenGeneCultureDetailPopup(GeneCultureType type, int itemId)
@@ -273,7 +309,7 @@ public class LaboratoryGUI : WindowGUI
 		_selectedGeneItemId = itemId;
 		if (_uiGeneCultureDetailPopup != null)
 		{
-			_uiGeneCultureDetailPopup.OpenWindow();
+			_uiGeneCultureDetailPopup.OpenWindow(type, itemId);
 		}
 	}
 
@@ -282,7 +318,7 @@ public class LaboratoryGUI : WindowGUI
 		_selectedGeneItemId = itemId;
 		if (_uiGeneCultureSelectionPopup != null)
 		{
-			_uiGeneCultureSelectionPopup.OpenWindow();
+			_uiGeneCultureSelectionPopup.OpenWindow(type, itemId);
 		}
 	}
 

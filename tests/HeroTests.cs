@@ -65,30 +65,12 @@ public class HeroTests
 		f.SetValue(owner, rows);
 	}
 
-	/// <summary>
-	/// The widgets of a popup that is a plain class in its window (the placeholders fill only
-	/// scripts).
-	/// </summary>
-	static void Widgets(object popup)
-	{
-		for (Type t = popup.GetType(); t != typeof(object); t = t.BaseType)
-		{
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
-			{
-				if (f.FieldType == typeof(GameObject))
-					f.SetValue(popup, new GameObject(f.Name));
-				else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
-					f.SetValue(popup, new GameObject(f.Name).AddComponent(f.FieldType));
-			}
-		}
-	}
-
 	static void Press(Component button)
 	{
 		UIEventListener.Get(button.gameObject).onClick(button.gameObject);
 	}
 
-	static T Page<T>(Component window, string field) where T : class
+	static T Page<T>(object window, string field) where T : class
 	{
 		return window.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window) as T;
 	}
@@ -385,22 +367,42 @@ public class HeroTests
 	{
 		Lobby();
 		InventoryCreatureManager.instance.Clear();
+		InventoryItemManager.instance.Clear();
+		InventoryItemManager.instance.UpdateItem(new ItemInfo { item_idx = 803, item_code = "C0001", item_count = 3 });
 		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.LaboratoryGUI);
 		LaboratoryGUI laboratory = GUIManager.instance.GetWindow(WindowType.LaboratoryGUI) as LaboratoryGUI;
+		LaboratoryGeneCulturePopupGUI popup = Page<LaboratoryGeneCulturePopupGUI>(laboratory, "_uiGeneCulturePopup");
+		// the art of the gene row: its buttons' colliders and drag handles
+		LaboratoryGeneElement row = Page<LaboratoryGeneElement>(popup, "laboratoryGeneElement");
+		foreach (string button in new[] { "uiDetailButton", "uiSelectButton", "uiDetail2Button" })
+		{
+			Page<UIButton>(row, button).gameObject.AddComponent<BoxCollider>();
+			Page<UIButton>(row, button).gameObject.AddComponent<UIDragScrollView>();
+		}
 		laboratory.OpenWindow();
-		Widgets(Page<object>(laboratory, "_uiGeneCulturePopup"));
 		laboratory.OpenGeneCulturePopup(GeneCultureType.Gene);
+		EngineLoop.Tick(0.03f);
+		Assert.True(Page<GameObject>(popup, "uiRoot").activeSelf);
 
-		// what the culture popup does with a chosen gene
-		GUIManager.instance.OpenWindow(WindowType.InputBreaker);
-		laboratory.SendGeneCulture("C0001", 0x130011);
-		GeneCultureManager.instance.isGeneCulturing = true;
-		Assert.Contains("\"creature_id\":\"130011\"", Server.Sent("REQ_TRANSFORM_GENE"));
+		// the gene's row chosen, then the culture button
+		UIScrollView2 list = Page<UIScrollView2>(popup, "uiScrollView");
+		UIButton select = Page<UIButton>(list.listItems[0].Target.GetComponent<LaboratoryGeneElement>(), "uiSelectButton");
+		Press(select);
+		Press(Page<UIButton>(popup, "uiCultureButton"));
+		Assert.Contains("\"item_code\":\"C0001\"", Server.Sent("REQ_TRANSFORM_GENE"));
+		Assert.True(GeneCultureManager.instance.isGeneCulturing);
 
-		Assert.True(Server.Reply("REQ_TRANSFORM_GENE", "{\"CMD\":\"REQ_TRANSFORM_GENE\",\"ERROR\":0,\"lab_info\":{\"left_time\":60},\"reward_creature\":{\"crs_idx\":502,\"crs_code\":\"130011\",\"crs_level\":1,\"grade\":1}}"));
+		Assert.True(Server.Reply("REQ_TRANSFORM_GENE", "{\"CMD\":\"REQ_TRANSFORM_GENE\",\"ERROR\":0,\"lab_info\":{\"left_time\":0},\"reward_creature\":{\"crs_idx\":502,\"crs_code\":\"130011\",\"crs_level\":1,\"grade\":1}}"));
 		Assert.NotNull(InventoryCreatureManager.instance.GetItem(502L));
 		Assert.False(GeneCultureManager.instance.isGeneCulturing);
 		Assert.False(GUIManager.instance.IsOpen(WindowType.InputBreaker));
+
+		// chosen again, then the popup closed: the gene is out of the device
+		Press(select);
+		Assert.True(laboratory.isGeneCultureRunning);
+		Press(Page<UIButton>(popup, "uiCloseButton"));
+		Assert.False(Page<GameObject>(popup, "uiRoot").activeSelf);
+		Assert.False(laboratory.isGeneCultureRunning);
 		Game.Reset();
 	}
 }
