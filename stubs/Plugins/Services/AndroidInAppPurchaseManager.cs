@@ -29,13 +29,6 @@ public class GoogleProductTemplate
 	public string description = string.Empty;
 }
 
-public enum GooglePurchaseState
-{
-	PURCHASED = 0,
-	CANCELED = 1,
-	REFUNDED = 2
-}
-
 public class GooglePurchaseTemplate
 {
 	public string orderId = string.Empty;
