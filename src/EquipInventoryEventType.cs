@@ -2,7 +2,8 @@ public enum EquipInventoryEventType
 {
 	SetEquipment,
 	Upgrade,
-	Enchant,
+	Enchant = Upgrade,
+	OptionChange,
 	EquipmentSell,
 	InventoryExtend,
 	DisAssembly,

@@ -353,8 +353,8 @@ public class EquipmentDetailPopup : WindowGUI
 		switch (invenEvent)
 		{
 		case EquipInventoryEventType.DisAssemblyLock:
-		case EquipInventoryEventType.Enchant:
 		case EquipInventoryEventType.Upgrade:
+		case EquipInventoryEventType.OptionChange:
 		case EquipInventoryEventType.Smelt:
 		case EquipInventoryEventType.SetEquipment:
 			{

@@ -1567,7 +1567,7 @@ public partial class NetworkManager : MonoBehaviour
 		if (result.ERROR != ErrorCodes.SUCCESS)
 		{
 			AlarmManager.instance.AlarmServerMessage(result.CMD, result);
-			EventGenerator.instance.UpdateEquipInventory(EquipInventoryEventType.Enchant, packet.base_idx, false);
+			EventGenerator.instance.UpdateEquipInventory(EquipInventoryEventType.OptionChange, packet.base_idx, false);
 			return;
 		}
 
@@ -1581,7 +1581,7 @@ public partial class NetworkManager : MonoBehaviour
 		}
 
 		NotifyAchievements(false, null, result.permanent_achieve_arr);
-		EventGenerator.instance.UpdateEquipInventory(EquipInventoryEventType.Enchant, packet.base_idx, true);
+		EventGenerator.instance.UpdateEquipInventory(EquipInventoryEventType.OptionChange, packet.base_idx, true);
 	}
 
 	private void OnDisAssemblyEquipment(string postString, string responseString)
