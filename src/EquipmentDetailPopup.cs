@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Detail popup of one equipment in the equipment menu: icon, name, stat rows and the buttons for
 /// what can be done with it (grade up, smelt, option change, wear, take off, change, disassembly
-/// lock). Set and platinum equipment use subclasses that add their own parts.
+/// lock, transcend). Set and platinum equipment use subclasses that add their own parts.
 /// </summary>
 public class EquipmentDetailPopup : WindowGUI
 {
@@ -32,6 +32,7 @@ public class EquipmentDetailPopup : WindowGUI
 	[SerializeField]	protected SpriteOnOff					uiEquipUnSetButton;
 	[SerializeField]	protected SpriteOnOff					uiEquipChangeButton;
 	[SerializeField]	protected SpriteOnOff					uiDisassemblyLock;
+	[SerializeField]	protected SpriteOnOff					uiEquipTranscendButton;
 	[SerializeField]	protected UIButton						uiBackButton;
 
 	/// <summary>
@@ -62,6 +63,7 @@ public class EquipmentDetailPopup : WindowGUI
 		if (uiEquipUnSetButton != null)			UIEventListener.Get(uiEquipUnSetButton.gameObject).onClick			+= OnEquipUnSetButtonPressed;
 		if (uiEquipChangeButton != null)		UIEventListener.Get(uiEquipChangeButton.gameObject).onClick			+= OnEquipChangeButtonPressed;
 		if (uiDisassemblyLock != null)			UIEventListener.Get(uiDisassemblyLock.gameObject).onClick			+= OnDisassemblyLockButtonPressed;
+		if (uiEquipTranscendButton != null)		UIEventListener.Get(uiEquipTranscendButton.gameObject).onClick		+= OnEquipTranscendButtonPressed;
 	}
 
 	protected override void OnEnable()
@@ -156,6 +158,7 @@ public class EquipmentDetailPopup : WindowGUI
 
 	protected virtual void UpdateTranscendButton()
 	{
+		SetButton(uiEquipTranscendButton, popupType != EquipmentDetailPopupType.EquipmentCompose_Ingredient, invenEquipData.CanTranscend());
 	}
 	#endregion // Display
 
@@ -288,6 +291,24 @@ public class EquipmentDetailPopup : WindowGUI
 		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
 		if (OnOptionChangeEvent != null)
 			OnOptionChangeEvent(invenEquipData);
+	}
+
+	/// <summary>
+	/// Transcend is opened by the equipment menu, which lists the materials.
+	/// </summary>
+	protected void OnEquipTranscendButtonPressed(GameObject go)
+	{
+		if (invenEquipData == null)
+			return;
+
+		if (invenEquipData.CanTranscend() == false)
+		{
+			SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
+			return;
+		}
+
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+		EventGenerator.instance.UpdateEquipInventory(EquipInventoryEventType.OpenTranscendPopup, invenEquipData.instanceId);
 	}
 
 	protected void OnCloseButtonPressed(GameObject go)

@@ -12,6 +12,12 @@ public class EquipmentMenuGUI : WindowGUI
 	[SerializeField]
 	public InventoryEquipGUI rightInventory;
 
+	/// <summary>
+	/// Puts the menu in disassembly for the grade it shows.
+	/// </summary>
+	[SerializeField]
+	private UIButton uiDisAssemblyButton;
+
 	private EquipmentMenuTransferType _backMenuType = EquipmentMenuTransferType.None;
 	private EquipmentMenuType _menuType = EquipmentMenuType.Set;
 
@@ -27,14 +33,21 @@ public class EquipmentMenuGUI : WindowGUI
 	private bool[] _blockParts = null;
 
 	/// <summary>
-	/// Detail popup of the inventory equipment selected; made from the widget prefab on first use.
+	/// Detail popups of the equipment selected, set equipment in its own; made from the widget
+	/// prefabs on first use.
 	/// </summary>
 	private EquipmentDetailPopup _detailPopup = null;
+	private EquipmentDetailPopup _detailSetPopup = null;
 
 	/// <summary>
 	/// Equipment kept while the player answers the confirm for wearing a belonging item.
 	/// </summary>
 	private InventoryEquipmentData _wearConfirmEquip = null;
+
+	/// <summary>
+	/// Equipment kept while the player answers the confirm for changing its options.
+	/// </summary>
+	private InventoryEquipmentData _optionChangeConfirmEquip = null;
 
 	#endregion // Variable_Member
 
@@ -90,12 +103,19 @@ public class EquipmentMenuGUI : WindowGUI
 
 		if (rightInventory != null)
 			rightInventory.OnSelectItemEvent += OnSelectInventoryItem;
+
+		if (uiDisAssemblyButton != null)
+			UIEventListener.Get(uiDisAssemblyButton.gameObject).onClick += OnDisAssemblyButtonPressed;
 	}
 
 	protected override void OnEnable()
 	{
 		base.OnEnable();
 		EventGenerator.instance.OnEquipInventory += OnEquipInventory;
+
+		LordInfoGUI lordInfo = GUIManager.instance.GetWindow(WindowType.LordInfo) as LordInfoGUI;
+		if (lordInfo != null)
+			lordInfo.OnCloseButtonInLordInfoEvent += OnCloseButtonInLordInfo;
 	}
 
 	protected override void OnDisable()
@@ -103,6 +123,10 @@ public class EquipmentMenuGUI : WindowGUI
 		base.OnDisable();
 		if (EventGenerator.instance != null)
 			EventGenerator.instance.OnEquipInventory -= OnEquipInventory;
+
+		LordInfoGUI lordInfo = GUIManager.instance != null ? GUIManager.instance.GetWindow(WindowType.LordInfo) as LordInfoGUI : null;
+		if (lordInfo != null)
+			lordInfo.OnCloseButtonInLordInfoEvent -= OnCloseButtonInLordInfo;
 	}
 
 	protected override void OnDestroy()
@@ -112,8 +136,16 @@ public class EquipmentMenuGUI : WindowGUI
 		if (rightInventory != null)
 			rightInventory.OnSelectItemEvent -= OnSelectInventoryItem;
 
-		if (_detailPopup != null)
-			_detailPopup.OnWearButtonEvent -= OnWearButtonPressed;
+		if (uiDisAssemblyButton != null)
+			UIEventListener.Get(uiDisAssemblyButton.gameObject).onClick -= OnDisAssemblyButtonPressed;
+
+		foreach (EquipmentDetailPopup popup in new EquipmentDetailPopup[] { _detailPopup, _detailSetPopup })
+		{
+			if (popup == null)
+				continue;
+			popup.OnWearButtonEvent -= OnWearButtonPressed;
+			popup.OnOptionChangeEvent -= OnOptionChangeButtonPressed;
+		}
 	}
 
 	#endregion // MonoBehaviour func
@@ -122,7 +154,8 @@ public class EquipmentMenuGUI : WindowGUI
 
 	/// <summary>
 	/// Opens the menu (when closed) for the hero, equipment, grade and slot it was asked for, and
-	/// refreshes the inventory. The transfer type is where the home button returns to.
+	/// refreshes the inventory. The transfer type is where the home button returns to. Equipment
+	/// asked for shows its detail popup: worn equipment is not listed, so take off starts there.
 	/// </summary>
 	public void UpdateDisplay(EquipmentMenuTransferType transferType, long creatureID = -1, long equipmentID = -1, int grade = -1, EquipCategory category = EquipCategory.None)
 	{
@@ -143,6 +176,27 @@ public class EquipmentMenuGUI : WindowGUI
 				rightInventory.AddSelectItem(equipmentID);
 			rightInventory.UpdateDisplayAllItem();
 		}
+
+		InventoryEquipmentData equipData = InventoryEquipmentManager.instance.GetItem(equipmentID);
+		if (equipData != null)
+			OpenDetailPopup(equipData);
+	}
+
+	/// <summary>
+	/// Lists the inventory for a mode: wearing lists the slot the menu was opened for; divert and
+	/// transcend list candidates for the base equipment; disassembly lists the grade, with many picks.
+	/// </summary>
+	private void InitInventory(EquipmentMenuType menuType, InventoryEquipmentData baseEquip = null)
+	{
+		_menuType = menuType;
+		if (rightInventory == null)
+			return;
+
+		bool isSet = (menuType == EquipmentMenuType.Set);
+		int grade = (isSet || menuType == EquipmentMenuType.DisAssembly) ? _selectedGrade : -1;
+		int selectCount = (menuType == EquipmentMenuType.DisAssembly) ? -1 : 1;
+		rightInventory.InitEquipMenu(InventoryKind.Equipment, selectCount, grade, isSet ? _selectedCategory : EquipCategory.None, default(EquipQuality), -1, menuType, baseEquip);
+		rightInventory.UpdateDisplayAllItem();
 	}
 
 	public void UpdateInventoryOnTutorial()
@@ -201,6 +255,7 @@ public class EquipmentMenuGUI : WindowGUI
 		CloseIfOpened(WindowType.EquipmentDisAssembly);
 		CloseIfOpened(WindowType.EquipmentDivert);
 		CloseIfOpened(WindowType.EquipmentJPDivert);
+		CloseIfOpened(WindowType.EquipmentTranscend);
 		CloseIfOpened(WindowType.SmeltMaterialChange);
 	}
 
@@ -216,10 +271,76 @@ public class EquipmentMenuGUI : WindowGUI
 	/// </summary>
 	public void OnCloseJPDivert(EquipmentMenuType nextMenuType)
 	{
-		_menuType = nextMenuType;
+		InitInventory(nextMenuType);
+	}
 
-		if (rightInventory != null)
-			rightInventory.ClearSelectItems(true);
+	/// <summary>
+	/// Divert of the set equipment: the divert window shows it and the inventory lists the pieces
+	/// of its set that can go in as the ingredient.
+	/// </summary>
+	private void OpenDivert(long instanceID)
+	{
+		InventoryEquipmentData equipData = InventoryEquipmentManager.instance.GetItem(instanceID);
+		if (equipData == null)
+			return;
+
+		ClosePopupWindow();
+
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.EquipmentJPDivertInven);
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.EquipmentJPDivert);
+		EquipmentJPDivertGUI divert = GUIManager.instance.OpenAndReturnWindow(WindowType.EquipmentJPDivert) as EquipmentJPDivertGUI;
+		if (divert == null)
+			return;
+
+		divert.DisplaySetEquipments(equipData);
+		InitInventory(EquipmentMenuType.Divert);
+	}
+
+	/// <summary>
+	/// Transcend of the equipment: the popup shows it (again after each transcend) and the
+	/// inventory lists the equipment that can be its material.
+	/// </summary>
+	private void OpenTranscendPopup(long instanceID)
+	{
+		InventoryEquipmentData equipData = InventoryEquipmentManager.instance.GetItem(instanceID);
+		if (equipData == null)
+			return;
+
+		CloseDetailPopup();
+
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.EquipmentTranscend);
+		EquipmentTranscendPopupGUI popup = GUIManager.instance.GetWindow(WindowType.EquipmentTranscend) as EquipmentTranscendPopupGUI;
+		if (popup == null)
+			return;
+
+		if (popup.isOpened == false)
+			GUIManager.instance.OpenWindow(WindowType.EquipmentTranscend);
+		popup.UpdateDisplay(equipData);
+		InitInventory(EquipmentMenuType.Transcend, equipData);
+	}
+
+	/// <summary>
+	/// Disassembly of the grade the menu shows (the grade of the equipment in the detail popup
+	/// when it shows all grades): the inventory takes many picks.
+	/// </summary>
+	private void OpenDisAssembly()
+	{
+		EquipmentDetailPopup shown = (_detailSetPopup != null && _detailSetPopup.isOpened) ? _detailSetPopup : _detailPopup;
+		if (Global.IsValidValue(_selectedGrade) == false && shown != null && shown.isOpened && shown.equipmentData != null)
+			_selectedGrade = shown.equipmentData.data.equipGrade;
+
+		ClosePopupWindow();
+
+		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.EquipmentDisAssembly);
+		EquipmentDisAssemblyGUI disAssembly = GUIManager.instance.GetWindow(WindowType.EquipmentDisAssembly) as EquipmentDisAssemblyGUI;
+		if (disAssembly == null)
+			return;
+
+		disAssembly.currentShowGrade = _selectedGrade;
+		disAssembly.OnDisAssemblySelectCanceltEvent -= OnDisAssemblySelectCancel;
+		disAssembly.OnDisAssemblySelectCanceltEvent += OnDisAssemblySelectCancel;
+		GUIManager.instance.OpenWindow(WindowType.EquipmentDisAssembly);
+		InitInventory(EquipmentMenuType.DisAssembly);
 	}
 
 	/// <summary>
@@ -242,6 +363,7 @@ public class EquipmentMenuGUI : WindowGUI
 	{
 		_blockQualities = null;
 		_blockParts = null;
+		_menuType = EquipmentMenuType.Set;
 		return base.CloseWindow();
 	}
 
@@ -249,27 +371,42 @@ public class EquipmentMenuGUI : WindowGUI
 
 	#region DetailPopup
 
+	/// <summary>
+	/// Set equipment shows in the set popup, which offers divert; other equipment in the plain one.
+	/// </summary>
 	private void OpenDetailPopup(InventoryEquipmentData equipData)
 	{
-		if (_detailPopup == null)
-		{
-			WidgetGUIPrefabs widgetGUIPrefabs = GUIManager.instance.GetWindow(WindowType.WidgetGUIPrefabs) as WidgetGUIPrefabs;
-			EquipmentDetailPopup prefab = widgetGUIPrefabs.equipmentDetailPopupInEquipMenu;
-			if (prefab == null)
-				return;
+		CloseDetailPopup();
 
-			_detailPopup = Instantiate(prefab) as EquipmentDetailPopup;
-			UtilFunc.SetTransform(_detailPopup.gameObject, transform, prefab.transform);
-			_detailPopup.OnWearButtonEvent += OnWearButtonPressed;
-		}
+		WidgetGUIPrefabs widgetGUIPrefabs = GUIManager.instance.GetWindow(WindowType.WidgetGUIPrefabs) as WidgetGUIPrefabs;
+		EquipmentDetailPopup popup;
+		if (equipData.isSetEquip())
+			popup = _detailSetPopup = _detailSetPopup ?? CreateDetailPopup(widgetGUIPrefabs.equipmentDetailSetPopupInEquipMenu);
+		else
+			popup = _detailPopup = _detailPopup ?? CreateDetailPopup(widgetGUIPrefabs.equipmentDetailPopupInEquipMenu);
 
-		_detailPopup.UpdateDisplay(equipData, default(EquipmentDetailPopupType));
+		if (popup != null)
+			popup.UpdateDisplay(equipData, default(EquipmentDetailPopupType));
+	}
+
+	private EquipmentDetailPopup CreateDetailPopup(EquipmentDetailPopup prefab)
+	{
+		if (prefab == null)
+			return null;
+
+		EquipmentDetailPopup popup = Instantiate(prefab) as EquipmentDetailPopup;
+		UtilFunc.SetTransform(popup.gameObject, transform, prefab.transform);
+		popup.OnWearButtonEvent += OnWearButtonPressed;
+		popup.OnOptionChangeEvent += OnOptionChangeButtonPressed;
+		return popup;
 	}
 
 	private void CloseDetailPopup()
 	{
 		if (_detailPopup != null && _detailPopup.isOpened)
 			_detailPopup.CloseWindow();
+		if (_detailSetPopup != null && _detailSetPopup.isOpened)
+			_detailSetPopup.CloseWindow();
 	}
 
 	#endregion // DetailPopup
@@ -278,11 +415,35 @@ public class EquipmentMenuGUI : WindowGUI
 
 	/// <summary>
 	/// Selecting equipment in the inventory shows its detail popup; taking the selection off
-	/// closes it.
+	/// closes it. In divert it is shown as a candidate ingredient, in transcend it is the material,
+	/// in disassembly it is added to or taken from what is disassembled.
 	/// </summary>
 	private void OnSelectInventoryItem(InventoryDataBase item, bool isSelect)
 	{
 		InventoryEquipmentData equipData = item as InventoryEquipmentData;
+		switch (_menuType)
+		{
+		case EquipmentMenuType.Divert:
+			EquipmentJPDivertInvenGUI divertInven = GUIManager.instance.GetWindow(WindowType.EquipmentJPDivertInven) as EquipmentJPDivertInvenGUI;
+			if (isSelect && equipData != null && divertInven != null)
+				divertInven.SelectEquipment(equipData.instanceId);
+			return;
+		case EquipmentMenuType.Transcend:
+			EquipmentTranscendPopupGUI transcend = GUIManager.instance.GetWindow(WindowType.EquipmentTranscend) as EquipmentTranscendPopupGUI;
+			if (transcend != null)
+				transcend.AddMaterial(isSelect ? equipData : null);
+			return;
+		case EquipmentMenuType.DisAssembly:
+			EquipmentDisAssemblyGUI disAssembly = GUIManager.instance.GetWindow(WindowType.EquipmentDisAssembly) as EquipmentDisAssemblyGUI;
+			if (equipData == null || disAssembly == null)
+				return;
+			if (isSelect)
+				disAssembly.AddSelectEquipment(equipData.instanceId);
+			else
+				disAssembly.RemoveSelectEquipment(equipData.instanceId);
+			return;
+		}
+
 		if (isSelect && equipData != null)
 			OpenDetailPopup(equipData);
 		else
@@ -291,12 +452,16 @@ public class EquipmentMenuGUI : WindowGUI
 
 	/// <summary>
 	/// Wear asks the server to put the equipment on the hero the menu was opened for; a belonging
-	/// item is confirmed first. Nothing changes before the reply. Take-off is not handled here.
+	/// item is confirmed first. Take off asks the same for the hero that wears it, and the reply
+	/// names the equipment as taken off. Nothing changes before the reply.
 	/// </summary>
 	private void OnWearButtonPressed(InventoryEquipmentData equipData, bool isWear)
 	{
 		if (isWear == false)
+		{
+			NetworkManager.instance.SendSetEquipment(equipData.creatureInstanceID, equipData.instanceId, false);
 			return;
+		}
 
 		if (equipData.isBelong())
 		{
@@ -320,11 +485,83 @@ public class EquipmentMenuGUI : WindowGUI
 	}
 
 	/// <summary>
-	/// The hero wears the equipment: it leaves the inventory list, so the popup closes and the
-	/// list is read again.
+	/// Option change asks first, then asks the server to change the options (none locked).
+	/// </summary>
+	private void OnOptionChangeButtonPressed(InventoryEquipmentData equipData)
+	{
+		_optionChangeConfirmEquip = equipData;
+		AlarmManager.instance.AlarmClientMessageSelectType(StringTableManager.GetString(ClientMessage.ConfirmOptionChange), OnConfirmOptionChange);
+	}
+
+	private void OnConfirmOptionChange(MessageBoxResult result)
+	{
+		InventoryEquipmentData equipData = _optionChangeConfirmEquip;
+		_optionChangeConfirmEquip = null;
+
+		if (result.resultType != MessageBoxResultType.OK || equipData == null)
+			return;
+
+		NetworkManager.instance.SendOptionChangeEquipment(equipData.instanceId, new int[0]);
+	}
+
+	private void OnDisAssemblyButtonPressed(GameObject go)
+	{
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+		OpenDisAssembly();
+	}
+
+	/// <summary>
+	/// Disassembly ended or its picks were cancelled: the list is read again with no pick.
+	/// </summary>
+	private void OnDisAssemblySelectCancel()
+	{
+		if (rightInventory == null)
+			return;
+
+		rightInventory.ClearSelectItems(true);
+		rightInventory.AllUpdateItems(false);
+	}
+
+	/// <summary>
+	/// The close button of the lord info leaves disassembly for wearing, or else the menu.
+	/// </summary>
+	private void OnCloseButtonInLordInfo()
+	{
+		if (_menuType != EquipmentMenuType.DisAssembly)
+		{
+			OnHomeButtonPressed();
+			return;
+		}
+
+		CloseIfOpened(WindowType.EquipmentDisAssembly);
+		InitInventory(EquipmentMenuType.Set);
+	}
+
+	/// <summary>
+	/// The equipment menu's modes are entered from the popups' events: divert from the set popup,
+	/// transcend from the detail popup and again after each transcend; the transcend popup's cancel
+	/// returns to wearing and its item choice takes the equipment pick off. The hero wears or takes
+	/// off the equipment: the popup closes and the list is read again.
 	/// </summary>
 	private void OnEquipInventory(EquipInventoryEventType invenEvent, long instanceID, bool isSuccess, long creatureInstanceID)
 	{
+		switch (invenEvent)
+		{
+		case EquipInventoryEventType.OpenDivert:
+			OpenDivert(instanceID);
+			return;
+		case EquipInventoryEventType.OpenTranscendPopup:
+			OpenTranscendPopup(instanceID);
+			return;
+		case EquipInventoryEventType.CloseTranscendPopup:
+			InitInventory(EquipmentMenuType.Set);
+			return;
+		case EquipInventoryEventType.ChoiceTranscendItem:
+			if (rightInventory != null)
+				rightInventory.ClearSelectItems(true);
+			return;
+		}
+
 		if (invenEvent != EquipInventoryEventType.SetEquipment || isSuccess == false)
 			return;
 

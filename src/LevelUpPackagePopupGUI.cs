@@ -1,15 +1,29 @@
 using UnityEngine;
 
 /// <summary>
-/// Popup of the level-up package: one slot per package level, each marked once its reward was
-/// received. RefreshUI reads the marks again from the lord.
+/// Popup of the level-up package: one row per package level, each marked once its reward was
+/// received. A row's button asks for the reward of its level once the package is bought and the
+/// lord reached the level. RefreshUI reads the marks and buttons again from the lord.
 /// </summary>
-public class LevelUpPackagePopupGUI : WindowGUI
+public class LevelUpPackagePopupGUI : PackageShopBaseGUI
 {
 	[SerializeField]
 	private int[] packageLevels = new int[0];
 	[SerializeField]
 	private GameObject[] receivedMarks = new GameObject[0];
+	[SerializeField]
+	private SpriteOnOff[] rewardButtons = new SpriteOnOff[0];
+
+	protected override void Awake()
+	{
+		base.Awake();
+
+		for (int i = 0; i < rewardButtons.Length; ++i)
+		{
+			if (rewardButtons[i] != null)
+				UIEventListener.Get(rewardButtons[i].gameObject).onClick += OnRewardButtonPressed;
+		}
+	}
 
 	protected override void OnEnable()
 	{
@@ -28,6 +42,48 @@ public class LevelUpPackagePopupGUI : WindowGUI
 		{
 			if (receivedMarks[i] != null)
 				receivedMarks[i].SetActive(lordUser.IsLevelupPackageRewardReceived(packageLevels[i]));
+		}
+
+		count = Mathf.Min(packageLevels.Length, rewardButtons.Length);
+		for (int i = 0; i < count; ++i)
+		{
+			if (rewardButtons[i] == null)
+				continue;
+
+			bool isReceived = lordUser.IsLevelupPackageRewardReceived(packageLevels[i]);
+			rewardButtons[i].SetLabel(StringTableManager.GetString(isReceived ? UIText.LevelupPackageRewardComplete : UIText.LevelupPackageRewardEnabled));
+			rewardButtons[i].state = CanReceive(packageLevels[i]) ? ButtonState.On : ButtonState.Off;
+		}
+	}
+
+	/// <summary>
+	/// The package is bought, a reward is waiting, and this level is reached and not yet received.
+	/// </summary>
+	private bool CanReceive(int level)
+	{
+		if (GameRule.CanReceiveLevelupPackageReward() == false)
+			return false;
+
+		return LordUserManager.instance.lordData.lordLevel >= level && LordUserManager.instance.lordUser.IsLevelupPackageRewardReceived(level) == false;
+	}
+
+	private void OnRewardButtonPressed(GameObject go)
+	{
+		int count = Mathf.Min(packageLevels.Length, rewardButtons.Length);
+		for (int i = 0; i < count; ++i)
+		{
+			if (rewardButtons[i] == null || rewardButtons[i].gameObject != go)
+				continue;
+
+			if (CanReceive(packageLevels[i]) == false)
+			{
+				SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
+				return;
+			}
+
+			SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+			NetworkManager.instance.SendLevelupPackageRewardRequest(packageLevels[i]);
+			return;
 		}
 	}
 }
