@@ -133,6 +133,9 @@ public class LobbyGUIPrefabs : GUIPrefabs
 		case WindowType.EquipmentDivert:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<EquipmentDivertGUI>(windowType, parentTransform);
 			break;
+		case WindowType.EquipmentDivertCheck:
+			registeredWindows[windowType] = GUIManager.instance.CreateGUI<EquipmentComposeCheckPopupGUI>(windowType, parentTransform);
+			break;
 		case WindowType.EquipmentGradeUp:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<EquipmentGradeUpPopup>(windowType, parentTransform);
 			break;
