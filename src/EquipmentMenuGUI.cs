@@ -184,16 +184,16 @@ public class EquipmentMenuGUI : WindowGUI
 
 	/// <summary>
 	/// Lists the inventory for a mode: wearing lists the slot the menu was opened for; divert and
-	/// transcend list candidates for the base equipment; disassembly lists the grade, with many picks.
+	/// transcend list candidates for the base equipment; disassembly lists its grade, with many picks.
 	/// </summary>
-	private void InitInventory(EquipmentMenuType menuType, InventoryEquipmentData baseEquip = null)
+	private void InitInventory(EquipmentMenuType menuType, InventoryEquipmentData baseEquip = null, int disAssemblyGrade = -1)
 	{
 		_menuType = menuType;
 		if (rightInventory == null)
 			return;
 
 		bool isSet = (menuType == EquipmentMenuType.Set);
-		int grade = (isSet || menuType == EquipmentMenuType.DisAssembly) ? _selectedGrade : -1;
+		int grade = isSet ? _selectedGrade : disAssemblyGrade;
 		int selectCount = (menuType == EquipmentMenuType.DisAssembly) ? -1 : 1;
 		rightInventory.InitEquipMenu(InventoryKind.Equipment, selectCount, grade, isSet ? _selectedCategory : EquipCategory.None, default(EquipQuality), -1, menuType, baseEquip);
 		rightInventory.UpdateDisplayAllItem();
@@ -325,9 +325,10 @@ public class EquipmentMenuGUI : WindowGUI
 	/// </summary>
 	private void OpenDisAssembly()
 	{
+		int grade = _selectedGrade;
 		EquipmentDetailPopup shown = (_detailSetPopup != null && _detailSetPopup.isOpened) ? _detailSetPopup : _detailPopup;
-		if (Global.IsValidValue(_selectedGrade) == false && shown != null && shown.isOpened && shown.equipmentData != null)
-			_selectedGrade = shown.equipmentData.data.equipGrade;
+		if (Global.IsValidValue(grade) == false && shown != null && shown.isOpened && shown.equipmentData != null)
+			grade = shown.equipmentData.data.equipGrade;
 
 		ClosePopupWindow();
 
@@ -336,11 +337,11 @@ public class EquipmentMenuGUI : WindowGUI
 		if (disAssembly == null)
 			return;
 
-		disAssembly.currentShowGrade = _selectedGrade;
+		disAssembly.currentShowGrade = grade;
 		disAssembly.OnDisAssemblySelectCanceltEvent -= OnDisAssemblySelectCancel;
 		disAssembly.OnDisAssemblySelectCanceltEvent += OnDisAssemblySelectCancel;
 		GUIManager.instance.OpenWindow(WindowType.EquipmentDisAssembly);
-		InitInventory(EquipmentMenuType.DisAssembly);
+		InitInventory(EquipmentMenuType.DisAssembly, null, grade);
 	}
 
 	/// <summary>
@@ -523,15 +524,12 @@ public class EquipmentMenuGUI : WindowGUI
 	}
 
 	/// <summary>
-	/// The close button of the lord info leaves disassembly for wearing, or else the menu.
+	/// The close button of the lord info leaves disassembly for wearing.
 	/// </summary>
 	private void OnCloseButtonInLordInfo()
 	{
 		if (_menuType != EquipmentMenuType.DisAssembly)
-		{
-			OnHomeButtonPressed();
 			return;
-		}
 
 		CloseIfOpened(WindowType.EquipmentDisAssembly);
 		InitInventory(EquipmentMenuType.Set);

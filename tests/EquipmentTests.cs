@@ -34,6 +34,7 @@ public class EquipmentTests
 		EquipmentDetailWithSetPopup setPopup = widgets.equipmentDetailSetPopupInEquipMenu;
 		foreach (string list in new[] { "uiEquipSetNames", "uiEquipSetEffectNumber", "uiEquipSetEffectTitle", "uiEquipSetEffectDesc" })
 			Slots(setPopup, list, 3);
+		gui.CreateGUI<LordInfoGUI>(WindowType.LordInfo, gui.transform);
 		EquipmentMenuGUI menu = gui.CreateGUI<EquipmentMenuGUI>(WindowType.EquipmentMenu, gui.transform);
 
 		InventoryEquipmentManager.instance.Clear();
@@ -144,7 +145,6 @@ public class EquipmentTests
 		sword.max_enchant_cnt = 10;
 		EquipmentMenuGUI menu = OpenMenu(11, sword);
 		GUIManager gui = GUIManager.instance;
-		gui.CreateGUI<LordInfoGUI>(WindowType.LordInfo, gui.transform);
 		EquipmentGradeUpPopup gradeUp = gui.CreateGUI<EquipmentGradeUpPopup>(WindowType.EquipmentGradeUp, gui.transform);
 		// The base icon's tween, whose type a blank placeholder cannot make.
 		typeof(EquipmentGradeUpPopup).GetField("uiBaseIconTween", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(gradeUp, new GameObject("uiBaseIconTween").AddComponent<TweenScale>());
@@ -205,7 +205,6 @@ public class EquipmentTests
 	{
 		EquipmentMenuGUI menu = OpenMenu(-1, Equip(12, "E02"), Equip(13, "E03"), Equip(11, "E01"));
 		GUIManager gui = GUIManager.instance;
-		gui.CreateGUI<LordInfoGUI>(WindowType.LordInfo, gui.transform);
 		EquipmentJPDivertGUI divert = gui.CreateGUI<EquipmentJPDivertGUI>(WindowType.EquipmentJPDivert, gui.transform);
 		EquipmentJPDivertInvenGUI divertInven = gui.CreateGUI<EquipmentJPDivertInvenGUI>(WindowType.EquipmentJPDivertInven, gui.transform);
 		Slots(divert, "iconParent", 4);
@@ -258,13 +257,12 @@ public class EquipmentTests
 	}
 
 	// The menu's disassembly button disassembles the grade of the equipment shown; the inventory
-	// takes many picks, and the equipment disassembled leaves it.
+	// takes many picks, and the equipment disassembled leaves it. The lord info's close leaves it.
 	[Fact]
 	public void DisassemblyTakesThePicksOfTheGradeAndRemovesThem()
 	{
 		EquipmentMenuGUI menu = OpenMenu(11, Equip(11, "E01"), Equip(12, "E01"), Equip(13, "E01"));
 		GUIManager gui = GUIManager.instance;
-		gui.CreateGUI<LordInfoGUI>(WindowType.LordInfo, gui.transform);
 		gui.CreateGUI<EquipmentAlchemyExpectGUI>(WindowType.EquipmentAlchemyExpect, gui.transform);
 		EquipmentDisAssemblyGUI disAssembly = gui.CreateGUI<EquipmentDisAssemblyGUI>(WindowType.EquipmentDisAssembly, gui.transform);
 
@@ -283,6 +281,13 @@ public class EquipmentTests
 		Assert.Null(InventoryEquipmentManager.instance.GetItem(11L));
 		Assert.Null(InventoryEquipmentManager.instance.GetItem(12L));
 		Assert.NotNull(InventoryEquipmentManager.instance.GetItem(13L));
+
+		// Cancel takes the picks off, and then leaves disassembly through the lord info's close.
+		Press(disAssembly, "uiCloseButton");
+		Assert.True(disAssembly.isOpened);
+		Press(disAssembly, "uiCloseButton");
+		Assert.False(disAssembly.isOpened);
+		Assert.Equal(EquipmentMenuType.Set, menu.menuType);
 		Game.Reset();
 	}
 
