@@ -108,7 +108,8 @@ public class EquipmentAlchemyExpectGUI : WindowGUI
 	}
 
 	/// <summary>
-	/// The disassembly went through: the chosen equipment is gone and the points are held now.
+	/// The disassembly went through: the chosen equipment is gone and the points are held now. The
+	/// effect plays on its own; the disassembly goes on to its result.
 	/// </summary>
 	public void StartNewAlchemyEffect()
 	{
@@ -118,6 +119,10 @@ public class EquipmentAlchemyExpectGUI : WindowGUI
 			EffectManager.PlayUIEffect(EffectId.EquipAlchemyNormalEffect, uiEffectParent, true);
 
 		UpdateDisplay();
+
+		EquipmentDisAssemblyGUI disAssembly = GUIManager.instance.GetWindow(WindowType.EquipmentDisAssembly) as EquipmentDisAssemblyGUI;
+		if (disAssembly != null)
+			disAssembly.EndAssemblyDirection();
 	}
 
 	private void UpdateDisplay()

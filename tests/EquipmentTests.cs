@@ -266,6 +266,14 @@ public class EquipmentTests
 		gui.CreateGUI<EquipmentAlchemyExpectGUI>(WindowType.EquipmentAlchemyExpect, gui.transform);
 		EquipmentDisAssemblyGUI disAssembly = gui.CreateGUI<EquipmentDisAssemblyGUI>(WindowType.EquipmentDisAssembly, gui.transform);
 
+		EquipmentDisAssemblyRewardResultPopup result = disAssembly.GetComponentsInChildren<EquipmentDisAssemblyRewardResultPopup>(true).First(p => p.name == "uiRewardResultPoup");
+		Slots(result, "uiRewards", 3);
+		// In the prefab each reward slot is also a switch, and the gauge tween sits on its slider.
+		foreach (SpriteAndCount reward in result.GetComponentsInChildren<SpriteAndCount>(true))
+			reward.gameObject.AddComponent<SpriteOnOff>();
+		foreach (TweenSlider gauge in result.GetComponentsInChildren<TweenSlider>(true))
+			gauge.gameObject.AddComponent<UISlider>();
+
 		Press(menu, "uiDisAssemblyButton");
 
 		Assert.True(disAssembly.isOpened);
@@ -281,6 +289,7 @@ public class EquipmentTests
 		Assert.Null(InventoryEquipmentManager.instance.GetItem(11L));
 		Assert.Null(InventoryEquipmentManager.instance.GetItem(12L));
 		Assert.NotNull(InventoryEquipmentManager.instance.GetItem(13L));
+		Assert.True(result.isOpened);
 
 		// Cancel takes the picks off, and then leaves disassembly through the lord info's close.
 		Press(disAssembly, "uiCloseButton");
