@@ -198,10 +198,10 @@ public class EquipmentTests
 		Game.Reset();
 	}
 
-	// The set popup's divert opens divert: the divert window shows the equipment, and the
-	// inventory offers the pieces of its set as the ingredient.
+	// The set popup's divert opens divert: the divert window shows the equipment, the inventory
+	// offers the pieces of its set as the ingredient, and the piece chosen is made.
 	[Fact]
-	public void DivertShowsTheSetEquipmentAndTakesAPieceOfItsSetAsIngredient()
+	public void DivertTakesAPieceOfTheSetAsIngredientAndMakesTheChosenPiece()
 	{
 		EquipmentMenuGUI menu = OpenMenu(-1, Equip(12, "E02"), Equip(13, "E03"), Equip(11, "E01"));
 		GUIManager gui = GUIManager.instance;
@@ -218,6 +218,20 @@ public class EquipmentTests
 		Press(divertInven, "uiDivertSelect");
 
 		Assert.True(divert.isSelectedEquip(13));
+
+		// The shield (left) is chosen as the result and confirmed.
+		EquipmentJPDivertCheckPopupGUI check = gui.CreateGUI<EquipmentJPDivertCheckPopupGUI>(WindowType.EquipmentJPDivertCheck, gui.transform);
+		GameObject left = divert.GetComponentsInChildren<RewardIcon>(true)[1].gameObject;
+		UIEventListener.Get(left).onClick(left);
+		Press(divert, "divertButton");
+		Press(check, "OKButton");
+
+		Assert.Contains("\"base_idxs\":[12,13],\"divert_equip_code\":\"E03\"", Server.Sent("EQUIPMENT_DIVERT_JP"));
+		Assert.True(Server.Reply("EQUIPMENT_DIVERT_JP", "{\"CMD\":\"EQUIPMENT_DIVERT_JP\",\"ERROR\":0,\"equip_divert\":{\"equip_idx\":14,\"equip_code\":\"E03\"}}"));
+
+		Assert.Null(InventoryEquipmentManager.instance.GetItem(12L));
+		Assert.Equal(0xE03, InventoryEquipmentManager.instance.GetItem(14L).dataId);
+		Assert.Equal(ComposeTypes.EquipDivertLeft, gui.composeDirectManager.currentComposeType);
 		Game.Reset();
 	}
 
