@@ -850,6 +850,7 @@ public class Character : MonoBehaviour
 
 		states.PushToBack<StartTurnState>(null, new object[]{});
 		states.PushToBack<ReadyActionState>(null, new object[]{});
+		states.PushToBack<StartActionState>(null, new object[]{});
 	}
 	
 	// Call when Load Game on PVP
@@ -1234,8 +1235,8 @@ public class Character : MonoBehaviour
 			}
 			tile.SetAttribute(tileAttribute, useDelay);
 
-			// Only tiles left without an attribute are handed to the AI's movable list.
-			if(actionPhase == ActionPhase.Move && tileAttribute == TileAttribute.None)
+			// The tiles marked movable are handed to the AI's movable list.
+			if(actionPhase == ActionPhase.Move && tileAttribute == TileAttribute.MovableTile)
 			{
 				aiManager.SetMoveableTile(this, tile);
 			}

@@ -3,6 +3,6 @@ public enum DungeonEvent
 	UpdateRegionClearCount,
 	UpdateDungeonClearCount,
 	ReadyDungeonResultData,
-	GetDungeonResultData,
+	GetDungeonResultData = ReadyDungeonResultData,
 	FailDungeonResultData,
 }

@@ -49,6 +49,19 @@ public class DungeonResultGUI : WindowGUI
 		return uiNormalResult;
 	}
 
+	/// <summary>
+	/// Opens on the panel of the stage just played, set up for a win or a loss.
+	/// </summary>
+	public void ShowResult(bool isWin)
+	{
+		OpenWindow();
+		DungeonResultNormalGUI panel = SelectResultPanel() as DungeonResultNormalGUI;
+		if (panel != null)
+		{
+			panel.Init(isWin);
+		}
+	}
+
 	private void ShowResultPanel()
 	{
 		MonoBehaviour selected = SelectResultPanel();

@@ -185,15 +185,22 @@ public class GameApp : MonoBehaviour
 		_isRestoreGameStage = isNewGame == false;
 		_gameSceneType = GameSceneType.Dungeon;
 
+		DungeonData dungeon = DungeonManager.instance.curDungeon;
+		if (dungeon != null)
+		{
+			GameStage.instance.stageType = GameRule.GetGameStageTypeFromRegionId(dungeon.regionId);
+		}
+		EventGenerator.instance.UpdateGameSceneEvent(GameSceneEvent.LobbyToDungeon);
+
 		PrepareLoadingGUI();
 		if (_loadingGUI == null)
 		{
 			return;
 		}
 
-		DungeonData dungeon = DungeonManager.instance.curDungeon;
 		string stageName = dungeon != null ? dungeon.mapPrefeb : string.Empty;
 		_loadingGUI.PlayLoadingToGoDungeon(stageName, _isRestoreGameStage);
+		_loadingGUI.BeginLoadGameStage();
 	}
 
 	/// <summary>

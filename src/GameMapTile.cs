@@ -380,9 +380,12 @@ public class GameMapTile : MonoBehaviour
 		return offset.x * front.x + offset.y * front.y > 0.01f;
 	}
 
+	/// <summary>
+	/// The tile is marked as one the character whose turn it is can move to.
+	/// </summary>
 	public bool IsEnableToMove()
 	{
-		return _isMovable;
+		return _attribute == TileAttribute.MovableTile;
 	}
 
 	/// <summary>
@@ -403,7 +406,7 @@ public class GameMapTile : MonoBehaviour
 	/// </summary>
 	public bool IsMovableTile(Character target, bool checkCharacter = true)
 	{
-		if (IsEnableToMove() == false || IsEnableMovingType(target) == false)
+		if (_isMovable == false || IsEnableMovingType(target) == false)
 		{
 			return false;
 		}
@@ -419,7 +422,7 @@ public class GameMapTile : MonoBehaviour
 	/// </summary>
 	public bool IsMovableTileWithData(CreatureData data, bool isPlayer)
 	{
-		if (IsEnableToMove() == false || _movingType == MovingType.SuddenDeath)
+		if (_isMovable == false || _movingType == MovingType.SuddenDeath)
 		{
 			return false;
 		}
@@ -428,7 +431,7 @@ public class GameMapTile : MonoBehaviour
 
 	public bool IsEnableToSpawn()
 	{
-		return IsEnableToMove() && _character == null && _movingType != MovingType.SuddenDeath;
+		return _isMovable && _character == null && _movingType != MovingType.SuddenDeath;
 	}
 
 	/// <summary>
@@ -512,8 +515,8 @@ public class GameMapTile : MonoBehaviour
 
 	public void SetLockonEffect()
 	{
+		// The lock-on shows over the tile's mark, which still says the tile can be cast on.
 		_isLockon = true;
-		_attribute = TileAttribute.LockonObject;
 	}
 
 	public void SetMovingTypeAdvantage(BattleAdvantageType advantage)

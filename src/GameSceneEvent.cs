@@ -13,5 +13,6 @@ public enum GameSceneEvent
 
     // Leaving the title for the lobby.
     GoTitle = LoginToLobby,
-    CreatePrefab,
+    // The game scene's system prefabs are made: a value of its own, apart from LobbyToDungeon.
+    CreatePrefab = DungeonToDungeon + 1,
 }

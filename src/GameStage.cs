@@ -49,6 +49,7 @@ public class GameStage : MonoBehaviour
 	private static GameStage _instance = null;
 	private static GameMap _currentMap = null;
 	private static BackgroundManager _backgroundmgr = null;
+	private static GameStageType _stageType = GameStageType.Normal;
 
 	private List<Camp> _allCamps = new List<Camp>();
 	private Camp _playerCamp = null;
@@ -106,7 +107,14 @@ public class GameStage : MonoBehaviour
 		}
 	}
 
-	public GameStageType stageType { get; set; }
+	/// <summary>
+	/// Set when the stage load starts; it outlives the stage object that the load replaces.
+	/// </summary>
+	public GameStageType stageType
+	{
+		get { return _stageType; }
+		set { _stageType = value; }
+	}
 
 	public List<Camp> allCamps
 	{
@@ -280,6 +288,7 @@ public class GameStage : MonoBehaviour
 	{
 		_currentMap = GetComponentInChildren<GameMap>(true);
 		_backgroundmgr = GetComponentInChildren<BackgroundManager>(true);
+		AIManager.instance.Init();
 		if (OnLoadProgressEvent != null)
 		{
 			OnLoadProgressEvent(0.5f);
@@ -291,6 +300,16 @@ public class GameStage : MonoBehaviour
 			_opponentCamp = CreateCamp(GameCampType.Opponent0);
 			_mapobjCamp = CreateCamp(GameCampType.MapObject);
 			_systemCamp = CreateCamp(GameCampType.System0);
+		}
+
+		MissionData missionData = MissionDataManager.GetData(DungeonManager.instance.curDungeonId);
+		if (missionData != null && missionMgr.mainMission == null)
+		{
+			GameMissionEvent mission = missionMgr.AddMissionComponent(gameObject, missionData.missionType);
+			if (mission != null)
+			{
+				mission.SetupMissionData(missionData, MAINSUBTYPE.MAINTYPE, 0);
+			}
 		}
 
 		currentTurnNo = 0;
@@ -320,10 +339,47 @@ public class GameStage : MonoBehaviour
 		foreach (Camp camp in _allCamps)
 		{
 			camp.StartGame();
+			camp.OnEndCampTurnEvent -= OnEndCampTurn;
+			camp.OnEndCampTurnEvent += OnEndCampTurn;
 		}
 		BattleManager.instance.StartGame();
+		GUIManager.instance.OpenWindow(WindowType.GameGUI);
+		if (missionMgr.mainMission != null)
+		{
+			missionMgr.StartGame();
+		}
 		RegisterBattleButtonEvents();
+		if (stageType == GameStageType.GuildRaidDungeon)
+		{
+			RegisterGuildRaidScoreEvents();
+		}
 		UpdatePassiveEffectInvocations(UpdatingInvocationTiming.EnvironmentChanged);
+		StartTurnOfCamp();
+	}
+
+	/// <summary>
+	/// A guild raid scores the damage dealt to the opponents and the bosses defeated; the score
+	/// panel starts from the battle's score and shows what was gained at each turn.
+	/// </summary>
+	private void RegisterGuildRaidScoreEvents()
+	{
+		BattleGuildRaidScore raidScore = BattleManager.instance.raidScoreManager;
+		raidScore.InitGuildRaidScore(0);
+		raidScore.OnUpdateScoreInit();
+		for (int i = 0; i < _opponentCamp.Count; ++i)
+		{
+			_opponentCamp[i].OnGuildRaidScoreEvent += BattleManager.instance.GuildRaidAddScoreEvent;
+		}
+		_opponentCamp.OnDieMemberEvent += OnDieGuildRaidOpponent;
+		foreach (Camp camp in _allCamps)
+		{
+			camp.OnGuildRaidScoreDirectingUIEvent += BattleManager.instance.GuildRaidScoreStartTurn;
+		}
+	}
+
+	private void OnDieGuildRaidOpponent(Camp camp, Character dieMember)
+	{
+		BattleManager.instance.GuildRaidScoreDyingEvent(dieMember);
 	}
 
 	/// <summary>
@@ -344,6 +400,7 @@ public class GameStage : MonoBehaviour
 		{
 			friendChangeGUI.OnFriendChangeButtonPressedEvent -= BattleManager.instance.tagManager.OnFriendChangeButtonPressed;
 			friendChangeGUI.OnFriendChangeButtonPressedEvent += BattleManager.instance.tagManager.OnFriendChangeButtonPressed;
+			friendChangeGUI.OpenWindow();
 		}
 	}
 
@@ -422,6 +479,17 @@ public class GameStage : MonoBehaviour
 			return null;
 		}
 
+		character.specialspawn = specialSpawnData;
+		CreatureData chardata = invenData != null ? invenData.data : CreatureDataManager.GetData(objectId);
+		if (character is Player && chardata != null)
+		{
+			(character as Player).Init(chardata, invenData);
+		}
+		else if (character is Monster && MonsterDataManager.GetData(objectId) != null)
+		{
+			(character as Monster).Init(MonsterDataManager.GetData(objectId));
+		}
+
 		if (string.IsNullOrEmpty(tag) == false)
 		{
 			character.gametag.Init(tag);
@@ -485,19 +553,24 @@ public class GameStage : MonoBehaviour
 		playerSequence = 0;
 	}
 
+	/// <summary>
+	/// The server took the cleared wave: the next wave is set up, its turn starts from the first
+	/// camp, and the turns held while it was prepared go on.
+	/// </summary>
 	public void SetupWave(int wave)
 	{
 		_currentWave = wave;
 		opponentSequence = 0;
+		ResetTurn();
+		DungeonDefenseManager.instance.isPreparingNextWave = false;
 	}
 
 	/// <summary>
-	/// After a wave: the next wave is set up and its turn starts from the first camp.
+	/// After a wave: the cleared wave is sent; its reply sets up the next one.
 	/// </summary>
 	public void PostProcessWave()
 	{
-		SetupWave(_currentWave + 1);
-		ResetTurn();
+		NetworkManager.instance.SendDefenseWaveGame(DungeonManager.instance.curDungeonId, DungeonDefenseManager.instance.currentWave, GameConfig.instance.isAutoPlay);
 	}
 
 	/// <summary>
@@ -533,6 +606,16 @@ public class GameStage : MonoBehaviour
 
 	public void ResetTurn()
 	{
+		MissionData missionData = MissionDataManager.GetData(DungeonManager.instance.curDungeonId);
+		if (missionData != null && missionMgr.mainMission == null)
+		{
+			GameMissionEvent mission = missionMgr.AddMissionComponent(gameObject, missionData.missionType);
+			if (mission != null)
+			{
+				mission.SetupMissionData(missionData, MAINSUBTYPE.MAINTYPE, 0);
+			}
+		}
+
 		currentTurnNo = 0;
 		_currentCampIndex = 0;
 		_turnController.SetTurnControl(TurnControlState.None);
@@ -581,6 +664,42 @@ public class GameStage : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The current camp takes its turn. The system camp has a system turn, and a camp without a
+	/// member who can act passes its turn on at once.
+	/// </summary>
+	private void StartTurnOfCamp()
+	{
+		for (int i = 0; i < _allCamps.Count; ++i)
+		{
+			if (IsBattleExitState || missionMgr.isCheckMssionCompleted || _turnController.IsStopMemberTurn)
+			{
+				return;
+			}
+
+			Camp camp = currentCamp;
+			if (camp == _systemCamp)
+			{
+				camp.StartSystemTurn();
+			}
+			else if (ProcessEnableMemeberTurn())
+			{
+				camp.StartTurn();
+				return;
+			}
+			EndCampTurn(camp.campType);
+		}
+	}
+
+	/// <summary>
+	/// A camp's members have all had their turn: the next camp takes it.
+	/// </summary>
+	private void OnEndCampTurn()
+	{
+		EndCampTurn(currentCamp.campType);
+		StartTurnOfCamp();
+	}
+
 	public void EndTurnOfMember()
 	{
 		if (OnEndTurnMemberEvent != null)
@@ -593,7 +712,10 @@ public class GameStage : MonoBehaviour
 	{
 		foreach (Camp camp in _allCamps)
 		{
-			camp.ShowOtherJobTypeToOpponentMembers(null, false);
+			for (int i = 0; i < camp.Count; ++i)
+			{
+				camp.ShowOtherJobTypeToOpponentMembers(camp[i], false);
+			}
 		}
 	}
 
@@ -797,14 +919,42 @@ public class GameStage : MonoBehaviour
 	/// </summary>
 	public void MissionEndGameEvent()
 	{
-		if (isStartGame == false)
+		if (isStartGame)
+		{
+			isStartGame = false;
+			if (OnEndGameEvent != null)
+			{
+				OnEndGameEvent();
+			}
+		}
+
+		// The mission's first report only stops the battle; the win or loss that follows opens
+		// the game over window.
+		if (IsBattleExitState == false)
 		{
 			return;
 		}
-		isStartGame = false;
-		if (OnEndGameEvent != null)
+		GameOverGUI gameOverGUI = GUIManager.instance.GetWindow(WindowType.GameOver) as GameOverGUI;
+		if (gameOverGUI == null)
 		{
-			OnEndGameEvent();
+			return;
+		}
+		gameOverGUI.OnCompleteGameOverEvent -= OnCompleteGameOver;
+		gameOverGUI.OnCompleteGameOverEvent += OnCompleteGameOver;
+		gameOverGUI.OpenWindow();
+		gameOverGUI.GameOver(isClearMission, loseReason);
+	}
+
+	/// <summary>
+	/// The result of the battle is in: the result window follows the game over window.
+	/// </summary>
+	private void OnCompleteGameOver(bool isWin)
+	{
+		GUIManager.instance.CloseWindow(WindowType.GameOver);
+		DungeonResultGUI dungeonResultGUI = GUIManager.instance.GetWindow(WindowType.DungeonResult) as DungeonResultGUI;
+		if (dungeonResultGUI != null)
+		{
+			dungeonResultGUI.ShowResult(isWin);
 		}
 	}
 

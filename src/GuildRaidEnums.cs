@@ -101,7 +101,8 @@ public enum GuildRaidScoreGetType : byte
 {
 	InitScore,
 	AddScore,
-	ClearScore,
+	// The score panel sets itself up on the battle's first score, which the score raises as InitScore.
+	ClearScore = InitScore,
 }
 
 public enum GuildRaidScoreGradeType

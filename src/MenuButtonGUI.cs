@@ -16,6 +16,23 @@ public class MenuButtonGUI : WindowGUI
 	private bool _isAutoPlay = false;
 	private bool _isDisableExitBattle = false;
 
+	/// <summary>
+	/// The auto button turns auto play on and off.
+	/// </summary>
+	protected override void Awake()
+	{
+		base.Awake();
+		if (_uiAutoButtonTrans != null)
+		{
+			UIEventListener.Get(_uiAutoButtonTrans.gameObject).onClick += OnAutoButtonPressed;
+		}
+	}
+
+	private void OnAutoButtonPressed(GameObject go)
+	{
+		GameConfig.instance.ToggleAutoPlay();
+	}
+
 	public Transform uiAutoButtonTrans
 	{
 		get { return _uiAutoButtonTrans; }

@@ -44,4 +44,48 @@ public class Monster : Character
 		characterType = CharacterType.Monster;
 		assets = new CharacterAsset(this);
 	}
+
+	/// <summary>
+	/// A monster spawned from its monster row: the data, stats and skills of its creature at the
+	/// row's levels, and its AI.
+	/// </summary>
+	public void Init(MonsterData monsterData)
+	{
+		_mdata = monsterData;
+		CreatureData chardata = CreatureDataManager.GetData(monsterData.creatureid);
+		data = new CreatureDataContainer(this, chardata, LordType.Monster, monsterData);
+		Init(chardata);
+	}
+
+	public override void Init(CreatureData chardata)
+	{
+		base.Init(chardata);
+		for (int i = 0; i < SkillContainer.MaxSkillNum; ++i)
+		{
+			skills.AddSkill(data.skillId(i));
+		}
+		stats = new MonsterStatContainer(this, mdata);
+		InitAI();
+		InitImmuneData();
+	}
+
+	protected override void InitAI()
+	{
+		ai = new CharactersAI(this);
+	}
+
+	public override Camp opponentCamp
+	{
+		get { return GameStage.instance.playerCamp; }
+	}
+
+	public override bool IsAlly(Character rhs)
+	{
+		return rhs != null && rhs.camp != null && rhs.camp == camp;
+	}
+
+	public override bool IsOpponent(Character rhs)
+	{
+		return rhs != null && rhs.camp != null && rhs.camp == opponentCamp;
+	}
 }

@@ -1852,6 +1852,9 @@ public partial class NetworkManager : MonoBehaviour
 		lordUser.SetStamina(result.left_stamina, lordUser.maxStamina);
 		EventGenerator.instance.UpdateLordInfo(LordFlag.Stamina);
 
+		// The chosen friend's hero joins the battle as the mercenary.
+		BattleManager.instance.tagManager.SetFriendInfoForMercenary(FriendManager.instance.GetFriend(FriendType.DungeonRecommendMercenary, packet.friend_idx));
+
 		// A mercenary used once is not offered again today.
 		if (Global.IsValidValue(packet.friend_idx) && packet.friend_idx > 0)
 			FriendManager.instance.RemoveFriend(FriendType.DungeonRecommendMercenary, packet.friend_idx);

@@ -42,6 +42,56 @@ public class Player : Character
 	}
 
 	/// <summary>
+	/// A hero spawned for the battle: its inventory data when it has one (its instance id then
+	/// names it), otherwise the creature row.
+	/// </summary>
+	public void Init(CreatureData chardata, InventoryCreatureData invenData)
+	{
+		if (invenData != null)
+		{
+			data = invenData;
+			instanceID = invenData.instanceId;
+		}
+		else
+		{
+			data = new CreatureDataContainer(this, chardata, LordType.Creature);
+		}
+		Init(chardata);
+	}
+
+	public override void Init(CreatureData chardata)
+	{
+		base.Init(chardata);
+		for (int i = 0; i < SkillContainer.MaxSkillNum; ++i)
+		{
+			skills.AddSkill(data.skillId(i));
+		}
+		stats = new StatContainer(this);
+		InitAI();
+		InitImmuneData();
+	}
+
+	public override Camp opponentCamp
+	{
+		get { return GameStage.instance.opponentCamp; }
+	}
+
+	public override bool IsControllable()
+	{
+		return true;
+	}
+
+	public override bool IsAlly(Character rhs)
+	{
+		return rhs != null && rhs.camp != null && rhs.camp == camp;
+	}
+
+	public override bool IsOpponent(Character rhs)
+	{
+		return rhs != null && rhs.camp != null && rhs.camp == opponentCamp;
+	}
+
+	/// <summary>
 	/// Switching auto play on during this hero's input turn hands the turn to the AI at once.
 	/// </summary>
 	public void SetAutoPlay(bool isAutoPlay)
@@ -69,6 +119,59 @@ public class Player : Character
 		ai.Execute();
 	}
 
+	/// <summary>
+	/// The hero's turn brings up its action buttons.
+	/// </summary>
+	public override void StartTurn()
+	{
+		base.StartTurn();
+		RegisterActionButton();
+	}
+
+	/// <summary>
+	/// The action buttons select a skill, go back to moving, or end the turn.
+	/// </summary>
+	protected override void RegisterActionButton()
+	{
+		ActionButtonGUI actionButtonGUI = GUIManager.instance.GetWindow(WindowType.ActionButtonGUI) as ActionButtonGUI;
+		if (actionButtonGUI == null)
+			return;
+
+		actionButtonGUI.OnCastButtonPressedEvent -= SelectSkill;
+		actionButtonGUI.OnCastButtonPressedEvent += SelectSkill;
+		actionButtonGUI.OnMoveButtonPressedEvent -= OnMoveButtonPressed;
+		actionButtonGUI.OnMoveButtonPressedEvent += OnMoveButtonPressed;
+		actionButtonGUI.OnEndTurnPressedEvent -= OnEndTurnPressed;
+		actionButtonGUI.OnEndTurnPressedEvent += OnEndTurnPressed;
+		actionButtonGUI.StartTurn(this);
+	}
+
+	protected override void UnRegisterActionButton()
+	{
+		ActionButtonGUI actionButtonGUI = GUIManager.instance.GetWindow(WindowType.ActionButtonGUI) as ActionButtonGUI;
+		if (actionButtonGUI == null)
+			return;
+
+		actionButtonGUI.OnCastButtonPressedEvent -= SelectSkill;
+		actionButtonGUI.OnMoveButtonPressedEvent -= OnMoveButtonPressed;
+		actionButtonGUI.OnEndTurnPressedEvent -= OnEndTurnPressed;
+		actionButtonGUI.CloseWindow();
+	}
+
+	private void OnMoveButtonPressed(bool isSetMark)
+	{
+		currentAction = ActionPhase.Move;
+		skills.InitActiveSkill();
+		UnsetGameObjectMarks();
+		if (isSetMark)
+			SetGameObjectMarks(currentAction, orgPositionTile, assets.tile, false);
+	}
+
+	private void OnEndTurnPressed()
+	{
+		SkipTurn();
+	}
+
 	public override void EndTurn()
 	{
 		isRunningAI = false;
@@ -92,9 +195,20 @@ public class Player : Character
 		return OnReservedLordSkillEvent(this);
 	}
 
+	/// <summary>
+	/// The tapped tile becomes the target of the selected skill: its effect range is marked, and
+	/// a second tap on it casts.
+	/// </summary>
 	public override void ProcessCastAction(GameMapTile target, bool isClearPrevMarks = true)
 	{
 		base.ProcessCastAction(target, isClearPrevMarks);
+
+		currentAction = ActionPhase.Cast;
+		stats.csi.targetTile = target;
+		stats.csi.casteeTile = target;
+		if (isClearPrevMarks)
+			UnsetGameObjectMarks();
+		SetCastMarks(target.character, target);
 
 		if (skills != null && skills.currentSkillIndex != 0 && OnSkillUseEvent != null)
 			OnSkillUseEvent();

@@ -20,5 +20,6 @@ public enum RangeType : byte
 	Piercing3_Self,
 	Piercing5,
 	Piercing1_Cross_Self,
-	Circle,
+	// The moving range: tiles within the distance, as Normal.
+	Circle = Normal,
 }

@@ -10,5 +10,8 @@ public class Ruler : Character
 	{
 		base.Awake();
 		characterType = CharacterType.Ruler;
+		assets = new CharacterAsset(this);
+		Init(null);
+		stats = new StatContainer(this);
 	}
 }

@@ -47,6 +47,7 @@ public class StatContainer : IDataContainer
 	{
 		this.owner = owner;
 		_tdi = new TakenDamagesInfo(owner);
+		_csi.cpInfos = new System.Collections.Generic.List<CastPowerInfo>();
 
 		if (owner != null && owner.data != null)
 		{
@@ -60,7 +61,10 @@ public class StatContainer : IDataContainer
 			_mp = 0;
 			_movingRange = data.movingRange;
 		}
+		// The starting hp is the first change the stat trace holds.
 		_hpChangeSet.SetInitValue(_hp);
+		_hpChangeSet.SetLastChangeCause(0, owner, StatChangeCauseKind.StartGame, _hp);
+		_hpChangeSet.Commit(owner, HeroStatType.HP, 0, _hp);
 	}
 
 	#endregion // Constructor
@@ -248,6 +252,8 @@ public class StatContainer : IDataContainer
 		{
 			_tdi.AddDamage(caster, amount);
 		}
+		// The hp lost counts for the guild raid score.
+		owner.DamageScoreEvent(Mathf.Min(amount, _hp));
 		SetHp(_hp - amount);
 	}
 

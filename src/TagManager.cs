@@ -49,6 +49,20 @@ public class TagManager
 		get { return _isUsingMercenaryCharacter; }
 	}
 
+	/// <summary>
+	/// The friend chosen to start the dungeon lends its hero; without one no mercenary joins.
+	/// </summary>
+	public void SetFriendInfoForMercenary(FriendInfo friend)
+	{
+		ClearFriendInfoForMercenary();
+		if (friend == null || friend.firstCreatureData == null)
+		{
+			return;
+		}
+		_friendData = new MercenaryFriendData(friend.ConvertFriendInfo());
+		_mercenaryCreatureData = friend.firstCreatureData;
+	}
+
 	public void ClearFriendInfoForMercenary()
 	{
 		_friendData = null;

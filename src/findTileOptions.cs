@@ -7,10 +7,13 @@ public enum findTileOptions : byte {
 	collectTargetTiles,
 	updateRangeTiles,
 
-	// Search flags, combined with |.
+	// The names the searches ask by: a castable-target search collects target tiles, a skill
+	// effect search its effect range tiles.
 	NONE = 0,
-	NO_AREA_CHECK = 0x10,
-	LEVEL_CHECK = 0x20,
+	NO_AREA_CHECK = collectTargetTiles,
+	LEVEL_CHECK = skillEffectRangeTiles,
+
+	// Search flags, combined with |.
 	PathAblity = 0x40,
 	Character = 0x80,
 };
