@@ -92,6 +92,42 @@ public class Player : Character
 	}
 
 	/// <summary>
+	/// A hero joins an ally's attack on an opponent that its own default attack reaches from
+	/// where it stands, and covers an ally next to it that an opponent attacks.
+	/// </summary>
+	public override CoopPlayType GetCooperativePlayType(Character coopHost, Character coopTarget)
+	{
+		if (coopHost == null || coopTarget == null || coopHost == this || coopTarget == this || IsActable() == false)
+			return CoopPlayType.None;
+		if (IsAlly(coopHost) == false || IsOpponent(coopTarget) == false)
+			return CoopPlayType.None;
+
+		if (skills[0] != null && skills[0].IsCastableTo(this, assets.tile, coopTarget.assets.tile))
+			return CoopPlayType.Offence;
+		if (assets.tile.GetDistance(coopHost.assets.tile) == 1)
+			return CoopPlayType.Defence;
+		return CoopPlayType.None;
+	}
+
+	public override bool CooperativeOffensePlayWith(Character coopHost, Character coopTarget, GameState.OnExitHandler exitHandler)
+	{
+		if (GetCooperativePlayType(coopHost, coopTarget) != CoopPlayType.Offence)
+			return false;
+
+		states.PushToBack<CoopOffenseState>(exitHandler, coopTarget);
+		return true;
+	}
+
+	public override bool CooperativeDefensePlayWith(Character coopHost, Character coopTarget, GameState.OnExitHandler exitHandler)
+	{
+		if (GetCooperativePlayType(coopHost, coopTarget) != CoopPlayType.Defence)
+			return false;
+
+		states.PushToBack<CoopDefenseState>(exitHandler, coopTarget);
+		return true;
+	}
+
+	/// <summary>
 	/// Switching auto play on during this hero's input turn hands the turn to the AI at once.
 	/// </summary>
 	public void SetAutoPlay(bool isAutoPlay)

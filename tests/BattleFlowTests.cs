@@ -61,7 +61,7 @@ public class BattleFlowTests
 
 	// A logged-in lord picks the dungeon and the server answers its start (with the friend
 	// whose hero is hired, when one is).
-	static void StartBattle(long friend = 0)
+	static void StartBattle(long friend = 0, int hero2X = 2, int hero2Z = 0)
 	{
 		Game.StartAtTitle();
 		Game.LogIn();
@@ -96,7 +96,7 @@ public class BattleFlowTests
 		// the spawning actions of the map
 		GameMap map = GameStage.currentMap;
 		GameStage.instance.SpawnObject(StageObjectType.Player, Hero1, map[0, 0, 0], DirectionType.Front, 1f, "1", true);
-		GameStage.instance.SpawnObject(StageObjectType.Player, Hero2, map[0, 0, 2], DirectionType.Front, 1f, "2", true);
+		GameStage.instance.SpawnObject(StageObjectType.Player, Hero2, map[0, hero2Z, hero2X], DirectionType.Front, 1f, "2", true);
 		GameStage.instance.SpawnObject(StageObjectType.Monster, Mob, map[0, 2, 1], DirectionType.Back, 1f, "mob", true);
 	}
 
@@ -305,6 +305,36 @@ public class BattleFlowTests
 		finally
 		{
 			BattleManager.instance.tagManager.ClearFriendInfoForMercenary();
+			EndBattle();
+		}
+	}
+
+	// A hero whose attack reaches the target joins the attack of the hero whose turn it is.
+	[Fact]
+	public void HeroInReachJoinsTheAttack()
+	{
+		StartBattle(0, 2, 2);
+		try
+		{
+			GameStage stage = GameStage.instance;
+			GameMap map = GameStage.currentMap;
+			Player hero = stage.playerCamp[0] as Player;
+			Player hero2 = stage.playerCamp[1] as Player;
+			Monster mob = stage.opponentCamp[0] as Monster;
+			Assert.True(RunUntil(() => hero.states.IsEqualState<HandleInputState>()));
+			Assert.True(hero.HandleInput(map[0, 1, 1]));
+			Assert.True(RunUntil(() => hero.assets.tile == map[0, 1, 1] && hero.states.IsEqualState<HandleInputState>()));
+
+			hero.HandleInput(mob.assets.tile);
+			hero.HandleInput(mob.assets.tile);
+
+			Assert.True(stage.playerCamp.IsCoopPlay);
+			Assert.True(hero2.states.HasState<CoopOffenseState>());
+			Assert.True(hero.states.HasState<CoopPreparationState>());
+			Assert.True(RunUntil(() => mob.stats.hp < mob.stats.maxHp));
+		}
+		finally
+		{
 			EndBattle();
 		}
 	}
