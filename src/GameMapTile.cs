@@ -381,6 +381,19 @@ public class GameMapTile : MonoBehaviour
 	}
 
 	/// <summary>
+	/// A touch on the tile (the UI camera sends OnClick to the collider it hits) goes to the
+	/// character whose turn it is.
+	/// </summary>
+	private void OnClick()
+	{
+		Character member = GameStage.instance.currentMember;
+		if (member != null)
+		{
+			member.HandleInput(this);
+		}
+	}
+
+	/// <summary>
 	/// The tile is marked as one the character whose turn it is can move to.
 	/// </summary>
 	public bool IsEnableToMove()

@@ -36,6 +36,18 @@ public class TutorialPlayer : Player
 		OnTutorialInputHandlerEvent = null;
 	}
 
+	/// <summary>
+	/// While a tutorial step waits for a tile, only the touches its handler lets through act.
+	/// </summary>
+	public override bool HandleInput(GameMapTile inputTile)
+	{
+		if (OnTutorialInputHandlerEvent != null && OnTutorialInputHandlerEvent(inputTile) == false)
+		{
+			return false;
+		}
+		return base.HandleInput(inputTile);
+	}
+
 	public void ResetTutorialInfo()
 	{
 		RemoveTouchEvent();

@@ -108,6 +108,12 @@ public class BattleFlowTests
 		Game.Reset();
 	}
 
+	// The UI camera hands a touch to the collider it hits.
+	static void Touch(GameMapTile tile)
+	{
+		tile.SendMessage("OnClick");
+	}
+
 	static void Press(GameObject button)
 	{
 		UIEventListener.Get(button).onClick(button);
@@ -135,10 +141,10 @@ public class BattleFlowTests
 			Assert.True(RunUntil(() => hero.states.IsEqualState<HandleInputState>()));
 
 			// the hero walks next to the monster, then taps it twice: target, then attack
-			Assert.True(hero.HandleInput(map[0, 1, 1]));
+			Touch(map[0, 1, 1]);
 			Assert.True(RunUntil(() => hero.assets.tile == map[0, 1, 1] && hero.states.IsEqualState<HandleInputState>()));
-			hero.HandleInput(map[0, 2, 1]);
-			hero.HandleInput(map[0, 2, 1]);
+			Touch(map[0, 2, 1]);
+			Touch(map[0, 2, 1]);
 			Assert.True(RunUntil(() => mob.stats.hp < mob.stats.maxHp));
 			int mobHp = mob.stats.hp;
 
@@ -152,9 +158,8 @@ public class BattleFlowTests
 			// the hero's next turn kills the monster and the kill mission ends the battle
 			Assert.True(RunUntil(() => stage.currentCamp == stage.playerCamp && stage.currentMember.states.IsEqualState<HandleInputState>()));
 			Assert.Equal(1, stage.currentTurnNo);
-			Player next = stage.currentMember as Player;
-			next.HandleInput(mob.assets.tile);
-			next.HandleInput(mob.assets.tile);
+			Touch(mob.assets.tile);
+			Touch(mob.assets.tile);
 			Assert.True(RunUntil(() => Server.Waiting().Contains("GAME_RESULT")));
 			Assert.Contains("\"is_win\":true", Server.Sent("GAME_RESULT"));
 			Assert.True(Server.Reply("GAME_RESULT", "{\"CMD\":\"GAME_RESULT\",\"ERROR\":0}"));
@@ -322,11 +327,11 @@ public class BattleFlowTests
 			Player hero2 = stage.playerCamp[1] as Player;
 			Monster mob = stage.opponentCamp[0] as Monster;
 			Assert.True(RunUntil(() => hero.states.IsEqualState<HandleInputState>()));
-			Assert.True(hero.HandleInput(map[0, 1, 1]));
+			Touch(map[0, 1, 1]);
 			Assert.True(RunUntil(() => hero.assets.tile == map[0, 1, 1] && hero.states.IsEqualState<HandleInputState>()));
 
-			hero.HandleInput(mob.assets.tile);
-			hero.HandleInput(mob.assets.tile);
+			Touch(mob.assets.tile);
+			Touch(mob.assets.tile);
 
 			Assert.True(stage.playerCamp.IsCoopPlay);
 			Assert.True(hero2.states.HasState<CoopOffenseState>());
