@@ -606,16 +606,6 @@ public class GameStage : MonoBehaviour
 
 	public void ResetTurn()
 	{
-		MissionData missionData = MissionDataManager.GetData(DungeonManager.instance.curDungeonId);
-		if (missionData != null && missionMgr.mainMission == null)
-		{
-			GameMissionEvent mission = missionMgr.AddMissionComponent(gameObject, missionData.missionType);
-			if (mission != null)
-			{
-				mission.SetupMissionData(missionData, MAINSUBTYPE.MAINTYPE, 0);
-			}
-		}
-
 		currentTurnNo = 0;
 		_currentCampIndex = 0;
 		_turnController.SetTurnControl(TurnControlState.None);
