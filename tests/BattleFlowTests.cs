@@ -78,9 +78,8 @@ public class BattleFlowTests
 		SaveInPrefab(Prefab<ActionButtonGUI>(WindowType.ActionButtonGUI), "uiCastButtons", castButtons);
 		object portrait = Field(Prefab<FriendChangeGUI>(WindowType.FriendChangeGUI), "uiMercenaryIcon");
 		SaveInPrefab(portrait, "soulGearIcons", new[] { new GameObject("soulGear1"), new GameObject("soulGear2") });
-		CreatureKindManager.instance.Clear();
-		CreatureKindManager.instance.Create();
-		// the loading screen shows the heroes that have an illustration
+		// the loading screen shows the heroes that have an illustration, and a tip, which nothing
+		// in the login gathers
 		CreatureKindManager.instance.playerCreatureKindContainer.RemoveAll(kind => kind.creatureData.creatureIcon.StartsWith("Icon_") == false);
 		StringTableManager.instance.CreateTipDesce();
 		DungeonManager.instance.SetCurrentDungeon(Dungeon);
