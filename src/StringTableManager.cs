@@ -1547,6 +1547,7 @@ public static StringTable GetDataWithValue(int fieldNo, object value)
             {
                 // 언어 변경 시 Unload가 구현됨으로 적당한 메모리 관리가 가능해진다.
                 EventGenerator.instance.OnUpdateLanguage += _instance.OnUnload;
+                _instance.CreateTipDesce();
             }
         }
 

@@ -21,7 +21,7 @@ public static class Program
 		new string[] { "CyletixLogoSceneManager" },
 		new string[] { "CyletixGTLogoSceneManager" },
 		new string[] { "TitleSceneManager", "PacketLockManager" },
-		new string[] { "GameRule", "GUIManager", "SystemPrefabCreator", "GUIMovieManager", "GameScheduler", "EventPostGenerator", "GameApp" },
+		new string[] { "GameRule", "GUIManager", "SystemPrefabCreator", "GUIMovieManager", "GameScheduler", "EventPostGenerator", "BattleManager", "GameApp" },
 	};
 
 	static Assembly game;

@@ -65,8 +65,6 @@ public class BattleFlowTests
 	{
 		Game.StartAtTitle();
 		Game.LogIn();
-		// the battle's scene object, which the start does not make
-		EngineLoop.CreateSceneObject("BattleManager");
 		BuildMapPrefab();
 		// the creatures' models, with their animations
 		foreach (int id in new[] { Hero1, Hero2, Mob })
@@ -78,10 +76,8 @@ public class BattleFlowTests
 		SaveInPrefab(Prefab<ActionButtonGUI>(WindowType.ActionButtonGUI), "uiCastButtons", castButtons);
 		object portrait = Field(Prefab<FriendChangeGUI>(WindowType.FriendChangeGUI), "uiMercenaryIcon");
 		SaveInPrefab(portrait, "soulGearIcons", new[] { new GameObject("soulGear1"), new GameObject("soulGear2") });
-		// the loading screen shows the heroes that have an illustration, and a tip, which nothing
-		// in the login gathers
+		// the loading screen shows the heroes that have an illustration
 		CreatureKindManager.instance.playerCreatureKindContainer.RemoveAll(kind => kind.creatureData.creatureIcon.StartsWith("Icon_") == false);
-		StringTableManager.instance.CreateTipDesce();
 		DungeonManager.instance.SetCurrentDungeon(Dungeon);
 
 		if (friend > 0)
