@@ -2122,27 +2122,10 @@ public partial class NetworkManager : MonoBehaviour
 
 		ApplyLordInfo(result.lord_info);
 
-		if (result.creature != null && Global.IsValidValue(result.creature.crs_idx))
-		{
-			if (InventoryCreatureManager.instance.GetItem(result.creature.crs_idx) != null)
-				InventoryCreatureManager.instance.UpdateItem(result.creature.crs_idx, result.creature);
-			else
-				InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(result.creature, LordType.Game));
-		}
-
-		if (result.equipments != null)
-		{
-			foreach (EquipmentInfo equipmentInfo in result.equipments)
-			{
-				InventoryEquipmentManager.instance.UpdateItem(equipmentInfo);
-			}
-		}
-
+		// The creature, potential and equipment of a step are applied by ResultTutorial and the
+		// step's directing, which read them from serverReward.
 		if (result.add_equip != null && Global.IsValidValue(result.add_equip.equip_idx))
 			InventoryEquipmentManager.instance.AddItem(new InventoryEquipmentData(result.add_equip));
-
-		if (result.potential != null && result.creature != null)
-			ApplyPotential(result.creature.crs_idx, result.potential, CreatureInventoryEventType.PotentialUpgrade);
 
 		if (result.mastery_info != null)
 		{
@@ -2158,9 +2141,7 @@ public partial class NetworkManager : MonoBehaviour
 		ApplyEquipBooks(result.equip_books);
 		NotifyAchievements(false, null, result.permanent_achieve_arr);
 
-		int tutorialCode;
-		if (int.TryParse(packet.tutorial_code, out tutorialCode) && TutorialManager.instance.IsGetTutorialClear((TutorialNumbering)tutorialCode) == false)
-			TutorialManager.instance.SetTutorialClear((TutorialNumbering)tutorialCode);
+		TutorialManager.instance.ResultTutorial(packet, result);
 	}
 
 	private void ReClearGuideQuestSub(MessageBoxResult result)
