@@ -23,7 +23,7 @@ public class LoadGameEvent
 		if (string.IsNullOrEmpty(nameID))
 			return null;
 
-		TextAsset textAsset = Resources.Load(TutorialEventPath + nameID) as TextAsset;
+		TextAsset textAsset = Resources.Load<TextAsset>(TutorialEventPath + nameID);
 		if (textAsset == null || string.IsNullOrEmpty(textAsset.text))
 			return null;
 

@@ -81,6 +81,7 @@ public class NetworkContentHelper
 		titleGUI.ChangeWaitText(loginPacketCount += 1);
 
 		GameApp.instance.EnterLobby();
+		TutorialManager.instance.IsEnableStartTutorial();
 		NetworkManager.instance.SendGetMailInfoOnLogin();
 
 		if (GuildSystemManager.instance.guildUserType == GuildUserType.NoMember)

@@ -54,4 +54,28 @@ public class TutorialTests
 		Assert.Equal(501, InventoryEquipmentManager.instance.items[0].instanceId);
 		EngineLoop.Reset();
 	}
+
+	[Fact]
+	public void StartTutorialRunsItsFirstStepAfterLogin()
+	{
+		Lobby();
+		EngineLoop.CreateSceneObject("EventPostGenerator");
+		EngineLoop.CreateSceneObject("GameScheduler");
+		EngineLoop.CreateSceneObject("GameRule");
+		GameApp.instance.gameSceneType = GameSceneType.TITLE;
+		GUIManager.instance.CreateGUI<TitleGUI>(WindowType.Title, GUIManager.instance.transform);
+		InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new Protocols.CreatureInfo { crs_idx = 1, crs_code = "110101" }, LordType.Game));
+
+		NetworkManager.instance.networkContentHelper.ProcessLogin();
+		Assert.Equal(TutorialNumbering.StartTutorial, TutorialManager.instance.curTutorialState);
+		Assert.True(TutorialManager.instance.IsLockPushButton);
+		EngineLoop.Tick(0.03f);
+		EngineLoop.Tick(0.03f);
+		EngineLoop.Tick(0.03f);
+
+		Assert.Contains("\"tutorial_code\":\"" + (int)TutorialNumbering.StartTutorial + "\"", Server.Sent("CLEAR_TUTORIAL"));
+		Assert.True(TutorialManager.instance.tutorialEventObj.GetComponentInChildren<GameEvent>().isCompleted);
+		Assert.False(TutorialManager.instance.IsLockPushButton);
+		EngineLoop.Reset();
+	}
 }
