@@ -3,19 +3,28 @@ using Xunit;
 
 public class TutorialTests
 {
-	static void Lobby()
+	// The game scene at the title, as GameApp starts it. The main lobby's own window is another
+	// job; a blank window stands for it.
+	static void GameScene()
 	{
-		EngineLoop.Reset();
+		Game.Reset();
 		Server.Listen();
-		EngineLoop.CreateSceneObject("PacketLockManager");
-		EngineLoop.CreateSceneObject("GUIManager");
-		new GameObject("GameApp").AddComponent<GameApp>().gameSceneType = GameSceneType.Lobby;
-		EngineLoop.CreateSceneObject("LobbyGUIPrefabs");
+		NetworkManager.instance.Clear();
+		foreach (string start in new[] { "PacketLockManager", "GUIManager", "GameRule", "GameScheduler", "EventPostGenerator" })
+			EngineLoop.CreateSceneObject(start);
+		new GameObject("GameApp").AddComponent<GameApp>();
 		EngineLoop.Tick(0.03f);
+		GUIManager.instance.RegisterGUI(WindowType.MainLobby, new GameObject("MainLobby").AddComponent<WindowGUI>());
 		TutorialManager.instance.UITutorialClearInfomation();
 		TutorialManager.instance.InitTutorialManager();
 		TutorialManager.instance.InitRequestWaitServer();
 		InventoryEquipmentManager.instance.Clear();
+	}
+
+	static void Lobby()
+	{
+		GameScene();
+		GameApp.instance.EnterLobby();
 	}
 
 	[Fact]
@@ -24,19 +33,18 @@ public class TutorialTests
 		Lobby();
 
 		GUIManager.instance.OpenWindow(WindowType.Expedetion);
-		EngineLoop.Tick(0.03f);
 		Assert.Contains("\"tutorial_code\":\"" + (int)TutorialNumbering.Expedition + "\"", Server.Sent("CLEAR_TUTORIAL"));
 		Assert.True(TutorialManager.instance.IsWaitServerRequest);
 		Assert.False(GUIManager.instance.IsOpen(WindowType.Expedetion));
 
-		Server.Reply("OnClearTutorial", "CLEAR_TUTORIAL", "{\"CMD\":\"CLEAR_TUTORIAL\",\"ERROR\":0,\"creature\":{\"crs_idx\":7}}");
+		Assert.True(Server.Reply("CLEAR_TUTORIAL", "{\"ERROR\":0,\"creature\":{\"crs_idx\":7}}"));
 		EngineLoop.Tick(0.03f);
 
 		Assert.False(TutorialManager.instance.IsWaitServerRequest);
 		Assert.True(TutorialManager.instance.IsGetTutorialClear(TutorialNumbering.Expedition));
 		Assert.Equal(7, TutorialManager.instance.serverReward.creature.crs_idx);
 		Assert.True(GUIManager.instance.IsOpen(WindowType.Expedetion));
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 
 	// The free gacha's equipment is added once, by the step's result; the EXP step's creature is
@@ -47,23 +55,17 @@ public class TutorialTests
 		Lobby();
 
 		TutorialManager.instance.SendServerRequestTutorial(TutorialFileList.ShopEquipGacha);
-		EngineLoop.Tick(0.03f);
-		Server.Reply("OnClearTutorial", "CLEAR_TUTORIAL", "{\"CMD\":\"CLEAR_TUTORIAL\",\"ERROR\":0,\"equipments\":[{\"equip_idx\":501,\"equip_code\":\"A\"}]}");
+		Assert.True(Server.Reply("CLEAR_TUTORIAL", "{\"ERROR\":0,\"equipments\":[{\"equip_idx\":501,\"equip_code\":\"A\"}]}"));
 
 		Assert.Single(InventoryEquipmentManager.instance.items);
 		Assert.Equal(501, InventoryEquipmentManager.instance.items[0].instanceId);
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 
 	[Fact]
 	public void StartTutorialRunsItsFirstStepAfterLogin()
 	{
-		Lobby();
-		EngineLoop.CreateSceneObject("EventPostGenerator");
-		EngineLoop.CreateSceneObject("GameScheduler");
-		EngineLoop.CreateSceneObject("GameRule");
-		GameApp.instance.gameSceneType = GameSceneType.TITLE;
-		GUIManager.instance.CreateGUI<TitleGUI>(WindowType.Title, GUIManager.instance.transform);
+		GameScene();
 		InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new Protocols.CreatureInfo { crs_idx = 1, crs_code = "110101" }, LordType.Game));
 
 		NetworkManager.instance.networkContentHelper.ProcessLogin();
@@ -76,6 +78,6 @@ public class TutorialTests
 		Assert.Contains("\"tutorial_code\":\"" + (int)TutorialNumbering.StartTutorial + "\"", Server.Sent("CLEAR_TUTORIAL"));
 		Assert.True(TutorialManager.instance.tutorialEventObj.GetComponentInChildren<GameEvent>().isCompleted);
 		Assert.False(TutorialManager.instance.IsLockPushButton);
-		EngineLoop.Reset();
+		Game.Reset();
 	}
 }
