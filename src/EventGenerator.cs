@@ -739,6 +739,15 @@ public class EventGenerator : MonoBehaviour
 			OnFriendBackEvent(transferType);
 	}
 
+	public delegate void DelegateMail(MailEventType mailEventType);
+	public event DelegateMail OnMailEvent;
+
+	public void UpdateMailEvent(MailEventType mailEventType)
+	{
+		if (OnMailEvent != null)
+			OnMailEvent(mailEventType);
+	}
+
 	public delegate void DelegateChattingAdd(string str, ChatTabType tabType, bool ignoreAlram, DateTime? chatTime);
 	public event DelegateChattingAdd OnChattingAdd;
 

@@ -2607,7 +2607,9 @@ public partial class NetworkManager : MonoBehaviour
 			return;
 		}
 
-		MailManager.instance.Clear();
+		// The first page (no mail index yet) starts the asked box over; a later page adds to it.
+		if (packet.mail_idx == -1)
+			MailManager.instance.GetMailBox(packet.m_kind).mails.Clear();
 		if (result.mails != null)
 		{
 			foreach (Mail mail in result.mails)
@@ -2615,6 +2617,8 @@ public partial class NetworkManager : MonoBehaviour
 				MailManager.instance.GetMailBox(mail.m_kind).mails.Add(mail);
 			}
 		}
+
+		EventGenerator.instance.UpdateMailEvent(MailEventType.UpdateList);
 	}
 
 	private void OnReadMail(string postString, string responseString)
@@ -2631,6 +2635,7 @@ public partial class NetworkManager : MonoBehaviour
 		// What the mail carried is given the way a shop reply gives goods; no shop row is involved.
 		OnUpdateShopBuy("0", result);
 		RemoveMail(packet.read_idx);
+		EventGenerator.instance.UpdateMailEvent(MailEventType.GetMail);
 	}
 
 	private void OnReadMailAll(string postString, string responseString)
@@ -2668,6 +2673,8 @@ public partial class NetworkManager : MonoBehaviour
 					RemoveMail(mailIdx);
 			}
 		}
+
+		EventGenerator.instance.UpdateMailEvent(MailEventType.GetAllMail);
 	}
 
 	private void RemoveMail(long mailIdx)

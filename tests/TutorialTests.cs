@@ -5,7 +5,7 @@ public class TutorialTests
 {
 	// The game scene at the title, as GameApp starts it. The main lobby's own window is another
 	// job; a blank window stands for it.
-	static void GameScene()
+	internal static void GameScene()
 	{
 		Game.Reset();
 		Server.Listen();
@@ -21,7 +21,7 @@ public class TutorialTests
 		InventoryEquipmentManager.instance.Clear();
 	}
 
-	static void Lobby()
+	internal static void Lobby()
 	{
 		GameScene();
 		GameApp.instance.EnterLobby();
