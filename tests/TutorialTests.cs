@@ -66,7 +66,7 @@ public class TutorialTests
 	public void StartTutorialRunsItsFirstStepAfterLogin()
 	{
 		GameScene();
-		InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new Protocols.CreatureInfo { crs_idx = 1, crs_code = "110101" }, LordType.Game));
+		InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new Protocols.CreatureInfo { crs_idx = 1, crs_code = "110011" }, LordType.Game));
 
 		NetworkManager.instance.networkContentHelper.ProcessLogin();
 		Assert.Equal(TutorialNumbering.StartTutorial, TutorialManager.instance.curTutorialState);
