@@ -19,9 +19,7 @@ public class MailTests
 	{
 		TutorialTests.Lobby();
 		MailManager.instance.Clear();
-		// As the mail button of the lobby's lord info bar (part of the main lobby, another job) opens it.
-		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Mail);
-		GUIManager.instance.OpenWindow(WindowType.Mail);
+		Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiMailButton");
 		Assert.True(GUIManager.instance.IsOpen(WindowType.Mail));
 		return GUIManager.instance.GetWindow(WindowType.Mail) as MailGUI;
 	}

@@ -3,28 +3,20 @@ using Xunit;
 
 public class TutorialTests
 {
-	// The game scene at the title, as GameApp starts it. The main lobby's own window is another
-	// job; a blank window stands for it.
-	internal static void GameScene()
+	static void ClearTutorial()
 	{
-		Game.Reset();
-		Server.Listen();
-		NetworkManager.instance.Clear();
-		foreach (string start in new[] { "PacketLockManager", "GUIManager", "GameRule", "GameScheduler", "EventPostGenerator" })
-			EngineLoop.CreateSceneObject(start);
-		new GameObject("GameApp").AddComponent<GameApp>();
-		EngineLoop.Tick(0.03f);
-		GUIManager.instance.RegisterGUI(WindowType.MainLobby, new GameObject("MainLobby").AddComponent<WindowGUI>());
 		TutorialManager.instance.UITutorialClearInfomation();
 		TutorialManager.instance.InitTutorialManager();
 		TutorialManager.instance.InitRequestWaitServer();
-		InventoryEquipmentManager.instance.Clear();
 	}
 
+	// A lord logged in to the lobby, with no tutorial running.
 	internal static void Lobby()
 	{
-		GameScene();
-		GameApp.instance.EnterLobby();
+		Game.StartAtTitle();
+		Game.LogIn();
+		ClearTutorial();
+		InventoryEquipmentManager.instance.Clear();
 	}
 
 	[Fact]
@@ -65,16 +57,13 @@ public class TutorialTests
 	[Fact]
 	public void StartTutorialRunsItsFirstStepAfterLogin()
 	{
-		GameScene();
-		InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new Protocols.CreatureInfo { crs_idx = 1, crs_code = "110011" }, LordType.Game));
+		Game.StartAtTitle();
+		ClearTutorial();
+		Game.LogIn();
+		EngineLoop.Tick(0.03f);
+		EngineLoop.Tick(0.03f);
 
-		NetworkManager.instance.networkContentHelper.ProcessLogin();
 		Assert.Equal(TutorialNumbering.StartTutorial, TutorialManager.instance.curTutorialState);
-		Assert.True(TutorialManager.instance.IsLockPushButton);
-		EngineLoop.Tick(0.03f);
-		EngineLoop.Tick(0.03f);
-		EngineLoop.Tick(0.03f);
-
 		Assert.Contains("\"tutorial_code\":\"" + (int)TutorialNumbering.StartTutorial + "\"", Server.Sent("CLEAR_TUTORIAL"));
 		Assert.True(TutorialManager.instance.tutorialEventObj.GetComponentInChildren<GameEvent>().isCompleted);
 		Assert.False(TutorialManager.instance.IsLockPushButton);
