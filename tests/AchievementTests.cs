@@ -1,29 +1,21 @@
-using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class AchievementTests
 {
-	static void Press(Component window, string button)
-	{
-		GameObject go = window.GetComponentsInChildren<Transform>(true).First(t => t.name == button).gameObject;
-		UIEventListener.Get(go).onClick(go);
-	}
-
 	// The login left one daily and two dungeon achievements (the test table's first of each chain).
 	[Fact]
 	public void AchievementTabsListTheirAchievementsAndTheServerRepliesRefreshThem()
 	{
 		TutorialTests.Lobby();
 
-		Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonCollection");
+		MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonCollection");
 		AchievementGUI window = GUIManager.instance.GetWindow(WindowType.Achievement) as AchievementGUI;
 		Assert.True(window.isOpened);
 		UIScrollView2 list = window.GetComponentInChildren<AchievementTabPage>().uiAchievementScroll;
 		Assert.Equal(1, list.totalCount);
 		Assert.True(Server.Reply("GET_ACHIEVE_DAILY_LIST", "{\"ERROR\":0,\"achieve_point\":30}"));
 
-		Press(window, "uiTabButtons1");
+		MailTests.Press(window, "uiTabButtons1");
 		Assert.Equal(2, list.totalCount);
 		Assert.Contains("\"acv_tap\":1", Server.Sent("GET_ACHIEVE_PERMANENT_LIST"));
 

@@ -4,7 +4,8 @@ using Xunit;
 
 public class MailTests
 {
-	static void Press(Component window, string button)
+	// Presses a button by its object's name, whatever the button script.
+	internal static void Press(Component window, string button)
 	{
 		GameObject go = window.GetComponentsInChildren<Transform>(true).First(t => t.name == button).gameObject;
 		UIEventListener.Get(go).onClick(go);
