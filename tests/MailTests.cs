@@ -29,19 +29,26 @@ public class MailTests
 	public void MailWindowListsTheTabsMailPageByPage()
 	{
 		MailGUI mail = OpenMail();
-		UIScrollView2 list = mail.GetComponentInChildren<UIScrollView2>(true);
+		try
+		{
+			UIScrollView2 list = mail.GetComponentInChildren<UIScrollView2>(true);
 
-		Assert.Contains("\"m_kind\":0,\"mail_idx\":-1,\"count_of_list\":20", Server.Sent("GET_MAIL_LIST"));
-		Assert.True(Server.Reply("GET_MAIL_LIST", "{\"ERROR\":0,\"mails\":" + Mails(1, 20) + "}"));
-		Assert.Equal(20, list.totalCount);
+			Assert.Contains("\"m_kind\":0,\"mail_idx\":-1,\"count_of_list\":20", Server.Sent("GET_MAIL_LIST"));
+			Assert.True(Server.Reply("GET_MAIL_LIST", "{\"ERROR\":0,\"mails\":" + Mails(1, 20) + "}"));
+			Assert.Equal(20, list.totalCount);
 
-		list.onDragFinished();
-		Assert.Contains("\"m_kind\":0,\"mail_idx\":20,", Server.Sent("GET_MAIL_LIST"));
-		Assert.True(Server.Reply("GET_MAIL_LIST", "{\"ERROR\":0,\"mails\":" + Mails(21, 1) + "}"));
+			list.onDragFinished();
+			Assert.Contains("\"m_kind\":0,\"mail_idx\":20,", Server.Sent("GET_MAIL_LIST"));
+			Assert.True(Server.Reply("GET_MAIL_LIST", "{\"ERROR\":0,\"mails\":" + Mails(21, 1) + "}"));
 
-		Assert.Equal(21, MailManager.instance.GetMailBox(MailKind.Friendpoint).count);
-		Assert.Equal(21, list.totalCount);
-		Game.Reset();
+			Assert.Equal(21, MailManager.instance.GetMailBox(MailKind.Friendpoint).count);
+			Assert.Equal(21, list.totalCount);
+		}
+		finally
+		{
+			MailManager.instance.Clear();
+			Game.Reset();
+		}
 	}
 
 	// A mail the server could not give stays in the box; the others leave it.
@@ -49,14 +56,21 @@ public class MailTests
 	public void ReceiveAllTakesEveryMailOfTheBoxButThoseThatFailed()
 	{
 		MailGUI mail = OpenMail();
-		Assert.True(Server.Reply("GET_MAIL_LIST", "{\"ERROR\":0,\"mails\":" + Mails(1, 3) + "}"));
+		try
+		{
+			Assert.True(Server.Reply("GET_MAIL_LIST", "{\"ERROR\":0,\"mails\":" + Mails(1, 3) + "}"));
 
-		Press(mail, "uiGetAllButton");
-		Assert.Contains("\"read_list\":[1,2,3]", Server.Sent("READ_MAIL_ALL"));
-		Assert.True(Server.Reply("READ_MAIL_ALL", "{\"ERROR\":0,\"error_list\":[{\"mail_idx\":2,\"error_code\":1}]}"));
+			Press(mail, "uiGetAllButton");
+			Assert.Contains("\"read_list\":[1,2,3]", Server.Sent("READ_MAIL_ALL"));
+			Assert.True(Server.Reply("READ_MAIL_ALL", "{\"ERROR\":0,\"error_list\":[{\"mail_idx\":2,\"error_code\":1}]}"));
 
-		Assert.Equal(new long[] { 2 }, MailManager.instance.GetMailBox(MailKind.Friendpoint).mails.Select(m => m.mail_idx));
-		Assert.Equal(1, mail.GetComponentInChildren<UIScrollView2>(true).totalCount);
-		Game.Reset();
+			Assert.Equal(new long[] { 2 }, MailManager.instance.GetMailBox(MailKind.Friendpoint).mails.Select(m => m.mail_idx));
+			Assert.Equal(1, mail.GetComponentInChildren<UIScrollView2>(true).totalCount);
+		}
+		finally
+		{
+			MailManager.instance.Clear();
+			Game.Reset();
+		}
 	}
 }
