@@ -196,6 +196,9 @@ public class LobbyGUIPrefabs : GUIPrefabs
 		case WindowType.GuildAttendPopup:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<GuildAttendPopupGUI>(windowType, parentTransform);
 			break;
+		case WindowType.GuildAttendRewardPopupUI:
+			registeredWindows[windowType] = GUIManager.instance.CreateGUI<GuildAttendRewardPopupUI>(windowType, parentTransform);
+			break;
 		case WindowType.GuildLobbyGUI:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<GuildLobbyGUI>(windowType, parentTransform);
 			break;

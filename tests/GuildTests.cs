@@ -273,13 +273,20 @@ public class GuildTests
 			Assert.True(Server.Reply("GET_REWARD_GUILD", "{\"CMD\":\"GET_REWARD_GUILD\",\"ERROR\":0,\"reward_count\":3}"));
 
 			Assert.Equal(3, GuildSystemManager.instance.GetYesterdayAttendanceCount);
-			Assert.Contains("GET_ATTENDANCE_GUILD_LIST", Server.Waiting());
 			EventGenerator.instance.UpdateGuildAttedance();
 			Assert.DoesNotContain("GET_REWARD_GUILD", Server.Waiting());
+
+			// the reward list comes and the popup shows a row for each count, those reached marked
+			Assert.True(Server.Reply("GET_ATTENDANCE_GUILD_LIST", "{\"CMD\":\"GET_ATTENDANCE_GUILD_LIST\",\"ERROR\":0,\"is_update\":true,\"attendance_guild_list\":[{\"attend_count\":2,\"reward_gold\":100},{\"attend_count\":5,\"reward_gold\":500}]}"));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.GuildAttendRewardPopupUI));
+			GuildAttendanceListItem[] rows = GUIManager.instance.GetWindow(WindowType.GuildAttendRewardPopupUI).GetComponentsInChildren<GuildAttendanceListItem>(true);
+			Assert.Equal(new[] { "100", "500" }, System.Array.ConvertAll(rows, r => Wire.Field<UILabel>(r, "uiLabelGold").text));
+			Assert.Equal(new[] { true, false }, System.Array.ConvertAll(rows, r => Wire.Field<GameObject>(r, "uiReachedMark").activeSelf));
 		}
 		finally
 		{
 			GuildSystemManager.instance.ClearGuildMyInfo();
+			ES2.Delete("guildattendancedata.dat");
 			Game.Reset();
 		}
 	}
