@@ -162,6 +162,7 @@ public class MainLobbyGUI : WindowGUI
 
 		EventGenerator.instance.OnShopBuyComplete += OnUpdateShopBuyComplete;
 		EventGenerator.instance.OnPotentialRestore += OnPotentialRestore;
+		EventGenerator.instance.OnEquipExtractPopup += OnEquipExtractPopup;
 
 		UIEventListener.Get(uiButtonCreatureInfo.gameObject).onClick			+= OnShowCreatureInfo;
 		UIEventListener.Get(uiButtonFriend.gameObject).onClick					+= OnShowFriend;
@@ -424,6 +425,7 @@ public class MainLobbyGUI : WindowGUI
 			EventGenerator.instance.OnMonsterInventoryBackEvent -= OnMonsterInventoryBack;
 			EventGenerator.instance.OnShopBuyComplete -= OnUpdateShopBuyComplete;
 			EventGenerator.instance.OnPotentialRestore -= OnPotentialRestore;
+			EventGenerator.instance.OnEquipExtractPopup -= OnEquipExtractPopup;
 		}
 
 		if (uiButtonCreatureInfo != null)
@@ -946,6 +948,23 @@ public class MainLobbyGUI : WindowGUI
 		return true;
 	}
 
+
+	/// <summary>
+	/// The equipment extract tutorial's reply (no limit count event): its equipment joins the
+	/// inventory and the first piece is shown.
+	/// </summary>
+	private void OnEquipExtractPopup( LimitCountEvent? limitEvent, long param )
+	{
+		Result_CLEAR_TUTORIAL serverReward = TutorialManager.instance.serverReward;
+		if( limitEvent != null || serverReward == null || serverReward.equipments == null )
+			return;
+
+		foreach( EquipmentInfo equipmentInfo in serverReward.equipments )
+			InventoryEquipmentManager.instance.AddItem( new InventoryEquipmentData( equipmentInfo ) );
+
+		EquipmentInfoPopupGUI infoPopup = GUIManager.instance.OpenAndReturnWindow( WindowType.EquipmenInfoPopup ) as EquipmentInfoPopupGUI;
+		infoPopup.UpdateDisplay( InventoryEquipmentManager.instance.GetItem( serverReward.equipments[0].equip_idx ), true );
+	}
 
 	private void OnPotentialRestore( PotentialRestoreResultType resultType )
 	{

@@ -72,6 +72,34 @@ public class TutorialTests
 		}
 	}
 
+	// The extract step's equipment is shown and joins the inventory once: the weekly honor refresh,
+	// raising the same event, adds nothing.
+	[Fact]
+	public void ExtractStepShowsItsEquipmentAndAddsItOnce()
+	{
+		Lobby();
+		// the equipment popup's prefab, once its script is asked of it, holds its three layouts
+		((GameObject)Resources.Load(ResourceManager.GUIPrefabRoot + "/" + ResourceManager.GetPathGUI(WindowType.EquipmenInfoPopup), typeof(GameObject))).GetComponent<EquipmentInfoPopupGUI>();
+		foreach (string field in new[] { "popupParent", "uiEquipIconParent", "uiEquipName", "uiEquipDesc", "uiBackButton" })
+			Game.SaveInPrefab(WindowType.EquipmenInfoPopup, field, 3);
+		try
+		{
+			TutorialManager.instance.SendServerRequestTutorial(TutorialFileList.EquipExtract);
+			Assert.Contains("\"tutorial_code\":\"" + (int)TutorialNumbering.EquipExtract + "\"", Server.Sent("CLEAR_TUTORIAL"));
+			Assert.True(Server.Reply("CLEAR_TUTORIAL", "{\"ERROR\":0,\"equipments\":[{\"equip_idx\":601,\"equip_code\":\"E01\"}]}"));
+			EventGenerator.instance.UpdateEquipExtractPopup(LimitCountEvent.UpdateHonorOnWeek, -1L);
+
+			Assert.Single(InventoryEquipmentManager.instance.items);
+			Assert.Equal(601, InventoryEquipmentManager.instance.items[0].instanceId);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.EquipmenInfoPopup));
+		}
+		finally
+		{
+			InventoryEquipmentManager.instance.Clear();
+			End();
+		}
+	}
+
 	// The start tutorial's script, a text asset of the data folder, is there for this test only: one
 	// event whose first step lets the buttons be pressed (11: all active).
 	[Fact]
