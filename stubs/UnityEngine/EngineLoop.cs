@@ -449,9 +449,9 @@ namespace UnityEngine
 					c.destroyed = true;
 				}
 				g.destroyed = true;
-				sceneObjects.Remove(g);
-				assets.Remove(g);
 			}
+			sceneObjects.RemoveAll(g => g.destroyed);
+			assets.RemoveAll(o => o is GameObject && ((GameObject)o).destroyed);
 			go.transform.DropParent();
 		}
 

@@ -10,7 +10,7 @@ namespace UnityEngine
 		internal bool activeSelfFlag = true;
 		internal bool keepOnLoad;
 		internal bool isAsset;
-		// Built for a prefab or scene object that is not in the repository: carries the script the code asks of it.
+		// Built for a prefab or scene object that is not in the repository, or a blank part of one: carries what the code asks of it.
 		internal bool placeholder;
 		Transform transformComponent;
 
@@ -157,7 +157,9 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			Component own = FindComponent(type);
-			return own == null && placeholder && !destroyed && type != null ? Placeholders.Carry(this, type) : own;
+			if (own != null || !placeholder || destroyed || type == null)
+				return own;
+			return Placeholders.Blanket(this, type) ?? Placeholders.Carry(this, type);
 		}
 
 		internal Component FindComponent(Type type)

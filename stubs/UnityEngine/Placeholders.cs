@@ -4,15 +4,98 @@
 // reference to a GameObject or component (a slot of an array that the code sized counts as one, and so do
 // the references of the plain [Serializable] objects a script holds), one level further for the components
 // so made, each type once along a chain. [HideInInspector] fields are not saved there: they stay as the code sets them.
+// Each blank child sits in a blank group of its own, so hiding its parent hides only it. A component of the
+// engine or a plug-in asked of a blank object is added to it; a game script, as Carry says.
+// What the art holds that the code indexes or asks of it comes from the game's prefab content description
+// (PrefabContent.txt, a resource of the game's scripts), one line a field or a script:
+//   Script.field N              an array of N blank objects
+//   Script.field A B ...        an array of one object per script (A, B...); a single reference's object carries them
+//   Script A B ...              the object carrying Script carries A, B... too
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 
 namespace UnityEngine
 {
 	internal static class Placeholders
 	{
-		const int Depth = 3;
+		const int Depth = 5;
+		static Dictionary<string, string[]> content;
+
+		// The prefab content description, read once from the resource of the assembly that holds it.
+		static string[] Content(string key)
+		{
+			if (content == null)
+			{
+				content = new Dictionary<string, string[]>();
+				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					if (a.IsDynamic)
+						continue;
+					using (Stream stream = a.GetManifestResourceStream("PrefabContent.txt"))
+					{
+						if (stream == null)
+							continue;
+						foreach (string line in new StreamReader(stream).ReadToEnd().Split('\n'))
+						{
+							string[] words = line.Split(new char[] { ' ', '\t', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+							if (words.Length > 1 && !words[0].StartsWith("#"))
+								content[words[0]] = words;
+						}
+					}
+				}
+			}
+			string[] found;
+			return content.TryGetValue(key, out found) ? found : null;
+		}
+
+		// The content line of a script's field, the script's own or an ancestor's.
+		static string[] Content(Type script, string field)
+		{
+			for (Type t = script; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				string[] line = Content(t.Name + "." + field);
+				if (line != null)
+					return line;
+			}
+			return null;
+		}
+
+		// The scripts an object carries beside one it was given, as its content line says.
+		static void AddCarried(Component c, HashSet<Type> chain, int level)
+		{
+			string[] line = Content(c.GetType().Name);
+			if (line == null)
+				return;
+			for (int i = 1; i < line.Length; i++)
+			{
+				Type t = EngineLoop.FindType(line[i]);
+				if (t != null && c.gameObject.FindComponent(t) == null)
+				{
+					Component added = c.gameObject.AddComponent(t);
+					if (added != null && level < Depth && !chain.Contains(t))
+					{
+						chain.Add(t);
+						Fill(added, chain, level + 1);
+						chain.Remove(t);
+					}
+				}
+			}
+		}
+
+		static bool IsScript(Type type)
+		{
+			return type.Assembly.GetName().Name == "Assembly-CSharp";
+		}
+
+		// A component of the engine or a plug-in that the code asks of a blank object, which the art would carry.
+		internal static Component Blanket(GameObject go, Type type)
+		{
+			if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type) || IsScript(type))
+				return null;
+			return go.AddComponent(type);
+		}
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		internal static string LastPart(string path)
@@ -73,6 +156,7 @@ namespace UnityEngine
 				{
 					chain.Add(script);
 					Fill(c, chain, 1);
+					AddCarried(c, chain, 1);
 				}
 			}
 			if (wanted != null && typeof(Component).IsAssignableFrom(wanted) && go.FindComponent(wanted) == null && !wanted.IsAbstract)
@@ -82,6 +166,7 @@ namespace UnityEngine
 				{
 					chain.Add(wanted);
 					Fill(c, chain, 1);
+					AddCarried(c, chain, 1);
 				}
 			}
 			return go;
@@ -97,7 +182,7 @@ namespace UnityEngine
 			MonoBehaviour carried = null;
 			foreach (Component c in go.components)
 			{
-				if (c is MonoBehaviour && !c.destroyed)
+				if (c is MonoBehaviour && !c.destroyed && IsScript(c.GetType()))
 				{
 					if (carried != null)
 						return null;
@@ -118,6 +203,7 @@ namespace UnityEngine
 			HashSet<Type> chain = new HashSet<Type>();
 			chain.Add(type);
 			Fill(made, chain, 1);
+			AddCarried(made, chain, 1);
 			return made;
 		}
 
@@ -144,47 +230,94 @@ namespace UnityEngine
 						Fill(current, owner, chain, level);
 						continue;
 					}
+					string[] line = Content(target.GetType(), f.Name);
+					int count;
+					bool counted = line != null && line.Length == 2 && int.TryParse(line[1], out count);
 					Array slots = current as Array;
+					if (line != null && f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1)
+					{
+						// The art's array: as many objects as its content line says.
+						int size = counted ? int.Parse(line[1]) : line.Length - 1;
+						if (slots == null || slots.Length != size)
+						{
+							Array sized = Array.CreateInstance(f.FieldType.GetElementType(), size);
+							if (slots != null)
+								Array.Copy(slots, sized, Math.Min(slots.Length, size));
+							f.SetValue(target, sized);
+							slots = sized;
+						}
+					}
 					if (slots != null && f.FieldType.GetArrayRank() == 1)
 					{
 						// An array the code sized: each empty slot is an empty saved reference.
 						for (int i = 0; i < slots.Length; i++)
 						{
 							if (!(slots.GetValue(i) is Object && (Object)slots.GetValue(i)))
-								slots.SetValue(Blank(owner, f.Name + i, f.FieldType.GetElementType(), chain, level), i);
+								slots.SetValue(Blank(owner, f.Name + i, f.FieldType.GetElementType(), chain, level,
+									line != null && !counted ? new string[] { line[i + 1] } : null), i);
 						}
 						continue;
 					}
 					if (current is Object && (Object)current)
 						continue;
-					object made = Blank(owner, f.Name, f.FieldType, chain, level);
+					object made = Blank(owner, f.Name, f.FieldType, chain, level, line != null && !counted ? line : null);
 					if (made != null)
 						f.SetValue(target, made);
 				}
 			}
 		}
 
-		// A blank child standing for an empty reference to a GameObject or component, or null for
-		// other types (and for a type already made along this chain).
-		static object Blank(Component owner, string name, Type ft, HashSet<Type> chain, int level)
+		// A blank child, in a blank group of its own, standing for an empty reference to a GameObject or
+		// component and carrying the scripts its content line names, or null for other types (and for a
+		// type already made along this chain).
+		static object Blank(Component owner, string name, Type ft, HashSet<Type> chain, int level, string[] scripts)
 		{
 			bool isGameObject = ft == typeof(GameObject);
 			bool isComponent = typeof(Component).IsAssignableFrom(ft);
 			if (!isGameObject && !isComponent)
 				return null;
-			if (chain.Contains(ft))
+			List<Type> carried = new List<Type>();
+			if (scripts != null)
+			{
+				for (int i = scripts.Length == 1 ? 0 : 1; i < scripts.Length; i++)
+				{
+					Type t = EngineLoop.FindType(scripts[i]);
+					if (t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+						carried.Add(t);
+				}
+			}
+			if (chain.Contains(ft) && carried.Count == 0)
 				return null;
-			if (isComponent && ft.IsAbstract && ft != typeof(Transform))
+			if (isComponent && ft.IsAbstract && ft != typeof(Transform) && !carried.Exists(ft.IsAssignableFrom))
 				return null;
+			GameObject group = new GameObject(name + "Group");
+			group.placeholder = true;
+			group.transform.SetParent(owner.transform, false);
 			GameObject child = new GameObject(name);
-			child.transform.SetParent(owner.transform, false);
+			child.placeholder = true;
+			child.transform.SetParent(group.transform, false);
+			foreach (Type t in carried)
+			{
+				Component c = child.AddComponent(t);
+				if (c != null && level < Depth && !chain.Contains(t))
+				{
+					chain.Add(t);
+					Fill(c, chain, level + 1);
+					AddCarried(c, chain, level + 1);
+					chain.Remove(t);
+				}
+			}
 			if (isGameObject)
 				return child;
-			Component made = ft == typeof(Transform) ? child.transform : child.AddComponent(ft);
+			Component made = child.FindComponent(ft);
+			if (made != null)
+				return made;
+			made = ft == typeof(Transform) ? child.transform : child.AddComponent(ft);
 			if (made != null && level < Depth)
 			{
 				chain.Add(ft);
 				Fill(made, chain, level + 1);
+				AddCarried(made, chain, level + 1);
 				chain.Remove(ft);
 			}
 			return made;
