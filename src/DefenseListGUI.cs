@@ -472,6 +472,7 @@ public class DefenseListGUI : WindowGUI
 		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
 
 		GUIManager.instance.CloseWindow(WindowType.DefenseList);
+		ContentsShopManager.instance.SetOpenUITab(ShopContentMenuType.Gold, 0);
 		GUIManager.instance.OpenWindow(WindowType.GoldShop);
 	}
 	

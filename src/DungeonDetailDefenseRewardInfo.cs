@@ -3,15 +3,22 @@ using UnityEngine;
 
 /// <summary>
 /// The reward list of the defense dungeon detail: one DefenseRewardElement per reward step of the
-/// current dungeon, in stage order.
+/// current dungeon, in stage order. The detail window shows it, and it opens on its own as the
+/// reward info popup.
 /// </summary>
-public class DungeonDetailDefenseRewardInfo : MonoBehaviour
+public class DungeonDetailDefenseRewardInfo : WindowGUI
 {
 	[SerializeField] private UIScrollView uiScrollView = null;
 	[SerializeField] private Transform uiListParent = null;
 	[SerializeField] private float cellHeight = 90f;
 
 	private List<DefenseRewardElement> rewardElements = new List<DefenseRewardElement>();
+
+	public override bool OpenWindow()
+	{
+		UpdateDisplay();
+		return base.OpenWindow();
+	}
 
 	public void UpdateDisplay()
 	{

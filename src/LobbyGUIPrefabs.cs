@@ -67,6 +67,12 @@ public class LobbyGUIPrefabs : GUIPrefabs
 		case WindowType.AttendanceCheckRenewGUI:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<AttendanceCheckRenewGUI>(windowType, parentTransform);
 			break;
+		case WindowType.ContentsShop:
+		case WindowType.EventCoinShop:
+		case WindowType.GoldShop:
+		case WindowType.GuildShop:
+			registeredWindows[windowType] = GUIManager.instance.CreateGUI<ContentsShopGUI>(windowType, parentTransform);
+			break;
 		case WindowType.CostumeGUI:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<CostumeGUI>(windowType, parentTransform);
 			break;
@@ -81,6 +87,9 @@ public class LobbyGUIPrefabs : GUIPrefabs
 			break;
 		case WindowType.DefenseDetailInfoGUI:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<DefenseDungeonDetailInfoGUI>(windowType, parentTransform);
+			break;
+		case WindowType.DefenseRewardInfoPopup:
+			registeredWindows[windowType] = GUIManager.instance.CreateGUI<DungeonDetailDefenseRewardInfo>(windowType, parentTransform);
 			break;
 		case WindowType.DefenseList:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<DefenseListGUI>(windowType, parentTransform);
@@ -118,6 +127,9 @@ public class LobbyGUIPrefabs : GUIPrefabs
 		case WindowType.DungeonList:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<DungeonListMenuGUI>(windowType, parentTransform);
 			break;
+		case WindowType.DungeonMissionInfoPopup:
+			registeredWindows[windowType] = GUIManager.instance.CreateGUI<DungeonDetailMissionInfoPopup>(windowType, parentTransform);
+			break;
 		case WindowType.DungeonWorldMap:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<DungeonWorldMapGUI>(windowType, parentTransform);
 			break;
@@ -125,6 +137,7 @@ public class LobbyGUIPrefabs : GUIPrefabs
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<EquipmentAlchemyExpectGUI>(windowType, parentTransform);
 			break;
 		case WindowType.EquipmentDictionary:
+		case WindowType.EquipmentDictionaryJP:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<EquipmentDictionaryUI>(windowType, parentTransform);
 			break;
 		case WindowType.EquipmentDisAssembly:
@@ -348,6 +361,9 @@ public class LobbyGUIPrefabs : GUIPrefabs
 			break;
 		case WindowType.PackageShopNewGUI:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<PackageShopNewGUI>(windowType, parentTransform);
+			break;
+		case WindowType.RepeatPlayStart:
+			registeredWindows[windowType] = GUIManager.instance.CreateGUI<RepeatPlayStartGUI>(windowType, parentTransform);
 			break;
 		case WindowType.Shop:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<ShopGUI>(windowType, parentTransform);

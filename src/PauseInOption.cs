@@ -13,6 +13,7 @@ public class PauseInOption : OptionSubTabPage
 	#endregion
 
 	#region Public, Protected Default Variable
+	public override OptionTabPageType tabPageType { get { return OptionTabPageType.General; } }
 	#endregion
 
 	#region Inspector

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Repeat play start popup of the dungeon detail: how many runs the lord's stamina and the clear
+/// limits allow for the current dungeon. Start begins repeat play with the first run.
+/// </summary>
+public class RepeatPlayStartGUI : WindowGUI
+{
+	[SerializeField] private UILabel uiTitleLabel;
+	[SerializeField] private UILabel uiCountLabel;
+	[SerializeField] private UIButton uiStartButton;
+
+	protected override void Awake()
+	{
+		uiTitleLabel.text = StringTableManager.GetString(UIText.RepeatPlayGUITitle);
+		UIEventListener.Get(uiStartButton.gameObject).onClick += OnClickStart;
+	}
+
+	public override bool OpenWindow()
+	{
+		int enableCount = RepeatPlayManager.instance.GetEnableRepeatCount(DungeonManager.instance.curDungeonId);
+		uiCountLabel.text = string.Format(StringTableManager.GetString(UIText.RepeatPlayCount), enableCount);
+
+		return base.OpenWindow();
+	}
+
+	private void OnClickStart(GameObject go)
+	{
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+
+		CloseWindow();
+		RepeatPlayManager.instance.StartRepeat();
+		EventGenerator.instance.RepeatPlay(RepeatPlayEvent.NextStep);
+	}
+}
