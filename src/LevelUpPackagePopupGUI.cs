@@ -1,14 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Popup of the level-up package: one row per package level, each marked once its reward was
-/// received. A row's button asks for the reward of its level once the package is bought and the
-/// lord reached the level. RefreshUI reads the marks and buttons again from the lord.
+/// Popup of the level-up package: one row per level of the level-up reward table, each marked once
+/// its reward was received. A row's button asks for the reward of its level once the package is
+/// bought and the lord reached the level. RefreshUI reads the marks and buttons again from the lord.
 /// </summary>
 public class LevelUpPackagePopupGUI : PackageShopBaseGUI
 {
-	[SerializeField]
-	private int[] packageLevels = new int[0];
 	[SerializeField]
 	private GameObject[] receivedMarks = new GameObject[0];
 	[SerializeField]
@@ -34,26 +32,32 @@ public class LevelUpPackagePopupGUI : PackageShopBaseGUI
 	public void RefreshUI()
 	{
 		LordUser lordUser = LordUserManager.instance.lordUser;
-		if (lordUser == null || packageLevels == null || receivedMarks == null)
+		if (lordUser == null || receivedMarks == null)
 			return;
 
-		int count = Mathf.Min(packageLevels.Length, receivedMarks.Length);
-		for (int i = 0; i < count; ++i)
+		for (int i = 0; i < receivedMarks.Length; ++i)
 		{
 			if (receivedMarks[i] != null)
-				receivedMarks[i].SetActive(lordUser.IsLevelupPackageRewardReceived(packageLevels[i]));
+				receivedMarks[i].SetActive(lordUser.IsLevelupPackageRewardReceived(PackageLevel(i)));
 		}
 
-		count = Mathf.Min(packageLevels.Length, rewardButtons.Length);
-		for (int i = 0; i < count; ++i)
+		for (int i = 0; i < rewardButtons.Length; ++i)
 		{
 			if (rewardButtons[i] == null)
 				continue;
 
-			bool isReceived = lordUser.IsLevelupPackageRewardReceived(packageLevels[i]);
+			bool isReceived = lordUser.IsLevelupPackageRewardReceived(PackageLevel(i));
 			rewardButtons[i].SetLabel(StringTableManager.GetString(isReceived ? UIText.LevelupPackageRewardComplete : UIText.LevelupPackageRewardEnabled));
-			rewardButtons[i].state = CanReceive(packageLevels[i]) ? ButtonState.On : ButtonState.Off;
+			rewardButtons[i].state = CanReceive(PackageLevel(i)) ? ButtonState.On : ButtonState.Off;
 		}
+	}
+
+	/// <summary>
+	/// The lord level of a row: the level-up reward table's row of that index.
+	/// </summary>
+	private int PackageLevel(int index)
+	{
+		return LvUpRewardManager.GetDataAtIndex(index).levelAchieve;
 	}
 
 	/// <summary>
@@ -69,20 +73,19 @@ public class LevelUpPackagePopupGUI : PackageShopBaseGUI
 
 	private void OnRewardButtonPressed(GameObject go)
 	{
-		int count = Mathf.Min(packageLevels.Length, rewardButtons.Length);
-		for (int i = 0; i < count; ++i)
+		for (int i = 0; i < rewardButtons.Length; ++i)
 		{
 			if (rewardButtons[i] == null || rewardButtons[i].gameObject != go)
 				continue;
 
-			if (CanReceive(packageLevels[i]) == false)
+			if (CanReceive(PackageLevel(i)) == false)
 			{
 				SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
 				return;
 			}
 
 			SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
-			NetworkManager.instance.SendLevelupPackageRewardRequest(packageLevels[i]);
+			NetworkManager.instance.SendLevelupPackageRewardRequest(PackageLevel(i));
 			return;
 		}
 	}

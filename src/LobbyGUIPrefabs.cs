@@ -125,6 +125,7 @@ public class LobbyGUIPrefabs : GUIPrefabs
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<EquipmentAlchemyExpectGUI>(windowType, parentTransform);
 			break;
 		case WindowType.EquipmentDictionary:
+		case WindowType.EquipmentDictionaryJP:
 			registeredWindows[windowType] = GUIManager.instance.CreateGUI<EquipmentDictionaryUI>(windowType, parentTransform);
 			break;
 		case WindowType.EquipmentDisAssembly:

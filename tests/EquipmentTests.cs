@@ -30,10 +30,7 @@ public class EquipmentTests
 		new GameObject("EventPostGenerator").AddComponent<EventPostGenerator>();
 		EngineLoop.Tick(0.03f);
 		GUIManager gui = GUIManager.instance;
-		WidgetGUIPrefabs widgets = gui.CreateGUI<WidgetGUIPrefabs>(WindowType.WidgetGUIPrefabs, gui.transform);
-		EquipmentDetailWithSetPopup setPopup = widgets.equipmentDetailSetPopupInEquipMenu;
-		foreach (string list in new[] { "uiEquipSetNames", "uiEquipSetEffectNumber", "uiEquipSetEffectTitle", "uiEquipSetEffectDesc" })
-			Slots(setPopup, list, 3);
+		gui.CreateGUI<WidgetGUIPrefabs>(WindowType.WidgetGUIPrefabs, gui.transform);
 		gui.CreateGUI<LordInfoGUI>(WindowType.LordInfo, gui.transform);
 		EquipmentMenuGUI menu = gui.CreateGUI<EquipmentMenuGUI>(WindowType.EquipmentMenu, gui.transform);
 
@@ -53,33 +50,6 @@ public class EquipmentTests
 		menu.UpdateDisplay(EquipmentMenuTransferType.FromHeroMenuToEquipMenu, Hero, equipmentID);
 		EngineLoop.Tick(0.03f);
 		return menu;
-	}
-
-	/// <summary>
-	/// A list the prefab fills and a blank placeholder leaves empty: count blank children.
-	/// </summary>
-	static void Slots(Component owner, string field, int count)
-	{
-		System.Reflection.FieldInfo f = null;
-		for (System.Type t = owner.GetType(); f == null; t = t.BaseType)
-			f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-		System.Type element = f.FieldType.GetElementType();
-		System.Array slots = System.Array.CreateInstance(element, count);
-		for (int i = 0; i < count; ++i)
-			slots.SetValue(Slot(owner, field + i, element), i);
-		f.SetValue(owner, slots);
-	}
-
-	/// <summary>
-	/// A blank object, or a copy of the blank prefab of a script (its own references filled),
-	/// under the owner.
-	/// </summary>
-	static object Slot(Component owner, string name, System.Type element)
-	{
-		GameObject go = element == typeof(GameObject) ? new GameObject(name) : ((Component)Object.Instantiate(Resources.Load(name, element))).gameObject;
-		go.name = name;
-		go.transform.SetParent(owner.transform, false);
-		return element == typeof(GameObject) ? go : (object)go.GetComponent(element);
 	}
 
 	static EquipmentDetailPopup DetailPopup(EquipmentMenuGUI menu)
@@ -146,13 +116,6 @@ public class EquipmentTests
 		EquipmentMenuGUI menu = OpenMenu(11, sword);
 		GUIManager gui = GUIManager.instance;
 		EquipmentGradeUpPopup gradeUp = gui.CreateGUI<EquipmentGradeUpPopup>(WindowType.EquipmentGradeUp, gui.transform);
-		// The base icon's tween, whose type a blank placeholder cannot make.
-		typeof(EquipmentGradeUpPopup).GetField("uiBaseIconTween", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(gradeUp, new GameObject("uiBaseIconTween").AddComponent<TweenScale>());
-		// The coin event label sits in its own group, which the popup hides on waking.
-		Transform coinLabel = gradeUp.GetComponentsInChildren<Transform>(true).First(t => t.name == "uiCoinEventLabel");
-		Transform coinGroup = new GameObject("coinGroup").transform;
-		coinGroup.SetParent(gradeUp.transform, false);
-		coinLabel.SetParent(coinGroup, false);
 
 		Press(DetailPopup(menu), "uiEquipGradeUPButton");
 		Assert.True(gradeUp.isOpened);
@@ -207,7 +170,6 @@ public class EquipmentTests
 		GUIManager gui = GUIManager.instance;
 		EquipmentJPDivertGUI divert = gui.CreateGUI<EquipmentJPDivertGUI>(WindowType.EquipmentJPDivert, gui.transform);
 		EquipmentJPDivertInvenGUI divertInven = gui.CreateGUI<EquipmentJPDivertInvenGUI>(WindowType.EquipmentJPDivertInven, gui.transform);
-		Slots(divert, "iconParent", 4);
 
 		EventGenerator.instance.UpdateEquipInventory(EquipInventoryEventType.OpenDivert, 12, true);
 
@@ -246,9 +208,7 @@ public class EquipmentTests
 		GUIManager gui = GUIManager.instance;
 		EquipmentTranscendPopupGUI transcend = gui.CreateGUI<EquipmentTranscendPopupGUI>(WindowType.EquipmentTranscend, gui.transform);
 		EquipmentComposeCheckPopupGUI check = gui.CreateGUI<EquipmentComposeCheckPopupGUI>(WindowType.EquipmentDivertCheck, gui.transform);
-		EquipmentInfoPopupGUI info = gui.CreateGUI<EquipmentInfoPopupGUI>(WindowType.EquipmenInfoPopup, gui.transform);
-		foreach (string list in new[] { "popupParent", "uiEquipIconParent", "uiEquipName", "uiEquipDesc", "uiBackButton" })
-			Slots(info, list, 3);
+		gui.CreateGUI<EquipmentInfoPopupGUI>(WindowType.EquipmenInfoPopup, gui.transform);
 
 		Press(DetailPopup(menu), "uiEquipTranscendButton");
 
@@ -281,12 +241,6 @@ public class EquipmentTests
 		EquipmentDisAssemblyGUI disAssembly = gui.CreateGUI<EquipmentDisAssemblyGUI>(WindowType.EquipmentDisAssembly, gui.transform);
 
 		EquipmentDisAssemblyRewardResultPopup result = disAssembly.GetComponentsInChildren<EquipmentDisAssemblyRewardResultPopup>(true).First(p => p.name == "uiRewardResultPoup");
-		Slots(result, "uiRewards", 3);
-		// In the prefab each reward slot is also a switch, and the gauge tween sits on its slider.
-		foreach (SpriteAndCount reward in result.GetComponentsInChildren<SpriteAndCount>(true))
-			reward.gameObject.AddComponent<SpriteOnOff>();
-		foreach (TweenSlider gauge in result.GetComponentsInChildren<TweenSlider>(true))
-			gauge.gameObject.AddComponent<UISlider>();
 
 		Press(menu, "uiDisAssemblyButton");
 
@@ -327,9 +281,6 @@ public class EquipmentTests
 		EngineLoop.Tick(0.03f);
 		GUIManager gui = GUIManager.instance;
 		LevelUpPackagePopupGUI popup = gui.CreateGUI<LevelUpPackagePopupGUI>(WindowType.LevelUpPackagePopupGUI, gui.transform);
-		typeof(LevelUpPackagePopupGUI).GetField("packageLevels", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(popup, new[] { 10, 20 });
-		Slots(popup, "receivedMarks", 2);
-		Slots(popup, "rewardButtons", 2);
 		InventoryItemManager.instance.Clear();
 		ItemInfo package = new ItemInfo();
 		package.item_code = "990001";

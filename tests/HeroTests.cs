@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -48,23 +47,6 @@ public class HeroTests
 		return window;
 	}
 
-	/// <summary>
-	/// The rows a prefab holds in a list field (the placeholders leave lists empty).
-	/// </summary>
-	static void Rows(Component owner, string field, int count)
-	{
-		FieldInfo f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-		Type element = f.FieldType.GetElementType();
-		Array rows = Array.CreateInstance(element, count);
-		for (int i = 0; i < count; ++i)
-		{
-			GameObject row = new GameObject(field + i);
-			row.transform.SetParent(owner.transform, false);
-			rows.SetValue(element == typeof(GameObject) ? (object)row : row.AddComponent(element), i);
-		}
-		f.SetValue(owner, rows);
-	}
-
 	static void Press(Component button)
 	{
 		UIEventListener.Get(button.gameObject).onClick(button.gameObject);
@@ -79,32 +61,24 @@ public class HeroTests
 	public void HeroInfoOpensThePageOfTheChosenMenu()
 	{
 		InventoryCreatureData hero = Lobby();
-		// the hero's icon touched in the hero inventory
-		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.InventoryCreature);
-		InventoryCreatureGUI inventory = GUIManager.instance.GetWindow(WindowType.InventoryCreature) as InventoryCreatureGUI;
-		PortraitIconAsPlayerInven icon = new GameObject("icon").AddComponent<PortraitIconAsPlayerInven>();
-		icon.invenCreatureData = hero;
-		typeof(InventoryCreatureGUI).GetMethod("OnSelectItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(inventory, new object[] { icon });
-		HeroInfoMenuGUI window = GUIManager.instance.GetWindow(WindowType.HeroInfo) as HeroInfoMenuGUI;
+		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.DetailStat);
 		Assert.True(window.isOpened);
 		WindowGUI detail = Page<WindowGUI>(window, "uiMenuDetailInfo");
 		Assert.True(detail.isOpened);
 		Assert.False(window.uiMenuPotentailUP.isOpened);
+		// the window's menu buttons, one per menu in its order
+		SpriteOnOff[] menus = Page<SpriteOnOff[]>(window, "uiMenuButtons");
 
-		window.OnSelectItemAtInvenData(hero, HeroMenuType.Potential);
+		Press(menus[(int)HeroMenuType.Potential]);
 		Assert.False(detail.isOpened);
 		Assert.True(window.uiMenuPotentailUP.isOpened);
 		Assert.Same(hero, window.uiMenuPotentailUP.invenCreatureData);
 
-		Component rebirth = Page<Component>(window, "uiMenuRebirth");
-		Rows(rebirth, "uiIngredientParent", 3);
-		Rows(rebirth, "uiIngredientCount", 3);
-		Rows(rebirth, "rebirthButtonPosition", 2);
-		window.OnSelectItemAtInvenData(hero, HeroMenuType.Rebirth);
+		Press(menus[(int)HeroMenuType.Rebirth]);
 		Assert.True(Page<WindowGUI>(window, "uiMenuRebirth").isOpened);
 		Assert.False(window.uiMenuPotentailUP.isOpened);
 
-		window.OnSelectItemAtInvenData(hero, HeroMenuType.LevelUP);
+		Press(menus[(int)HeroMenuType.LevelUP]);
 		Assert.True(Page<GameObject>(window, "uiMenuLevelUP").activeSelf);
 		Assert.False(Page<WindowGUI>(window, "uiMenuRebirth").isOpened);
 		Game.Reset();
@@ -117,9 +91,6 @@ public class HeroTests
 	{
 		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.Potential);
 		HeroInfoPotentialUPGUI page = window.uiMenuPotentailUP;
-		Component result = Page<Component>(page, "uiResultPopup");
-		foreach (string column in new[] { "uiAfterPotentialValue", "uiAfterCombat", "uiButtonSelectAfter", "uiStatRiseParent" })
-			Rows(result, column, 10);
 		page.OnPotentialSelect(9001);
 		return page;
 	}
@@ -171,7 +142,6 @@ public class HeroTests
 		Assert.Null(Server.Sent("GRADEUP_CREATURE"));
 
 		// touching the selected locked slot asks to open it
-		Rows(page, "uiPotentialSlots", 2);
 		SpriteOnOff slot = Page<SpriteOnOff[]>(page, "uiPotentialSlots")[1];
 		typeof(HeroInfoPotentialUPGUI).GetMethod("OnPotentialSlotPressed", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { slot.gameObject });
 		MessageBoxGUI box = MessageBoxManager.instance.messageBox;
@@ -229,7 +199,6 @@ public class HeroTests
 		GeneDataManager.instance.geneContainer.Add(gene);
 		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.SkillInfo);
 		Assert.True(Page<GameObject>(window, "uiMenuSkillInfo").activeSelf);
-		Rows(window, "uiSkillLevelUpButtons", 1);
 		MethodInfo press = typeof(HeroInfoMenuGUI).GetMethod("OnSkillLevelUpButtonPressed", BindingFlags.Instance | BindingFlags.NonPublic);
 		GameObject button = Page<UIButton[]>(window, "uiSkillLevelUpButtons")[0].gameObject;
 
@@ -282,9 +251,6 @@ public class HeroTests
 	{
 		HeroInfoMenuGUI window = OpenHeroInfo(hero, HeroMenuType.DetailStat);
 		HeroInfoRebirthGUI page = Page<HeroInfoRebirthGUI>(window, "uiMenuRebirth");
-		Rows(page, "uiIngredientParent", 3);
-		Rows(page, "uiIngredientCount", 3);
-		Rows(page, "rebirthButtonPosition", 2);
 		window.OnSelectItemAtInvenData(hero, HeroMenuType.Rebirth);
 		return page;
 	}
@@ -372,13 +338,6 @@ public class HeroTests
 		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.LaboratoryGUI);
 		LaboratoryGUI laboratory = GUIManager.instance.GetWindow(WindowType.LaboratoryGUI) as LaboratoryGUI;
 		LaboratoryGeneCulturePopupGUI popup = Page<LaboratoryGeneCulturePopupGUI>(laboratory, "_uiGeneCulturePopup");
-		// the art of the gene row: its buttons' colliders and drag handles
-		LaboratoryGeneElement row = Page<LaboratoryGeneElement>(popup, "laboratoryGeneElement");
-		foreach (string button in new[] { "uiDetailButton", "uiSelectButton", "uiDetail2Button" })
-		{
-			Page<UIButton>(row, button).gameObject.AddComponent<BoxCollider>();
-			Page<UIButton>(row, button).gameObject.AddComponent<UIDragScrollView>();
-		}
 		laboratory.OpenWindow();
 		laboratory.OpenGeneCulturePopup(GeneCultureType.Gene);
 		EngineLoop.Tick(0.03f);

@@ -21,7 +21,7 @@ public class TutorialTests
 	}
 
 	// The tutorial's record and state outlive the scene: the next test starts without them.
-	static void End()
+	internal static void End()
 	{
 		ClearTutorial();
 		Game.Reset();
@@ -78,10 +78,6 @@ public class TutorialTests
 	public void ExtractStepShowsItsEquipmentAndAddsItOnce()
 	{
 		Lobby();
-		// the equipment popup's prefab, once its script is asked of it, holds its three layouts
-		((GameObject)Resources.Load(ResourceManager.GUIPrefabRoot + "/" + ResourceManager.GetPathGUI(WindowType.EquipmenInfoPopup), typeof(GameObject))).GetComponent<EquipmentInfoPopupGUI>();
-		foreach (string field in new[] { "popupParent", "uiEquipIconParent", "uiEquipName", "uiEquipDesc", "uiBackButton" })
-			Game.SaveInPrefab(WindowType.EquipmenInfoPopup, field, 3);
 		try
 		{
 			TutorialManager.instance.SendServerRequestTutorial(TutorialFileList.EquipExtract);

@@ -11,6 +11,7 @@
 //   Script.field N              an array of N blank objects
 //   Script.field A B ...        an array of one object per script (A, B...); a single reference's object carries them
 //   Script A B ...              the object carrying Script carries A, B... too
+//   Script.field.inner ...      as Script.field... for the field inner of the blank standing for Script's field
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -207,15 +208,15 @@ namespace UnityEngine
 			return made;
 		}
 
-		static void Fill(Component owner, HashSet<Type> chain, int level)
+		static void Fill(Component owner, HashSet<Type> chain, int level, string within = null)
 		{
 			if (owner is MonoBehaviour)
-				Fill(owner, owner, chain, level);
+				Fill(owner, owner, chain, level, within);
 		}
 
 		// The saved references of a script, and of the plain [Serializable] objects it holds, which
-		// the engine saves inside it.
-		static void Fill(object target, Component owner, HashSet<Type> chain, int level)
+		// the engine saves inside it; within names the field of the script whose blank this script is.
+		static void Fill(object target, Component owner, HashSet<Type> chain, int level, string within)
 		{
 			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 			{
@@ -227,10 +228,10 @@ namespace UnityEngine
 					if (target is Component && current != null && !(current is Object) && f.FieldType.IsClass
 						&& f.FieldType.IsDefined(typeof(SerializableAttribute), false))
 					{
-						Fill(current, owner, chain, level);
+						Fill(current, owner, chain, level, within);
 						continue;
 					}
-					string[] line = Content(target.GetType(), f.Name);
+					string[] line = (within == null ? null : Content(within + "." + f.Name)) ?? Content(target.GetType(), f.Name);
 					int count;
 					bool counted = line != null && line.Length == 2 && int.TryParse(line[1], out count);
 					Array slots = current as Array;
@@ -260,7 +261,7 @@ namespace UnityEngine
 					}
 					if (current is Object && (Object)current)
 						continue;
-					object made = Blank(owner, f.Name, f.FieldType, chain, level, line != null && !counted ? line : null);
+					object made = Blank(owner, f.Name, f.FieldType, chain, level, line != null && !counted ? line : null, target.GetType().Name + "." + f.Name);
 					if (made != null)
 						f.SetValue(target, made);
 				}
@@ -270,7 +271,7 @@ namespace UnityEngine
 		// A blank child, in a blank group of its own, standing for an empty reference to a GameObject or
 		// component and carrying the scripts its content line names, or null for other types (and for a
 		// type already made along this chain).
-		static object Blank(Component owner, string name, Type ft, HashSet<Type> chain, int level, string[] scripts)
+		static object Blank(Component owner, string name, Type ft, HashSet<Type> chain, int level, string[] scripts, string within = null)
 		{
 			bool isGameObject = ft == typeof(GameObject);
 			bool isComponent = typeof(Component).IsAssignableFrom(ft);
@@ -316,7 +317,7 @@ namespace UnityEngine
 			if (made != null && level < Depth)
 			{
 				chain.Add(ft);
-				Fill(made, chain, level + 1);
+				Fill(made, chain, level + 1, within);
 				AddCarried(made, chain, level + 1);
 				chain.Remove(ft);
 			}
