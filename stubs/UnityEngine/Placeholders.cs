@@ -191,20 +191,31 @@ namespace UnityEngine
 			}
 			if (carried != null && (carried.awoken || !carried.GetType().IsAssignableFrom(type)))
 				return null;
-			Component made = go.AddComponent(type);
-			if (made == null)
-				return null;
-			if (carried != null)
+			// The blanks made for a prefab are part of the prefab: they wake with its copies, filled.
+			if (go.isAsset)
+				EngineLoop.assetDepth++;
+			try
 			{
-				Cloner.CopyFields(carried, made, null);
-				go.RemoveComponent(carried);
-				carried.destroyed = true;
+				Component made = go.AddComponent(type);
+				if (made == null)
+					return null;
+				if (carried != null)
+				{
+					Cloner.CopyFields(carried, made, null);
+					go.RemoveComponent(carried);
+					carried.destroyed = true;
+				}
+				HashSet<Type> chain = new HashSet<Type>();
+				chain.Add(type);
+				Fill(made, chain, 1);
+				AddCarried(made, chain, 1);
+				return made;
 			}
-			HashSet<Type> chain = new HashSet<Type>();
-			chain.Add(type);
-			Fill(made, chain, 1);
-			AddCarried(made, chain, 1);
-			return made;
+			finally
+			{
+				if (go.isAsset)
+					EngineLoop.assetDepth--;
+			}
 		}
 
 		static void Fill(Component owner, HashSet<Type> chain, int level)
