@@ -39,24 +39,9 @@ public class BattleFlowTests
 
 	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
 
-	static T Prefab<T>(WindowType window) where T : Component
-	{
-		GameObject prefab = (GameObject)Resources.Load(ResourceManager.GUIPrefabRoot + "/" + ResourceManager.GetPathGUI(window), typeof(GameObject));
-		return prefab.GetComponent<T>();
-	}
-
 	static object Field(object owner, string name)
 	{
 		return owner.GetType().GetField(name, Fields).GetValue(owner);
-	}
-
-	// Objects the art of a prefab holds in an array field.
-	static void SaveInPrefab<T>(object owner, string name, T[] items) where T : UnityEngine.Object
-	{
-		Transform parent = ((Component)owner).transform;
-		foreach (T item in items)
-			(item is GameObject ? (item as GameObject).transform : (item as Component).transform).SetParent(parent, false);
-		owner.GetType().GetField(name, Fields).SetValue(owner, items);
 	}
 
 	// A logged-in lord picks the dungeon and the server answers its start (with the friend
@@ -69,13 +54,6 @@ public class BattleFlowTests
 		// the creatures' models, with their animations
 		foreach (int id in new[] { Hero1, Hero2, Mob })
 			Resources.Load<GameObject>(ResourceManager.CharacterPrefabRoot + "/" + id).AddComponent<Animation>();
-		// the action buttons' prefab holds three skill buttons, the mercenary's portrait two soul gear icons
-		ActionButton[] castButtons = new ActionButton[3];
-		for (int i = 0; i < castButtons.Length; i++)
-			castButtons[i] = UnityEngine.Object.Instantiate(Resources.Load<ActionButton>("ActionButton"));
-		SaveInPrefab(Prefab<ActionButtonGUI>(WindowType.ActionButtonGUI), "uiCastButtons", castButtons);
-		object portrait = Field(Prefab<FriendChangeGUI>(WindowType.FriendChangeGUI), "uiMercenaryIcon");
-		SaveInPrefab(portrait, "soulGearIcons", new[] { new GameObject("soulGear1"), new GameObject("soulGear2") });
 		// the loading screen shows the heroes that have an illustration
 		CreatureKindManager.instance.playerCreatureKindContainer.RemoveAll(kind => kind.creatureData.creatureIcon.StartsWith("Icon_") == false);
 		DungeonManager.instance.SetCurrentDungeon(Dungeon);

@@ -6,21 +6,6 @@ public class BoardTests
 {
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-	// The board window prefab holds one tab button and its page with the post list.
-	static BoardTabPage WireTab(BoardBaseGUI board)
-	{
-		BoardTabPage page = new GameObject("uiTabPage").AddComponent<BoardTabPage>();
-		page.transform.SetParent(board.transform, false);
-		UIScrollView2 scroll = new GameObject("uiBoardScroll").AddComponent<UIScrollView2>();
-		scroll.transform.SetParent(page.transform, false);
-		typeof(BoardTabPage).GetField("uiBoardScroll", Any).SetValue(page, scroll);
-		SpriteOnOff button = new GameObject("uiTabButton").AddComponent<SpriteOnOff>();
-		button.transform.SetParent(board.transform, false);
-		typeof(BoardBaseGUI).GetField("uiTabButton", Any).SetValue(board, new[] { button });
-		typeof(BoardBaseGUI).GetField("uiTabPages", Any).SetValue(board, new[] { page });
-		return page;
-	}
-
 	static BoardListItem[] Rows(BoardTabPage page)
 	{
 		return System.Array.FindAll(page.GetComponentsInChildren<BoardListItem>(), row => row.gameObject.activeSelf);
@@ -41,13 +26,11 @@ public class BoardTests
 		{
 			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.DungeonBoard);
 			DungeonBoardGUI board = GUIManager.instance.GetWindow(WindowType.DungeonBoard) as DungeonBoardGUI;
-			BoardTabPage page = WireTab(board);
+			board.SetDungeonBoardData(RegionDataManager.GetData(0xA2), DungeonDataManager.GetData(0xA2010));
 			board.OpenWindow();
-			page.SetTabPageData(board, "d01");
-			GameObject tab = ((SpriteOnOff[])typeof(BoardBaseGUI).GetField("uiTabButton", Any).GetValue(board))[0].gameObject;
-			UIEventListener.Get(tab).onClick(tab);
+			BoardTabPage page = board.GetComponentInChildren<BoardTabPage>();
 
-			Assert.Contains("\"dg_code\":\"d01\"", Server.Sent("READ_DUNGEON_BOARD"));
+			Assert.Contains("\"dg_code\":\"a2010\"", Server.Sent("READ_DUNGEON_BOARD"));
 			Assert.True(Server.Reply("READ_DUNGEON_BOARD", "{\"CMD\":\"READ_DUNGEON_BOARD\",\"ERROR\":0,\"board_list\":["
 				+ "{\"idx\":11,\"like\":2,\"lord_idx\":5,\"nick_name\":\"alice\",\"content\":\"go left\"},"
 				+ "{\"idx\":12,\"like\":0,\"lord_idx\":" + me + ",\"nick_name\":\"me\",\"content\":\"mine\"}]}"));

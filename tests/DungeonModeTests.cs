@@ -31,12 +31,6 @@ public class DungeonModeTests
 
 	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
 
-	// What the prefab's art holds and a blank placeholder lacks.
-	static void SetField(object target, string field, object value)
-	{
-		target.GetType().GetField(field, Fields).SetValue(target, value);
-	}
-
 	static void Press(Component button)
 	{
 		UIEventListener.Get(button.gameObject).onClick(button.gameObject);
@@ -49,8 +43,6 @@ public class DungeonModeTests
 		try
 		{
 			DungeonManager.instance.SetCurrentRegion(0xA2);
-			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.DungeonInfoNormal);
-			SetField(GUIManager.instance.GetWindow(WindowType.DungeonInfoNormal), "uiDungeonTypeEmblems", new[] { new GameObject("normal"), new GameObject("boss") });
 			GUIManager.instance.dungeonGUIManager.OnEnterDungeonDetail(0xA2010);
 			EngineLoop.Tick(0.03f);
 
@@ -146,10 +138,6 @@ public class DungeonModeTests
 			InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 77, crs_code = "101", crs_level = 3, experience = 10 }, LordType.Game));
 			LordUserManager.instance.UpdateServerData(new LordInfo { gold = 100, ex_level = 1 });
 			ExpeditionManager.instance.UpdateExpedition(new ExpeditionGroupInfo { ex_idx = 5, ex_slot = 0, region_code = "A2", my_crs_idx = 77, ex_time = 60, left_seconds = -10, friend_idx_1 = -1, friend_idx_2 = -1 });
-			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.ExpedetionReward);
-			WindowGUI rewardWindow = GUIManager.instance.GetWindow(WindowType.ExpedetionReward);
-			foreach (TweenSlider gauge in rewardWindow.GetComponentsInChildren<TweenSlider>(true))
-				gauge.gameObject.AddComponent<UISlider>();
 			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Expedetion);
 			GUIManager.instance.GetWindow(WindowType.Expedetion).OpenWindow();
 			ExpeditionListItem item = GUIManager.instance.GetWindow(WindowType.Expedetion).GetComponentInChildren<ExpeditionListItem>(true);

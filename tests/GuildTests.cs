@@ -29,21 +29,20 @@ static class Wire
 	}
 
 	/// <summary>
-	/// The lobby scene as the tests need it: the GUI manager, the lobby window set and the widgets.
+	/// The lobby scene: the game scene's start objects, as the start creates them, and the window sets
+	/// that the login builds (the main lobby window left closed).
 	/// </summary>
 	public static void Lobby()
 	{
 		Game.Reset();
 		Server.Listen();
-		EngineLoop.CreateSceneObject("GUIManager");
+		foreach (string className in Game.sceneStarts)
+			EngineLoop.CreateSceneObject(className);
 		EngineLoop.CreateSceneObject("PacketLockManager");
-		GameApp app = new GameObject("GameApp").AddComponent<GameApp>();
-		new GameObject("LobbyGUIPrefabs").AddComponent<LobbyGUIPrefabs>();
-		EngineLoop.CreateSceneObject("GameRule");
-		EngineLoop.CreateSceneObject("GameScheduler");
-		GUIManager.instance.RegisterGUI(WindowType.WidgetGUIPrefabs, new GameObject("widgetGUIPrefabs").AddComponent<WidgetGUIPrefabs>());
 		EngineLoop.Tick(0.03f);
-		app.gameSceneType = GameSceneType.Lobby;
+		GameApp.instance.gameSceneType = GameSceneType.Lobby;
+		EventGenerator.instance.UpdateGameSceneEvent(GameSceneEvent.LoginToLobby);
+		EngineLoop.Tick(0.03f);
 	}
 
 	public static void PressOK()

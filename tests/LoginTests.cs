@@ -120,47 +120,33 @@ public class LoginTests
 		Game.Reset();
 	}
 
+	// The options' notification page, opened from the lobby's option button and its tab.
 	static OptionNotificationTabPage NotificationPage()
 	{
-		GameObject go = new GameObject("OptionNotificationTabPage");
-		go.SetActive(false);
-		OptionNotificationTabPage page = go.AddComponent<OptionNotificationTabPage>();
-		foreach (FieldInfo field in typeof(OptionNotificationTabPage).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-		{
-			GameObject child = new GameObject(field.Name);
-			child.transform.SetParent(go.transform, false);
-			if (field.FieldType.IsArray == false)
-			{
-				field.SetValue(page, child.AddComponent(field.FieldType));
-				continue;
-			}
-			// a pair of toggles (or their labels): index 0 is "No", 1 is "Ok"
-			Array pair = Array.CreateInstance(field.FieldType.GetElementType(), 2);
-			for (int i = 0; i < 2; ++i)
-			{
-				GameObject item = new GameObject(field.Name + i);
-				item.transform.SetParent(child.transform, false);
-				Component component = item.AddComponent(field.FieldType.GetElementType());
-				if (component is UIToggle)
-					((UIToggle)component).group = 1;
-				pair.SetValue(component, i);
-			}
-			field.SetValue(page, pair);
-		}
-		go.SetActive(true);
-		return page;
+		MainLobbyGUI lobby = GUIManager.instance.GetWindow(WindowType.MainLobby) as MainLobbyGUI;
+		foreach (MenuButton button in lobby.uiLordInfo.GetComponentsInChildren<MenuButton>(true))
+			if (button.name == "uiOptionButton")
+				UIEventListener.Get(button.gameObject).onClick(button.gameObject);
+		WindowGUI options = GUIManager.instance.GetWindow(WindowType.OptionJP);
+		foreach (SpriteOnOff tab in options.GetComponentsInChildren<SpriteOnOff>(true))
+			if (tab.name == "uiTabButton1")
+				UIEventListener.Get(tab.gameObject).onClick(tab.gameObject);
+		return options.GetComponentInChildren<OptionNotificationTabPage>();
 	}
 
 	static void Choose(OptionNotificationTabPage page, string toggles, int index)
 	{
 		UIToggle[] pair = (UIToggle[])typeof(OptionNotificationTabPage).GetField(toggles, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+		// the other toggle of the pair goes off, as a toggle group does
+		pair[1 - index].value = false;
 		pair[index].value = true;
 	}
 
 	[Fact]
 	public void NotificationOptionsTurnTheNoticesOnAndOff()
 	{
-		StartGameScene();
+		Game.StartAtTitle();
+		Game.LogIn();
 		NativePlatformOption option = GameConfig.instance.nativePlatformOption;
 		option.optionPushLab = 1;
 		option.optionPushExpedition = 1;

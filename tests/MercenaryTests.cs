@@ -12,12 +12,7 @@ public class MercenaryTests
 		{
 			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.InventoryCreatureSmall);
 			InventoryCreatureSmallGUI window = GUIManager.instance.GetWindow(WindowType.InventoryCreatureSmall) as InventoryCreatureSmallGUI;
-			// the window prefab carries a component for each kind of small inventory, and has the
-			// friend search button in a panel of its own
-			GameObject findFriendPanel = new GameObject("findFriendPanel");
-			findFriendPanel.transform.SetParent(window.transform, false);
-			window.findFriendButton.transform.SetParent(findFriendPanel.transform, false);
-			InventoryCreatureSmall_MyMercenary component = window.gameObject.AddComponent<InventoryCreatureSmall_MyMercenary>();
+			InventoryCreatureSmall_MyMercenary component = window.GetComponent<InventoryCreatureSmall_MyMercenary>();
 			window.SetInventoryType(SmallInventoryType.MyMercenary);
 			GUIManager.instance.OpenWindow(WindowType.InventoryCreatureSmall);
 			Assert.True(window.isOpened);

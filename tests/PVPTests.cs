@@ -1,28 +1,9 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class PVPTests
 {
-	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-	// The PVP window prefab with its ranking tab: the tab button and the page with its list.
-	static PVPRankingTabPage WireRankingTab(PVPGUI pvp, out GameObject tabButton)
-	{
-		PVPRankingTabPage page = new GameObject("uiRankingTabPage").AddComponent<PVPRankingTabPage>();
-		page.transform.SetParent(pvp.transform, false);
-		UIScrollView2 scroll = new GameObject("uiRankingScroll").AddComponent<UIScrollView2>();
-		scroll.transform.SetParent(page.transform, false);
-		typeof(PVPRankingTabPage).GetField("uiRankingScroll", Any).SetValue(page, scroll);
-		SpriteOnOff button = new GameObject("uiTabButton").AddComponent<SpriteOnOff>();
-		button.transform.SetParent(pvp.transform, false);
-		((SpriteOnOff[])typeof(PVPGUI).GetField("uiTabButton", Any).GetValue(pvp))[(int)PVPTabPageType.Ranking] = button;
-		((PVPSubTabPage[])typeof(PVPGUI).GetField("uiTabPages", Any).GetValue(pvp))[(int)PVPTabPageType.Ranking] = page;
-		tabButton = button.gameObject;
-		return page;
-	}
-
 	static string Ranks(int from, int to)
 	{
 		return string.Join(",", Enumerable.Range(from, to - from + 1).Select(i =>
@@ -36,7 +17,8 @@ public class PVPTests
 			PVPManager.instance.myPVPTeam.SetMember(0, i, 9000 + i);
 		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.PVP);
 		PVPGUI pvp = GUIManager.instance.GetWindow(WindowType.PVP) as PVPGUI;
-		page = WireRankingTab(pvp, out rankingTab);
+		page = Wire.Field<PVPSubTabPage[]>(pvp, "uiTabPages")[(int)PVPTabPageType.Ranking] as PVPRankingTabPage;
+		rankingTab = Wire.Field<SpriteOnOff[]>(pvp, "uiTabButton")[(int)PVPTabPageType.Ranking].gameObject;
 		GUIManager.instance.OpenWindow(WindowType.PVP);
 		return pvp;
 	}
@@ -92,10 +74,8 @@ public class PVPNoticeTests
 		Wire.Lobby();
 		for (int i = 0; i < 4; i++)
 			PVPManager.instance.myPVPTeam.SetMember(0, i, 9000 + i);
-		// the lord info bar the PVP screens share, with no cost slots
+		// the lord info bar the PVP screens share
 		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.LordInfo);
-		FieldInfo costs = typeof(LordInfoGUI).GetField("uiCostElements", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-		costs.SetValue(GUIManager.instance.GetWindow(WindowType.LordInfo), System.Array.CreateInstance(costs.FieldType.GetElementType(), 0));
 		GUIManager.instance.OpenWindow(WindowType.PVP);
 		Server.Reply("GET_MY_RANKING_INFO_PVP", "{\"CMD\":\"GET_MY_RANKING_INFO_PVP\",\"ERROR\":0}");
 		return GUIManager.instance.GetWindow(WindowType.PVP) as PVPGUI;

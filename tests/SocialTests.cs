@@ -6,8 +6,14 @@ public class SocialTests
 	static GameRule Rule()
 	{
 		if (GameRule.instance == null)
-			new GameObject("GameRule").AddComponent<GameRule>();
+			EngineLoop.CreateSceneObject("GameRule");
 		return GameRule.instance;
+	}
+
+	// The small guild flag widget, as the raid ranking makes it.
+	static PortraitIconAsGuildFlagSmall Flag()
+	{
+		return Object.Instantiate(ResourceManager.LoadGUIPrefab(WidgetType.PortraitIconAsGuildFlagSmall).GetComponent<PortraitIconAsGuildFlagSmall>());
 	}
 
 	// Mark table rows: 1 mark_a/edge_a/FF0000, 2 mark_b/edge_b/00FF00, 3 mark_c/edge_c/0000FF. A value
@@ -19,7 +25,7 @@ public class SocialTests
 	[InlineData(1 << 6 | 2, -1, 1 << 6 | 2, 1 << 6 | 1)]
 	public void GuildMarkFromTheServerPacksBackForSending(short panel, short logo, short sentPanel, short sentLogo)
 	{
-		PortraitIconAsGuildFlagSmall flag = new GameObject("Flag").AddComponent<PortraitIconAsGuildFlagSmall>();
+		PortraitIconAsGuildFlagSmall flag = Flag();
 
 		flag.UpdateGuildMark(Rule().ParsingGuildMark(panel, logo));
 
@@ -29,7 +35,7 @@ public class SocialTests
 	[Fact]
 	public void GuildMarkNotInTheTableIsNotSent()
 	{
-		PortraitIconAsGuildFlagSmall flag = new GameObject("Flag").AddComponent<PortraitIconAsGuildFlagSmall>();
+		PortraitIconAsGuildFlagSmall flag = Flag();
 
 		flag.UpdateGuildMark(new string[] { "mark_a", "FF0000", "edge_x", "00FF00" });
 
