@@ -1,3 +1,4 @@
+using Protocols;
 using UnityEngine;
 using Xunit;
 
@@ -91,5 +92,71 @@ public class GuiTests
 
 		Assert.False(manager.messageBox.isOpened);
 		Game.Reset();
+	}
+
+	static void Tap(Component window, string name)
+	{
+		foreach (Transform t in window.GetComponentsInChildren<Transform>(true))
+			if (t.name == name)
+				UIEventListener.Get(t.gameObject).onClick(t.gameObject);
+	}
+
+	// Windows that index their art open from their buttons on the placeholders alone: the options
+	// switching tabs, chat, friends, the guild, the world map, and the pause menu with its options.
+	[Fact]
+	public void LobbyWindowsOpenOnTheirPlaceholders()
+	{
+		string errors = "";
+		Application.LogCallback onLog = (message, stack, type) => { if (type == LogType.Exception) errors += message + "\n"; };
+		Game.StartAtTitle();
+		Game.LogIn();
+		Application.logMessageReceived += onLog;
+		try
+		{
+			GUIManager gui = GUIManager.instance;
+			MainLobbyGUI lobby = gui.GetWindow(WindowType.MainLobby) as MainLobbyGUI;
+			Tap(lobby.uiLordInfo, "uiOptionButton");
+			WindowGUI options = gui.GetWindow(WindowType.OptionJP);
+			Tap(options, "uiTabButton2");
+			Assert.NotNull(options.GetComponentInChildren<OptionMiscTabPage>());
+			Tap(options, "uiTabButton1");
+			Assert.Null(options.GetComponentInChildren<OptionMiscTabPage>());
+			Assert.NotNull(options.GetComponentInChildren<OptionNotificationTabPage>());
+			Tap(options, "uiExitButton");
+
+			Tap(lobby.uiLordInfo, "uiChattingButton");
+			Assert.True(gui.IsOpen(WindowType.Chatting));
+			gui.CloseWindow(WindowType.Chatting);
+
+			// the dungeons that open the friend and guild menus are cleared
+			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "101010" });
+			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "102080" });
+			Tap(lobby, "uiButtonFriend");
+			Assert.True(gui.IsOpen(WindowType.FriendInfo));
+			Assert.NotNull(Server.Sent("GET_FRIEND_LIST"));
+			gui.CloseWindow(WindowType.FriendInfo);
+			gui.OpenWindow(WindowType.MainLobby);
+			Tap(lobby, "uiButtonGuild");
+			Assert.True(Server.Reply("GET_MY_GUILD_INFO", "{\"ERROR\":0}"));
+			EngineLoop.Tick(0.1f);
+			Assert.True(Server.Reply("GET_INVITED_LIST", "{\"ERROR\":0,\"guild_list\":[]}"));
+			Assert.True(gui.IsOpen(WindowType.GuildNoMemberGUI));
+			gui.CloseWindow(WindowType.GuildNoMemberGUI);
+			gui.OpenWindow(WindowType.MainLobby);
+			Tap(lobby, "uiButtonWorldMap");
+			Assert.True(gui.IsOpen(WindowType.DungeonWorldMap));
+
+			// the pause menu as the back key opens it, then its options tab
+			gui.OpenWindow(WindowType.PauseInGameGUI);
+			Tap(gui.GetWindow(WindowType.PauseInGameGUI), "uiTabButtonInOther1");
+			EngineLoop.Tick(0.03f);
+			Assert.NotNull(gui.GetWindow(WindowType.PauseInGameGUI).GetComponentInChildren<PauseInOption>());
+			Assert.Equal("", errors);
+		}
+		finally
+		{
+			Application.logMessageReceived -= onLog;
+			Game.Reset();
+		}
 	}
 }
