@@ -50,15 +50,22 @@ public class DungeonResultGUI : WindowGUI
 	}
 
 	/// <summary>
-	/// Opens on the panel of the stage just played, set up for a win or a loss.
+	/// Opens on the panel of the stage just played, set up for a win or a loss, and plays its
+	/// rewards.
 	/// </summary>
 	public void ShowResult(bool isWin)
 	{
 		OpenWindow();
-		DungeonResultNormalGUI panel = SelectResultPanel() as DungeonResultNormalGUI;
-		if (panel != null)
+		MonoBehaviour panel = SelectResultPanel();
+		if (panel is DungeonResultNormalGUI)
 		{
-			panel.Init(isWin);
+			(panel as DungeonResultNormalGUI).Init(isWin);
+			(panel as DungeonResultNormalGUI).ReadyReward();
+		}
+		else if (panel is PVPResultGUI)
+		{
+			(panel as PVPResultGUI).Init(isWin);
+			(panel as PVPResultGUI).ReadyReward();
 		}
 	}
 

@@ -100,6 +100,7 @@ public class GameApp : MonoBehaviour
 	private void Start()
 	{
 		_gameSceneType = GameSceneType.Title;
+		EventGenerator.instance.OnGameScene += OnGameScene;
 		GUIManager.instance.guiPrefabListManager.Create();
 		EventGenerator.instance.UpdateGameSceneEvent(GameSceneEvent.CreatePrefab);
 		GUIManager.instance.OpenWindow(WindowType.Title);
@@ -115,6 +116,17 @@ public class GameApp : MonoBehaviour
 		if (_instance == this)
 		{
 			_instance = null;
+		}
+	}
+
+	/// <summary>
+	/// Heard before the window sets: back from a battle, the lobby set builds its windows again.
+	/// </summary>
+	private void OnGameScene(GameSceneEvent gameSceneEvent)
+	{
+		if (gameSceneEvent == GameSceneEvent.DungeonToLobby)
+		{
+			_gameSceneType = GameSceneType.Lobby;
 		}
 	}
 

@@ -349,6 +349,7 @@ public class GameStage : MonoBehaviour
 			missionMgr.StartGame();
 		}
 		RegisterBattleButtonEvents();
+		InputController.instance.RegisterDefaultOnBattlePauseEvent();
 		if (stageType == GameStageType.GuildRaidDungeon)
 		{
 			RegisterGuildRaidScoreEvents();
@@ -383,16 +384,18 @@ public class GameStage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The lord skill button casts (or reserves) the lord skill, the friend button tags the
-	/// mercenary in.
+	/// The battle menu and the lord skill panel come up; the lord skill button casts (or reserves)
+	/// the lord skill, the friend button tags the mercenary in.
 	/// </summary>
 	private void RegisterBattleButtonEvents()
 	{
+		GUIManager.instance.OpenWindow(WindowType.MenuButtonGUI);
 		LordSkillGUI lordSkillGUI = GUIManager.instance.GetWindow(WindowType.LordSkillGUI) as LordSkillGUI;
 		if (lordSkillGUI != null)
 		{
 			lordSkillGUI.OnLordSkillButtonPressedEvent -= LordActiveSkillManager.instance.OnLordSkillButtonPressed;
 			lordSkillGUI.OnLordSkillButtonPressedEvent += LordActiveSkillManager.instance.OnLordSkillButtonPressed;
+			lordSkillGUI.OpenWindow();
 		}
 
 		FriendChangeGUI friendChangeGUI = GUIManager.instance.GetWindow(WindowType.FriendChangeGUI) as FriendChangeGUI;
@@ -488,6 +491,10 @@ public class GameStage : MonoBehaviour
 		else if (character is Monster && MonsterDataManager.GetData(objectId) != null)
 		{
 			(character as Monster).Init(MonsterDataManager.GetData(objectId));
+		}
+		else if (character is PVPMonster && invenData != null)
+		{
+			(character as PVPMonster).Init(invenData);
 		}
 
 		if (string.IsNullOrEmpty(tag) == false)

@@ -112,6 +112,37 @@ public class InputController : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The back key: the popup on top takes it unless a lock holds it; with no popup the
+	/// registered pause event runs, or else the quit box asks whether to quit.
+	/// </summary>
+	private void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape) == false || isErrorCodeAlarm)
+		{
+			return;
+		}
+
+		// the handlers of windows destroyed with their window set are gone with them
+		_popupActions.RemoveAll(popupAction => popupAction.action.Target is Object && (Object)popupAction.action.Target == null);
+		if (_popupActions.Count > 0)
+		{
+			PopupAction top = _popupActions[_popupActions.Count - 1];
+			if (top.isIgnoreLock || (isPopupBackButtonLock == false && isTutoBackButtonLock == false))
+			{
+				top.action(null);
+			}
+		}
+		else if (_pauseEvent != null)
+		{
+			_pauseEvent();
+		}
+		else if (_uiQuitBox != null)
+		{
+			_uiQuitBox.OpenWindow();
+		}
+	}
+
+	/// <summary>
 	/// Registers the close handler of a popup that just opened. A handler already registered
 	/// moves to the top.
 	/// </summary>

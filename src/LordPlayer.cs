@@ -11,5 +11,7 @@ public class LordPlayer : Character
 		base.Awake();
 		characterType = CharacterType.Npc;
 		assets = new CharacterAsset(this);
+		Init(null);
+		stats = new StatContainer(this);
 	}
 }

@@ -303,11 +303,11 @@ public class PVPManager
 		if (_isPlaying == true)
 			return;
 
-		List<DungeonData> dungeonDatas = DungeonManager.instance.GetDungeonsInRegion((int)RegionType.PVP);
+		List<DungeonData> dungeonDatas = DungeonManager.instance.GetDungeonsInRegion((int)ServerDefinedID.RegionPVP);
 		if (dungeonDatas.Count == 0)
 		{
 			MessageBoxData messageBoxData = new MessageBoxData();
-			messageBoxData.messageText = string.Format("No any dungeon exist in PVP region : {0}", (int)RegionType.PVP);
+			messageBoxData.messageText = string.Format("No any dungeon exist in PVP region : {0}", (int)ServerDefinedID.RegionPVP);
 			messageBoxData.messageBoxButtonType = MessageBoxShowType.OK;
 			MessageBoxManager.instance.RequestOpen(ref messageBoxData);
 			return;
@@ -360,11 +360,11 @@ public class PVPManager
 		if (_isPlaying == true)
 			return;
 
-		List<DungeonData> dungeonDatas = DungeonManager.instance.GetDungeonsInRegion((int)RegionType.PVP);
+		List<DungeonData> dungeonDatas = DungeonManager.instance.GetDungeonsInRegion((int)ServerDefinedID.RegionPVP);
 		if (dungeonDatas.Count == 0)
 		{
 			MessageBoxData messageBoxData = new MessageBoxData();
-			messageBoxData.messageText = string.Format("No any dungeon exist in PVP region : {0}", (int)RegionType.PVP);
+			messageBoxData.messageText = string.Format("No any dungeon exist in PVP region : {0}", (int)ServerDefinedID.RegionPVP);
 			messageBoxData.messageBoxButtonType = MessageBoxShowType.OK;
 			MessageBoxManager.instance.RequestOpen(ref messageBoxData);
 			return;

@@ -10,6 +10,30 @@ public class PVPMonster : Character
 	{
 		base.Awake();
 		characterType = CharacterType.Monster;
+		assets = new CharacterAsset(this);
+	}
+
+	/// <summary>
+	/// The opponent's hero from its inventory data: its stats and skills, and the AI that plays
+	/// its turns.
+	/// </summary>
+	public void Init(InventoryCreatureData invenData)
+	{
+		data = invenData;
+		instanceID = invenData.instanceId;
+		Init(invenData.data);
+	}
+
+	public override void Init(CreatureData chardata)
+	{
+		base.Init(chardata);
+		for (int i = 0; i < SkillContainer.MaxSkillNum; ++i)
+		{
+			skills.AddSkill(data.skillId(i));
+		}
+		stats = new StatContainer(this);
+		ai = new PlayerAI(this);
+		InitImmuneData();
 	}
 
 	public override Camp opponentCamp

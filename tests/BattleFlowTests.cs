@@ -9,7 +9,7 @@ public class BattleFlowTests
 	const int Hero2 = 0x130031;
 	const int Mob = 0x1A103001;
 
-	static bool RunUntil(Func<bool> done, int frames = 600)
+	internal static bool RunUntil(Func<bool> done, int frames = 600)
 	{
 		for (int i = 0; i < frames && !done(); i++)
 			EngineLoop.Tick(0.1f);
@@ -45,7 +45,7 @@ public class BattleFlowTests
 		return prefab.GetComponent<T>();
 	}
 
-	static object Field(object owner, string name)
+	internal static object Field(object owner, string name)
 	{
 		return owner.GetType().GetField(name, Fields).GetValue(owner);
 	}
@@ -61,7 +61,7 @@ public class BattleFlowTests
 
 	// A logged-in lord picks the dungeon and the server answers its start (with the friend
 	// whose hero is hired, when one is).
-	static void StartBattle(long friend = 0, int hero2X = 2, int hero2Z = 0)
+	internal static void StartBattle(long friend = 0, int hero2X = 2, int hero2Z = 0)
 	{
 		Game.StartAtTitle();
 		Game.LogIn();
@@ -96,7 +96,7 @@ public class BattleFlowTests
 	}
 
 	// The battle's saved snapshot goes too, so that no later login resumes it.
-	static void EndBattle()
+	internal static void EndBattle()
 	{
 		GameSnapShotSystem.instance.DestroySnapShot();
 		GameStage.DestroyStage();
@@ -109,7 +109,7 @@ public class BattleFlowTests
 		tile.SendMessage("OnClick");
 	}
 
-	static void Press(GameObject button)
+	internal static void Press(GameObject button)
 	{
 		UIEventListener.Get(button).onClick(button);
 	}

@@ -6,6 +6,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+		// the frame each held key went down in: the frame after the host pressed it
+		static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>();
 		static readonly bool[] buttons = new bool[3];
 
 		public static Vector3 mousePosition { get; set; }
@@ -23,9 +25,9 @@ namespace UnityEngine
 		/// <summary>Lets a host or test hold a key down.</summary>
 		public static void SetKey(KeyCode key, bool down)
 		{
-			if (down)
-				held.Add(key);
-			else
+			if (down && held.Add(key))
+				downFrame[key] = Time.frameCount + 1;
+			else if (down == false)
 				held.Remove(key);
 		}
 
@@ -36,7 +38,8 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key)
 		{
-			return false;
+			int frame;
+			return held.Contains(key) && downFrame.TryGetValue(key, out frame) && frame == Time.frameCount;
 		}
 
 		public static bool GetKeyUp(KeyCode key)
