@@ -9,7 +9,7 @@ public class PVPMonster : Character
 	protected override void Awake()
 	{
 		base.Awake();
-		characterType = CharacterType.Monster;
+		characterType = CharacterType.Player;
 		assets = new CharacterAsset(this);
 	}
 
@@ -39,5 +39,15 @@ public class PVPMonster : Character
 	public override Camp opponentCamp
 	{
 		get { return GameStage.instance != null ? GameStage.instance.playerCamp : null; }
+	}
+
+	public override bool IsAlly(Character rhs)
+	{
+		return rhs != null && rhs.camp != null && rhs.camp == camp;
+	}
+
+	public override bool IsOpponent(Character rhs)
+	{
+		return rhs != null && rhs.camp != null && rhs.camp == opponentCamp;
 	}
 }

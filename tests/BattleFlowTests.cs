@@ -17,7 +17,7 @@ public class BattleFlowTests
 	}
 
 	// The map prefab of the stage: a 3 x 3 floor and its background, which the stage load places under the stage.
-	static void BuildMapPrefab()
+	internal static void BuildMapPrefab()
 	{
 		GameObject prefab = ResourceManager.LoadPrefabFromAssetBundle(ResourceManager.GetAssetBundlePath("/Resources/Map", "battle3x3", false), "battle3x3");
 		GameObject map = new GameObject("Map");
