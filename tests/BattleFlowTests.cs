@@ -9,7 +9,7 @@ public class BattleFlowTests
 	const int Hero2 = 0x130031;
 	const int Mob = 0x1A103001;
 
-	static bool RunUntil(Func<bool> done, int frames = 600)
+	internal static bool RunUntil(Func<bool> done, int frames = 600)
 	{
 		for (int i = 0; i < frames && !done(); i++)
 			EngineLoop.Tick(0.1f);
@@ -17,7 +17,7 @@ public class BattleFlowTests
 	}
 
 	// The map prefab of the stage: a 3 x 3 floor and its background, which the stage load places under the stage.
-	static void BuildMapPrefab()
+	internal static void BuildMapPrefab()
 	{
 		GameObject prefab = ResourceManager.LoadPrefabFromAssetBundle(ResourceManager.GetAssetBundlePath("/Resources/Map", "battle3x3", false), "battle3x3");
 		GameObject map = new GameObject("Map");
@@ -39,14 +39,14 @@ public class BattleFlowTests
 
 	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
 
-	static object Field(object owner, string name)
+	internal static object Field(object owner, string name)
 	{
 		return owner.GetType().GetField(name, Fields).GetValue(owner);
 	}
 
 	// A logged-in lord picks the dungeon and the server answers its start (with the friend
 	// whose hero is hired, when one is).
-	static void StartBattle(long friend = 0, int hero2X = 2, int hero2Z = 0)
+	internal static void StartBattle(long friend = 0, int hero2X = 2, int hero2Z = 0)
 	{
 		Game.StartAtTitle();
 		Game.LogIn();
@@ -74,7 +74,7 @@ public class BattleFlowTests
 	}
 
 	// The battle's saved snapshot goes too, so that no later login resumes it.
-	static void EndBattle()
+	internal static void EndBattle()
 	{
 		GameSnapShotSystem.instance.DestroySnapShot();
 		GameStage.DestroyStage();
@@ -87,7 +87,7 @@ public class BattleFlowTests
 		tile.SendMessage("OnClick");
 	}
 
-	static void Press(GameObject button)
+	internal static void Press(GameObject button)
 	{
 		UIEventListener.Get(button).onClick(button);
 	}
