@@ -23,5 +23,5 @@ public enum GameStageType : byte
     SupportCampaign = Normal,
     Mission00 = ChallengeIsland,
     Mission04 = ChallengeIsland,
-    Res = DefenseNormal,
+    Res = PVP,
 }
