@@ -145,11 +145,10 @@ public class SpriteOnOff : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Switches to the on look and plays its tween, or back to off with the tween reset.
+	/// Plays the on tween, or resets it; the state is left as it is.
 	/// </summary>
 	public void PlayTweenAtOn(bool isOn)
 	{
-		state = isOn ? ButtonState.On : ButtonState.Off;
 		if (_onTween == null)
 		{
 			return;

@@ -1,13 +1,17 @@
+using Protocols;
 using UnityEngine;
 using Xunit;
 
 public class DungeonEntryTests
 {
-	// A lord logged in to the lobby, four heroes on the played team.
+	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+	// A lord logged in to the lobby, with room for more heroes and equipment and four heroes on the played team.
 	static void Lobby()
 	{
 		Game.StartAtTitle();
 		Game.LogIn();
+		LordUserManager.instance.UpdateServerData(new LordInfo { monster_max = 10, equipment_max = 10 });
 		for (int i = 0; i < 4; i++)
 			AttackTeamManager.instance.SetMember(AttackTeamManager.instance.playedTeamIndex, i, 77L + i);
 	}
@@ -49,6 +53,31 @@ public class DungeonEntryTests
 				Assert.NotNull(Server.Sent(cmd));
 			else
 				Assert.True(GUIManager.instance.IsOpen(WindowType.InventoryCreatureSmall));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	// A dungeon cleared before is entered again from the region's list and started.
+	[Fact]
+	public void ClearedDungeonStartsAgainFromTheList()
+	{
+		Lobby();
+		try
+		{
+			Server.Deliver("OnGetDungeonClear", "{\"CMD\":\"GET_CLEAR_STAGE\"}", "{\"CMD\":\"GET_CLEAR_STAGE\",\"ERROR\":0,\"clear_stage_info\":[{\"dg_code\":\"A3010\",\"clear_cnt\":1}]}");
+			GUIManager.instance.dungeonGUIManager.OnEnterDungeonList(0xA3);
+			EngineLoop.Tick(0.03f);
+			DungeonElement element = GUIManager.instance.GetWindow(WindowType.DungeonList).GetComponentInChildren<DungeonElement>();
+			Press((Component)typeof(DungeonElement).GetField("uiDungeonEnter", Fields).GetValue(element));
+			EngineLoop.Tick(0.03f);
+
+			DungeonDetailInfoGUI detail = GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI;
+			Assert.True(detail.uiNormalDungeonInfo.isOpened);
+			Press(detail.uiNormalDungeonInfo.uiEnterButton);
+			Assert.Contains("\"dg_code\":\"A3010\"", Server.Sent("START_GAME"));
 		}
 		finally
 		{
