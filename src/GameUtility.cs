@@ -1009,7 +1009,7 @@ public enum OpenMessageBoxType : byte
     CountPopupGUI,
     None = 255,
     YesNo = NormalPopupGUI,
-    Money = CountPopupGUI + 1,
+    Money = NormalPopupGUI,
 }
 
 public enum OpenPopupType

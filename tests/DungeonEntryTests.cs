@@ -84,4 +84,25 @@ public class DungeonEntryTests
 			Leave();
 		}
 	}
+
+	// A region whose entries of the day are used up offers its recharge in the shop's buy box.
+	[Fact]
+	public void ExhaustedRegionOffersItsRecharge()
+	{
+		Lobby();
+		try
+		{
+			Server.Deliver("OnDailyDataUpdate", "{\"CMD\":\"UPDATE_DAILY_DATA\"}", "{\"CMD\":\"UPDATE_DAILY_DATA\",\"ERROR\":0,\"daily_counts\":[{\"daily_type\":1,\"daily_code\":\"A3\",\"daily_count\":5}]}");
+			DungeonManager.instance.SetCurrentRegion(0xA3);
+			GUIManager.instance.dungeonGUIManager.OnEnterDungeonDetail(0xA3010);
+			EngineLoop.Tick(0.03f);
+			Press((GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI).uiNormalDungeonInfo.uiEnterButton);
+
+			Assert.True(GUIManager.instance.IsOpen(WindowType.MessageBoxGUIShopBuy));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
 }
