@@ -1946,10 +1946,10 @@ public partial class NetworkManager : MonoBehaviour
 	/// Applies a battle result: the lord's data, the first-clear reward, creature experience, the
 	/// monsters, equipment, items and genes won, the daily counts and the clear record, then the
 	/// achievements; the result screen reads what was won from the dungeon server reward.
-	/// isDefence and isCancel mark the defence results (a cancelled defence gives its rewards the
-	/// same way but is not recorded as a clear).
+	/// isDefence and isClear mark the defence results (a cancelled defence, isClear false, gives its
+	/// rewards the same way but is not recorded as a clear).
 	/// </summary>
-	private void ExceuteDungeonReward(Packet_GAME_RESULT_BASE packet, Result_GAME_RESULT result, bool isDefence = false, bool isCancel = false)
+	private void ExceuteDungeonReward(Packet_GAME_RESULT_BASE packet, Result_GAME_RESULT result, bool isDefence = false, bool isClear = true)
 	{
 		DungeonServerReward reward = LordUserManager.instance.dungeonServerReward;
 		LordUser lordUser = LordUserManager.instance.lordUser;
@@ -2041,7 +2041,7 @@ public partial class NetworkManager : MonoBehaviour
 		ApplyDailyCounts(result.daily_count);
 		ApplyEquipBooks(result.equip_books);
 
-		if (isCancel == false && result.clear_stage != null && string.IsNullOrEmpty(result.clear_stage.dg_code) == false)
+		if (isClear && result.clear_stage != null && string.IsNullOrEmpty(result.clear_stage.dg_code) == false)
 		{
 			DungeonManager.instance.UpdateClearStage(result.clear_stage);
 			EventGenerator.instance.DungeonEvent(DungeonEvent.UpdateDungeonClearCount);
@@ -2273,7 +2273,7 @@ public partial class NetworkManager : MonoBehaviour
 			}
 		}
 
-		EventGenerator.instance.UpdateFriend(FriendEventType.UpdateGameList);
+		EventGenerator.instance.UpdateInfinityDungeonEvent(InfinityDungeonEvent.RankingRequest, false);
 	}
 
 	private void OnInfinityDungeonMyRanking(string postString, string responseString)

@@ -1,3 +1,4 @@
+using System.Linq;
 using Protocols;
 using UnityEngine;
 using Xunit;
@@ -99,6 +100,52 @@ public class DungeonEntryTests
 			Press((GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI).uiNormalDungeonInfo.uiEnterButton);
 
 			Assert.True(GUIManager.instance.IsOpen(WindowType.MessageBoxGUIShopBuy));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	// The infinity ranking popup asks for the first page of ranks and lists the reply's.
+	[Fact]
+	public void InfinityRankingListsTheRepliesRanks()
+	{
+		Lobby();
+		try
+		{
+			// the level the infinity dungeon's list is on
+			DungeonInfinityManager.instance.currentInfinityLevelType = DungeonInfinityLevelType.Normal;
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.DungeonInfinityRankingPopup);
+			GUIManager.instance.OpenWindow(WindowType.DungeonInfinityRankingPopup);
+			Assert.True(Server.Reply("INFINITY_RANK_LIST", "{\"ERROR\":0,\"rank_user_list\":[{\"friend_idx\":8,\"friend_nick\":\"first\",\"rank\":1},{\"friend_idx\":9,\"friend_nick\":\"second\",\"rank\":2}]}"));
+
+			string[] names = GUIManager.instance.GetWindow(WindowType.DungeonInfinityRankingPopup).GetComponentsInChildren<DungeonInfinityRankingElement>()
+				.Select(e => ((UILabel)typeof(DungeonInfinityRankingElement).GetField("uiLordNickName", Fields).GetValue(e)).text).ToArray();
+			Assert.Equal(new[] { "first", "second" }, names.Take(2));
+		}
+		finally
+		{
+			DungeonInfinityManager.instance.currentInfinityLevelType = DungeonInfinityLevelType.Max;
+			Leave();
+		}
+	}
+
+	// A won defense sends its result; the result window's reading of the reply records the stage as cleared.
+	[Fact]
+	public void WonDefenseIsRecordedAsCleared()
+	{
+		Lobby();
+		try
+		{
+			DungeonManager.instance.SetCurrentRegion(0x600);
+			DungeonManager.instance.SetCurrentDungeon(0x600010);
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GameOver);
+			DungeonDefenseManager.instance.SendGameResult(3);
+			Assert.True(Server.Reply("REQ_RESULT_GAME_DEFENCE", "{\"ERROR\":0,\"clear_stage\":{\"dg_code\":\"600010\",\"clear_cnt\":1}}"));
+
+			Assert.True(NetworkManager.instance.ExecuteDefenseGameResult());
+			Assert.True(DungeonManager.instance.isClearDungeon(0x600010));
 		}
 		finally
 		{
