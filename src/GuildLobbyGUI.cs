@@ -32,6 +32,8 @@ public class GuildLobbyGUI : WindowGUI
 	private UIButton				uiNoticeButton = null;
 	[SerializeField]
 	private UIButton				uiLeaveButton = null;
+	[SerializeField]
+	private UIButton				uiGuildRaidButton = null;
 	#endregion variables
 
 	#region private variable
@@ -56,6 +58,8 @@ public class GuildLobbyGUI : WindowGUI
 			UIEventListener.Get(uiNoticeButton.gameObject).onClick += OnClickNotice;
 		if (uiLeaveButton != null)
 			UIEventListener.Get(uiLeaveButton.gameObject).onClick += OnClickLeave;
+		if (uiGuildRaidButton != null)
+			UIEventListener.Get(uiGuildRaidButton.gameObject).onClick += OnClickGuildRaid;
 
 		InitScroll();
 	}
@@ -74,6 +78,8 @@ public class GuildLobbyGUI : WindowGUI
 			UIEventListener.Get(uiNoticeButton.gameObject).onClick -= OnClickNotice;
 		if (uiLeaveButton != null)
 			UIEventListener.Get(uiLeaveButton.gameObject).onClick -= OnClickLeave;
+		if (uiGuildRaidButton != null)
+			UIEventListener.Get(uiGuildRaidButton.gameObject).onClick -= OnClickGuildRaid;
 
 		if (flagIcon != null)
 			UtilFunc.Destroy(flagIcon.gameObject);
@@ -238,6 +244,21 @@ public class GuildLobbyGUI : WindowGUI
 		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
 
 		GuildSystemManager.instance.ShowGuildMemberAttendance((uiAttendancePopupParent != null) ? uiAttendancePopupParent : transform);
+	}
+
+	/// <summary>
+	/// The guild raid list (region 1024), for a member of a formed guild; its close comes back here.
+	/// </summary>
+	private void OnClickGuildRaid(GameObject go)
+	{
+		if (GuildSystemManager.instance.guilduserinfo.guildState != GuildState.Guild_Succeed)
+		{
+			AlarmManager.instance.AlarmClientMessage(ClientMessage.AchiveConfirmNoneMove);
+			return;
+		}
+		CloseWindow();
+		SoundManager.PlaySFX(UISoundType.Button_MainMenu, base.gameObject);
+		GUIManager.instance.dungeonGUIManager.OnEnterDungeonList(1024);
 	}
 
 	private void OnClickNotice(GameObject go)

@@ -152,4 +152,28 @@ public class DungeonEntryTests
 			Leave();
 		}
 	}
+
+	// A member of a formed guild goes from the guild lobby to the guild raid's list.
+	[Fact]
+	public void GuildLobbyLeadsToTheRaidList()
+	{
+		Lobby();
+		try
+		{
+			GuildSystemManager.instance.SetMyGuildInfo(new GuildInfo { guild_idx = 77, guild_name = "knights", guild_state = (int)GuildState.Guild_Succeed }, null);
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GuildLobbyGUI);
+			GUIManager.instance.OpenWindow(WindowType.GuildLobbyGUI);
+			Game.Press(GUIManager.instance.GetWindow(WindowType.GuildLobbyGUI), "uiGuildRaidButton");
+
+			Assert.False(GUIManager.instance.IsOpen(WindowType.GuildLobbyGUI));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonList));
+			Assert.Equal(1024, DungeonManager.instance.curRegionId);
+			Assert.NotNull(Server.Sent("GET_MAIN_RAID_GUILD"));
+		}
+		finally
+		{
+			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
+			Leave();
+		}
+	}
 }
