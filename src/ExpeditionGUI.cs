@@ -16,6 +16,8 @@ public class ExpeditionGUI : WindowGUI
 	private UIButton uiExitButton;
 	[SerializeField]
 	private GameObject uiExpeditionListParent;
+	[SerializeField]
+	private ExpeditionStartGUI uiExpeditionStart;
 
 	private List<ExpeditionListItem> _listItems = new List<ExpeditionListItem>();
 
@@ -98,12 +100,14 @@ public class ExpeditionGUI : WindowGUI
 
 	/// <summary>
 	/// The reward of an expedition is shown in the reward window, read while its slot still holds
-	/// the expedition; other changes refresh the list.
+	/// the expedition; a started one plays its start over the list; other changes refresh the list.
 	/// </summary>
 	private void OnUpdateExpedition(ExpeditionEvent expeditionEvent, long param)
 	{
 		if (expeditionEvent != ExpeditionEvent.Reward)
 		{
+			if (expeditionEvent == ExpeditionEvent.Start)
+				uiExpeditionStart.ShowStart((byte)param);
 			UpdateExpeditionList();
 			return;
 		}

@@ -75,6 +75,16 @@ public class ExpeditionOrganizerGUI : WindowGUI
 
 	#region Public
 
+	/// <summary>
+	/// Opens the organizer for the expedition slot and the region chosen in the expedition window.
+	/// </summary>
+	public void ShowOrganizer(byte expeditionIndex, int regionCode)
+	{
+		_expeditionIndex = expeditionIndex;
+		_regionCode = regionCode;
+		OpenWindow();
+	}
+
 	public InventoryCreatureData GetSelectedMyCreature()
 	{
 		return _selectedMyCreature;

@@ -2822,7 +2822,10 @@ public partial class NetworkManager : MonoBehaviour
 		ApplyLordValue(info => info.friendship_point = result.left_fp);
 
 		if (result.expedition != null)
+		{
 			ExpeditionManager.instance.UpdateExpedition(result.expedition);
+			EventGenerator.instance.UpdateExpeditionEvent(ExpeditionEvent.Start, result.expedition.ex_slot);
+		}
 
 		EventGenerator.instance.UpdateMenuNotify(MenuNotifyType.ExpeditionNew, false);
 	}

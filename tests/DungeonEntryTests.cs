@@ -176,4 +176,35 @@ public class DungeonEntryTests
 			Leave();
 		}
 	}
+
+	// An idle expedition slot hands its region to the organizer it opens; the hero chosen there is sent,
+	// and the reply puts the slot to work.
+	[Fact]
+	public void ExpeditionIsOrganisedAndSent()
+	{
+		Lobby();
+		try
+		{
+			LordUserManager.instance.UpdateServerData(new LordInfo { ex_level = 1 });
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Expedetion);
+			GUIManager.instance.GetWindow(WindowType.Expedetion).OpenWindow();
+			ExpeditionListItem slot = GUIManager.instance.GetWindow(WindowType.Expedetion).GetComponentInChildren<ExpeditionListItem>(true);
+			Press((Component)typeof(ExpeditionListItem).GetField("uiStartButton", Fields).GetValue(slot));
+			WindowGUI organizer = GUIManager.instance.GetWindow(WindowType.ExpedetionOrganizer);
+			Assert.True(organizer.isOpened);
+			// the hero chosen in the small inventory
+			EventGenerator.instance.UpdateSmallInventory(SmallInventoryType.ExpeditionCreature, 1, -1, true);
+			Press((Component)typeof(ExpeditionOrganizerGUI).GetField("uiStartButton", Fields).GetValue(organizer));
+			Assert.Contains("\"region_code\":\"A2\"", Server.Sent("START_EXPEDITION"));
+
+			Assert.True(Server.Reply("START_EXPEDITION", "{\"ERROR\":0,\"expedition\":{\"ex_idx\":5,\"ex_slot\":0,\"region_code\":\"A2\",\"my_crs_idx\":1,\"ex_time\":60,\"left_seconds\":3600,\"friend_idx_1\":-1,\"friend_idx_2\":-1}}"));
+			Assert.Equal(ExpeditionStatus.Working, ExpeditionManager.instance.GetExpeditionAtIndex(0).status);
+			Assert.False(organizer.isOpened);
+		}
+		finally
+		{
+			ExpeditionManager.instance.Clear();
+			Leave();
+		}
+	}
 }
