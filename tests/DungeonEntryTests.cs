@@ -1,0 +1,210 @@
+using System.Linq;
+using Protocols;
+using UnityEngine;
+using Xunit;
+
+public class DungeonEntryTests
+{
+	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+	// A lord logged in to the lobby, with room for more heroes and equipment and four heroes on the played team.
+	static void Lobby()
+	{
+		Game.StartAtTitle();
+		Game.LogIn();
+		LordUserManager.instance.UpdateServerData(new LordInfo { monster_max = 10, equipment_max = 10 });
+		for (int i = 0; i < 4; i++)
+			AttackTeamManager.instance.SetMember(AttackTeamManager.instance.playedTeamIndex, i, 77L + i);
+	}
+
+	static void Press(Component button)
+	{
+		UIEventListener.Get(button.gameObject).onClick(button.gameObject);
+	}
+
+	static void Leave()
+	{
+		AttackTeamManager.instance.Clear();
+		Game.Reset();
+	}
+
+	// From the world map, each mode's dungeon opens its own panel of the detail window, whose enter starts it.
+	[Theory]
+	[InlineData(0x600010, WindowType.DefenseDetailInfoGUI, "REQ_START_GAME_DEFENCE")]
+	[InlineData(0x400010, WindowType.DungeonInfoGuildRaid, null)]
+	[InlineData(0x500010, WindowType.DungeonInfoDimension, "REQ_STAGE_START")]
+	public void ModeDetailOpensItsPanelAndStarts(int dungeonId, WindowType panel, string cmd)
+	{
+		Lobby();
+		try
+		{
+			GUIManager.instance.dungeonGUIManager.OnEnterWorldMap();
+			DungeonManager.instance.SetCurrentRegion(dungeonId >> 12);
+			if (panel == WindowType.DungeonInfoDimension)
+			{
+				DimensionBreakManager.instance.OnEnterDungeonList(1280);
+				Assert.True(Server.Reply("REQ_STAGE_MATCHING", "{\"ERROR\":0,\"stage\":1,\"dg_code\":\"500010\",\"is_continue\":false,\"is_clear\":0}"));
+			}
+			GUIManager.instance.dungeonGUIManager.OnEnterDungeonDetail(dungeonId);
+
+			WindowGUI window = GUIManager.instance.GetWindow(panel);
+			Assert.True(window.isOpened);
+			Press((Component)window.GetType().GetField("uiEnterButton").GetValue(window));
+			if (cmd != null)
+				Assert.NotNull(Server.Sent(cmd));
+			else
+				Assert.True(GUIManager.instance.IsOpen(WindowType.InventoryCreatureSmall));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	// A dungeon cleared before is entered again from the region's list and started.
+	[Fact]
+	public void ClearedDungeonStartsAgainFromTheList()
+	{
+		Lobby();
+		try
+		{
+			Server.Deliver("OnGetDungeonClear", "{\"CMD\":\"GET_CLEAR_STAGE\"}", "{\"CMD\":\"GET_CLEAR_STAGE\",\"ERROR\":0,\"clear_stage_info\":[{\"dg_code\":\"A5010\",\"clear_cnt\":1}]}");
+			GUIManager.instance.dungeonGUIManager.OnEnterDungeonList(0xA5);
+			EngineLoop.Tick(0.03f);
+			DungeonElement element = GUIManager.instance.GetWindow(WindowType.DungeonList).GetComponentInChildren<DungeonElement>();
+			Press((Component)typeof(DungeonElement).GetField("uiDungeonEnter", Fields).GetValue(element));
+			EngineLoop.Tick(0.03f);
+
+			DungeonDetailInfoGUI detail = GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI;
+			Assert.True(detail.uiNormalDungeonInfo.isOpened);
+			Press(detail.uiNormalDungeonInfo.uiEnterButton);
+			Assert.Contains("\"dg_code\":\"A5010\"", Server.Sent("START_GAME"));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	// A region whose entries of the day are used up offers its recharge in the shop's buy box.
+	[Fact]
+	public void ExhaustedRegionOffersItsRecharge()
+	{
+		Lobby();
+		try
+		{
+			Server.Deliver("OnDailyDataUpdate", "{\"CMD\":\"UPDATE_DAILY_DATA\"}", "{\"CMD\":\"UPDATE_DAILY_DATA\",\"ERROR\":0,\"daily_counts\":[{\"daily_type\":1,\"daily_code\":\"A5\",\"daily_count\":5}]}");
+			DungeonManager.instance.SetCurrentRegion(0xA5);
+			GUIManager.instance.dungeonGUIManager.OnEnterDungeonDetail(0xA5010);
+			EngineLoop.Tick(0.03f);
+			Press((GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI).uiNormalDungeonInfo.uiEnterButton);
+
+			Assert.True(GUIManager.instance.IsOpen(WindowType.MessageBoxGUIShopBuy));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	// The infinity ranking popup asks for the first page of ranks and lists the reply's.
+	[Fact]
+	public void InfinityRankingListsTheRepliesRanks()
+	{
+		Lobby();
+		try
+		{
+			// the level the infinity dungeon's list is on
+			DungeonInfinityManager.instance.currentInfinityLevelType = DungeonInfinityLevelType.Normal;
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.DungeonInfinityRankingPopup);
+			GUIManager.instance.OpenWindow(WindowType.DungeonInfinityRankingPopup);
+			Assert.True(Server.Reply("INFINITY_RANK_LIST", "{\"ERROR\":0,\"rank_user_list\":[{\"friend_idx\":8,\"friend_nick\":\"first\",\"rank\":1},{\"friend_idx\":9,\"friend_nick\":\"second\",\"rank\":2}]}"));
+
+			string[] names = GUIManager.instance.GetWindow(WindowType.DungeonInfinityRankingPopup).GetComponentsInChildren<DungeonInfinityRankingElement>()
+				.Select(e => ((UILabel)typeof(DungeonInfinityRankingElement).GetField("uiLordNickName", Fields).GetValue(e)).text).ToArray();
+			Assert.Equal(new[] { "first", "second" }, names.Take(2));
+		}
+		finally
+		{
+			DungeonInfinityManager.instance.currentInfinityLevelType = DungeonInfinityLevelType.Max;
+			Leave();
+		}
+	}
+
+	// A won defense sends its result; the result window's reading of the reply records the stage as cleared.
+	[Fact]
+	public void WonDefenseIsRecordedAsCleared()
+	{
+		Lobby();
+		try
+		{
+			DungeonManager.instance.SetCurrentRegion(0x600);
+			DungeonManager.instance.SetCurrentDungeon(0x600010);
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GameOver);
+			DungeonDefenseManager.instance.SendGameResult(3);
+			Assert.True(Server.Reply("REQ_RESULT_GAME_DEFENCE", "{\"ERROR\":0,\"clear_stage\":{\"dg_code\":\"600010\",\"clear_cnt\":1}}"));
+
+			Assert.True(NetworkManager.instance.ExecuteDefenseGameResult());
+			Assert.True(DungeonManager.instance.isClearDungeon(0x600010));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	// A member of a formed guild goes from the guild lobby to the guild raid's list.
+	[Fact]
+	public void GuildLobbyLeadsToTheRaidList()
+	{
+		Lobby();
+		try
+		{
+			GuildSystemManager.instance.SetMyGuildInfo(new GuildInfo { guild_idx = 77, guild_name = "knights", guild_state = (int)GuildState.Guild_Succeed }, null);
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GuildLobbyGUI);
+			GUIManager.instance.OpenWindow(WindowType.GuildLobbyGUI);
+			Game.Press(GUIManager.instance.GetWindow(WindowType.GuildLobbyGUI), "uiGuildRaidButton");
+
+			Assert.False(GUIManager.instance.IsOpen(WindowType.GuildLobbyGUI));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonList));
+			Assert.Equal(1024, DungeonManager.instance.curRegionId);
+			Assert.NotNull(Server.Sent("GET_MAIN_RAID_GUILD"));
+		}
+		finally
+		{
+			GuildSystemManager.instance.guilduserinfo.RemoveGuildInfo();
+			Leave();
+		}
+	}
+
+	// An idle expedition slot hands its region to the organizer it opens; the hero chosen there is sent,
+	// and the reply puts the slot to work.
+	[Fact]
+	public void ExpeditionIsOrganisedAndSent()
+	{
+		Lobby();
+		try
+		{
+			LordUserManager.instance.UpdateServerData(new LordInfo { ex_level = 1 });
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Expedetion);
+			GUIManager.instance.GetWindow(WindowType.Expedetion).OpenWindow();
+			ExpeditionListItem slot = GUIManager.instance.GetWindow(WindowType.Expedetion).GetComponentInChildren<ExpeditionListItem>(true);
+			Press((Component)typeof(ExpeditionListItem).GetField("uiStartButton", Fields).GetValue(slot));
+			WindowGUI organizer = GUIManager.instance.GetWindow(WindowType.ExpedetionOrganizer);
+			Assert.True(organizer.isOpened);
+			// the hero chosen in the small inventory
+			EventGenerator.instance.UpdateSmallInventory(SmallInventoryType.ExpeditionCreature, 1, -1, true);
+			Press((Component)typeof(ExpeditionOrganizerGUI).GetField("uiStartButton", Fields).GetValue(organizer));
+			Assert.Contains("\"region_code\":\"A2\"", Server.Sent("START_EXPEDITION"));
+
+			Assert.True(Server.Reply("START_EXPEDITION", "{\"ERROR\":0,\"expedition\":{\"ex_idx\":5,\"ex_slot\":0,\"region_code\":\"A2\",\"my_crs_idx\":1,\"ex_time\":60,\"left_seconds\":3600,\"friend_idx_1\":-1,\"friend_idx_2\":-1}}"));
+			Assert.Equal(ExpeditionStatus.Working, ExpeditionManager.instance.GetExpeditionAtIndex(0).status);
+			Assert.False(organizer.isOpened);
+		}
+		finally
+		{
+			ExpeditionManager.instance.Clear();
+			Leave();
+		}
+	}
+}
