@@ -91,6 +91,7 @@ public class InventoryAttackTeamGUI : InventoryBaseGUI
 	public override void OpenInventory()
 	{
 		base.OpenInventory();
+		uiAttackTeamList.UpdateInit();
 		AllUpdateItems();
 	}
 	#endregion // Window

@@ -54,25 +54,25 @@ public class InventorySoulGearManager
 	}
 
 	/// <summary>
-	/// Puts the server's copy of a gear in place of the one held under the same sg_idx, or adds it
-	/// when none is held. Returns the gear as now held.
+	/// Brings the gear held under the same sg_idx (the record a hero wearing it holds too) to the
+	/// server's owner and enchant, or adds it when none is held. Returns the gear as now held.
 	/// </summary>
 	public InventorySoulGearData UpdateItem(SoulGearInfo info)
 	{
 		if (info == null)
 			return null;
 
-		InventorySoulGearData item = new InventorySoulGearData(info, false);
-
 		for (int i = 0; i < _items.Count; ++i)
 		{
 			if (_items[i].instanceId == info.sg_idx)
 			{
-				_items[i] = item;
-				return item;
+				_items[i].creatureInstanceID = info.crs_idx;
+				_items[i].enchantCount = info.enchant_cnt;
+				return _items[i];
 			}
 		}
 
+		InventorySoulGearData item = new InventorySoulGearData(info, false);
 		_items.Add(item);
 		return item;
 	}

@@ -367,6 +367,7 @@ public class LaboratoryGUI : WindowGUI
 			InventoryCreatureData invenCreature = new InventoryCreatureData(creatureInfo, LordType.Normal);
 			InventoryCreatureManager.instance.AddItem(invenCreature);
 			RewardPopupManager.instance.AddRewardHero(invenCreature, RecruitType.DNA);
+			RewardPopupManager.instance.PlayReward();
 			EventGenerator.instance.UpdateInventoryCreature(CreatureInventoryEventType.OptainHeroFromGene, invenCreature.instanceId);
 		}
 		else if (creatureInfo != null)

@@ -761,6 +761,8 @@ public partial class NetworkManager : MonoBehaviour, NPA.INPListenerType, NPA.IN
         SendUpdateDailyAchievementsWhenLogin();
         SendUpdatePermanentAchievementsWhenLogin();
 
+        // The lord's mastery tree is built from the table; the reply gives the learned levels.
+        LordUserManager.instance.lordData.lordMasteryPower.Create();
         SendGetMyMasteryInfo(-1L);
 
         // The empty ID lists ask for creatures and equipment as passed to these send methods.

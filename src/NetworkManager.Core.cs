@@ -2466,6 +2466,7 @@ public partial class NetworkManager : MonoBehaviour
 			return;
 		}
 
+		PVPManager.instance.SetMyPVPTeam(packet.pvp_attack_teams);
 		EventGenerator.instance.UpdatePVPNetwork(PVPNetworkEventType.RegisterPVPTeamSucceeded, ErrorCodes.SUCCESS);
 	}
 

@@ -34,6 +34,7 @@ public class PVPGUI : WindowGUI
 
 		// Kept while the window is hidden for a visit, so that the visit's end brings it back.
 		EventGenerator.instance.OnPVPPopupGUIClosedEvent += OnPVPPopupGUIClosed;
+		EventGenerator.instance.OnAttackTeamBackEvent += OnAttackTeamBack;
 
 		uiMyInfo.InitUI();
 	}
@@ -41,7 +42,10 @@ public class PVPGUI : WindowGUI
 	protected override void OnDestroy()
 	{
 		if (EventGenerator.instance != null)
+		{
 			EventGenerator.instance.OnPVPPopupGUIClosedEvent -= OnPVPPopupGUIClosed;
+			EventGenerator.instance.OnAttackTeamBackEvent -= OnAttackTeamBack;
+		}
 	}
 
 	protected override void OnEnable()
@@ -181,5 +185,17 @@ public class PVPGUI : WindowGUI
 			UpdateMyInfo();
 		else
 			OpenWindow();
+	}
+
+	/// <summary>
+	/// The PVP team setup, entered from this window, closed: the window shows again with the team.
+	/// </summary>
+	private void OnAttackTeamBack(AttackTeamTransferMenuType type)
+	{
+		if (type != AttackTeamTransferMenuType.PVPTeamToPVPMenu)
+			return;
+
+		gameObject.SetActive(true);
+		UpdateMyInfo();
 	}
 }

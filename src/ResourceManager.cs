@@ -479,6 +479,11 @@ public class ResourceManager : MonoBehaviour
 		GameObject prefab = Resources.Load(CharacterPrefabRoot + "/" + modelName, typeof(GameObject)) as GameObject;
 		GameObject go = prefab != null ? UnityEngine.Object.Instantiate(prefab) as GameObject : new GameObject(modelName);
 		go.name = modelName;
+		if (isCollider)
+		{
+			go.AddComponent<BoxCollider>();
+			go.AddComponent<SpinWithMouse>();
+		}
 
 		if (invenData != null)
 		{

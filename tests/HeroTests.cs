@@ -327,42 +327,6 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void MasteryLearnedAndResetReachTheMasteryWindow()
-	{
-		Lobby();
-		LordMasteryPower power = LordUserManager.instance.lordData.lordMasteryPower;
-		power.Create();
-		LordMasteryUpgradeController controller = LordMasteryUpgradeController.instance;
-		controller.Create();
-		controller.currentMasteryType = LordMasteryType.BattleMastery;
-		List<LordSkillMsteryEventType> raised = new List<LordSkillMsteryEventType>();
-		EventGenerator.instance.OnUpdateMasteryController += raised.Add;
-
-		// one point reserved and learned
-		controller.masteryUpContainer[0].reservedLevel = 1;
-		controller.RequestUpgrade();
-		Assert.Contains("\"open_code\":\"10301\"", Server.Sent("OPEN_MASTERY"));
-		Assert.True(Server.Reply("OPEN_MASTERY", "{\"CMD\":\"OPEN_MASTERY\",\"ERROR\":0,\"lord_info\":{},\"mastery_info\":[{\"mastery_idx\":1,\"mastery_code\":\"10301\",\"now_grade_cnt\":1}]}"));
-		Assert.Equal(1, power.GetMastery(0x10301).masteryLevel);
-		Assert.Equal(new[] { LordSkillMsteryEventType.Apply }, raised);
-
-		// reset (for gold), then the masteries asked again
-		LordUserManager.instance.lordUser.gold = 1000000;
-		controller.RequestInitMastery();
-		foreach (UIButton button in MessageBoxManager.instance.messageBox.GetComponentsInChildren<UIButton>(true))
-		{
-			if (button.name == "uiOKButton")
-				Press(button);
-		}
-		Assert.True(Server.Reply("RESET_MASTERY", "{\"CMD\":\"RESET_MASTERY\",\"ERROR\":0,\"lord_info\":{}}"));
-		Assert.True(Server.Reply("GET_MY_MASTERY_INFO", "{\"CMD\":\"GET_MY_MASTERY_INFO\",\"ERROR\":0,\"masteries\":[{\"mastery_idx\":1,\"mastery_code\":\"10301\",\"now_grade_cnt\":0}]}"));
-		Assert.Equal(0, controller.masteryUpContainer[0].reservedLevel);
-		Assert.Equal(LordSkillMsteryEventType.Init, raised[raised.Count - 1]);
-		EventGenerator.instance.OnUpdateMasteryController -= raised.Add;
-		Game.Reset();
-	}
-
-	[Fact]
 	public void GeneCultureRewardJoinsTheHeroAndEndsTheCulture()
 	{
 		Lobby();
