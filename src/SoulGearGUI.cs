@@ -152,7 +152,7 @@ public class SoulGearGUI : WindowGUI
 	}
 
 	/// <summary>
-	/// Worn is the gear in the hero's slot of its part (a wear reply puts a new record there).
+	/// Worn is the gear in the hero's slot of its part.
 	/// </summary>
 	private bool IsWeared(SoulGearTable soulGear)
 	{

@@ -48,6 +48,116 @@ public class HeroTeamTests
 		}
 		finally
 		{
+			DungeonManager.instance.SetClearStageInfo(null);
+			Game.Reset();
+		}
+	}
+
+	// A logged-in lobby with a hero of the hero table (no. 501).
+	static InventoryCreatureData Hero()
+	{
+		TutorialTests.Lobby();
+		MessageBoxManager.instance.messageBox.CloseWindow();
+		InventoryCreatureManager.instance.Clear();
+		InventoryCreatureData hero = new InventoryCreatureData(new CreatureInfo { crs_idx = 501, crs_code = "130011", crs_level = 1, grade = 1 }, LordType.Game);
+		InventoryCreatureManager.instance.AddItem(hero);
+		return hero;
+	}
+
+	[Fact]
+	public void SoulGearGradeUpShowsOnTheHeroWearingIt()
+	{
+		InventoryCreatureData hero = Hero();
+		try
+		{
+			// the hero wears its soul gear (enchant 1), the material is there
+			InventorySoulGearManager.instance.Clear();
+			InventorySoulGearData gear = new InventorySoulGearData(new SoulGearInfo { sg_idx = 701, sg_code = "A01", crs_idx = 501, enchant_cnt = 1 });
+			InventorySoulGearManager.instance.AddItem(gear);
+			hero.AddRetentionSoulGear(gear);
+			hero.SetSoulGear(gear);
+			InventoryItemManager.instance.UpdateItem(new ItemInfo { item_idx = 801, item_code = "170001", item_count = 2 });
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.SoulGearGUI);
+			SoulGearGUI window = GUIManager.instance.GetWindow(WindowType.SoulGearGUI) as SoulGearGUI;
+			window.OpenWindow();
+			window.SetCreatureSoulGear(hero);
+			SoulGearListItem row = window.GetComponentInChildren<SoulGearListItem>(true);
+			UIEventListener.Get(row.gameObject).onClick(row.gameObject);
+
+			Press(window, "uiGradeUpButton");
+			Assert.Contains("\"sg_idx\":701", Server.Sent("SOULGEAR_ENCHANT"));
+			Assert.True(Server.Reply("SOULGEAR_ENCHANT", "{\"CMD\":\"SOULGEAR_ENCHANT\",\"ERROR\":0,\"is_win\":true,\"lord_info\":{},\"soulgear\":{\"sg_idx\":701,\"sg_code\":\"A01\",\"crs_idx\":501,\"enchant_cnt\":2},\"item_list\":[{\"item_idx\":801,\"item_code\":\"170001\",\"item_count\":1}]}"));
+			Assert.Equal(2, hero.GetActiveSoulGear(SoulGearParts.Weapon).enchantCount);
+			Assert.Same(InventorySoulGearManager.instance.GetItem(701L), hero.retentionSoulGear[0]);
+		}
+		finally
+		{
+			Game.Reset();
+		}
+	}
+
+	[Fact]
+	public void GeneCulturesNewHeroShowsItsRewardPopup()
+	{
+		Hero();
+		try
+		{
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.LaboratoryGUI);
+			GUIManager.instance.OpenWindow(WindowType.LaboratoryGUI);
+			// the culture button's request
+			NetworkManager.instance.SendGeneCulture("C0001", 0x130011);
+			Assert.True(Server.Reply("REQ_TRANSFORM_GENE", "{\"CMD\":\"REQ_TRANSFORM_GENE\",\"ERROR\":0,\"lab_info\":{\"left_time\":0},\"reward_creature\":{\"crs_idx\":502,\"crs_code\":\"130012\",\"crs_level\":1,\"grade\":1}}"));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.RewardPopup));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.RewardRecruitPopup));
+			Assert.Equal("hero", Wire.Field<UILabel>(GUIManager.instance.GetWindow(WindowType.RewardRecruitPopup), "uiCreatureName").text);
+		}
+		finally
+		{
+			Game.Reset();
+		}
+	}
+
+	static void Touch(Component window, long heroIdx)
+	{
+		PortraitIconBase icon = window.GetComponentsInChildren<PortraitIconBase>(true).First(p => p.curItem != null && p.curItem.instanceId == heroIdx);
+		UIEventListener.Get(icon.gameObject).onClick(icon.gameObject);
+	}
+
+	[Fact]
+	public void TeamSetupShowsTheSavedTeamAndSavesAChangedOne()
+	{
+		Hero();
+		try
+		{
+			// a second hero; the saved first team holds both; the team tutorials done; the dungeon that opens the team setup cleared
+			InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 502, crs_code = "130012", crs_level = 1, grade = 1 }, LordType.Game));
+			AttackTeamManager.instance.SetMember(0, 0, 501);
+			AttackTeamManager.instance.SetMember(0, 1, 502);
+			TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartyAlfredo);
+			TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartySraca);
+			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "101130" });
+			Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonCreatureInfo");
+			Press(GUIManager.instance.GetWindow(WindowType.InventoryCreature), "uiSetAttackTeam");
+			InventoryAttackTeamGUI setup = GUIManager.instance.GetWindow(WindowType.InventoryAttackTeam) as InventoryAttackTeamGUI;
+			Assert.True(setup.isOpened);
+			EngineLoop.Tick(0.03f);
+			AttackTeamListGUIInInventory team = Wire.Field<AttackTeamListGUIInInventory>(setup, "uiAttackTeamList");
+			Assert.Equal(501, team.GetMemberID(0));
+			Assert.Equal(502, team.GetMemberID(1));
+
+			// hero 501 taken out
+			Touch(setup, 501);
+			Press(team, "uiOKButton");
+			Assert.Contains("\"attack_teams\":[-1,502,", Server.Sent("SET_ATTACK_TEAM"));
+			Assert.True(Server.Reply("SET_ATTACK_TEAM", "{\"CMD\":\"SET_ATTACK_TEAM\",\"ERROR\":0}"));
+			Assert.Equal(-1, AttackTeamManager.instance.GetMember(0, 0));
+			Assert.Equal(502, AttackTeamManager.instance.GetMember(0, 1));
+		}
+		finally
+		{
+			DungeonManager.instance.SetClearStageInfo(null);
+			TutorialManager.instance.UITutorialClearInfomation();
+			AttackTeamManager.instance.Clear();
 			Game.Reset();
 		}
 	}
