@@ -161,4 +161,41 @@ public class HeroTeamTests
 			Game.Reset();
 		}
 	}
+
+	[Fact]
+	public void RegisteredPVPTeamIsKeptAndThePVPWindowComesBackFromItsSetup()
+	{
+		Hero();
+		try
+		{
+			// four heroes, all in the PVP team
+			for (int i = 1; i < 4; i++)
+				InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 501 + i, crs_code = "130012", crs_level = 1, grade = 1 }, LordType.Game));
+			for (int i = 0; i < 4; i++)
+				PVPManager.instance.myPVPTeam.SetMember(0, i, 501 + i);
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.PVP);
+			GUIManager.instance.OpenWindow(WindowType.PVP);
+			PVPGUI pvp = GUIManager.instance.GetWindow(WindowType.PVP) as PVPGUI;
+			Press(pvp, "uiComposePVPTeamButton");
+			Assert.False(pvp.gameObject.activeSelf);
+			InventoryAttackTeamGUI setup = GUIManager.instance.GetWindow(WindowType.InventoryAttackTeam) as InventoryAttackTeamGUI;
+			AttackTeamListGUIInInventory team = Wire.Field<AttackTeamListGUIInInventory>(setup, "uiAttackTeamList");
+			Assert.Equal(504, team.GetMemberID(3));
+
+			// hero 501 out, then back with the change saved
+			Touch(setup, 501);
+			Press(setup, "uiBackButton");
+			Wire.PressOK();
+			Assert.Contains("\"pvp_attack_teams\":[-1,502,503,504]", Server.Sent("REQ_REGISTER_PVP"));
+			Assert.True(Server.Reply("REQ_REGISTER_PVP", "{\"CMD\":\"REQ_REGISTER_PVP\",\"ERROR\":0}"));
+			Assert.Equal(-1, PVPManager.instance.myPVPTeam.GetMember(0, 0));
+			Assert.False(setup.isOpened);
+			Assert.True(pvp.gameObject.activeSelf);
+		}
+		finally
+		{
+			PVPManager.instance.myPVPTeam.Clear();
+			Game.Reset();
+		}
+	}
 }
