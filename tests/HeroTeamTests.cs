@@ -17,11 +17,10 @@ public class HeroTeamTests
 	[Fact]
 	public void BattleMasteryPageListsTheTreeLearnsAndResets()
 	{
-		TutorialTests.Lobby();
+		Hero();
 		try
 		{
-			// the login's message closed; the dungeon that opens the lord menu cleared, a battle point to spend
-			MessageBoxManager.instance.messageBox.CloseWindow();
+			// the dungeon that opens the lord menu cleared, a battle point to spend
 			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "101100" });
 			LordUserManager.instance.lordData.battlePoint = 1;
 			Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonLordMenu");
@@ -53,7 +52,7 @@ public class HeroTeamTests
 		}
 	}
 
-	// A logged-in lobby with a hero of the hero table (no. 501).
+	// A logged-in lobby (the login's message closed) with a hero of the hero table (no. 501).
 	static InventoryCreatureData Hero()
 	{
 		TutorialTests.Lobby();
@@ -195,6 +194,37 @@ public class HeroTeamTests
 		finally
 		{
 			PVPManager.instance.myPVPTeam.Clear();
+			Game.Reset();
+		}
+	}
+
+	[Fact]
+	public void CostumeWindowOpensFromHeroInfoAndAsksToPutTheCostumeOn()
+	{
+		InventoryCreatureData hero = Hero();
+		try
+		{
+			// the hero's costume owned; the dungeon that opens the shop cleared
+			InventoryCostumeManager.instance.Clear();
+			InventoryCostumeManager.instance.AddItem(new InventoryCostumeData(new CostumeInfo { costume_idx = 901, costume_code = "1301" }));
+			InventoryCostumeManager.instance.UpdateGUIList();
+			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "101030" });
+			Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonCreatureInfo");
+			Touch(GUIManager.instance.GetWindow(WindowType.InventoryCreature), 501);
+			Press(GUIManager.instance.GetWindow(WindowType.HeroInfo), "uiCostumeButton");
+			CostumeGUI costume = GUIManager.instance.GetWindow(WindowType.CostumeGUI) as CostumeGUI;
+			Assert.True(costume.isOpened);
+			Assert.Same(hero, costume.invenCreature);
+
+			CostumeListItem row = costume.GetComponentsInChildren<CostumeListItem>(true).First(r => r.gameObject.activeSelf);
+			// its put-on button (the third of the row's buttons)
+			GameObject putOn = Wire.Field<TypesOnOff>(row, "buttons")[2];
+			UIEventListener.Get(putOn).onClick(putOn);
+			Assert.Contains("\"costume_idx\":901,\"crs_idx\":501", Server.Sent("SET_COSTUME"));
+		}
+		finally
+		{
+			DungeonManager.instance.SetClearStageInfo(null);
 			Game.Reset();
 		}
 	}
