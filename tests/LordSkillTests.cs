@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -6,17 +5,9 @@ public class LordSkillTests
 {
 	const int SkillId = 0x10000001;
 
-	static void WriteTable(string table, string row)
-	{
-		File.WriteAllLines(Path.Combine(TestData.Folder, ResourceManager.DataTableDirectory, table + ".csv"), new[] { row });
-	}
-
 	[Fact]
 	public void ReservedLordSkillIsCastBeforeTheHeroActs()
 	{
-		// lord skill id (hex), name, icon, effect type / lord skill id (hex), skill level, lord level
-		WriteTable("activedata", "10000001,meteo,icon,0");
-		WriteTable("activeskillvalue", "10000001,1,0");
 		EngineLoop.Reset();
 		EngineLoop.CreateSceneObject("GUIManager");
 		EngineLoop.CreateSceneObject("BattleManager");
