@@ -145,7 +145,8 @@ public class ShopListItem : WindowGUI
 	#region Event
 
 	/// <summary>
-	/// Asks to buy the entry; ShopManager checks the price, the limits and the store.
+	/// Asks to buy the entry: a real-money entry goes to the store, a gold entry is checked against
+	/// the lord's gold, a jewel entry goes to ShopManager, which checks its price.
 	/// </summary>
 	protected virtual void OnClickSelect(GameObject go)
 	{
@@ -159,7 +160,15 @@ public class ShopListItem : WindowGUI
 		}
 
 		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
-		ShopManager.instance.PurchaseShopData(currentShopData.shopId);
+		if (currentShopData.cashPrice > 0)
+			InAppPurchaseManager.instance.Purchase(currentShopData.shopId);
+		else if (currentShopData.goldPrice > 0)
+		{
+			if (ShopManager.instance.CheckCostAndGuidanceShop(CostType.Gold, currentShopData.goldPrice))
+				NetworkManager.instance.SendShopBuy(currentShopData.shopId.ToString("X"));
+		}
+		else
+			ShopManager.instance.PurchaseShopData(currentShopData.shopId);
 	}
 	#endregion // Event
 }

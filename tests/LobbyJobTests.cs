@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LobbyJobTests
+{
+	static void Lobby()
+	{
+		Game.StartAtTitle();
+		Game.LogIn();
+	}
+
+	[Fact]
+	public void GoldEntryIsCheckedAgainstTheGoldAndRealMoneyGoesToTheStore()
+	{
+		Lobby();
+		try
+		{
+			DungeonManager.instance.SetClearStageInfo(new List<Protocols.ClearStageInfo> { new Protocols.ClearStageInfo { dg_code = "101030" } });
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonShop");
+			Assert.True(Server.Reply("GET_SHOP_LIST", "{\"CMD\":\"GET_SHOP_LIST\",\"ERROR\":0}"));
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.Shop), "tabButton" + (int)ShopUITabMenu.Gold);
+			ShopListItem[] items = (GUIManager.instance.GetWindow(WindowType.Shop) as ShopGUI).shopListGUI[(int)ShopUITabMenu.Gold].GetComponentsInChildren<ShopListItem>().Where(i => i.enabled).ToArray();
+			ShopListItem gold = items.First(i => i.shopData.shopId == 0x80002), cash = items.First(i => i.shopData.shopId == 0x80003);
+			MailTests.Press(gold, "selectButton");
+			Assert.Null(Server.Sent("SHOP_BUY"));
+			LordUserManager.instance.lordUser.gold = 500;
+			MailTests.Press(gold, "selectButton");
+			Assert.Contains("\"shop_code\":\"80002\"", Server.Sent("SHOP_BUY"));
+
+			List<PurchaseRestorationEvent> events = new List<PurchaseRestorationEvent>();
+			EventGenerator.DelegatePurchaseRestoration onEvent = e => events.Add(e);
+			EventGenerator.instance.OnPurchaseRestoration += onEvent;
+			// The purchase manager outlives the event generator of earlier tests, which heard the
+			// restoration at the shop's opening end unpaid: its state is left from there.
+			InAppPurchaseManager.instance.Clear();
+			MailTests.Press(cash, "selectButton");
+			Assert.True(Server.Reply("SHOP_ENABLE_BUY", "{\"CMD\":\"SHOP_ENABLE_BUY\",\"ERROR\":0}"));
+			Assert.Equal(new[] { PurchaseRestorationEvent.Fail }, events);
+			Assert.Null(Server.Sent("SHOP_BUY_CASH_GOOGLE"));
+			EventGenerator.instance.OnPurchaseRestoration -= onEvent;
+		}
+		finally
+		{
+			Game.Reset();
+		}
+	}
+}
