@@ -1,13 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Popup of the level-up package: one row per package level, each marked once its reward was
-/// received. A row's button asks for the reward of its level once the package is bought and the
-/// lord reached the level. RefreshUI reads the marks and buttons again from the lord.
+/// Popup of the level-up package: one row per level of the level-up reward table, each marked once
+/// its reward was received. A row's button asks for the reward of its level once the package is
+/// bought and the lord reached the level. RefreshUI reads the marks and buttons again from the lord.
 /// </summary>
 public class LevelUpPackagePopupGUI : PackageShopBaseGUI
 {
-	[SerializeField]
 	private int[] packageLevels = new int[0];
 	[SerializeField]
 	private GameObject[] receivedMarks = new GameObject[0];
@@ -17,6 +16,10 @@ public class LevelUpPackagePopupGUI : PackageShopBaseGUI
 	protected override void Awake()
 	{
 		base.Awake();
+
+		packageLevels = new int[LvUpRewardManager.instance.data.Length];
+		for (int i = 0; i < packageLevels.Length; ++i)
+			packageLevels[i] = LvUpRewardManager.GetDataAtIndex(i).levelAchieve;
 
 		for (int i = 0; i < rewardButtons.Length; ++i)
 		{

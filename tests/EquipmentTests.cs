@@ -327,9 +327,6 @@ public class EquipmentTests
 		EngineLoop.Tick(0.03f);
 		GUIManager gui = GUIManager.instance;
 		LevelUpPackagePopupGUI popup = gui.CreateGUI<LevelUpPackagePopupGUI>(WindowType.LevelUpPackagePopupGUI, gui.transform);
-		typeof(LevelUpPackagePopupGUI).GetField("packageLevels", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(popup, new[] { 10, 20 });
-		Slots(popup, "receivedMarks", 2);
-		Slots(popup, "rewardButtons", 2);
 		InventoryItemManager.instance.Clear();
 		ItemInfo package = new ItemInfo();
 		package.item_code = "990001";

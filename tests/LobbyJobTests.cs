@@ -46,4 +46,24 @@ public class LobbyJobTests
 			Game.Reset();
 		}
 	}
+
+	[Fact]
+	public void LevelUpPackagePopupMarksTheRewardsOfTheTableLevels()
+	{
+		Lobby();
+		try
+		{
+			LordUserManager.instance.lordUser.SetLevelupPackageRewardReceived(10);
+			PackageShopManager.instance.GetPopupShowDataWithReset(PackageEventControlManager.GetData(16));
+			PackageShopManager.instance.ShowPopup(16);
+
+			GameObject[] marks = Wire.Field<GameObject[]>(Object.FindObjectOfType<LevelUpPackagePopupGUI>(), "receivedMarks");
+			Assert.True(marks[0].activeSelf);
+			Assert.False(marks[1].activeSelf);
+		}
+		finally
+		{
+			Game.Reset();
+		}
+	}
 }
