@@ -16,5 +16,5 @@ public enum FriendEventType
 	SendFriendshipPoint,
 	SendFriendshipPointAll,
 	Visit,
-	VisitFriend,
+	VisitFriend = LeaveFriend,
 }

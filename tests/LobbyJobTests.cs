@@ -11,6 +11,13 @@ public class LobbyJobTests
 		Game.LogIn();
 	}
 
+	// The lord's gold and rewards the test gave are not left for the next test.
+	static void Leave()
+	{
+		LordUserManager.instance.lordUser.Clear();
+		Game.Reset();
+	}
+
 	[Fact]
 	public void GoldEntryIsCheckedAgainstTheGoldAndRealMoneyGoesToTheStore()
 	{
@@ -23,6 +30,7 @@ public class LobbyJobTests
 			MailTests.Press(GUIManager.instance.GetWindow(WindowType.Shop), "tabButton" + (int)ShopUITabMenu.Gold);
 			ShopListItem[] items = (GUIManager.instance.GetWindow(WindowType.Shop) as ShopGUI).shopListGUI[(int)ShopUITabMenu.Gold].GetComponentsInChildren<ShopListItem>().Where(i => i.enabled).ToArray();
 			ShopListItem gold = items.First(i => i.shopData.shopId == 0x80002), cash = items.First(i => i.shopData.shopId == 0x80003);
+			LordUserManager.instance.lordUser.gold = 499;
 			MailTests.Press(gold, "selectButton");
 			Assert.Null(Server.Sent("SHOP_BUY"));
 			LordUserManager.instance.lordUser.gold = 500;
@@ -43,7 +51,7 @@ public class LobbyJobTests
 		}
 		finally
 		{
-			Game.Reset();
+			Leave();
 		}
 	}
 
@@ -63,7 +71,33 @@ public class LobbyJobTests
 		}
 		finally
 		{
-			Game.Reset();
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void FriendVisitShowsTheFriendsLobbyAndLeavingItReturns()
+	{
+		Lobby();
+		try
+		{
+			DungeonManager.instance.SetClearStageInfo(new List<Protocols.ClearStageInfo> { new Protocols.ClearStageInfo { dg_code = "101010" } });
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonFriend");
+			Assert.True(Server.Reply("GET_FRIEND_LIST", "{\"CMD\":\"GET_FRIEND_LIST\",\"ERROR\":0,\"friend_lists\":[{\"friend_idx\":50,\"friend_nick\":\"f\",\"lord_level\":3,\"hired_soldier\":{\"crs_code\":\"\"}}]}"));
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.FriendInfo).GetComponentInChildren<FriendListItem>(), "uiVisitButton");
+			Assert.True(Server.Reply("VISIT_FRIEND", "{\"CMD\":\"VISIT_FRIEND\",\"ERROR\":0,\"f_lord_info\":{\"lord_idx\":50,\"nick_name\":\"f\",\"lord_level\":3,\"gender\":1}}"));
+			Assert.True(Server.Reply("GET_FRIEND_GUILD_INFO", "{\"CMD\":\"GET_FRIEND_GUILD_INFO\",\"ERROR\":0}"));
+
+			Assert.Equal(VisitMode.Friend, GUIManager.instance.visitMode);
+			Assert.False(GUIManager.instance.IsOpen(WindowType.FriendInfo));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.MainLobby));
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonFriendLeave");
+			Assert.Equal(VisitMode.None, GUIManager.instance.visitMode);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.FriendInfo));
+		}
+		finally
+		{
+			Leave();
 		}
 	}
 }
