@@ -290,6 +290,7 @@ public class GuildLobbyGUI : WindowGUI
 	{
 		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
 		CloseWindow();
+		GUIManager.instance.OpenWindow(WindowType.MainLobby);
 	}
 
 	/// <summary>

@@ -100,4 +100,30 @@ public class LobbyJobTests
 			Leave();
 		}
 	}
+
+	[Fact]
+	public void GuildLobbyCloseReturnsToTheMainLobby()
+	{
+		Lobby();
+		try
+		{
+			// The guild is open after its dungeon: the lobby opens again with it cleared.
+			DungeonManager.instance.SetClearStageInfo(new List<Protocols.ClearStageInfo> { new Protocols.ClearStageInfo { dg_code = "102080" } });
+			GUIManager.instance.CloseWindow(WindowType.MainLobby);
+			GUIManager.instance.OpenWindow(WindowType.MainLobby);
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonGuild");
+			Assert.True(Server.Reply("GET_MY_GUILD_INFO", "{\"CMD\":\"GET_MY_GUILD_INFO\",\"ERROR\":0,\"guild_info\":{\"guild_idx\":77,\"guild_name\":\"k\",\"guild_master_lord_idx\":7,\"guild_state\":-1},\"guild_member\":[{\"lord_idx\":7,\"nick_name\":\"lord\"}]}"));
+			EngineLoop.Tick(0.1f);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.GuildLobbyGUI));
+			Assert.False(GUIManager.instance.IsOpen(WindowType.MainLobby));
+
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.GuildLobbyGUI), "uiCloseButton");
+			Assert.False(GUIManager.instance.IsOpen(WindowType.GuildLobbyGUI));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.MainLobby));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
 }
