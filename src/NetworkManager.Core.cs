@@ -2482,6 +2482,9 @@ public partial class NetworkManager : MonoBehaviour
 		}
 
 		PVPManager.instance.SetMyMatchingPVPTeams(result.pvp_matching_list, result.sort_type);
+		// The matching can be reset again once the rematch time has come.
+		double remainSeconds = (result.rematch_time - UtilFunc.GetUtcNow()).TotalSeconds;
+		PVPManager.instance.SetMyPVPResetMatchingInfo(remainSeconds > 0 ? 0 : PVPManager.COST_PER_RESET_MATCHING, remainSeconds);
 		EventGenerator.instance.UpdatePVPNetwork(PVPNetworkEventType.GetMatchingSucceeded, ErrorCodes.SUCCESS);
 	}
 

@@ -2,10 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// The PVP window (WindowType.PVP): the player's own standing (PVPMyInfoGUI) and the tab pages
-/// matching, ranking, reward and battle history. Opening it asks for the player's ranking info;
-/// a claimed season reward shows the reward popup. It makes way for a lord visited from the
-/// ranking and comes back when the visit ends, and a check-time reply sends the player back to the
-/// PVP lobby.
+/// matching, ranking, reward and battle history. Opening it asks for the player's ranking info
+/// and for opponents, whom the matching page lists; a claimed season reward shows the reward
+/// popup. It makes way for a lord visited from the ranking and comes back when the visit ends, and
+/// a check-time reply sends the player back to the PVP lobby.
 /// </summary>
 public class PVPGUI : WindowGUI
 {
@@ -81,6 +81,7 @@ public class PVPGUI : WindowGUI
 		UpdateMyInfo();
 		SelectTab(_selectedTab);
 		NetworkManager.instance.SendGetMyPVPRankingInfo();
+		NetworkManager.instance.SendReqPVPMatching(false);
 
 		return isOpened;
 	}
@@ -146,6 +147,10 @@ public class PVPGUI : WindowGUI
 		{
 		case PVPNetworkEventType.GetMyRankingInfoSucceeded:
 			UpdateMyInfo();
+			break;
+
+		case PVPNetworkEventType.GetMatchingSucceeded:
+			uiTabPages[(int)PVPTabPageType.Matching].RefreshUI();
 			break;
 
 		case PVPNetworkEventType.GetMyRewardSucceeded:

@@ -126,4 +126,28 @@ public class LobbyJobTests
 			Leave();
 		}
 	}
+
+	[Fact]
+	public void PVPWindowGetsOpponentsAndAMatchStarts()
+	{
+		Lobby();
+		try
+		{
+			for (int i = 0; i < 4; i++)
+				PVPManager.instance.myPVPTeam.SetMember(0, i, 9000 + i);
+			GUIManager.instance.OpenWindow(WindowType.PVP);
+			Assert.True(Server.Reply("GET_MY_RANKING_INFO_PVP", "{\"CMD\":\"GET_MY_RANKING_INFO_PVP\",\"ERROR\":0,\"left_stamina\":5,\"max_stamina\":5}"));
+			string creatures = string.Join(",", Enumerable.Repeat("{\"crs_code\":\"110011\",\"crs_level\":1}", 4));
+			Assert.True(Server.Reply("REQ_MATCHING_PVP", "{\"CMD\":\"REQ_MATCHING_PVP\",\"ERROR\":0,\"pvp_matching_list\":[{\"opp_lord_idx\":60,\"nick_name\":\"o\",\"creatures\":[" + creatures + "]}]}"));
+
+			PVPMatchingListItem opponent = GUIManager.instance.GetWindow(WindowType.PVP).GetComponentInChildren<PVPMatchingListItem>();
+			MailTests.Press(opponent, "uiStartButton");
+			Assert.Contains("\"opp_lord_idx\":60", Server.Sent("REQ_START_PVP"));
+		}
+		finally
+		{
+			PVPManager.instance.Shutdown();
+			Leave();
+		}
+	}
 }
