@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The achievement window, with one tab per achievement type listed on its page. Opening asks the
-/// server for every achievement and a tab for its own. Opened from another menu it returns there
-/// when it closes (reservedReturnMenu); otherwise it returns to the main lobby.
+/// server for every achievement and a tab for its own; a taken reward shows in its reward popup.
+/// Opened from another menu it returns there when it closes (reservedReturnMenu); otherwise it
+/// returns to the main lobby.
 /// </summary>
 public class AchievementGUI : WindowGUI
 {
@@ -15,6 +16,12 @@ public class AchievementGUI : WindowGUI
 	/// </summary>
 	[SerializeField]
 	private AchievementTabPage uiTabPage;
+
+	/// <summary>
+	/// Shows a received reward; its OK plays the reward direction.
+	/// </summary>
+	[SerializeField]
+	private AchievementRewardPopup uiRewardPopup;
 	
 	private WindowType _reservedReturnMenu = WindowType.None;
 	public WindowType reservedReturnMenu { get { return _reservedReturnMenu; } set { _reservedReturnMenu = value; } }
@@ -31,6 +38,17 @@ public class AchievementGUI : WindowGUI
 
 		// The page reads its view type when it is enabled, so it has one before the window opens.
 		uiTabPage.SetViewType((AchievementType)currentTab);
+	}
+
+	protected override void OnEnable()
+	{
+		EventGenerator.instance.OnAchievementReward += OnAchievementReward;
+	}
+
+	protected override void OnDisable()
+	{
+		if (EventGenerator.instance != null)
+			EventGenerator.instance.OnAchievementReward -= OnAchievementReward;
 	}
 
 	public override bool OpenWindow()
@@ -77,6 +95,16 @@ public class AchievementGUI : WindowGUI
 		}
 	}
 	
+	/// <summary>
+	/// The reward of an achievement of the selected tab was taken: its popup shows it.
+	/// </summary>
+	private void OnAchievementReward(int managedAchievementId)
+	{
+		Achievement achievement = AchievementManager.instance.GetAchievement((AchievementType)currentTab, managedAchievementId);
+		if (achievement != null)
+			uiRewardPopup.OpenPopup(achievement.desc);
+	}
+
 	/// <summary>
 	/// Closes the window and opens the menu it was opened from.
 	/// </summary>

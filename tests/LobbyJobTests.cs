@@ -150,4 +150,30 @@ public class LobbyJobTests
 			Leave();
 		}
 	}
+
+	[Fact]
+	public void AchievementRewardOpensItsPopupAndItsHerosRecruitPopup()
+	{
+		Lobby();
+		try
+		{
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonCollection");
+			AchievementGUI window = GUIManager.instance.GetWindow(WindowType.Achievement) as AchievementGUI;
+			MailTests.Press(window, "uiTabButtons3");
+			Assert.True(Server.Reply("GET_ACHIEVE_PERMANENT_LIST", "{\"ERROR\":0,\"permanent_ing_list\":[{\"tap_idx\":3,\"p_type\":\"3001\",\"p_order\":\"01\",\"p_count\":5}]}"));
+			MailTests.Press(window.GetComponentInChildren<AchievementListItem>(), "uiGetRewardButton");
+			Assert.True(Server.Reply("REQ_REWARD_ACHIEVE", "{\"CMD\":\"REQ_REWARD_ACHIEVE\",\"ERROR\":0,\"reward_creature\":{\"crs_idx\":500,\"crs_code\":\"101\",\"crs_level\":1}}"));
+
+			AchievementRewardPopup popup = window.GetComponentInChildren<AchievementRewardPopup>();
+			Assert.True(popup.isOpened);
+			MailTests.Press(popup, "uiOkButton");
+			Assert.True(GUIManager.instance.IsOpen(WindowType.RewardPopup));
+		}
+		finally
+		{
+			AchievementManager.instance.Clear();
+			InventoryCreatureManager.instance.Clear();
+			Leave();
+		}
+	}
 }
