@@ -821,6 +821,8 @@ public partial class NetworkManager : MonoBehaviour, NPA.INPListenerType
         }
 
         instance.RemovePacketResend(recvPacket.CMD);
+        LordFlag lordFlag = LordUserManager.instance.UpdateServerData(result.lord_info, false);
+        EventGenerator.instance.UpdateLordInfo(lordFlag, LordFlagParameter.None);
         GuideQuestManager.instance.SetGuideQuestClear(result.lobby_quest);
 
         // Quest state 2 shows the reward and reports the newly current sub-quest, if there is one.

@@ -176,4 +176,28 @@ public class LobbyJobTests
 			Leave();
 		}
 	}
+
+	[Fact]
+	public void GuideQuestRewardAddsItsGold()
+	{
+		Lobby();
+		try
+		{
+			// The guide's first opening shows its introduction; the next one shows the quest.
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonGuideQuest");
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonGuideQuest");
+			WindowGUI guide = GUIManager.instance.GetWindow(WindowType.GuideQuestPopupGUI);
+			// The art keeps the reward popup hidden until a reward comes; its blank stand-in shows,
+			// and the quest's reward button waits while it does: its OK hides it.
+			MailTests.Press(guide.GetComponentInChildren<GuideQuestRewardPopup>(), "uiOkButton");
+			MailTests.Press(guide, "rewardButton");
+			Assert.Contains("\"quest_state\":2", Server.Sent("CLEAR_LOBBY_QUEST"));
+			Assert.True(Server.Reply("CLEAR_LOBBY_QUEST", "{\"CMD\":\"CLEAR_LOBBY_QUEST\",\"ERROR\":0,\"lobby_quest\":{\"quest_code\":1,\"quest_code_sub\":1,\"quest_state\":2},\"lord_info\":{\"lord_idx\":7,\"gold\":300}}"));
+			Assert.Equal(300, LordUserManager.instance.lordUser.gold);
+		}
+		finally
+		{
+			Leave();
+		}
+	}
 }
