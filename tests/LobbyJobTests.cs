@@ -40,8 +40,8 @@ public class LobbyJobTests
 			List<PurchaseRestorationEvent> events = new List<PurchaseRestorationEvent>();
 			EventGenerator.DelegatePurchaseRestoration onEvent = e => events.Add(e);
 			EventGenerator.instance.OnPurchaseRestoration += onEvent;
-			// The purchase manager outlives the event generator of earlier tests, which heard the
-			// restoration at the shop's opening end unpaid: its state is left from there.
+			// The purchase manager is kept from an earlier test and hears that test's event generator,
+			// so the restoration the shop's opening started, which ended unpaid, still shows as running.
 			InAppPurchaseManager.instance.Clear();
 			MailTests.Press(cash, "selectButton");
 			Assert.True(Server.Reply("SHOP_ENABLE_BUY", "{\"CMD\":\"SHOP_ENABLE_BUY\",\"ERROR\":0}"));
