@@ -311,6 +311,7 @@ public class GuildLobbyGUI : WindowGUI
 	{
 		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
 		CloseWindow();
+		GUIManager.instance.OpenWindow(WindowType.MainLobby);
 	}
 
 	/// <summary>
