@@ -141,6 +141,7 @@ public class BattleEndTests
 		finally
 		{
 			GameConfig.instance.InitAutoPlay();
+			PVPManager.instance.Shutdown();
 			BattleFlowTests.EndBattle();
 		}
 	}
