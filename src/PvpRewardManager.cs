@@ -21,8 +21,8 @@ public class PvpRewardManager : ScriptableObject {
 	}
 
 	/// <summary>
-	/// Must run before GetDataCount, GetDataAtIndex(type, index) or GetDataList; until then each
-	/// per-type slot is null. Rows whose rewardType is Max or higher are dropped.
+	/// Runs when the table loads (LoadInstance), before GetDataCount, GetDataAtIndex(type, index)
+	/// or GetDataList read the per-type lists. Rows whose rewardType is Max or higher are dropped.
 	/// </summary>
 	public void CategorizeDataByType(){
 		for (int i = 0; i < (int)PVPRewardType.Max; ++i) {
@@ -136,6 +136,7 @@ public class PvpRewardManager : ScriptableObject {
 			}
 
 			if (_instance != null) {
+				_instance.CategorizeDataByType ();
 				EventGenerator.instance.OnUpdateLanguage += _instance.OnUnload;
 			}
 		}
