@@ -146,6 +146,13 @@ public class GuiTests
 			Tap(lobby, "uiButtonWorldMap");
 			Assert.True(gui.IsOpen(WindowType.DungeonWorldMap));
 
+			// the PVP window with its reward page; the guild raid's reward result as its list opens it
+			gui.OpenWindow(WindowType.PVP);
+			gui.CloseWindow(WindowType.PVP);
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GuildRaidRewrdResultPopupGUI);
+			gui.OpenWindow(WindowType.GuildRaidRewrdResultPopupGUI);
+			gui.CloseWindow(WindowType.GuildRaidRewrdResultPopupGUI);
+
 			// the pause menu as the back key opens it, then its options tab
 			gui.OpenWindow(WindowType.PauseInGameGUI);
 			Tap(gui.GetWindow(WindowType.PauseInGameGUI), "uiTabButtonInOther1");
