@@ -187,9 +187,6 @@ public class LobbyJobTests
 			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonGuideQuest");
 			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonGuideQuest");
 			WindowGUI guide = GUIManager.instance.GetWindow(WindowType.GuideQuestPopupGUI);
-			// The art keeps the reward popup hidden until a reward comes; its blank stand-in shows,
-			// and the quest's reward button waits while it does: its OK hides it.
-			MailTests.Press(guide.GetComponentInChildren<GuideQuestRewardPopup>(), "uiOkButton");
 			MailTests.Press(guide, "rewardButton");
 			Assert.Contains("\"quest_state\":2", Server.Sent("CLEAR_LOBBY_QUEST"));
 			Assert.True(Server.Reply("CLEAR_LOBBY_QUEST", "{\"CMD\":\"CLEAR_LOBBY_QUEST\",\"ERROR\":0,\"lobby_quest\":{\"quest_code\":1,\"quest_code_sub\":1,\"quest_state\":2},\"lord_info\":{\"lord_idx\":7,\"gold\":300}}"));

@@ -12,6 +12,7 @@
 //   Script.field A B ...        an array of one object per script (A, B...); a single reference's object carries them
 //   Script A B ...              the object carrying Script carries A, B... too
 //   Script.field.inner ...      as Script.field... for the field inner of the blank standing for Script's field
+//   Script.field inactive       the field's object is saved hidden
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -308,6 +309,8 @@ namespace UnityEngine
 			GameObject child = new GameObject(name);
 			child.placeholder = true;
 			child.transform.SetParent(group.transform, false);
+			if (scripts != null && Array.IndexOf(scripts, "inactive") > 0)
+				child.SetActive(false);
 			foreach (Type t in carried)
 			{
 				Component c = child.AddComponent(t);
