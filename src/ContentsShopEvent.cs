@@ -5,5 +5,5 @@ public enum ContentsShopEvent
 {
 	PurchaseComplete = 0,
 	RequstUpdateShopItem,
-	BoughtItem,
+	BoughtItem = PurchaseComplete,
 }

@@ -4,20 +4,39 @@ using UnityEngine;
 /// <summary>
 /// The reward list of the defense dungeon detail: one DefenseRewardElement per reward step of the
 /// current dungeon, in stage order. The detail window shows it, and it opens on its own as the
-/// reward info popup.
+/// reward info popup, which its close button and the back key close.
 /// </summary>
 public class DungeonDetailDefenseRewardInfo : WindowGUI
 {
 	[SerializeField] private UIScrollView uiScrollView = null;
 	[SerializeField] private Transform uiListParent = null;
 	[SerializeField] private float cellHeight = 90f;
+	[SerializeField] private UIButton uiCloseButton = null;
 
 	private List<DefenseRewardElement> rewardElements = new List<DefenseRewardElement>();
 
+	protected override void Awake()
+	{
+		UIEventListener.Get(uiCloseButton.gameObject).onClick += OnCloseButtonPressed;
+	}
+
 	public override bool OpenWindow()
 	{
+		InputController.instance.PushPopup(OnCloseButtonPressed);
 		UpdateDisplay();
 		return base.OpenWindow();
+	}
+
+	public override bool CloseWindow()
+	{
+		InputController.instance.RemoveAtPopupAction(OnCloseButtonPressed);
+		return base.CloseWindow();
+	}
+
+	private void OnCloseButtonPressed(GameObject go)
+	{
+		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
+		CloseWindow();
 	}
 
 	public void UpdateDisplay()

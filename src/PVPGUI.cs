@@ -48,10 +48,16 @@ public class PVPGUI : WindowGUI
 		}
 	}
 
+	// The window is hidden (not closed) under the windows it leads to, so the top bar's close is
+	// answered only while it shows.
 	protected override void OnEnable()
 	{
 		EventGenerator.instance.OnPVPNetworkEvent += OnPVPNetwork;
 		EventGenerator.instance.OnPVPCheckTimeEvent += OnPVPCheckTime;
+
+		LordInfoGUI lordInfo = GUIManager.instance.GetWindow(WindowType.LordInfo) as LordInfoGUI;
+		if (lordInfo != null)
+			lordInfo.OnCloseButtonInLordInfoEvent += OnExitButtonPressed;
 	}
 
 	protected override void OnDisable()
@@ -61,6 +67,10 @@ public class PVPGUI : WindowGUI
 			EventGenerator.instance.OnPVPNetworkEvent -= OnPVPNetwork;
 			EventGenerator.instance.OnPVPCheckTimeEvent -= OnPVPCheckTime;
 		}
+
+		LordInfoGUI lordInfo = (GUIManager.instance != null) ? GUIManager.instance.GetWindow(WindowType.LordInfo) as LordInfoGUI : null;
+		if (lordInfo != null)
+			lordInfo.OnCloseButtonInLordInfoEvent -= OnExitButtonPressed;
 	}
 
 	public override bool OpenWindow()

@@ -98,7 +98,7 @@ public class WindowSetTests
 		}
 	}
 
-	// The defense panel as the detail window shows it for a defense dungeon.
+	// The defense panel as the detail window shows it for a defense dungeon; the popup's close closes it.
 	[Fact]
 	public void DefenseRewardInfoListsTheDungeonsWaves()
 	{
@@ -112,9 +112,11 @@ public class WindowSetTests
 			defense.UpdateDisplay(DungeonManager.instance.curDungeon);
 			defense.OpenWindow();
 			MailTests.Press(defense, "uiRewardInfoDefenseButton");
-			string[] texts = Texts(Window<DungeonDetailDefenseRewardInfo>(WindowType.DefenseRewardInfoPopup));
-			Assert.Contains("wave 1", texts);
-			Assert.Contains("wave 2", texts);
+			DungeonDetailDefenseRewardInfo popup = Window<DungeonDetailDefenseRewardInfo>(WindowType.DefenseRewardInfoPopup);
+			Assert.Contains("wave 1", Texts(popup));
+			Assert.Contains("wave 2", Texts(popup));
+			MailTests.Press(popup, "uiCloseButton");
+			Assert.False(popup.isOpened);
 		}
 		finally
 		{
@@ -132,7 +134,8 @@ public class WindowSetTests
 	}
 
 	// The lobby's event coin button, while a coin event for the shop runs, asks for the shop list; its
-	// reply opens the event coin shop with the event's rows, and a row's button buys one.
+	// reply opens the event coin shop with the event's rows, and a row's button buys one. The reply's
+	// coins show in the top bar, whose close goes back to the lobby.
 	[Fact]
 	public void EventCoinShopListsItsRowsAndBuysOne()
 	{
@@ -148,8 +151,15 @@ public class WindowSetTests
 
 			ContentsShopGUI shop = Window<ContentsShopGUI>(WindowType.EventCoinShop);
 			Assert.Equal(new[] { "potion", "3" }, Texts(shop));
+			EngineLoop.Tick(0.03f);
 			MailTests.Press(shop, "buyButton");
 			Assert.Contains("\"shop_code\":\"1B0001\",\"buy_count\":1", Server.Sent("SHOP_BUY_CONTENTS"));
+			Assert.True(Server.Reply("SHOP_BUY_CONTENTS", "{\"CMD\":\"SHOP_BUY_CONTENTS\",\"ERROR\":0,\"event_coin\":{\"ecoin_code\":1,\"ecoin_count\":7}}"));
+			LordInfoGUI top = Window<LordInfoGUI>(WindowType.LordInfo);
+			Assert.Contains("7", Texts(top));
+			MailTests.Press(top, "uiCloseButton");
+			Assert.False(shop.isOpened);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.MainLobby));
 		}
 		finally
 		{
@@ -158,8 +168,8 @@ public class WindowSetTests
 		}
 	}
 
-	// The PVP window's honor shop button opens the honor shop with its rows; the guild shop opens the same
-	// way on the guild's rows.
+	// The PVP window's honor shop button opens the honor shop with its rows, whose close shows the PVP window
+	// again; the guild shop opens the same way on the guild's rows.
 	[Fact]
 	public void HonorAndGuildShopsListTheirRows()
 	{
@@ -170,6 +180,8 @@ public class WindowSetTests
 			MailTests.Press(GUIManager.instance.GetWindow(WindowType.PVP), "uiHonorShopButton");
 			Assert.True(Server.Reply("GET_SHOP_LIST", ShopList("1B0002,1,medal", "1B0003,3,banner")));
 			Assert.Equal(new[] { "medal", "3" }, Texts(Window<ContentsShopGUI>(WindowType.ContentsShop)));
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.LordInfo), "uiCloseButton");
+			Assert.True(GUIManager.instance.IsOpen(WindowType.PVP) && !GUIManager.instance.IsOpen(WindowType.PVPLobby));
 
 			ContentsShopManager.instance.SetOpenUITab(ShopContentMenuType.Guild, 0);
 			NetworkManager.instance.SendShopDataList();
