@@ -29,6 +29,19 @@ public class ExpeditionGUI : WindowGUI
 	public WindowGUI[] uiExpeditionGUI { get { return _uiExpeditionGUI; } }
 	public ExpeditionTabType currentTab { get { return _currentTab; } }
 
+	// Heard while the window is closed too: an expedition restarted from the reward window opens the
+	// window again through its start.
+	protected override void Awake()
+	{
+		EventGenerator.instance.OnUpdateExpedition += OnUpdateExpedition;
+	}
+
+	protected override void OnDestroy()
+	{
+		if (EventGenerator.instance != null)
+			EventGenerator.instance.OnUpdateExpedition -= OnUpdateExpedition;
+	}
+
 	protected override void OnEnable()
 	{
 		for (int i = 0; i < uiTabButtons.Length; ++i)
@@ -37,7 +50,6 @@ public class ExpeditionGUI : WindowGUI
 				UIEventListener.Get(uiTabButtons[i].gameObject).onClick += OnTabButtonPressed;
 		}
 		UIEventListener.Get(uiExitButton.gameObject).onClick += OnExitButtonPressed;
-		EventGenerator.instance.OnUpdateExpedition += OnUpdateExpedition;
 
 		OnClickTab(_currentTab);
 		UpdateExpeditionList();
@@ -52,8 +64,6 @@ public class ExpeditionGUI : WindowGUI
 		}
 		if (uiExitButton != null)
 			UIEventListener.Get(uiExitButton.gameObject).onClick -= OnExitButtonPressed;
-		if (EventGenerator.instance != null)
-			EventGenerator.instance.OnUpdateExpedition -= OnUpdateExpedition;
 	}
 
 	public void OnClickTab(ExpeditionTabType tab)

@@ -207,4 +207,40 @@ public class DungeonEntryTests
 			Leave();
 		}
 	}
+
+	// The reward window's one more sends the slot's expedition again; its reply brings the expedition window
+	// back with the start playing over it.
+	[Fact]
+	public void ExpeditionRestartedFromItsRewardShowsItsStart()
+	{
+		Lobby();
+		try
+		{
+			InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 77, crs_code = "101", crs_level = 3 }, LordType.Game));
+			LordUserManager.instance.UpdateServerData(new LordInfo { ex_level = 1 });
+			// past the expedition tutorial, which would hold the window's opening
+			TutorialManager.instance.SetTutorialClear(TutorialNumbering.Expedition);
+			ExpeditionManager.instance.UpdateExpedition(new ExpeditionGroupInfo { ex_idx = 5, ex_slot = 0, region_code = "A2", my_crs_idx = 77, ex_time = 60, left_seconds = -10, friend_idx_1 = -1, friend_idx_2 = -1 });
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Expedetion);
+			WindowGUI expedition = GUIManager.instance.GetWindow(WindowType.Expedetion);
+			expedition.OpenWindow();
+			Press((Component)typeof(ExpeditionListItem).GetField("uiRewardButton", Fields).GetValue(expedition.GetComponentInChildren<ExpeditionListItem>(true)));
+			Assert.True(Server.Reply("EXPEDITION_RESULT", "{\"ERROR\":0,\"ex_slot\":0,\"lord_info\":{},\"creature_info\":{\"crs_idx\":77,\"crs_code\":\"101\",\"crs_level\":3}}"));
+			WindowGUI reward = GUIManager.instance.GetWindow(WindowType.ExpedetionReward);
+			Press((Component)typeof(ExpeditionRewardGUI).GetField("oneMoreExpeditionButton", Fields).GetValue(reward));
+			Assert.Contains("\"region_code\":\"A2\"", Server.Sent("START_EXPEDITION"));
+
+			Assert.True(Server.Reply("START_EXPEDITION", "{\"ERROR\":0,\"expedition\":{\"ex_idx\":6,\"ex_slot\":0,\"region_code\":\"A2\",\"my_crs_idx\":77,\"ex_time\":60,\"left_seconds\":3600,\"friend_idx_1\":-1,\"friend_idx_2\":-1}}"));
+			Assert.False(reward.isOpened);
+			Assert.True(expedition.isOpened);
+			Assert.Contains(RegionDataManager.GetData(0xA2).regionName + " ", expedition.GetComponentInChildren<ExpeditionStartFirstDirectionGUI>(true).GetComponentsInChildren<UILabel>(true).Select(l => l.text));
+		}
+		finally
+		{
+			TutorialManager.instance.UITutorialClearInfomation();
+			ExpeditionManager.instance.Clear();
+			InventoryCreatureManager.instance.Clear();
+			Leave();
+		}
+	}
 }
