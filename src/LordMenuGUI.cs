@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The lord menu (oracle): the lord info page and the battle mastery tree. Mastery icons are laid
 /// out by row and column; the learn button reserves a point on the selected mastery and the decide
-/// button sends the reserved points. Closing drops the reservations and goes back to the lobby.
+/// button sends the reserved points; the selected mastery's info panel holds the reset. Closing drops
+/// the reservations and goes back to the lobby.
 /// </summary>
 public class LordMenuGUI : WindowGUI
 {
@@ -17,6 +18,7 @@ public class LordMenuGUI : WindowGUI
 	[SerializeField] private Transform uiMasteryIconParent = null;
 	[SerializeField] private Vector2 masteryIconGap = new Vector2(130f, 130f);
 	[SerializeField] private UILabel uiMasteryPoint = null;
+	[SerializeField] private LordInfoMasteryInfoGUI uiMasteryInfo = null;
 
 	[SerializeField] private UIButton uiLearnButton = null;
 	[SerializeField] private UIButton uiDecideButton = null;
@@ -242,6 +244,7 @@ public class LordMenuGUI : WindowGUI
 	private void OnMasteryIconPressed(LordMasteryIcon icon)
 	{
 		SelectIcon(icon);
+		uiMasteryInfo.UpdateMasteryInfo(icon.data);
 	}
 
 	private void OnLearnButtonPressed(GameObject go)

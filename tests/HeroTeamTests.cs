@@ -27,6 +27,9 @@ public class HeroTeamTests
 			LordMenuGUI menu = GUIManager.instance.GetWindow(WindowType.LordMenu) as LordMenuGUI;
 			Assert.True(menu.isOpened);
 			Press(menu, "uiBattleMasteryButton");
+			// a frame for the page's panels to start; the lobby's daily update, unanswered here, reports its network error
+			EngineLoop.Tick(0.03f);
+			MessageBoxManager.instance.messageBox.CloseWindow();
 			LordMasteryIcon icon = menu.GetComponentsInChildren<LordMasteryIcon>(true).Single();
 			Assert.Equal(0x10301, icon.data.originalMastery.lmasteryId);
 
@@ -37,9 +40,9 @@ public class HeroTeamTests
 			Assert.True(Server.Reply("OPEN_MASTERY", "{\"CMD\":\"OPEN_MASTERY\",\"ERROR\":0,\"lord_info\":{},\"mastery_info\":[{\"mastery_idx\":1,\"mastery_code\":\"10301\",\"now_grade_cnt\":1}]}"));
 			Assert.Equal(1, icon.data.originalMastery.masteryLevel);
 
-			// the reset, for gold, then the masteries asked again
+			// the reset from the mastery's info panel, for gold, then the masteries asked again
 			LordUserManager.instance.lordUser.gold = 1000000;
-			LordMasteryUpgradeController.instance.RequestInitMastery();
+			Wire.Press(Wire.Field<LordInfoMasteryInfoGUI>(menu, "uiMasteryInfo"), "uiInitButton");
 			Wire.PressOK();
 			Assert.True(Server.Reply("RESET_MASTERY", "{\"CMD\":\"RESET_MASTERY\",\"ERROR\":0,\"lord_info\":{}}"));
 			Assert.True(Server.Reply("GET_MY_MASTERY_INFO", "{\"CMD\":\"GET_MY_MASTERY_INFO\",\"ERROR\":0,\"masteries\":[{\"mastery_idx\":1,\"mastery_code\":\"10301\",\"now_grade_cnt\":0}]}"));
