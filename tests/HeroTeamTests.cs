@@ -202,7 +202,7 @@ public class HeroTeamTests
 	}
 
 	[Fact]
-	public void CostumeWindowOpensFromHeroInfoAndAsksToPutTheCostumeOn()
+	public void CostumeWindowOpensFromHeroInfoAndPutsTheCostumeOn()
 	{
 		InventoryCreatureData hero = Hero();
 		try
@@ -224,6 +224,11 @@ public class HeroTeamTests
 			GameObject putOn = Wire.Field<TypesOnOff>(row, "buttons")[2];
 			UIEventListener.Get(putOn).onClick(putOn);
 			Assert.Contains("\"costume_idx\":901,\"crs_idx\":501", Server.Sent("SET_COSTUME"));
+			Assert.True(Server.Reply("SET_COSTUME", "{\"CMD\":\"SET_COSTUME\",\"ERROR\":0,\"set_costume\":{\"costume_idx\":901,\"costume_code\":\"1301\",\"crs_idx\":501}}"));
+			// the hero wears it, and its row shows it dressed (the fourth button) and selected
+			Assert.Equal(901, hero.costume.instanceId);
+			Assert.Equal(3, Wire.Field<TypesOnOff>(row, "buttons").currentIndex);
+			Assert.True(Wire.Field<GameObject>(row, "selectImageGameObject").activeSelf);
 		}
 		finally
 		{
