@@ -84,6 +84,7 @@ public class DungeonDetailInfoGUI : WindowGUI {
         // Subscribed in Awake and removed in OnDestroy, not in OnEnable/OnDisable, so a started
         // game closes this window even while it is disabled.
         EventGenerator.instance.OnNormalStartGameCompletedEvent += OnEventNormalStartGameCompleted;
+        EventGenerator.instance.OnAttackTeamBackEvent += OnAttackTeamBack;
     }
     protected override void OnEnable() {
         DungeonGUIManager dginfo = GUIManager.instance.dungeonGUIManager;
@@ -144,6 +145,7 @@ public class DungeonDetailInfoGUI : WindowGUI {
         // The event source can already be gone during shutdown, so the unsubscribe is guarded.
         if (EventGenerator.instance != null) {
             EventGenerator.instance.OnNormalStartGameCompletedEvent -= OnEventNormalStartGameCompleted;
+            EventGenerator.instance.OnAttackTeamBackEvent -= OnAttackTeamBack;
         }
     }
 
@@ -317,6 +319,16 @@ public class DungeonDetailInfoGUI : WindowGUI {
 
     private void OnEventNormalStartGameCompleted() {
         CloseWindow();
+    }
+
+    /// <summary>
+    /// The team setup, entered from this screen's attack team panel, closed: the panel shows the team.
+    /// </summary>
+    private void OnAttackTeamBack(AttackTeamTransferMenuType type) {
+        if (type != AttackTeamTransferMenuType.AttackTeamToDungeonDetail)
+            return;
+
+        InitDungeonInfo(curDungeonData);
     }
 
     public void OnRegisterEventButton(TutorialEventButton evnetbtn, UnityEngine.Transform tutorialPanelTrans, TutorialUIBtnPhase uiType, int dataID) {

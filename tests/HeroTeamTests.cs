@@ -165,6 +165,45 @@ public class HeroTeamTests
 	}
 
 	[Fact]
+	public void DungeonDetailShowsTheTeamChangedInItsSetup()
+	{
+		Hero();
+		try
+		{
+			// a second hero; the saved first team holds both; the team tutorials done
+			InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 502, crs_code = "130012", crs_level = 1, grade = 1 }, LordType.Game));
+			AttackTeamManager.instance.SetMember(0, 0, 501);
+			AttackTeamManager.instance.SetMember(0, 1, 502);
+			TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartyAlfredo);
+			TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartySraca);
+			DungeonManager.instance.SetCurrentRegion(0xA2);
+			GUIManager.instance.dungeonGUIManager.OnEnterDungeonDetail(0xA2010);
+			DungeonDetailAttackTeamGUI team = (GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI).uiNormalDungeonInfo.uiAttackTeam;
+			UILabel power = Wire.Field<UILabel>(team, "uiCombatPower");
+			string bothPower = power.text;
+			Wire.Press(team, "uiTeamSetButton");
+			InventoryAttackTeamGUI setup = GUIManager.instance.GetWindow(WindowType.InventoryAttackTeam) as InventoryAttackTeamGUI;
+			// a frame for the setup to load the team; the lobby's daily update, unanswered here, reports its network error
+			EngineLoop.Tick(0.03f);
+			MessageBoxManager.instance.messageBox.CloseWindow();
+
+			// hero 501 out and the team saved, then back: the detail shows the team of hero 502 alone
+			Touch(setup, 501);
+			Press(Wire.Field<AttackTeamListGUIInInventory>(setup, "uiAttackTeamList"), "uiOKButton");
+			Assert.True(Server.Reply("SET_ATTACK_TEAM", "{\"CMD\":\"SET_ATTACK_TEAM\",\"ERROR\":0}"));
+			Press(setup, "uiBackButton");
+			Assert.False(setup.isOpened);
+			Assert.NotEqual(bothPower, power.text);
+		}
+		finally
+		{
+			TutorialManager.instance.UITutorialClearInfomation();
+			AttackTeamManager.instance.Clear();
+			Game.Reset();
+		}
+	}
+
+	[Fact]
 	public void RegisteredPVPTeamIsKeptAndThePVPWindowComesBackFromItsSetup()
 	{
 		Hero();
