@@ -27,6 +27,9 @@ public class HeroTeamTests
 			LordMenuGUI menu = GUIManager.instance.GetWindow(WindowType.LordMenu) as LordMenuGUI;
 			Assert.True(menu.isOpened);
 			Press(menu, "uiBattleMasteryButton");
+			// a frame for the page's panels to start; the lobby's daily update, unanswered here, reports its network error
+			EngineLoop.Tick(0.03f);
+			MessageBoxManager.instance.messageBox.CloseWindow();
 			LordMasteryIcon icon = menu.GetComponentsInChildren<LordMasteryIcon>(true).Single();
 			Assert.Equal(0x10301, icon.data.originalMastery.lmasteryId);
 
@@ -37,9 +40,9 @@ public class HeroTeamTests
 			Assert.True(Server.Reply("OPEN_MASTERY", "{\"CMD\":\"OPEN_MASTERY\",\"ERROR\":0,\"lord_info\":{},\"mastery_info\":[{\"mastery_idx\":1,\"mastery_code\":\"10301\",\"now_grade_cnt\":1}]}"));
 			Assert.Equal(1, icon.data.originalMastery.masteryLevel);
 
-			// the reset, for gold, then the masteries asked again
+			// the reset from the mastery's info panel, for gold, then the masteries asked again
 			LordUserManager.instance.lordUser.gold = 1000000;
-			LordMasteryUpgradeController.instance.RequestInitMastery();
+			Wire.Press(Wire.Field<LordInfoMasteryInfoGUI>(menu, "uiMasteryInfo"), "uiInitButton");
 			Wire.PressOK();
 			Assert.True(Server.Reply("RESET_MASTERY", "{\"CMD\":\"RESET_MASTERY\",\"ERROR\":0,\"lord_info\":{}}"));
 			Assert.True(Server.Reply("GET_MY_MASTERY_INFO", "{\"CMD\":\"GET_MY_MASTERY_INFO\",\"ERROR\":0,\"masteries\":[{\"mastery_idx\":1,\"mastery_code\":\"10301\",\"now_grade_cnt\":0}]}"));
@@ -162,6 +165,45 @@ public class HeroTeamTests
 	}
 
 	[Fact]
+	public void DungeonDetailShowsTheTeamChangedInItsSetup()
+	{
+		Hero();
+		try
+		{
+			// a second hero; the saved first team holds both; the team tutorials done
+			InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 502, crs_code = "130012", crs_level = 1, grade = 1 }, LordType.Game));
+			AttackTeamManager.instance.SetMember(0, 0, 501);
+			AttackTeamManager.instance.SetMember(0, 1, 502);
+			TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartyAlfredo);
+			TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartySraca);
+			DungeonManager.instance.SetCurrentRegion(0xA2);
+			GUIManager.instance.dungeonGUIManager.OnEnterDungeonDetail(0xA2010);
+			DungeonDetailAttackTeamGUI team = (GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI).uiNormalDungeonInfo.uiAttackTeam;
+			UILabel power = Wire.Field<UILabel>(team, "uiCombatPower");
+			string bothPower = power.text;
+			Wire.Press(team, "uiTeamSetButton");
+			InventoryAttackTeamGUI setup = GUIManager.instance.GetWindow(WindowType.InventoryAttackTeam) as InventoryAttackTeamGUI;
+			// a frame for the setup to load the team; the lobby's daily update, unanswered here, reports its network error
+			EngineLoop.Tick(0.03f);
+			MessageBoxManager.instance.messageBox.CloseWindow();
+
+			// hero 501 out and the team saved, then back: the detail shows the team of hero 502 alone
+			Touch(setup, 501);
+			Press(Wire.Field<AttackTeamListGUIInInventory>(setup, "uiAttackTeamList"), "uiOKButton");
+			Assert.True(Server.Reply("SET_ATTACK_TEAM", "{\"CMD\":\"SET_ATTACK_TEAM\",\"ERROR\":0}"));
+			Press(setup, "uiBackButton");
+			Assert.False(setup.isOpened);
+			Assert.NotEqual(bothPower, power.text);
+		}
+		finally
+		{
+			TutorialManager.instance.UITutorialClearInfomation();
+			AttackTeamManager.instance.Clear();
+			Game.Reset();
+		}
+	}
+
+	[Fact]
 	public void RegisteredPVPTeamIsKeptAndThePVPWindowComesBackFromItsSetup()
 	{
 		Hero();
@@ -199,7 +241,7 @@ public class HeroTeamTests
 	}
 
 	[Fact]
-	public void CostumeWindowOpensFromHeroInfoAndAsksToPutTheCostumeOn()
+	public void CostumeWindowOpensFromHeroInfoAndPutsTheCostumeOn()
 	{
 		InventoryCreatureData hero = Hero();
 		try
@@ -221,6 +263,11 @@ public class HeroTeamTests
 			GameObject putOn = Wire.Field<TypesOnOff>(row, "buttons")[2];
 			UIEventListener.Get(putOn).onClick(putOn);
 			Assert.Contains("\"costume_idx\":901,\"crs_idx\":501", Server.Sent("SET_COSTUME"));
+			Assert.True(Server.Reply("SET_COSTUME", "{\"CMD\":\"SET_COSTUME\",\"ERROR\":0,\"set_costume\":{\"costume_idx\":901,\"costume_code\":\"1301\",\"crs_idx\":501}}"));
+			// the hero wears it, and its row shows it dressed (the fourth button) and selected
+			Assert.Equal(901, hero.costume.instanceId);
+			Assert.Equal(3, Wire.Field<TypesOnOff>(row, "buttons").currentIndex);
+			Assert.True(Wire.Field<GameObject>(row, "selectImageGameObject").activeSelf);
 		}
 		finally
 		{
