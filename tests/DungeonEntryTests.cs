@@ -17,11 +17,6 @@ public class DungeonEntryTests
 			AttackTeamManager.instance.SetMember(AttackTeamManager.instance.playedTeamIndex, i, 77L + i);
 	}
 
-	static void Press(Component button)
-	{
-		UIEventListener.Get(button.gameObject).onClick(button.gameObject);
-	}
-
 	static void Leave()
 	{
 		AttackTeamManager.instance.Clear();
@@ -49,7 +44,7 @@ public class DungeonEntryTests
 
 			WindowGUI window = GUIManager.instance.GetWindow(panel);
 			Assert.True(window.isOpened);
-			Press((Component)window.GetType().GetField("uiEnterButton").GetValue(window));
+			Game.Click((Component)window.GetType().GetField("uiEnterButton").GetValue(window));
 			if (cmd != null)
 				Assert.NotNull(Server.Sent(cmd));
 			else
@@ -72,12 +67,12 @@ public class DungeonEntryTests
 			GUIManager.instance.dungeonGUIManager.OnEnterDungeonList(0xA5);
 			EngineLoop.Tick(0.03f);
 			DungeonElement element = GUIManager.instance.GetWindow(WindowType.DungeonList).GetComponentInChildren<DungeonElement>();
-			Press((Component)typeof(DungeonElement).GetField("uiDungeonEnter", Fields).GetValue(element));
+			Game.Click((Component)typeof(DungeonElement).GetField("uiDungeonEnter", Fields).GetValue(element));
 			EngineLoop.Tick(0.03f);
 
 			DungeonDetailInfoGUI detail = GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI;
 			Assert.True(detail.uiNormalDungeonInfo.isOpened);
-			Press(detail.uiNormalDungeonInfo.uiEnterButton);
+			Game.Click(detail.uiNormalDungeonInfo.uiEnterButton);
 			Assert.Contains("\"dg_code\":\"A5010\"", Server.Sent("START_GAME"));
 		}
 		finally
@@ -97,7 +92,7 @@ public class DungeonEntryTests
 			DungeonManager.instance.SetCurrentRegion(0xA5);
 			GUIManager.instance.dungeonGUIManager.OnEnterDungeonDetail(0xA5010);
 			EngineLoop.Tick(0.03f);
-			Press((GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI).uiNormalDungeonInfo.uiEnterButton);
+			Game.Click((GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI).uiNormalDungeonInfo.uiEnterButton);
 
 			Assert.True(GUIManager.instance.IsOpen(WindowType.MessageBoxGUIShopBuy));
 		}
@@ -189,12 +184,12 @@ public class DungeonEntryTests
 			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Expedetion);
 			GUIManager.instance.GetWindow(WindowType.Expedetion).OpenWindow();
 			ExpeditionListItem slot = GUIManager.instance.GetWindow(WindowType.Expedetion).GetComponentInChildren<ExpeditionListItem>(true);
-			Press((Component)typeof(ExpeditionListItem).GetField("uiStartButton", Fields).GetValue(slot));
+			Game.Click((Component)typeof(ExpeditionListItem).GetField("uiStartButton", Fields).GetValue(slot));
 			WindowGUI organizer = GUIManager.instance.GetWindow(WindowType.ExpedetionOrganizer);
 			Assert.True(organizer.isOpened);
 			// the hero chosen in the small inventory
 			EventGenerator.instance.UpdateSmallInventory(SmallInventoryType.ExpeditionCreature, 1, -1, true);
-			Press((Component)typeof(ExpeditionOrganizerGUI).GetField("uiStartButton", Fields).GetValue(organizer));
+			Game.Click((Component)typeof(ExpeditionOrganizerGUI).GetField("uiStartButton", Fields).GetValue(organizer));
 			Assert.Contains("\"region_code\":\"A2\"", Server.Sent("START_EXPEDITION"));
 
 			Assert.True(Server.Reply("START_EXPEDITION", "{\"ERROR\":0,\"expedition\":{\"ex_idx\":5,\"ex_slot\":0,\"region_code\":\"A2\",\"my_crs_idx\":1,\"ex_time\":60,\"left_seconds\":3600,\"friend_idx_1\":-1,\"friend_idx_2\":-1}}"));
@@ -224,10 +219,10 @@ public class DungeonEntryTests
 			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Expedetion);
 			WindowGUI expedition = GUIManager.instance.GetWindow(WindowType.Expedetion);
 			expedition.OpenWindow();
-			Press((Component)typeof(ExpeditionListItem).GetField("uiRewardButton", Fields).GetValue(expedition.GetComponentInChildren<ExpeditionListItem>(true)));
+			Game.Click((Component)typeof(ExpeditionListItem).GetField("uiRewardButton", Fields).GetValue(expedition.GetComponentInChildren<ExpeditionListItem>(true)));
 			Assert.True(Server.Reply("EXPEDITION_RESULT", "{\"ERROR\":0,\"ex_slot\":0,\"lord_info\":{},\"creature_info\":{\"crs_idx\":77,\"crs_code\":\"101\",\"crs_level\":3}}"));
 			WindowGUI reward = GUIManager.instance.GetWindow(WindowType.ExpedetionReward);
-			Press((Component)typeof(ExpeditionRewardGUI).GetField("oneMoreExpeditionButton", Fields).GetValue(reward));
+			Game.Click((Component)typeof(ExpeditionRewardGUI).GetField("oneMoreExpeditionButton", Fields).GetValue(reward));
 			Assert.Contains("\"region_code\":\"A2\"", Server.Sent("START_EXPEDITION"));
 
 			Assert.True(Server.Reply("START_EXPEDITION", "{\"ERROR\":0,\"expedition\":{\"ex_idx\":6,\"ex_slot\":0,\"region_code\":\"A2\",\"my_crs_idx\":77,\"ex_time\":60,\"left_seconds\":3600,\"friend_idx_1\":-1,\"friend_idx_2\":-1}}"));

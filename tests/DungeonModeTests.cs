@@ -31,11 +31,6 @@ public class DungeonModeTests
 
 	const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
 
-	static void Press(Component button)
-	{
-		UIEventListener.Get(button.gameObject).onClick(button.gameObject);
-	}
-
 	[Fact]
 	public void NormalDungeonDetailStartsTheGame()
 	{
@@ -51,7 +46,7 @@ public class DungeonModeTests
 			Assert.True(detail.uiNormalDungeonInfo.isOpened);
 			LordUserManager.instance.UpdateServerData(new LordInfo { monster_max = 10, equipment_max = 10 });
 			AttackTeamManager.instance.SetMember(AttackTeamManager.instance.playedTeamIndex, 0, 77L);
-			Press(detail.uiNormalDungeonInfo.uiEnterButton);
+			Game.Click(detail.uiNormalDungeonInfo.uiEnterButton);
 			EngineLoop.Tick(0.03f);
 
 			Assert.Contains("\"dg_code\":\"A2010\"", Server.Sent("START_GAME"));
@@ -145,7 +140,7 @@ public class DungeonModeTests
 			UIButton rewardButton = (UIButton)typeof(ExpeditionListItem).GetField("uiRewardButton", Fields).GetValue(item);
 			Assert.True(rewardButton.gameObject.activeSelf);
 
-			Press(rewardButton);
+			Game.Click(rewardButton);
 			Assert.Contains("\"ex_idx\":5", Server.Sent("EXPEDITION_RESULT"));
 			Assert.True(Server.Reply("EXPEDITION_RESULT", "{\"ERROR\":0,\"ex_slot\":0,\"lord_info\":{\"gold\":250},\"creature_info\":{\"crs_idx\":77,\"crs_code\":\"101\",\"crs_level\":4,\"experience\":5}}"));
 
@@ -197,12 +192,12 @@ public class DungeonModeTests
 			UIButton button = (UIButton)typeof(SubSceneElement).GetField("uiButton", Fields).GetValue(episodes[0]);
 			GameObject rewardMark = (GameObject)typeof(SubSceneElement).GetField("uiRewardMark", Fields).GetValue(episodes[0]);
 
-			Press(button);
+			Game.Click(button);
 			Assert.Contains("\"ss_code\":1", Server.Sent("READ_SUB_STORY"));
 			Assert.True(Server.Reply("READ_SUB_STORY", "{\"ERROR\":0}"));
 			Assert.True(rewardMark.activeSelf);
 
-			Press(button);
+			Game.Click(button);
 			Assert.Contains("\"ss_code\":1", Server.Sent("RECV_REWARD_SUB_STORY"));
 			Assert.True(Server.Reply("RECV_REWARD_SUB_STORY", "{\"ERROR\":0,\"lord_info\":{\"gold\":300}}"));
 			Assert.False(rewardMark.activeSelf);

@@ -5,11 +5,6 @@ using Xunit;
 
 public class ShopTests
 {
-	static void Press(Component button)
-	{
-		UIEventListener.Get(button.gameObject).onClick(button.gameObject);
-	}
-
 	// Windows whose art the code indexes open from their entries on the program's own placeholders:
 	// the shop and each of its tabs, the equipment dictionary, the newbie event, a hero's rebirth
 	// (the guide quest's way) and its costume.
@@ -30,32 +25,32 @@ public class ShopTests
 			InventoryCreatureData hero = new InventoryCreatureData(new CreatureInfo { crs_idx = 501, crs_code = "130011", crs_level = 1, grade = 1 }, LordType.Game);
 			InventoryCreatureManager.instance.AddItem(hero);
 
-			Press(lobby.uiButtonShop);
+			Game.Click(lobby.uiButtonShop);
 			Assert.True(Server.Reply("GET_SHOP_LIST", "{\"CMD\":\"GET_SHOP_LIST\",\"ERROR\":0}"));
 			ShopGUI shop = gui.GetWindow(WindowType.Shop) as ShopGUI;
 			Assert.True(shop.isOpened);
 			for (int i = (int)ShopUITabMenu.Count - 1; i >= 0; --i)
 			{
-				Press(FindNamed(shop, "tabButton" + i));
+				Game.Click(FindNamed(shop, "tabButton" + i));
 				Assert.True(shop.shopListGUI[i].gameObject.activeSelf);
 				Assert.Equal(shop.ConvertShopUITabMenuToShopDataTabMenu((ShopUITabMenu)i), shop.shopListGUI[i].shopTab);
 			}
 			shop.CloseWindow();
 
-			Press(lobby.uiButtonEquipmentDictionary);
+			Game.Click(lobby.uiButtonEquipmentDictionary);
 			Assert.True(Server.Reply("GET_EQUIP_BOOK", "{\"CMD\":\"GET_EQUIP_BOOK\",\"ERROR\":0}"));
 			Assert.True(gui.IsOpen(WindowType.EquipmentDictionaryJP));
 			gui.CloseWindow(WindowType.EquipmentDictionaryJP);
 
-			Press(lobby.uiButtonEventMenu);
+			Game.Click(lobby.uiButtonEventMenu);
 			Assert.True(gui.IsOpen(WindowType.NewbieEvent));
 			gui.CloseWindow(WindowType.NewbieEvent);
 
 			lobby.GoToHeroInfo(hero, HeroMenuType.Rebirth);
 			HeroInfoMenuGUI heroInfo = gui.GetWindow(WindowType.HeroInfo) as HeroInfoMenuGUI;
 			Assert.Equal(HeroMenuType.Rebirth, heroInfo.currentMenu);
-			Press(FindNamed(heroInfo, "uiMenuButtons" + (int)HeroMenuType.DetailStat));
-			Press(FindNamed(heroInfo, "uiCostumeButton"));
+			Game.Click(FindNamed(heroInfo, "uiMenuButtons" + (int)HeroMenuType.DetailStat));
+			Game.Click(FindNamed(heroInfo, "uiCostumeButton"));
 			Assert.False(heroInfo.isOpened);
 			Assert.Same(hero, (gui.GetWindow(WindowType.CostumeGUI) as CostumeGUI).invenCreature);
 			Assert.Empty(exceptions);
