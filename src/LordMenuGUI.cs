@@ -3,9 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The lord menu (oracle): the lord info page and the battle mastery tree. Mastery icons are laid
-/// out by row and column; the learn button reserves a point on the selected mastery and the decide
-/// button sends the reserved points; the selected mastery's info panel holds the reset. Closing drops
-/// the reservations and goes back to the lobby.
+/// out by row and column; the selected mastery's info panel holds the learn, apply and reset buttons,
+/// and the icons and the panel refresh on the mastery events. Closing drops the reservations and goes
+/// back to the lobby.
 /// </summary>
 public class LordMenuGUI : WindowGUI
 {
@@ -20,8 +20,6 @@ public class LordMenuGUI : WindowGUI
 	[SerializeField] private UILabel uiMasteryPoint = null;
 	[SerializeField] private LordInfoMasteryInfoGUI uiMasteryInfo = null;
 
-	[SerializeField] private UIButton uiLearnButton = null;
-	[SerializeField] private UIButton uiDecideButton = null;
 	[SerializeField] private UIButton uiHomeButton = null;
 	[SerializeField] private UIButton[] uiCloseButtons = new UIButton[0];
 
@@ -60,12 +58,12 @@ public class LordMenuGUI : WindowGUI
 
 	public GameObject learnButtonGo
 	{
-		get { return (uiLearnButton != null) ? uiLearnButton.gameObject : null; }
+		get { return uiMasteryInfo.uiUpgradeButtonObj; }
 	}
 
 	public GameObject decideButtonGo
 	{
-		get { return (uiDecideButton != null) ? uiDecideButton.gameObject : null; }
+		get { return uiMasteryInfo.uiDecideButtonObj; }
 	}
 
 	public GameObject homeButtonGo
@@ -81,10 +79,6 @@ public class LordMenuGUI : WindowGUI
 	{
 		if (uiBattleMasteryButton != null)
 			UIEventListener.Get(uiBattleMasteryButton.gameObject).onClick += OnBattleMasteryButtonPressed;
-		if (uiLearnButton != null)
-			UIEventListener.Get(uiLearnButton.gameObject).onClick += OnLearnButtonPressed;
-		if (uiDecideButton != null)
-			UIEventListener.Get(uiDecideButton.gameObject).onClick += OnDecideButtonPressed;
 		if (uiHomeButton != null)
 			UIEventListener.Get(uiHomeButton.gameObject).onClick += OnHomeButtonPressed;
 		for (int i = 0; i < uiCloseButtons.Length; ++i)
@@ -92,16 +86,13 @@ public class LordMenuGUI : WindowGUI
 			if (uiCloseButtons[i] != null)
 				UIEventListener.Get(uiCloseButtons[i].gameObject).onClick += OnCloseButtonPressed;
 		}
+		EventGenerator.instance.OnUpdateMasteryController += OnUpdateMastery;
 	}
 
 	protected override void OnDestroy()
 	{
 		if (uiBattleMasteryButton != null)
 			UIEventListener.Get(uiBattleMasteryButton.gameObject).onClick -= OnBattleMasteryButtonPressed;
-		if (uiLearnButton != null)
-			UIEventListener.Get(uiLearnButton.gameObject).onClick -= OnLearnButtonPressed;
-		if (uiDecideButton != null)
-			UIEventListener.Get(uiDecideButton.gameObject).onClick -= OnDecideButtonPressed;
 		if (uiHomeButton != null)
 			UIEventListener.Get(uiHomeButton.gameObject).onClick -= OnHomeButtonPressed;
 		for (int i = 0; i < uiCloseButtons.Length; ++i)
@@ -109,6 +100,8 @@ public class LordMenuGUI : WindowGUI
 			if (uiCloseButtons[i] != null)
 				UIEventListener.Get(uiCloseButtons[i].gameObject).onClick -= OnCloseButtonPressed;
 		}
+		if (EventGenerator.instance != null)
+			EventGenerator.instance.OnUpdateMasteryController -= OnUpdateMastery;
 
 		for (int i = 0; i < masteryIcons.Count; ++i)
 		{
@@ -247,29 +240,30 @@ public class LordMenuGUI : WindowGUI
 		uiMasteryInfo.UpdateMasteryInfo(icon.data);
 	}
 
-	private void OnLearnButtonPressed(GameObject go)
+	/// <summary>
+	/// As the mastery page (LordInfoMasteryGUI) does: a reset's result is told first, then the icons
+	/// and the selected mastery's panel show the new levels.
+	/// </summary>
+	private void OnUpdateMastery(LordSkillMsteryEventType type)
 	{
-		if (selectedIcon == null || selectedIcon.data == null)
+		if (type != LordSkillMsteryEventType.Init)
 		{
-			SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
+			OnChangeInfo(new MessageBoxResult());
 			return;
 		}
 
-		if (LordMasteryUpgradeController.instance.IsLearnableMaster(selectedIcon.data, true) == false)
-		{
-			SoundManager.PlayTouchSound(UITouchSoundType.ButtonCancel);
-			return;
-		}
-
-		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
-		LordMasteryUpgradeController.instance.ReserveUpMasteryPoint(selectedIcon.data);
-		UpdateMasteryIcons();
+		MessageBoxData data = new MessageBoxData();
+		data.messageText = StringTableManager.GetString(ClientMessage.MasteryInitResultText);
+		data.messageBoxButtonType = MessageBoxShowType.OK;
+		data.OnResultHandler += OnChangeInfo;
+		MessageBoxManager.instance.RequestOpen(ref data);
 	}
 
-	private void OnDecideButtonPressed(GameObject go)
+	private void OnChangeInfo(MessageBoxResult result)
 	{
-		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
-		LordMasteryUpgradeController.instance.RequestUpgrade();
+		UpdateMasteryIcons();
+		if (selectedIcon != null)
+			uiMasteryInfo.UpdateMasteryInfo(selectedIcon.data);
 	}
 
 	private void OnHomeButtonPressed(GameObject go)

@@ -27,26 +27,34 @@ public class HeroTeamTests
 			LordMenuGUI menu = GUIManager.instance.GetWindow(WindowType.LordMenu) as LordMenuGUI;
 			Assert.True(menu.isOpened);
 			Press(menu, "uiBattleMasteryButton");
-			// a frame for the page's panels to start; the lobby's daily update, unanswered here, reports its network error
+			// a frame for the page's panels to start; the lobby's requests, unanswered here, report network errors: those messages are dropped
 			EngineLoop.Tick(0.03f);
-			MessageBoxManager.instance.messageBox.CloseWindow();
+			MessageBoxManager.instance.Clear(GameSceneType.Lobby);
 			LordMasteryIcon icon = menu.GetComponentsInChildren<LordMasteryIcon>(true).Single();
 			Assert.Equal(0x10301, icon.data.originalMastery.lmasteryId);
 
+			// the mastery's info panel learns, applies (asking first) and resets
+			LordInfoMasteryInfoGUI info = Wire.Field<LordInfoMasteryInfoGUI>(menu, "uiMasteryInfo");
 			UIEventListener.Get(icon.gameObject).onClick(icon.gameObject);
-			Press(menu, "uiLearnButton");
-			Press(menu, "uiDecideButton");
+			Wire.Press(info, "uiUpgradeButton");
+			Wire.Press(info, "uiApplyButton");
+			Wire.PressOK();
 			Assert.Contains("\"open_code\":\"10301\"", Server.Sent("OPEN_MASTERY"));
 			Assert.True(Server.Reply("OPEN_MASTERY", "{\"CMD\":\"OPEN_MASTERY\",\"ERROR\":0,\"lord_info\":{},\"mastery_info\":[{\"mastery_idx\":1,\"mastery_code\":\"10301\",\"now_grade_cnt\":1}]}"));
 			Assert.Equal(1, icon.data.originalMastery.masteryLevel);
+			Assert.Equal("Lv1", Wire.Field<UILabel>(icon, "uiLevel").text);
+			Assert.Equal("Lv2/5", Wire.Field<UILabel>(info, "uiLevelNext").text);
 
-			// the reset from the mastery's info panel, for gold, then the masteries asked again
+			// the reset, for gold, then the masteries asked again and the reset told
 			LordUserManager.instance.lordUser.gold = 1000000;
-			Wire.Press(Wire.Field<LordInfoMasteryInfoGUI>(menu, "uiMasteryInfo"), "uiInitButton");
+			Wire.Press(info, "uiInitButton");
 			Wire.PressOK();
 			Assert.True(Server.Reply("RESET_MASTERY", "{\"CMD\":\"RESET_MASTERY\",\"ERROR\":0,\"lord_info\":{}}"));
 			Assert.True(Server.Reply("GET_MY_MASTERY_INFO", "{\"CMD\":\"GET_MY_MASTERY_INFO\",\"ERROR\":0,\"masteries\":[{\"mastery_idx\":1,\"mastery_code\":\"10301\",\"now_grade_cnt\":0}]}"));
+			Wire.PressOK();
 			Assert.Equal(0, icon.data.reservedLevel);
+			Assert.Equal("Lv0", Wire.Field<UILabel>(icon, "uiLevel").text);
+			Assert.Equal("Lv1/5", Wire.Field<UILabel>(info, "uiLevelNext").text);
 		}
 		finally
 		{
