@@ -163,6 +163,11 @@ public class LordMenuGUI : WindowGUI
 			uiMasteryPage.SetActive(true);
 
 		UpdateMasteryIcons();
+
+		// As the mastery page (LordInfoMasteryGUI) shows: its info panel, on the first mastery.
+		uiMasteryInfo.gameObject.SetActive(true);
+		if (masteryIcons.Count > 0 && masteryIcons[0].gameObject.activeSelf)
+			OnMasteryIconPressed(masteryIcons[0]);
 	}
 
 	private void UpdateMasteryIcons()

@@ -26,6 +26,10 @@ public class HeroTeamTests
 			Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonLordMenu");
 			LordMenuGUI menu = GUIManager.instance.GetWindow(WindowType.LordMenu) as LordMenuGUI;
 			Assert.True(menu.isOpened);
+			// closed before a mastery is shown, and opened again
+			EngineLoop.Tick(0.03f);
+			menu.OnCloseButtonsPressed();
+			Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonLordMenu");
 			Press(menu, "uiBattleMasteryButton");
 			// a frame for the page's panels to start; the lobby's requests, unanswered here, report network errors: those messages are dropped
 			EngineLoop.Tick(0.03f);
