@@ -297,7 +297,7 @@ public enum LordSkillMsteryEventType
     Cancel,
     Init,
     MasteryPurchase,
-    Upgrade,
+    Upgrade = Learn,
 }
 
 public enum LordSkillTartgetType
