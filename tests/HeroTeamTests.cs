@@ -137,18 +137,24 @@ public class HeroTeamTests
 		UIEventListener.Get(icon.gameObject).onClick(icon.gameObject);
 	}
 
+	// A second hero (502); the saved first team holds both; the team tutorials done.
+	static void TwoHeroTeam()
+	{
+		InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 502, crs_code = "130012", crs_level = 1, grade = 1 }, LordType.Game));
+		AttackTeamManager.instance.SetMember(0, 0, 501);
+		AttackTeamManager.instance.SetMember(0, 1, 502);
+		TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartyAlfredo);
+		TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartySraca);
+	}
+
 	[Fact]
 	public void TeamSetupShowsTheSavedTeamAndSavesAChangedOne()
 	{
 		Hero();
 		try
 		{
-			// a second hero; the saved first team holds both; the team tutorials done; the dungeon that opens the team setup cleared
-			InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 502, crs_code = "130012", crs_level = 1, grade = 1 }, LordType.Game));
-			AttackTeamManager.instance.SetMember(0, 0, 501);
-			AttackTeamManager.instance.SetMember(0, 1, 502);
-			TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartyAlfredo);
-			TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartySraca);
+			// the dungeon that opens the team setup cleared
+			TwoHeroTeam();
 			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "101130" });
 			Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonCreatureInfo");
 			Press(GUIManager.instance.GetWindow(WindowType.InventoryCreature), "uiSetAttackTeam");
@@ -182,12 +188,7 @@ public class HeroTeamTests
 		Hero();
 		try
 		{
-			// a second hero; the saved first team holds both; the team tutorials done
-			InventoryCreatureManager.instance.AddItem(new InventoryCreatureData(new CreatureInfo { crs_idx = 502, crs_code = "130012", crs_level = 1, grade = 1 }, LordType.Game));
-			AttackTeamManager.instance.SetMember(0, 0, 501);
-			AttackTeamManager.instance.SetMember(0, 1, 502);
-			TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartyAlfredo);
-			TutorialManager.instance.SetTutorialClear(TutorialNumbering.SetPartySraca);
+			TwoHeroTeam();
 			DungeonManager.instance.SetCurrentRegion(0xA2);
 			GUIManager.instance.dungeonGUIManager.OnEnterDungeonDetail(0xA2010);
 			DungeonDetailAttackTeamGUI team = (GUIManager.instance.GetWindow(WindowType.DungeonInfo) as DungeonDetailInfoGUI).uiNormalDungeonInfo.uiAttackTeam;
