@@ -153,8 +153,8 @@ public class HeroTeamTests
 		Hero();
 		try
 		{
-			// the dungeon that opens the team setup cleared
 			TwoHeroTeam();
+			// the dungeon that opens the team setup cleared
 			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "101130" });
 			Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonCreatureInfo");
 			Press(GUIManager.instance.GetWindow(WindowType.InventoryCreature), "uiSetAttackTeam");
