@@ -15,6 +15,6 @@ public enum FriendEventType
 	ConfirmAskRecommendUser,
 	SendFriendshipPoint,
 	SendFriendshipPointAll,
-	Visit,
+	Visit = LeaveFriend,
 	VisitFriend = LeaveFriend,
 }

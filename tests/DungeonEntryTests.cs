@@ -118,6 +118,14 @@ public class DungeonEntryTests
 			string[] names = GUIManager.instance.GetWindow(WindowType.DungeonInfinityRankingPopup).GetComponentsInChildren<DungeonInfinityRankingElement>()
 				.Select(e => ((UILabel)typeof(DungeonInfinityRankingElement).GetField("uiLordNickName", Fields).GetValue(e)).text).ToArray();
 			Assert.Equal(new[] { "first", "second" }, names.Take(2));
+
+			// visiting a ranked lord leaves the ranking for the lord's lobby, and the visit is left again
+			Game.Click((UIButton)typeof(DungeonInfinityRankingElement).GetField("uiVisitButton", Fields).GetValue(GUIManager.instance.GetWindow(WindowType.DungeonInfinityRankingPopup).GetComponentInChildren<DungeonInfinityRankingElement>()));
+			Assert.True(Server.Reply("VISIT_FRIEND", "{\"CMD\":\"VISIT_FRIEND\",\"ERROR\":0,\"f_lord_info\":{\"lord_idx\":8,\"nick_name\":\"first\",\"lord_level\":3,\"gender\":1}}"));
+			Assert.True(Server.Reply("GET_FRIEND_GUILD_INFO", "{\"CMD\":\"GET_FRIEND_GUILD_INFO\",\"ERROR\":0}"));
+			Assert.False(GUIManager.instance.IsOpen(WindowType.DungeonInfinityRankingPopup));
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonFriendLeave");
+			Assert.Equal(VisitMode.None, GUIManager.instance.visitMode);
 		}
 		finally
 		{
