@@ -3171,14 +3171,24 @@ public partial class NetworkManager : MonoBehaviour
 	#endregion
 
 	#region Game Platform
+	/// <summary>
+	/// Links the game platform to the account through the sign-in SDK; PlayServiceManager's Connect
+	/// and Disconnect come here, so these never call it back.
+	/// </summary>
 	public void ConnectGamePlatform()
 	{
-		PlayServiceManager.instance.Connect();
+		NPAccount.Instance.ConnectGamePlatform(OnConnectGamePlatformResult);
+	}
+
+	private void OnConnectGamePlatformResult(NPResult result)
+	{
+		if (result.isSuccess == false)
+			Debug.Log("[NetworkManager] game platform not linked: " + result.errorText);
 	}
 
 	public void DisconnectGamePlatform()
 	{
-		PlayServiceManager.instance.Disconnect();
+		NPAccount.Instance.DisconnectGamePlatform();
 	}
 
 	public void ShowAchievement()

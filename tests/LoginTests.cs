@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -120,18 +121,18 @@ public class LoginTests
 		Game.Reset();
 	}
 
-	// The options' notification page, opened from the lobby's option button and its tab.
-	static OptionNotificationTabPage NotificationPage()
+	// An options page, opened from the lobby's option button and its tab.
+	static T OptionPage<T>(string tab) where T : OptionSubTabPage
 	{
 		MainLobbyGUI lobby = GUIManager.instance.GetWindow(WindowType.MainLobby) as MainLobbyGUI;
 		foreach (MenuButton button in lobby.uiLordInfo.GetComponentsInChildren<MenuButton>(true))
 			if (button.name == "uiOptionButton")
 				UIEventListener.Get(button.gameObject).onClick(button.gameObject);
 		WindowGUI options = GUIManager.instance.GetWindow(WindowType.OptionJP);
-		foreach (SpriteOnOff tab in options.GetComponentsInChildren<SpriteOnOff>(true))
-			if (tab.name == "uiTabButton1")
-				UIEventListener.Get(tab.gameObject).onClick(tab.gameObject);
-		return options.GetComponentInChildren<OptionNotificationTabPage>();
+		foreach (SpriteOnOff button in options.GetComponentsInChildren<SpriteOnOff>(true))
+			if (button.name == tab)
+				UIEventListener.Get(button.gameObject).onClick(button.gameObject);
+		return options.GetComponentInChildren<T>();
 	}
 
 	static void Choose(OptionNotificationTabPage page, string toggles, int index)
@@ -151,7 +152,7 @@ public class LoginTests
 		option.optionPushLab = 1;
 		option.optionPushExpedition = 1;
 		option.optionRemotePush = 1;
-		OptionNotificationTabPage page = NotificationPage();
+		OptionNotificationTabPage page = OptionPage<OptionNotificationTabPage>("uiTabButton1");
 		NetworkManager network = NetworkManager.instance;
 
 		Choose(page, "uiToggleGameLabNotify", 0);
@@ -197,6 +198,49 @@ public class LoginTests
 		EngineLoop.Tick(0.03f);
 		Assert.NotNull(Server.Sent("REQ_MONTHLY_DELIVERY"));
 		LordUserManager.instance.lordUser.monthlyDeliveryRemainCount = 0;
+		Game.Reset();
+	}
+	// Withdrawal from the options' misc page: a warning, then the check word typed in, asks the
+	// server to unregister the account (after the game platform is unlinked); the reply returns to
+	// the title.
+	[Fact]
+	public void WithdrawalWithTheCheckWordUnregistersAndReturnsToTheTitle()
+	{
+		Game.StartAtTitle();
+		Game.LogIn();
+		OptionMiscTabPage page = OptionPage<OptionMiscTabPage>("uiTabButton2");
+		// the lobby's own requests, lost to the network here, are answered first
+		MessageBoxGUI box = MessageBoxManager.instance.messageBox;
+		while (box.isOpened)
+			Press(box, "uiOKButton");
+
+		Game.Click(page.GetComponentsInChildren<SpriteOnOff>(true).First(b => b.name == "uiDropoutButton"));
+		Press(box, "uiOKButton");
+		Assert.Equal(MessageBoxShowType.INPUT_CANCEL, box.messageBoxData.messageBoxButtonType);
+		box.GetComponentInChildren<UIInput>(true).value = StringTableManager.GetString(UIText.WithdrawCheckWord);
+		Press(box, "uiOKButton");
+
+		Assert.True(Server.Reply("UNREGISTER", "{\"CMD\":\"UNREGISTER\",\"ERROR\":0}"));
+		EngineLoop.Tick(0.1f);
+		Assert.True(GUIManager.instance.IsOpen(WindowType.Title));
+		Assert.False(GUIManager.instance.IsOpen(WindowType.MainLobby));
+		Game.Reset();
+	}
+
+	// The misc page's Google Play button links the game platform through the sign-in SDK; Google
+	// Play services are missing here, so the link fails and the button stays unlinked.
+	[Fact]
+	public void GooglePlayButtonTriesTheLinkAndStaysUnlinked()
+	{
+		Game.StartAtTitle();
+		Game.LogIn();
+		OptionMiscTabPage page = OptionPage<OptionMiscTabPage>("uiTabButton2");
+		SpriteOnOff googlePlay = page.GetComponentsInChildren<SpriteOnOff>(true).First(b => b.name == "uiGooglePlayButton");
+
+		Game.Click(googlePlay);
+
+		Assert.False(NPA.NPAccount.Instance.IsEnableGamePlatform());
+		Assert.Equal(ButtonState.Off, googlePlay.state);
 		Game.Reset();
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the sign-in and account SDK (NPA): a local account on this device, signed in as a guest.
 // The account id and the locale are kept in a file under persistentDataPath, so each start signs in
 // the same account in the same language.
-// Web pages, sharing and banners are not shown; they report closed at once.
+// Web pages, sharing and banners are not shown; they report closed at once. Linking the game platform
+// (Google Play games) fails, as Google Play services are missing.
 using System;
 using System.IO;
 
@@ -63,12 +64,28 @@ namespace NPA
 			return loginType;
 		}
 
+		bool gamePlatformEnabled = false;
+
 		/// <summary>
-		/// No game platform (Google Play games) is linked to a local account.
+		/// Links the game platform (Google Play games) to the account and reports the result. Google
+		/// Play services are missing here, so the link fails and nothing is linked.
 		/// </summary>
+		public void ConnectGamePlatform(Action<NPResult> onResult)
+		{
+			NPResult result = new NPResult((int)GP_ConnectionResultCode.SERVICE_MISSING, "Google Play services are missing");
+			gamePlatformEnabled = result.isSuccess;
+			if (onResult != null)
+				onResult(result);
+		}
+
+		public void DisconnectGamePlatform()
+		{
+			gamePlatformEnabled = false;
+		}
+
 		public bool IsEnableGamePlatform()
 		{
-			return false;
+			return gamePlatformEnabled;
 		}
 
 		public NPLocale getLocale()
