@@ -27,12 +27,6 @@ public class EquipmentMenuGUI : WindowGUI
 	private EquipCategory _selectedCategory = EquipCategory.None;
 
 	/// <summary>
-	/// Qualities and slots whose equipment cannot be selected for disassembly; null for none.
-	/// </summary>
-	private bool[] _blockQualities = null;
-	private bool[] _blockParts = null;
-
-	/// <summary>
 	/// Detail popups of the equipment selected, set equipment in its own; made from the widget
 	/// prefabs on first use.
 	/// </summary>
@@ -81,16 +75,6 @@ public class EquipmentMenuGUI : WindowGUI
 	public EquipCategory selectedCategory
 	{
 		get { return _selectedCategory; }
-	}
-
-	public bool[] blockQualities
-	{
-		get { return _blockQualities; }
-	}
-
-	public bool[] blockParts
-	{
-		get { return _blockParts; }
 	}
 
 	#endregion // Property
@@ -206,12 +190,27 @@ public class EquipmentMenuGUI : WindowGUI
 	}
 
 	/// <summary>
-	/// Keeps the qualities and slots that disassembly may not select and refreshes the inventory.
+	/// The disassembly's bulk check: each piece of a checked quality (normal, rare, epic) and a
+	/// checked part (weapon, armor, accessory) that could be selected by hand, neither worn nor
+	/// locked, is selected for disassembly; the disassembly takes only its own grade. The last
+	/// check of each list is its "all", on only when the others are.
 	/// </summary>
 	public void BlockSelect(bool[] qualities, bool[] parts)
 	{
-		_blockQualities = qualities;
-		_blockParts = parts;
+		EquipmentDisAssemblyGUI disAssembly = GUIManager.instance.GetWindow(WindowType.EquipmentDisAssembly) as EquipmentDisAssemblyGUI;
+		for (int i = 0; i < InventoryEquipmentManager.instance.count; ++i)
+		{
+			InventoryEquipmentData equipData = InventoryEquipmentManager.instance.GetItem(i);
+			int quality = equipData.data.quality - (int)EquipQuality.Normal;
+			int part = equipData.data.equipCategory - (int)EquipCategory.Weapon;
+			if (equipData.isWeared() || equipData.IsDisAssemblyLock() || quality < 0 || quality >= qualities.Length - 1 || qualities[quality] == false
+				|| part < 0 || part >= parts.Length - 1 || parts[part] == false)
+				continue;
+
+			if (rightInventory != null)
+				rightInventory.AddSelectItem(equipData.instanceId);
+			disAssembly.AddSelectEquipment(equipData.instanceId);
+		}
 
 		if (rightInventory != null)
 			rightInventory.UpdateDisplayAllItem();
@@ -244,7 +243,8 @@ public class EquipmentMenuGUI : WindowGUI
 	}
 
 	/// <summary>
-	/// Closes every popup opened over the menu.
+	/// Closes every popup opened over the menu. The disassembly screen is the menu's mode, not a
+	/// popup: it stays open, so that its bulk check can show over it.
 	/// </summary>
 	public void ClosePopupWindow()
 	{
@@ -252,7 +252,6 @@ public class EquipmentMenuGUI : WindowGUI
 		CloseIfOpened(WindowType.EquipmentGradeUp);
 		CloseIfOpened(WindowType.EquipmentSmelt);
 		CloseIfOpened(WindowType.EquipmentOptionChange);
-		CloseIfOpened(WindowType.EquipmentDisAssembly);
 		CloseIfOpened(WindowType.EquipmentDivert);
 		CloseIfOpened(WindowType.EquipmentJPDivert);
 		CloseIfOpened(WindowType.EquipmentTranscend);
@@ -331,6 +330,7 @@ public class EquipmentMenuGUI : WindowGUI
 			grade = shown.equipmentData.data.equipGrade;
 
 		ClosePopupWindow();
+		CloseIfOpened(WindowType.EquipmentDisAssembly);
 
 		EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.EquipmentDisAssembly);
 		EquipmentDisAssemblyGUI disAssembly = GUIManager.instance.GetWindow(WindowType.EquipmentDisAssembly) as EquipmentDisAssemblyGUI;
@@ -351,6 +351,7 @@ public class EquipmentMenuGUI : WindowGUI
 	public void OnHomeButtonPressed()
 	{
 		ClosePopupWindow();
+		CloseIfOpened(WindowType.EquipmentDisAssembly);
 		GUIManager.instance.CloseWindow(WindowType.EquipmentMenu);
 
 		WindowType backWindow = (_backMenuType == EquipmentMenuTransferType.FromHeroMenuToEquipMenu) ? WindowType.HeroInfo : WindowType.MainLobby;
@@ -362,8 +363,6 @@ public class EquipmentMenuGUI : WindowGUI
 
 	public override bool CloseWindow()
 	{
-		_blockQualities = null;
-		_blockParts = null;
 		_menuType = EquipmentMenuType.Set;
 		return base.CloseWindow();
 	}

@@ -268,6 +268,35 @@ public class EquipmentTests
 		Game.Reset();
 	}
 
+	// The disassembly's bulk button shows its check popup over the open screen; its OK with normal
+	// and rare checked and weapons only selects the free swords of those qualities (not the worn or
+	// locked one, the rare shield or the legend sword), and the disassemble button sends them.
+	[Fact]
+	public void BulkCheckSelectsTheFreePiecesOfTheCheckedQualitiesAndPartsForDisassembly()
+	{
+		EquipmentInfo locked = Equip(16, "E01");
+		locked.is_lock = 1;
+		EquipmentMenuGUI menu = OpenMenu(11, Equip(11, "E01"), Equip(12, "E06"), Equip(13, "E07"), Equip(14, "E05"), Equip(15, "E01", Hero), locked);
+		GUIManager gui = GUIManager.instance;
+		gui.CreateGUI<EquipmentAlchemyExpectGUI>(WindowType.EquipmentAlchemyExpect, gui.transform);
+		EquipmentDisAssemblyGUI disAssembly = gui.CreateGUI<EquipmentDisAssemblyGUI>(WindowType.EquipmentDisAssembly, gui.transform);
+		EquipmentDisassembleBlockCheckPopup check = disAssembly.GetComponentInChildren<EquipmentDisassembleBlockCheckPopup>(true);
+		Press(menu, "uiDisAssemblyButton");
+		Assert.False(check.gameObject.activeInHierarchy);
+
+		Press(disAssembly, "uiStartBlockDisAmssembly");
+		Assert.True(disAssembly.isOpened);
+		Assert.True(check.gameObject.activeInHierarchy);
+		foreach (string button in new[] { "uiQualityCheckButton0", "uiQualityCheckButton1", "uiPartsCheckButton1", "uiPartsCheckButton2" })
+			Press(check, button);
+		Press(check, "uiOkButton");
+		Assert.False(check.gameObject.activeInHierarchy);
+		Press(disAssembly, "uiStartDisAmssembly");
+
+		Assert.Contains("[11,12]", Server.Sent("EQUIPMENT_DISASSEMBLE"));
+		Game.Reset();
+	}
+
 	// A bought level-up package: the row of a level the lord reached asks for its reward, whose
 	// reply marks the row received; a row of a level not reached asks nothing.
 	[Fact]
