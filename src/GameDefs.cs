@@ -18,16 +18,18 @@ public static class GameDefs
 
 	#region Region
 
-	// Regions are numbered in steps of 256 in the region table.
-	public const int RegionRock = 512;
-	public const int RegionScissor = 768;
-	public const int RegionPaper = 1536;
-	public const int RegionSmeltWeapon = 1792;
-	public const int RegionSmeltShield = 2560;
-	public const int RegionSmeltAccessary = 2816;
+	// The daily regions (DailyRegionType): the rock, scissor and paper coocoo regions from 0x700,
+	// then the rock, scissor and paper rebirth regions, where a job's rebirth material monsters
+	// are found, then the weapon, shield and accessary smelt regions.
+	public const int RegionRock = 0x703;
+	public const int RegionScissor = 0x704;
+	public const int RegionPaper = 0x705;
+	public const int RegionSmeltWeapon = 0x706;
+	public const int RegionSmeltShield = 0x707;
+	public const int RegionSmeltAccessary = 0x708;
 
-	// Regions that hand out a coocoo box.
-	public static readonly int[] CoocooRegionID = new int[] { 2048, 2304 };
+	// The coocoo regions.
+	public static readonly int[] CoocooRegionID = new int[] { 0x700, 0x701, 0x702 };
 
 	#endregion // Region
 
