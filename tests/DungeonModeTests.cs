@@ -1,3 +1,4 @@
+using System.Linq;
 using Protocols;
 using UnityEngine;
 using Xunit;
@@ -207,6 +208,70 @@ public class DungeonModeTests
 		finally
 		{
 			SubScenarioClearManager.instance.Clear();
+			Leave();
+		}
+	}
+
+	// The world map's daily button opens once the rock coocoo region's first route is reached (after
+	// D01), though the lost island's first route is not (A2010), and its popup names the coocoo regions.
+	[Fact]
+	public void DailyButtonOpensOnTheFirstCoocooRouteAndItsPopupNamesTheRegions()
+	{
+		Lobby();
+		try
+		{
+			GUIManager.instance.dungeonGUIManager.OnEnterWorldMap();
+			MenuButton daily = (MenuButton)typeof(DungeonWorldMapGUI).GetField("uiEventRegionButton", Fields).GetValue(GUIManager.instance.GetWindow(WindowType.DungeonWorldMap));
+			Assert.Equal(ButtonState.Off, daily.state);
+
+			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "D01" });
+			GUIManager.instance.dungeonGUIManager.OnEnterWorldMap();
+			Assert.Equal(ButtonState.On, daily.state);
+			Game.Click(daily);
+
+			WindowGUI popup = GUIManager.instance.GetWindow(WindowType.DungeonDaily);
+			Assert.True(popup.isOpened);
+			string[] names = popup.GetComponentsInChildren<DailyDungeonRegionItem>().Select(r => ((UILabel)typeof(DailyDungeonRegionItem).GetField("uiRegionName", Fields).GetValue(r)).text).ToArray();
+			Assert.Contains("rock coocoo", names);
+			Assert.Contains("scissor coocoo", names);
+		}
+		finally
+		{
+			DungeonManager.instance.Clear();
+			Leave();
+		}
+	}
+
+	// A scissor rebirth material monster's "where to find" moves, once confirmed, to the scissor rebirth
+	// region's first dungeon, while the daily dungeons are open and the region holds an event today.
+	[Fact]
+	public void RebirthMaterialIsFoundInItsJobsRebirthRegion()
+	{
+		Lobby();
+		try
+		{
+			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "D01" });
+			System.DateTime today = UtilFunc.GetUtcNow().Date;
+			string events = string.Format(",\"event_tables\":[{{\"idx\":1,\"region_code\":\"704\",\"control_type\":2,\"start_date\":\"{0:s}\",\"start_time\":\"{1:s}\",\"end_date\":\"{2:s}\",\"end_time\":\"{3:s}\",\"{4}\":true}}]",
+				today.AddDays(-1), today, today.AddDays(1), today.AddSeconds(86399), today.DayOfWeek.ToString().ToLowerInvariant());
+			foreach (string cmd in Server.Waiting())
+				Assert.True(Server.Reply(cmd, "{\"CMD\":\"" + cmd + "\",\"ERROR\":0" + (cmd == "GET_EVENT_TABLE" ? events : "") + "}"));
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.MonsterDetailPopup);
+			MonsterDetailPopup detail = GUIManager.instance.GetWindow(WindowType.MonsterDetailPopup) as MonsterDetailPopup;
+			detail.UpdateDisplayAsCreatureDataID(InventorySelectModeType.DetailInfo, 0x220011);
+			EngineLoop.Tick(0.03f);
+
+			Game.Click((Component)typeof(MonsterDetailPopup).GetField("uiDungeonSearchButton", Fields).GetValue(detail));
+			Game.Press(MessageBoxManager.instance.messageBox, "uiOKButton");
+
+			Assert.Equal(0x704010, DungeonManager.instance.targetMaterialDungeonID);
+			Assert.Equal(0x704, DungeonManager.instance.curRegionId);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonDaily));
+		}
+		finally
+		{
+			EventManager.instance.SetGameEventTables(null);
+			DungeonManager.instance.Clear();
 			Leave();
 		}
 	}
