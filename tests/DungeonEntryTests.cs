@@ -23,6 +23,14 @@ public class DungeonEntryTests
 		Game.Reset();
 	}
 
+	// Presses the enter button of the dungeon list's element of this dungeon.
+	static void PressElement<T>(int dungeonId) where T : DungeonElement
+	{
+		T element = GUIManager.instance.GetWindow(WindowType.DungeonList).GetComponentsInChildren<T>()
+			.First(e => ((DungeonData)typeof(DungeonElement).GetField("_dungeonData", Fields).GetValue(e)).dgId == dungeonId);
+		Game.Click((Component)typeof(DungeonElement).GetField("uiDungeonEnter", Fields).GetValue(element));
+	}
+
 	// From the world map, each mode's dungeon opens its own panel of the detail window, whose enter starts it.
 	[Theory]
 	[InlineData(0x600010, WindowType.DefenseDetailInfoGUI, "REQ_START_GAME_DEFENCE")]
@@ -49,6 +57,54 @@ public class DungeonEntryTests
 				Assert.NotNull(Server.Sent(cmd));
 			else
 				Assert.True(GUIManager.instance.IsOpen(WindowType.InventoryCreatureSmall));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	// The world map's region buttons carry the regions of its art: the tutorial finds its regions among them,
+	// and the always open first region's button opens its dungeon list.
+	[Fact]
+	public void WorldMapRegionButtonOpensItsDungeonList()
+	{
+		Lobby();
+		try
+		{
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonWorldMap");
+			DungeonWorldMapGUI map = GUIManager.instance.GetWindow(WindowType.DungeonWorldMap) as DungeonWorldMapGUI;
+			TutorialEventButton tutorial = new GameObject("tutorial").AddComponent<TutorialEventButton>();
+			foreach (TutorialUIBtnPhase phase in new[] { TutorialUIBtnPhase.Region00, TutorialUIBtnPhase.Region01, TutorialUIBtnPhase.DimensionIconButton, TutorialUIBtnPhase.LostIslandButton })
+			{
+				tutorial.ResetButtonEvent();
+				map.OnRegisterEventButton(tutorial, null, phase);
+				Assert.True(tutorial.HasSelctedButton);
+			}
+
+			Game.Click(map.GetComponentsInChildren<DungeonRegionGUI>().First(r => r.regionID == 0x100));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonList));
+			Assert.Equal(0x100, DungeonManager.instance.curRegionId);
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	// A scenario dungeon's element on its region's list opens the scenario's detail.
+	[Fact]
+	public void ScenarioElementOpensItsDetail()
+	{
+		Lobby();
+		try
+		{
+			GUIManager.instance.dungeonGUIManager.OnEnterDungeonList(0x100);
+			EngineLoop.Tick(0.03f);
+			PressElement<DungeonElement>(0x100020);
+
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonInfo));
+			Assert.Equal(0x100020, DungeonManager.instance.curDungeonId);
 		}
 		finally
 		{
@@ -156,7 +212,7 @@ public class DungeonEntryTests
 		}
 	}
 
-	// A member of a formed guild goes from the guild lobby to the guild raid's list.
+	// A member of a formed guild goes from the guild lobby to the guild raid's list, whose raid of the day opens its detail.
 	[Fact]
 	public void GuildLobbyLeadsToTheRaidList()
 	{
@@ -164,6 +220,8 @@ public class DungeonEntryTests
 		try
 		{
 			GuildSystemManager.instance.SetMyGuildInfo(new GuildInfo { guild_idx = 77, guild_name = "knights", guild_state = (int)GuildState.Guild_Succeed }, null);
+			// the story before the raid is cleared
+			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "400090" });
 			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.GuildLobbyGUI);
 			GUIManager.instance.OpenWindow(WindowType.GuildLobbyGUI);
 			Game.Press(GUIManager.instance.GetWindow(WindowType.GuildLobbyGUI), "uiGuildRaidButton");
@@ -172,6 +230,12 @@ public class DungeonEntryTests
 			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonList));
 			Assert.Equal(1024, DungeonManager.instance.curRegionId);
 			Assert.NotNull(Server.Sent("GET_MAIN_RAID_GUILD"));
+
+			// the raid's list as the server gives it: the raid of the day opens its detail
+			Assert.True(Server.Reply("GET_MAIN_RAID_GUILD", "{\"ERROR\":0}"));
+			EngineLoop.Tick(0.03f);
+			PressElement<DungeonGuildRaidElement>(GameRule.instance.GetGuildRaidTodayDungeonID());
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonInfo));
 		}
 		finally
 		{

@@ -4,6 +4,7 @@
 // reference to a GameObject or component (a slot of an array that the code sized counts as one, and so do
 // the references of the plain [Serializable] objects a script holds), one level further for the components
 // so made, each type once along a chain. [HideInInspector] fields are not saved there: they stay as the code sets them.
+// An empty saved reference to a game script that an ancestor of the blank carries is that ancestor.
 // Each blank child sits in a blank group of its own, so hiding its parent hides only it. A component of the
 // engine or a plug-in asked of a blank object is added to it; a game script, as Carry says.
 // What the art holds that the code indexes or asks of it comes from the game's prefab content description
@@ -13,8 +14,11 @@
 //   Script A B ...              the object carrying Script carries A, B... too
 //   Script.field.inner ...      as Script.field... for the field inner of the blank standing for Script's field
 //   Script.field inactive       the field's object is saved hidden
+//   Script.field = V ...        the field's saved value; for the field inner of an array's objects
+//                               (Script.field.inner = V ...), one value per object in order
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 
@@ -220,15 +224,16 @@ namespace UnityEngine
 			}
 		}
 
-		static void Fill(Component owner, HashSet<Type> chain, int level, string within = null)
+		static void Fill(Component owner, HashSet<Type> chain, int level, string within = null, int element = 0)
 		{
 			if (owner is MonoBehaviour)
-				Fill(owner, owner, chain, level, within);
+				Fill(owner, owner, chain, level, within, element);
 		}
 
 		// The saved references of a script, and of the plain [Serializable] objects it holds, which
-		// the engine saves inside it; within names the field of the script whose blank this script is.
-		static void Fill(object target, Component owner, HashSet<Type> chain, int level, string within)
+		// the engine saves inside it; within names the field of the script whose blank this script is,
+		// element its place in that field's array.
+		static void Fill(object target, Component owner, HashSet<Type> chain, int level, string within, int element)
 		{
 			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 			{
@@ -240,10 +245,16 @@ namespace UnityEngine
 					if (target is Component && current != null && !(current is Object) && f.FieldType.IsClass
 						&& f.FieldType.IsDefined(typeof(SerializableAttribute), false))
 					{
-						Fill(current, owner, chain, level, within);
+						Fill(current, owner, chain, level, within, element);
 						continue;
 					}
 					string[] line = (within == null ? null : Content(within + "." + f.Name)) ?? Content(target.GetType(), f.Name);
+					if (line != null && line.Length > 2 && line[1] == "=")
+					{
+						if (element + 2 < line.Length)
+							f.SetValue(target, Convert.ChangeType(line[element + 2], f.FieldType, CultureInfo.InvariantCulture));
+						continue;
+					}
 					int count;
 					bool counted = line != null && line.Length == 2 && int.TryParse(line[1], out count);
 					Array slots = current as Array;
@@ -267,23 +278,37 @@ namespace UnityEngine
 						{
 							if (!(slots.GetValue(i) is Object && (Object)slots.GetValue(i)))
 								slots.SetValue(Blank(owner, f.Name + i, f.FieldType.GetElementType(), chain, level,
-									line != null && !counted ? new string[] { line[i + 1] } : null), i);
+									line != null && !counted ? new string[] { line[i + 1] } : null, target.GetType().Name + "." + f.Name, i), i);
 						}
 						continue;
 					}
 					if (current is Object && (Object)current)
 						continue;
-					object made = Blank(owner, f.Name, f.FieldType, chain, level, line != null && !counted ? line : null, target.GetType().Name + "." + f.Name);
+					object made = Ancestor(owner, f.FieldType) ?? Blank(owner, f.Name, f.FieldType, chain, level, line != null && !counted ? line : null, target.GetType().Name + "." + f.Name);
 					if (made != null)
 						f.SetValue(target, made);
 				}
 			}
 		}
 
+		// The nearest ancestor of a script's object that carries the game script a saved reference asks for.
+		static Component Ancestor(Component owner, Type ft)
+		{
+			if (!typeof(MonoBehaviour).IsAssignableFrom(ft) || !IsScript(ft))
+				return null;
+			for (Transform t = owner.transform.parent; t != null; t = t.parent)
+			{
+				Component c = t.gameObject.FindComponent(ft);
+				if (c != null)
+					return c;
+			}
+			return null;
+		}
+
 		// A blank child, in a blank group of its own, standing for an empty reference to a GameObject or
 		// component and carrying the scripts its content line names, or null for other types (and for a
 		// type already made along this chain).
-		static object Blank(Component owner, string name, Type ft, HashSet<Type> chain, int level, string[] scripts, string within = null)
+		static object Blank(Component owner, string name, Type ft, HashSet<Type> chain, int level, string[] scripts, string within = null, int element = 0)
 		{
 			bool isGameObject = ft == typeof(GameObject);
 			bool isComponent = typeof(Component).IsAssignableFrom(ft);
@@ -331,7 +356,7 @@ namespace UnityEngine
 			if (made != null && level < Depth)
 			{
 				chain.Add(ft);
-				Fill(made, chain, level + 1, within);
+				Fill(made, chain, level + 1, within, element);
 				AddCarried(made, chain, level + 1);
 				chain.Remove(ft);
 			}
