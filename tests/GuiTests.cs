@@ -101,6 +101,71 @@ public class GuiTests
 				UIEventListener.Get(t.gameObject).onClick(t.gameObject);
 	}
 
+	// The lobby's guild button, pressed once the guild menu's dungeon is cleared, with the server's reply of the lord's guild.
+	static void OpenGuild(string reply)
+	{
+		Game.StartAtTitle();
+		Game.LogIn();
+		DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "102080" });
+		GUIManager.instance.CloseWindow(WindowType.MainLobby);
+		GUIManager.instance.OpenWindow(WindowType.MainLobby);
+		Tap(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonGuild");
+		Assert.True(Server.Reply("GET_MY_GUILD_INFO", reply));
+		EngineLoop.Tick(0.1f);
+	}
+
+	// A lord with no guild opens the creation tab of the guild window and founds a guild with the name typed in.
+	[Fact]
+	public void GuildIsFoundedFromItsCreationTab()
+	{
+		OpenGuild("{\"ERROR\":0}");
+		try
+		{
+			// the gold and the dungeon a foundation asks for
+			LordUserManager.instance.lordUser.gold = 100;
+			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "101010" });
+			Assert.True(Server.Reply("GET_INVITED_LIST", "{\"ERROR\":0,\"guild_list\":[]}"));
+			WindowGUI window = GUIManager.instance.GetWindow(WindowType.GuildNoMemberGUI);
+			Tap(window, "uiButtonTab2");
+			GuildNoMemberBuildGUI build = window.GetComponentInChildren<GuildNoMemberBuildGUI>();
+			Assert.True(build.isOpened);
+			Wire.Field<UIInput>(build, "uiGuildName").value = "knights";
+			Wire.Press(build, "uiButtonBuildOnOff");
+			Game.Press(GUIManager.instance.GetWindow(WindowType.MessageBoxGUIComplete), "uiOKButton");
+
+			Assert.Contains("\"guild_name\":\"knights\"", Server.Sent("REQ_ESTABLISH_GUILD"));
+		}
+		finally
+		{
+			Game.Reset();
+		}
+	}
+
+	// The master of a guild opens the guild manager from the guild lobby, and each of its tabs opens its page.
+	[Fact]
+	public void GuildManagerTabsOpenTheirPages()
+	{
+		OpenGuild("{\"ERROR\":0,\"guild_info\":{\"guild_idx\":77,\"guild_name\":\"k\",\"guild_master_lord_idx\":7,\"guild_state\":-1},\"guild_member\":[{\"lord_idx\":7,\"nick_name\":\"lord\"}]}");
+		try
+		{
+			Tap(GUIManager.instance.GetWindow(WindowType.GuildLobbyGUI), "uiManagerButton");
+			WindowGUI manager = GUIManager.instance.GetWindow(WindowType.GuildManagerGUI);
+			Assert.True(manager.isOpened);
+
+			string[] pages = { "uiGuildMemberUI", "uiRequestPresentUI", "uiInviteUI", "uiElemnentUI", "uiTakeOverUI" };
+			for (int i = pages.Length - 1; i >= 0; i--)
+			{
+				Tap(manager, "uiButtonTab" + i);
+				Assert.True(Wire.Field<WindowGUI>(manager, pages[i]).isOpened);
+				Assert.False(Wire.Field<WindowGUI>(manager, pages[(i + 1) % pages.Length]).isOpened);
+			}
+		}
+		finally
+		{
+			Game.Reset();
+		}
+	}
+
 	// Windows that index their art open from their buttons on the placeholders alone: the options
 	// switching tabs, chat, friends, the guild, the world map, and the pause menu with its options.
 	[Fact]
