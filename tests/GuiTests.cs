@@ -166,6 +166,32 @@ public class GuiTests
 		}
 	}
 
+	// The newbie event opens on its attendance page, whose check asks the server for the attendance; its start
+	// package page refers back to the window it sits in.
+	[Fact]
+	public void NewbieEventShowsItsAttendancePageWhoseCheckIsSent()
+	{
+		Game.StartAtTitle();
+		Game.LogIn();
+		try
+		{
+			// a login's new-user attendance, whose check list shows the attendance tab
+			LordUserManager.instance.lordUser.SetShortAttendance(new System.Collections.Generic.List<AttendanceShort> { new AttendanceShort { popup_code = (int)ShortAttendancePopupType.newUserType, check_list = new System.Collections.Generic.List<byte> { 0 } } });
+			Tap(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonEventMenu");
+			WindowGUI window = GUIManager.instance.GetWindow(WindowType.NewbieEvent);
+			Assert.Same(window, Wire.Field<NewbieEventGUI>(window.GetComponentInChildren<NewbieStartPackagePage>(true), "uiNewbieEventGUI"));
+			NewbieAttendencePage page = window.GetComponentInChildren<NewbieAttendencePage>();
+			Assert.NotNull(page);
+			Wire.Press(page, "checkButton");
+
+			Assert.NotNull(Server.Sent("GET_ATTENDANCE_SHORT_LIST"));
+		}
+		finally
+		{
+			Game.Reset();
+		}
+	}
+
 	// Windows that index their art open from their buttons on the placeholders alone: the options
 	// switching tabs, chat, friends, the guild, the world map, and the pause menu with its options.
 	[Fact]
