@@ -192,6 +192,33 @@ public class GuiTests
 		}
 	}
 
+	// The lobby's package buttons hold the package popups whose conditions pass (popup 1, while a bought
+	// level-up package has rewards left); a button opens its popup.
+	[Fact]
+	public void LobbyPackageButtonOpensItsPopup()
+	{
+		Game.StartAtTitle();
+		Game.LogIn();
+		try
+		{
+			// the level-up package's item, as its purchase leaves it
+			InventoryItemManager.instance.UpdateItem(new ItemInfo { item_idx = 900, item_code = "990001", item_count = 1 });
+			GUIManager.instance.CloseWindow(WindowType.MainLobby);
+			GUIManager.instance.OpenWindow(WindowType.MainLobby);
+			PackageShopPopupButton button = (GUIManager.instance.GetWindow(WindowType.MainLobby) as MainLobbyGUI).uiPackageShopPopupButtons[0];
+			Assert.True(button.gameObject.activeSelf);
+			Assert.Equal(1, button.packagePopupId);
+			Game.Click(button);
+
+			Assert.True(Object.FindObjectOfType<LevelUpPackagePopupGUI>().isOpened);
+		}
+		finally
+		{
+			InventoryItemManager.instance.Clear();
+			Game.Reset();
+		}
+	}
+
 	// Windows that index their art open from their buttons on the placeholders alone: the options
 	// switching tabs, chat, friends, the guild, the world map, and the pause menu with its options.
 	[Fact]

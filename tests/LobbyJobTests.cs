@@ -82,6 +82,8 @@ public class LobbyJobTests
 		try
 		{
 			DungeonManager.instance.SetClearStageInfo(new List<Protocols.ClearStageInfo> { new Protocols.ClearStageInfo { dg_code = "101010" } });
+			// the lord's own lobby shows no friend's guild button
+			Assert.False(Wire.Field<UIButton>(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonFriendGuild").gameObject.activeSelf);
 			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonFriend");
 			Assert.True(Server.Reply("GET_FRIEND_LIST", "{\"CMD\":\"GET_FRIEND_LIST\",\"ERROR\":0,\"friend_lists\":[{\"friend_idx\":50,\"friend_nick\":\"f\",\"lord_level\":3,\"hired_soldier\":{\"crs_code\":\"\"}}]}"));
 			MailTests.Press(GUIManager.instance.GetWindow(WindowType.FriendInfo).GetComponentInChildren<FriendListItem>(), "uiVisitButton");
@@ -159,6 +161,8 @@ public class LobbyJobTests
 		{
 			MailTests.Press(GUIManager.instance.GetWindow(WindowType.MainLobby), "uiButtonCollection");
 			AchievementGUI window = GUIManager.instance.GetWindow(WindowType.Achievement) as AchievementGUI;
+			// the reward popup is saved hidden: it shows on a claim only
+			Assert.False(window.GetComponentInChildren<AchievementRewardPopup>(true).isOpened);
 			MailTests.Press(window, "uiTabButtons3");
 			Assert.True(Server.Reply("GET_ACHIEVE_PERMANENT_LIST", "{\"ERROR\":0,\"permanent_ing_list\":[{\"tap_idx\":3,\"p_type\":\"3001\",\"p_order\":\"01\",\"p_count\":5}]}"));
 			MailTests.Press(window.GetComponentInChildren<AchievementListItem>(), "uiGetRewardButton");
