@@ -219,6 +219,35 @@ public class GuiTests
 		}
 	}
 
+	// A gene row's detail button in the laboratory's gene culture list opens the detail of that row's gene.
+	[Fact]
+	public void GeneRowsDetailButtonOpensThatGenesDetail()
+	{
+		Game.StartAtTitle();
+		Game.LogIn();
+		try
+		{
+			InventoryItemManager.instance.UpdateItem(new ItemInfo { item_idx = 803, item_code = "C0001", item_count = 3 });
+			// the laboratory's gene culture, as a move to the laboratory opens it
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.LaboratoryGUI);
+			LaboratoryGUI laboratory = GUIManager.instance.GetWindow(WindowType.LaboratoryGUI) as LaboratoryGUI;
+			laboratory.OpenWindow();
+			laboratory.OpenGeneCulturePopup(GeneCultureType.Gene);
+			EngineLoop.Tick(0.03f);
+			UIScrollView2 list = Wire.Field<UIScrollView2>(Wire.Field<LaboratoryGeneCulturePopupGUI>(laboratory, "_uiGeneCulturePopup"), "uiScrollView");
+			Wire.Press(list.listItems[0].Target.GetComponent<LaboratoryGeneElement>(), "uiDetailButton");
+
+			LaboratoryGeneCultureDetailPopupGUI detail = Wire.Field<LaboratoryGeneCultureDetailPopupGUI>(laboratory, "_uiGeneCultureDetailPopup");
+			Assert.True(Wire.Field<GameObject>(detail, "uiRoot").activeSelf);
+			Assert.StartsWith("gene - ", Wire.Field<UILabel>(detail, "uiWindowNames").text);
+		}
+		finally
+		{
+			InventoryItemManager.instance.Clear();
+			Game.Reset();
+		}
+	}
+
 	// Windows that index their art open from their buttons on the placeholders alone: the options
 	// switching tabs, chat, friends, the guild, the world map, and the pause menu with its options.
 	[Fact]

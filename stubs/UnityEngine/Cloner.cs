@@ -101,7 +101,7 @@ namespace UnityEngine
 		}
 
 		// Scripts, and the plain [Serializable] objects saved inside them, copy their saved fields (public or
-		// [SerializeField]); engine parts copy all their state.
+		// [SerializeField], never a delegate: the engine saves no handlers); engine parts copy all their state.
 		internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
 			bool script = from is MonoBehaviour || from is ScriptableObject || !(from is Object);
@@ -124,7 +124,7 @@ namespace UnityEngine
 		{
 			if (f.IsStatic || f.IsNotSerialized || f.IsInitOnly || f.IsLiteral)
 				return false;
-			if (f.Name.Contains("k__BackingField"))
+			if (f.Name.Contains("k__BackingField") || typeof(Delegate).IsAssignableFrom(f.FieldType))
 				return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
 		}
