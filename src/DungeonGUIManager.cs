@@ -54,8 +54,9 @@ public class DungeonGUIManager : MonoBehaviour
 
 	/// <summary>
 	/// Opens the list window of a region, by the kind of the region: defense regions open the
-	/// defense list, daily and lost island regions the daily list, and any other region (the
-	/// dimension break among them, once its match is in) the dungeon list.
+	/// defense list, daily and lost island regions the world map, whose opening shows the daily
+	/// list of the current region, and any other region (the dimension break among them, once its
+	/// match is in) the dungeon list.
 	/// </summary>
 	public void OnEnterDungeonList(int regionID)
 	{
@@ -76,7 +77,7 @@ public class DungeonGUIManager : MonoBehaviour
 			break;
 		case RegionType.DailyDungeon:
 		case RegionType.LostIsland:
-			ShowWindow(WindowType.DungeonDaily);
+			ShowWindow(WindowType.DungeonWorldMap);
 			break;
 		default:
 			ShowWindow(WindowType.DungeonList);

@@ -242,20 +242,27 @@ public class DungeonModeTests
 		}
 	}
 
+	// The daily dungeons are open (D01 is cleared) and the scissor rebirth region 704 holds an event today.
+	static void OpenDailyDungeonsWithAnEventIn704()
+	{
+		DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "D01" });
+		System.DateTime today = UtilFunc.GetUtcNow().Date;
+		string events = string.Format(",\"event_tables\":[{{\"idx\":1,\"region_code\":\"704\",\"control_type\":2,\"start_date\":\"{0:s}\",\"start_time\":\"{1:s}\",\"end_date\":\"{2:s}\",\"end_time\":\"{3:s}\",\"{4}\":true}}]",
+			today.AddDays(-1), today, today.AddDays(1), today.AddSeconds(86399), today.DayOfWeek.ToString().ToLowerInvariant());
+		foreach (string cmd in Server.Waiting())
+			Assert.True(Server.Reply(cmd, "{\"CMD\":\"" + cmd + "\",\"ERROR\":0" + (cmd == "GET_EVENT_TABLE" ? events : "") + "}"));
+	}
+
 	// A scissor rebirth material monster's "where to find" moves, once confirmed, to the scissor rebirth
-	// region's first dungeon, while the daily dungeons are open and the region holds an event today.
+	// region's first dungeon, while the daily dungeons are open and the region holds an event today:
+	// the daily list opens over the world map on that region, and its dungeon's row opens its detail.
 	[Fact]
 	public void RebirthMaterialIsFoundInItsJobsRebirthRegion()
 	{
 		Lobby();
 		try
 		{
-			DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "D01" });
-			System.DateTime today = UtilFunc.GetUtcNow().Date;
-			string events = string.Format(",\"event_tables\":[{{\"idx\":1,\"region_code\":\"704\",\"control_type\":2,\"start_date\":\"{0:s}\",\"start_time\":\"{1:s}\",\"end_date\":\"{2:s}\",\"end_time\":\"{3:s}\",\"{4}\":true}}]",
-				today.AddDays(-1), today, today.AddDays(1), today.AddSeconds(86399), today.DayOfWeek.ToString().ToLowerInvariant());
-			foreach (string cmd in Server.Waiting())
-				Assert.True(Server.Reply(cmd, "{\"CMD\":\"" + cmd + "\",\"ERROR\":0" + (cmd == "GET_EVENT_TABLE" ? events : "") + "}"));
+			OpenDailyDungeonsWithAnEventIn704();
 			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.MonsterDetailPopup);
 			MonsterDetailPopup detail = GUIManager.instance.GetWindow(WindowType.MonsterDetailPopup) as MonsterDetailPopup;
 			detail.UpdateDisplayAsCreatureDataID(InventorySelectModeType.DetailInfo, 0x220011);
@@ -266,11 +273,51 @@ public class DungeonModeTests
 
 			Assert.Equal(0x704010, DungeonManager.instance.targetMaterialDungeonID);
 			Assert.Equal(0x704, DungeonManager.instance.curRegionId);
-			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonDaily));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonWorldMap));
+			DailyDungeonPopupGUI popup = GUIManager.instance.GetWindow(WindowType.DungeonDaily) as DailyDungeonPopupGUI;
+			Assert.True(popup.isOpened);
+			Assert.Equal(0x704, typeof(DailyDungeonPopupGUI).GetField("openRegionID", Fields).GetValue(popup));
+			Assert.Contains(popup.GetComponentsInChildren<DailyDungeonRegionItem>(), r => r.regionID == 0x704);
+			DailyDungeonListItem row = popup.GetComponentsInChildren<DailyDungeonListItem>().Single();
+			Assert.Equal(0x704010, typeof(DailyDungeonListItem).GetField("dungeonID", Fields).GetValue(row));
+
+			BattleFlowTests.Press(row.gameObject);
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonInfo));
+			Assert.Equal(0x704010, DungeonManager.instance.curDungeonId);
 		}
 		finally
 		{
 			EventManager.instance.SetGameEventTables(null);
+			DungeonManager.instance.Clear();
+			Leave();
+		}
+	}
+
+	// The daily achievement's go (the test table's place 8000009, the daily dungeon), once confirmed,
+	// opens the daily list on the first daily region that holds an event.
+	[Fact]
+	public void DailyAchievementsGoOpensTheListOnTheRegionWithAnEvent()
+	{
+		Lobby();
+		try
+		{
+			OpenDailyDungeonsWithAnEventIn704();
+			AchievementManager.instance.AddAchievement(AchievementType.Daily, new Achievement(0x101));
+			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Achievement);
+			GUIManager.instance.OpenWindow(WindowType.Achievement);
+			MailTests.Press(GUIManager.instance.GetWindow(WindowType.Achievement).GetComponentInChildren<AchievementListItem>(), "uiGetRewardButton");
+			Game.Press(MessageBoxManager.instance.messageBox, "uiOKButton");
+
+			Assert.False(GUIManager.instance.IsOpen(WindowType.Achievement));
+			Assert.True(GUIManager.instance.IsOpen(WindowType.DungeonWorldMap));
+			DailyDungeonPopupGUI popup = GUIManager.instance.GetWindow(WindowType.DungeonDaily) as DailyDungeonPopupGUI;
+			Assert.True(popup.isOpened);
+			Assert.Equal(0x704, typeof(DailyDungeonPopupGUI).GetField("openRegionID", Fields).GetValue(popup));
+		}
+		finally
+		{
+			EventManager.instance.SetGameEventTables(null);
+			AchievementManager.instance.Clear();
 			DungeonManager.instance.Clear();
 			Leave();
 		}
