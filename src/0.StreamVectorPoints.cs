@@ -41,7 +41,7 @@ public class StreamVectorPoints : MonoBehaviour {
 			// start.
 			var point = new Vector2 (line.points2[0].x, topLeft.y - relativeHeight);
 			line.points2.Insert (0, point);
-			objectTransform.position = line.transformMatrix.MultiplyPoint3x4 (new Vector3 (objectTransform.localPosition.x, 0.5f, objectTransform.localPosition.y));
+			objectTransform.position = line.transformMatrix.MultiplyPoint3x4 (new Vector3 (objectTransform.localPosition.x, 0.5f - objectTransform.GetComponent<BoxCollider>().center.y, objectTransform.localPosition.y));
 		}
 		
 		// Redrawn every frame so inserted points show at once.
