@@ -218,6 +218,8 @@ public class AIManager
             for (int j = 0; j < camp.Count; j++)
             {
                 var character = camp[j];
+                if (character == finder)
+                    continue;
                 int dist = myTile.GetDistance(character.assets.tile);
                 if (dist < minDist)
                 {
@@ -405,6 +407,8 @@ public class AIManager
 
         for(int i = startFloor; i <= endFloor; i++)
         {
+            curFloorShortestPath = null;
+            curFloorShortestPortal = null;
             for (int j = 0; j < map.portals[i].Count; j++)
             {
                 if (map.portals[i][j] == null || map.portals[i][j].linkedPortal == null ||
@@ -419,9 +423,8 @@ public class AIManager
                     continue;
                 }
 
-                // Keeps the shortest path to a usable portal. The shortest path found so far is
-                // carried into later floors too, so a floor with no new reachable portal can add
-                // the same portal again.
+                // Keeps the shortest path to a usable portal on this floor. Each floor starts
+                // its search afresh.
                 if (curFloorShortestPath == null || path.Count < curFloorShortestPath.Count)
                 {
                     if (curFloorShortestPath != null)
@@ -557,9 +560,9 @@ public class AIManager
                             continue;
                         }
 
-                        // minPathPortal carries over between portals, so a portal is tried only if
-                        // its approach path is shorter than every earlier one.
-                        if (minPathPortal <= path.Count)
+                        // A portal is tried only if its approach path is shorter than the best
+                        // total route found so far.
+                        if (minPath <= path.Count)
                         {
                             continue;
                         }
