@@ -818,6 +818,10 @@ public class AIStatePhaseFindAttack : AIStatePhaseState
 			num2 = 2147483647;
 			foreach (Character current2 in opponentCamp)
 			{
+				if (this.ai.IsSkipOpponent(current2))
+				{
+					continue;
+				}
 				int distance = toTile.GetDistance(current2.assets.tile, false);
 				// num2 is never lowered in this loop, so every opponent passes the check and the
 				// six-entry cap comes only from the sort-and-trim.
@@ -1048,6 +1052,10 @@ public class AIStatePhaseFindAttackBoss : AIStatePhaseFindAttack
 				break;
 			}
 			GameMapTile mapTileOnTheMap = map.GetMapTileOnTheMap(indexY, tilelist[i].ptA, tilelist[i].ptB);
+			if (this.bossAi.IsSkipTile(mapTileOnTheMap))
+			{
+				continue;
+			}
 			if (this.orgCharacterTile.IsEqualTile(mapTileOnTheMap))
 			{
 				if (!this.EnableMoveAttack(mapTileOnTheMap, this.IsUsePortal))
@@ -1147,6 +1155,7 @@ public class AIStatePhaseFindAttackBossTagMapObject : AIStatePhaseFindAttackTagM
 	protected override bool AttackFindTarget(Camp opponentteam, GameMap map, BetterList<TilePoint> tilelist)
 	{
 		int indexY = this.owner.assets.tile.indexY;
+		this.mapObjTargetData = new AISlectTargetWithSkill();
 		this.SetGatherTargetsInCamp(opponentteam, this.orgCharacterTile);
 		this.bossAi.BackUpAssetTile();
 		this.bossAi.DecisionUsingSkillFromPattern();
