@@ -185,6 +185,9 @@ public class AIStatePhaseFindAttackInPlace : AIStatePhaseState {
 			minAiCost = int.MaxValue;
 			foreach (Character opponent in opponentCamp)
 			{
+				if (ai.IsSkipOpponent (opponent))
+					continue;
+
 				int distOrgTile = currentOrgTile.GetDistance (opponent.assets.tile);
 
 				if (minAiCost <= distOrgTile)
