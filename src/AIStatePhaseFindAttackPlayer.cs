@@ -16,8 +16,7 @@ public class AIStatePhaseFindAttackPlayer : AIStatePhaseState
 	protected bool IsUsePortal;
 	protected GameMapTile orgCharacterTile;
 	/// <summary>
-	/// These hold the best pick per list; they are never reset, so a result kept from an earlier
-	/// Execute is still there on the next one.
+	/// These hold the best pick per list; they are reset at the start of every AttackFindTarget.
 	/// </summary>
 	AISlectTargetWithSkill agroTargetData = new AISlectTargetWithSkill ();
 	AISlectTargetWithSkill nearTargetData = new AISlectTargetWithSkill ();
@@ -69,6 +68,9 @@ public class AIStatePhaseFindAttackPlayer : AIStatePhaseState
     {
         // Tiles are looked up on the owner's current height layer only.
         int y = owner.assets.tile.indexY;
+		agroTargetData = new AISlectTargetWithSkill ();
+		nearTargetData = new AISlectTargetWithSkill ();
+		lowHpTargetData = new AISlectTargetWithSkill ();
 
 		SetGatherTargetsInCamp(opponentteam,orgCharacterTile);
 
