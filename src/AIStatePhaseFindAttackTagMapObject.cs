@@ -67,6 +67,7 @@ public class AIStatePhaseFindAttackTagMapObject : AIStatePhaseState
     {
         int y = owner.assets.tile.indexY;
 
+		mapObjTargetData = new AISlectTargetWithSkill();
 		SetGatherTargetsInCamp(opponentteam,orgCharacterTile);
 		// With no tagged targets the tile scan is skipped entirely.
 		if (AIManager.instance.targetAgroMembers.size <= 0)
@@ -98,7 +99,7 @@ public class AIStatePhaseFindAttackTagMapObject : AIStatePhaseState
 		}
 		ai.RollBackAssetTile ();
 
-		// mapObjTargetData is never reset, so an earlier pick survives into later calls.
+		// mapObjTargetData is reset at the start of each call, so it holds only this call's pick.
 		if (mapObjTargetData.lockOnCount > 0)
 		{
 			ai.SetMoveTileSkillAIState(mapObjTargetData.toTile, mapObjTargetData.target, mapObjTargetData.useSkillIdx);
