@@ -65,6 +65,9 @@ public class AIStatePhaseFindAttackTargetType : AIStatePhaseState {
 		// IsActed is reset on every run so that a result from an earlier turn is never carried
 		// over.
 		IsActed = false;
+		agroTargetData = new AISlectTargetWithSkill ();
+		nearTargetData = new AISlectTargetWithSkill ();
+		lowHpTargetData = new AISlectTargetWithSkill ();
 		ai = getAi;
 		InitData ();
 		GameMap map = GameStage.currentMap;
@@ -225,6 +228,9 @@ public class AIStatePhaseFindAttackTargetType : AIStatePhaseState {
 
 			foreach (Character opponent in opponentCamp)
 			{
+				if( ai.IsSkipOpponent(opponent) == true ) {
+					continue;
+				}
 				int dis = orgMyTile.GetDistance (opponent.assets.tile);
 
 				// Only strictly new minimums are kept, so the list holds a falling run of
