@@ -66,6 +66,10 @@ public class AIStatePhaseFindSideAttackNormal : AIStatePhaseFindAttack
 		for(int i = tilelist.size - 1; i >= 0; --i)
 		{
 			GameMapTile tempTile = map.GetMapTileOnTheMap(indexY, tilelist[i].ptA, tilelist[i].ptB);
+			if(mai.IsSkipTile(tempTile) == true)
+			{
+				continue;
+			}
 			if(IsEnableSideMove(orgCharacterTile, tempTile, changeAiType) == false)
 			{
 				continue;
@@ -219,6 +223,11 @@ public class AIStatePhaseFindSideAttackNormal : AIStatePhaseFindAttack
 			orgNearDis = int.MaxValue;
 			foreach(var opponent in opponentCamp)
 			{
+				if(ai.IsSkipOpponent(opponent) == true)
+				{
+					continue;
+				}
+
 				int temp = orgTile.GetDistance(opponent.assets.tile, false);
 				
 				if(orgNearDis <= temp)
