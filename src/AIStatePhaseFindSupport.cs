@@ -207,10 +207,10 @@ public class AIStatePhaseFindSupport : AIStatePhaseState
 				return false;
 			}
 			break;
-		// Buff skills count as needed only when HasEqualBuffEffectId is true for this skill.
+		// Buff skills count as needed only when HasEqualBuffEffectId is false for this skill.
 		case SupportType.None:
 		case SupportType.Other:
-			if(tergetmember.effects.HasEqualBuffEffectId(ownerSkill) == false)
+			if(tergetmember.effects.HasEqualBuffEffectId(ownerSkill) == true)
 			{
 				return false;
 			}
@@ -394,6 +394,10 @@ public class AIStatePhaseFindSupport : AIStatePhaseState
 			orgNearDis = int.MaxValue;
 			foreach(var ourchar in ourCamp)
 			{
+				if(ai.IsSkipOpponent(ourchar) == true)
+				{
+					continue;
+				}
 				int temp = orgTile.GetDistance(ourchar.assets.tile, false);
 				
 				if(orgNearDis <= temp)
