@@ -10,8 +10,8 @@ public class AIStatePhaseFindSupportChallBossMonster : AIStatePhaseFindSupport
 	GameMapTile nearTile = null;
 	GameMapTile destTile = null;
 	/// <summary>
-	/// These fields are not reset per Execute, so the nearest tile and distance carry over between
-	/// turns.
+	/// These fields are reset per Execute in InitData, so the nearest tile and distance do not carry
+	/// over between turns.
 	/// </summary>
 	int nearDestDistnace = int.MaxValue; 
 	
@@ -40,6 +40,9 @@ public class AIStatePhaseFindSupportChallBossMonster : AIStatePhaseFindSupport
 	void InitData()
 	{
 		IsActed = false;
+		nearTile = null;
+		destTile = null;
+		nearDestDistnace = int.MaxValue;
 		owner = ai.owner;
 		challBossAi = ai as ChallengeMonsterBossAI;
 		orgCharacterTile = (owner.orgPositionTile.IsEqualTile(owner.assets.tile)) ?  owner.orgPositionTile : owner.assets.tile;
@@ -179,6 +182,10 @@ public class AIStatePhaseFindSupportChallBossMonster : AIStatePhaseFindSupport
 			orgNearDis = int.MaxValue;
 			foreach(var ourchar in ourCamp)
 			{
+				if(ai.IsSkipOpponent(ourchar) == true)
+				{
+					continue;
+				}
 				int temp = orgTile.GetDistance(ourchar.assets.tile, false);
 				
 				if(orgNearDis <= temp)
@@ -232,7 +239,7 @@ public class AIStatePhaseFindSupportChallBossMonster : AIStatePhaseFindSupport
 			break;
 		case SupportType.None:
 		case SupportType.Other:
-			if(tergetmember.effects.HasEqualBuffEffectId(ownerSkill) == false)
+			if(tergetmember.effects.HasEqualBuffEffectId(ownerSkill) == true)
 			{
 				return false;
 			}
