@@ -36,6 +36,9 @@ public class AIStatePhaseFindSupportChallMonster : AIStatePhaseFindSupport
 		owner = ai.owner;
 		IsActed = false;
 		challAi = ai as ChallengeMonsterAI;
+		nearTile = null;
+		destTile = null;
+		nearDestDistnace = int.MaxValue;
 		orgCharacterTile = (owner.orgPositionTile.IsEqualTile(owner.assets.tile)) ?  owner.orgPositionTile : owner.assets.tile;
 	}
 	
@@ -161,6 +164,10 @@ public class AIStatePhaseFindSupportChallMonster : AIStatePhaseFindSupport
 			orgNearDis = int.MaxValue;
 			foreach(var ourchar in ourCamp)
 			{
+				if(ai.IsSkipOpponent(ourchar) == true)
+				{
+					continue;
+				}
 				int temp = orgTile.GetDistance(ourchar.assets.tile, false);
 				
 				if(orgNearDis <= temp)
@@ -220,7 +227,7 @@ public class AIStatePhaseFindSupportChallMonster : AIStatePhaseFindSupport
 			case SupportType.None:
 			case SupportType.Other:
 			{
-				if(targetMember.effects.HasEqualBuffEffectId(ownerSkill) == false)
+				if(targetMember.effects.HasEqualBuffEffectId(ownerSkill) == true)
 				{
 					return false;
 				}
