@@ -56,6 +56,8 @@ public class AIStatePhaseFindSupportInPlace : AIStatePhaseState {
             // Uses the saved original tile only when it matches the current tile, so a unit that
             // already moved is measured from where it stands now.
             orgCharacterTile = (owner.orgPositionTile.IsEqualTile(owner.assets.tile)) ? owner.orgPositionTile : owner.assets.tile;
+            findTargetData = new AISlectTargetWithSkill();
+            findBossTargetData = new AISlectTargetWithSkill();
         }
 
         /// <summary>
@@ -107,10 +109,10 @@ public class AIStatePhaseFindSupportInPlace : AIStatePhaseState {
                         return false;
                     break;
                 case SupportType.None:
-                // None and Other pass only when the target already carries an effect with the same
-                // buff id as this skill.
+                // None and Other pass only when the target does not already carry an effect with
+                // the same buff id as this skill.
                 case SupportType.Other:
-                    if (!tergetmember.effects.HasEqualBuffEffectId(ownerSkill))
+                    if (tergetmember.effects.HasEqualBuffEffectId(ownerSkill))
                         return false;
                     break;
             }
@@ -308,6 +310,8 @@ public class AIStatePhaseFindSupportInPlace : AIStatePhaseState {
             if (mids.size <= 0) {//이 부분을 보고, 자원이 필요한 AI state를 만들면되겠다. 
                 minDistance = int.MaxValue;
                 foreach (Character member in ourCamp) {
+                    if (ai.IsSkipOpponent(member))
+                        continue;
                     int tempManhanton = angrotileCamp.GetDistance(member.assets.tile);
                     if (minDistance <= tempManhanton) {
                         continue;
@@ -379,6 +383,9 @@ public class AIStatePhaseFindSupportInPlace : AIStatePhaseState {
             Character newTarget = null;
 
             int getCount = 0;
+
+            owner.skills.SelectSkill(selectAIInfo.useSkillIdx);
+            executeSkill = owner.skills.currentSkill;
 
             // The asset tile is moved to toTile only for these checks and is restored before
             // returning.
