@@ -20,7 +20,7 @@ public class AIStatePhaseQuestFindMapObjectTile : AIStatePhaseState {
 
 
     /// <summary>
-    /// The first branch always wins when moveToTile is set. A null result keeps IsActed false.
+    /// The attack branch runs when a target is kept; otherwise moveToTile alone is used. A null result keeps IsActed false.
     /// </summary>
     public override void Execute(CharactersAI ai) {
         ownerAi = ai;
@@ -28,14 +28,14 @@ public class AIStatePhaseQuestFindMapObjectTile : AIStatePhaseState {
 
         FindNearestMapObjTileMoveRange(owner);
 
-        if (moveToTile != null) {
+        if (moveToTile != null && takenTarget != null) {
+			IsActed = true;
+            ai.SetMoveTileSkillAIState(moveToTile, takenTarget, reserveSkillIdx);
+        }
+        else if (moveToTile != null) {
 			IsActed = true;
             ai.SetMoveTileSkillAIState(moveToTile, null, -1);
             ai.SetActionPhase(AIActionPhase.EnableToMoveWithAttack);
-        }
-        else if (moveToTile != null && takenTarget != null) {
-			IsActed = true;
-            ai.SetMoveTileSkillAIState(moveToTile, takenTarget, reserveSkillIdx);
         }
         else {
             //mapObj 가 모두 죽었으면
@@ -50,6 +50,8 @@ public class AIStatePhaseQuestFindMapObjectTile : AIStatePhaseState {
     ///  방어적 미션은 자신의 위치와 관련하여 보호대상을 지킨다. 해당 맵오브젝트의  공격범위에 들어와 있는 오브젝트를 찾아서 타겟팅 한다.
     /// </summary>
     protected void FindNearestMapObjTileMoveRange(Character finder) {
+        moveToTile = null;
+        this.takenTarget = null;
 
         if (GameStage.instance.mapobjCamp.Count <= 0) {
             return;
@@ -92,8 +94,8 @@ public class AIStatePhaseQuestFindMapObjectTile : AIStatePhaseState {
             //공격 스킬이라고 가정되었다.
             ownerAi.ChangeAssetTile(cmpTile);
             ownerAi.LookAssetTarget(takenTargetTile);
-            // Starts at activeSkillCount itself, not activeSkillCount - 1, and counts down to 0.
-            for (int j = owner.activeSkillCount; j >= 0; --j) {
+            // Starts at activeSkillCount - 1 and counts down to 0.
+            for (int j = owner.activeSkillCount - 1; j >= 0; --j) {
                 reserveSkillIdx = j;
                 owner.skills.SelectSkill(j);
                 Skill executeSkill = owner.skills.currentSkill;
@@ -118,8 +120,8 @@ public class AIStatePhaseQuestFindMapObjectTile : AIStatePhaseState {
         }
 
         if (findInRangeMapObjTargetInRange) {
-            // The target is kept only when it is in skill range. Fields are not cleared between
-            // runs, so old values can remain.
+            // The target is kept only when it is in skill range. Fields are cleared at the
+            // start of each run.
             this.takenTarget = takenTarget;
         }
 
