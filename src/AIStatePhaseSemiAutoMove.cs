@@ -56,13 +56,13 @@ public class AIStatePhaseSemiAutoMove : AIStatePhaseState
 		for( int i = tilelist.size - 1; i >= 0; --i )
 		{
 			GameMapTile curtargettile = map.GetMapTileOnTheMap( y, tilelist[i].ptA, tilelist[i].ptB );
-			if( mai.IsSkipTile( targetMoveToTile ) )
+			if( mai.IsSkipTile( curtargettile ) )
 				continue;
 
-			if( targetMoveToTile.HasCharacterIgnoreItem )
+			if( curtargettile.HasCharacterIgnoreItem )
 				continue;
 
-			if( ! targetMoveToTile.IsEnableMovingType( owner ) )
+			if( ! curtargettile.IsEnableMovingType( owner ) )
 				continue;
 
 			if( targetMoveToTile.IsEqualTile( curtargettile ) )
@@ -85,6 +85,7 @@ public class AIStatePhaseSemiAutoMove : AIStatePhaseState
 			// move-with-attack phase.
 			mai.SetMoveTileSkillAIState( findtile, null, -1 );
 			mai.SetActionPhase( AIActionPhase.EnableToMoveWithAttack );
+			return true;
 		}
 
 
