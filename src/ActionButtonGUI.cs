@@ -358,6 +358,9 @@ public class ActionButtonGUI : WindowGUI
             buttonCount++;
         }
 
+        for (; buttonCount < uiCastButtons.Length; buttonCount++)
+            uiCastButtons[buttonCount].isLock = true;
+
         // -1 clears any skill chosen during a previous turn or layout.
         BattleManager.instance.SetAssigendSkillIndex(-1);
     }
@@ -399,8 +402,7 @@ public class ActionButtonGUI : WindowGUI
         int buttonIndex = 0;
         int buttonCount = 0;
         // This walks the slots the same way InitSkills does, so buttonIndex points to the same
-        // button. Empty slots are skipped here but use a button in InitSkills, so the two can
-        // drift apart after an empty slot.
+        // button. Empty slots use a button here as they do in InitSkills, so the two stay in step.
         for (int i = 0; i < 5; i++)
         {
             Skill skill = owner.skills[i];
@@ -411,7 +413,13 @@ public class ActionButtonGUI : WindowGUI
                     continue;
             }
             else
+            {
+                buttonCount++;
                 continue;
+            }
+
+            if (buttonCount >= uiCastButtons.Length)
+                break;
 
             buttonIndex = buttonCount;
             if (skill.IsCastable(true, true) == false)
@@ -698,7 +706,8 @@ public class ActionButtonGUI : WindowGUI
                     InfoDataAI infoDataAI = null;
                     // A None button means the skill can't reach a target from here, so the
                     // simulation may pick a new tile. Otherwise it is limited to the current tile.
-                    if (uiCastButtons[skillIndex].state == ButtonState.None)
+                    int castButtonIndex = GetCastButtonIndex(skillIndex);
+                    if (castButtonIndex < 0 || uiCastButtons[castButtonIndex].state == ButtonState.None)
                         infoDataAI = playerAI.ExecuteSimulateMove(skillIndex);
                     else
                         infoDataAI = playerAI.ExecuteSimulateMove(skillIndex, owner.assets.tile);
@@ -721,9 +730,27 @@ public class ActionButtonGUI : WindowGUI
     {
         int index = skillIndex;
 
-        currentButton = uiCastButtons[index];
+        int buttonIndex = GetCastButtonIndex(skillIndex);
+        currentButton = buttonIndex < 0 ? null : uiCastButtons[buttonIndex];
         pressedBTNstate = index.ToString();
         BattleManager.instance.SetAssigendSkillIndex(skillIndex);
+    }
+
+    private int GetCastButtonIndex(int skillIndex)
+    {
+        int buttonCount = 0;
+        for (int i = 0; i < 5 && buttonCount < uiCastButtons.Length; i++)
+        {
+            Skill skill = owner.skills[i];
+            if (skill != null && skill.IsPassive())
+                continue;
+
+            if (i == skillIndex)
+                return buttonCount;
+
+            buttonCount++;
+        }
+        return -1;
     }
 
     private void OnEndTurnButtonPressed(GameObject go)
