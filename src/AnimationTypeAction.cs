@@ -79,13 +79,13 @@ public class AnimationTypeAction : EventAction
 		// and without the play-once flag, the last clip is replayed with repeat 255.
 		if (curAniIndex >= anicount)
 		{
-			if (IsKeepLastAnimation == false)
+			if (IsKeepLastAnimation == false && target != null)
 			{	
 				animchangedata.SetAnimationChangeData(AnimationType.Idle, false, 1, IsKeepLastAnimationOnce);
 			
 				target.states.ExecuteState<EventAnimationState>(null, animchangedata);
 			}
-			else if (IsKeepLastAnimationOnce == false )
+			else if (IsKeepLastAnimationOnce == false && curAniIndex > 0 && target != null)
 			{
 				animchangedata.SetAnimationChangeData(anitype[curAniIndex - 1], setIsVfx[curAniIndex - 1], 255, IsKeepLastAnimationOnce);
 			
