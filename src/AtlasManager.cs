@@ -473,9 +473,10 @@ public class AtlasManager : MonoBehaviour {
 	
 	
 				string path = string.Empty;			// optimize - string구하기는 어차피 단순문자로 바꾸니까 걱정 ㄴ
-				// Unlike GetAtlasAsAtalsTableSprite, this path is not passed through
+				// As in GetAtlasAsAtalsTableSprite, this path is passed through
 				// GetAssetBundlePath before loading.
 				path = string.Format("/Resources/{0}", atlasTable.atlas);
+				path = ResourceManager.GetAssetBundlePath( path );
 				UIAtlas atlas2;
 				string[] words2 = path.Split('/');
 				string atlasName = words2[ words2.Length-1 ];	// 배열 마지막 칸
