@@ -789,13 +789,14 @@ public class AttackState : GameStateWithAsset
         damageNumberFrameIndex = 0;
         ResetAnimationFrame();
         this.PlayAnimation(this.animationType, this.wrapMode);
+
+        // Swapped in before PrepareAttack so the second pass damages with the remaining effects.
+        owner.stats.csi.cpInfos = cpInfosOrigin;
+        CheckCpInfoData();
+
         PrepareAttack();
 
         GUIManager.instance.uiGameGUI.AddBuffTitle(true, StringTableManager.GetString(SkillEffectType.Action), -1, owner);
-
-        // Swapped in after PrepareAttack so the second pass damages with the remaining effects.
-        owner.stats.csi.cpInfos = cpInfosOrigin;
-        CheckCpInfoData();
     }
 
     private bool EnableDoubleAttack()
@@ -974,13 +975,14 @@ public class AttackState : GameStateWithAsset
 
                     for (int j = 0; j < cpInfo.epInfos.Count; ++j)
                     {
-                        // The count of missed effects is compared against the count of valid
-                        // targets, so the trigger check below is a rough one.
+                        // Hit effects are counted so the trigger check below fires when any
+                        // effect hit.
                         if (!cpInfo.epInfos[j].isHited)
                         {
-                            hitCount++;
                             continue;
                         }
+
+                        hitCount++;
 
                         Character target2 = cpInfo.target;
 
@@ -1017,9 +1019,8 @@ public class AttackState : GameStateWithAsset
                     }
                 }
 
-                // Fires only if there is a target and the number of misses is below the number of
-                // targets.
-                if (skillEffectCount > 0 && hitCount < skillEffectCount)
+                // Fires only if there is a target and at least one effect hit.
+                if (skillEffectCount > 0 && hitCount > 0)
                 {
                     // 대상자가 있고 하나라도 명중했을때 발동
                     owner.CastOtherTimingSkill(owner.assets.tile, CastOtherSkillTiming.SkillHitToAnyone);
