@@ -139,9 +139,8 @@ public class AttendanceDataManager : ScriptableObject {
 	}
 
     /// <summary>
-    /// Returns the saved version, or -1 when the file is missing or holds no rows. Rows are written
-    /// into the existing array without resizing it, so the current table needs at least count
-    /// entries.
+    /// Returns the saved version, or -1 when the file is missing or holds no rows. The current
+    /// table is replaced by a new array of count rows read from the file.
     /// </summary>
     public static int LoadData()
     {
@@ -160,8 +159,10 @@ public class AttendanceDataManager : ScriptableObject {
             {
                 return -1;
             }
+            instance._data = new AttendanceData[count];
             for (int i = 0; i < count; ++i)
             {
+                instance._data[i] = new AttendanceData();
                 // Fields must be read in exactly the order and types SaveData writes them; any
                 // change has to be made on both sides.
                 instance.data[i].attendanceNo = reader.Read<byte>();
