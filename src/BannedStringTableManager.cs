@@ -104,12 +104,15 @@ public class BannedStringTableManager : ScriptableObject
     /// <summary>
     /// Masks whole-word matches with one asterisk per character, so "abc" becomes "***". The \b
     /// anchors mean a word that starts or ends in punctuation only matches next to a word
-    /// character.
+    /// character. An edge that is a Japanese or Chinese character gets no anchor, since those
+    /// scripts are written without spaces.
     /// </summary>
     private static string FilterBannedString(string message, string bannedString)
     {
         string regexBannedString = ReplaceRexReservationCharacter(bannedString);
-        regexBannedString = string.Format(@"\b{0}\b", regexBannedString);
+        string startAnchor = (bannedString.Length > 0 && IsCjkCharacter(bannedString[0])) ? string.Empty : @"\b";
+        string endAnchor = (bannedString.Length > 0 && IsCjkCharacter(bannedString[bannedString.Length - 1])) ? string.Empty : @"\b";
+        regexBannedString = string.Format(@"{1}{0}{2}", regexBannedString, startAnchor, endAnchor);
 
         StringBuilder filterString = new StringBuilder();
         for (int i = 0; i < bannedString.Length; ++i)
@@ -118,6 +121,14 @@ public class BannedStringTableManager : ScriptableObject
         }
 
         return Regex.Replace(message, regexBannedString, filterString.ToString(), RegexOptions.IgnoreCase);
+    }
+
+    private static bool IsCjkCharacter(char c)
+    {
+        return (c >= '\u3040' && c <= '\u30FF')
+            || (c >= '\u3400' && c <= '\u9FFF')
+            || (c >= '\uF900' && c <= '\uFAFF')
+            || (c >= '\uFF66' && c <= '\uFF9F');
     }
 
     /// <summary>
