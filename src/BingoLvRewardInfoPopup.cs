@@ -49,6 +49,10 @@ public class BingoLvRewardInfoPopup : WindowGUI
                     ES2.Save(BingoEventManager.instance.eventCode, bingoCodeFile);
                     string bingoFile = UtilFunc.VALRITOSaveFilePath(VALRITOSaveDataType.VALRITOUserData, "bingolevel"); 
                     ES2.Save(1, bingoFile);
+
+                    _checkEffectClear = 0;
+                    string clearFile = UtilFunc.VALRITOSaveFilePath(VALRITOSaveDataType.VALRITOUserData, "bingoclear");
+                    ES2.Save(0, clearFile);
                 }
                 else
                 {
