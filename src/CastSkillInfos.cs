@@ -30,8 +30,9 @@ public class CastSkillInfos
     {
         targetTile = null;
         casteeTile = null;
-        // cpInfos is never set here, so Clear throws unless a list was assigned first.
-        cpInfos.Clear();
+        // cpInfos is never set here, so it is only cleared when a list was assigned.
+        if (cpInfos != null)
+            cpInfos.Clear();
     }
 
     public void StartTurn() { }
