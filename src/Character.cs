@@ -2579,10 +2579,10 @@ public class Character : MonoBehaviour
 		if(Mathf.Abs(tile.indexX - indexX) == 0 && Mathf.Abs(tile.indexZ - indexZ) == 0) { return 0; }
 		int dir = (int)(UtilFunc.GetAngle(new Vector2(tile.indexX, maplength - tile.indexZ), new Vector2(indexX, maplength - indexZ)));
 		// Turns the map-space angle into the facing convention (offset by 225 degrees), then makes
-		// it relative to the character's own angle. Both steps stay in 0..359 by adding 360 before
-		// the modulo.
-		dir = (360 - dir - 225) % 360;
-		dir = (360 + dir - angle) % 360;
+		// it relative to the character's own angle. Both steps stay in 0..359 by adding 360 after
+		// the modulo and wrapping again.
+		dir = ((360 - dir - 225) % 360 + 360) % 360;
+		dir = ((dir - angle) % 360 + 360) % 360;
 		// Folds the result to 0..180, so left and right deviations of the same size compare equal.
 		// For example, 270 becomes 90.
 		dir = dir > 180 ? 360 - dir : dir;
