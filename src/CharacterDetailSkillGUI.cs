@@ -214,6 +214,7 @@ public class CharacterDetailSkillGUI : MonoBehaviour
 			// In the guild raid dungeon the first skill's detail is opened at once and kept open,
 			// since OnSkillIconClick passes useClose false there and skips CloseWindow.
 			var skillInfoData = uiSkillElements[0];
+			skillInfoData.UpdateDisplayAtSelect(false);
 			OnSkillIconClick(skillInfoData.curSkillData, skillInfoData.curIndex);
 		}
 		else
