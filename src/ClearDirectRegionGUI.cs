@@ -123,8 +123,8 @@ public class ClearDirectRegionGUI : WindowGUI
 		uiNextChapterTitle.text	= string.Format(StringTableManager.GetString(UIText.ClearRegionChapter), region.regionNo);
 		uiNextChaptherDesc.text	= string.Format(StringTableManager.GetString(UIText.ClearStartChapterDesc), region.regionEpisode);
 
-		// This handler is never removed, so each call adds one more subscription and OnCompleteAll
-		// fires once per earlier call.
+		// Subscribed again on every play; the handler removes itself, so repeated plays do not
+		// stack.
 		uiNextChapter.OnCompleteEvent += OnCompleteAll;
 		AnimationUtil.PlayTween(uiNextChapter.gameObject, true, 0, true);
 	}
@@ -303,6 +303,7 @@ public class ClearDirectRegionGUI : WindowGUI
 
 	private		void	OnCompleteAll()
 	{
+		uiNextChapter.OnCompleteEvent -= OnCompleteAll;
 		uiNextChapter.gameObject.SetActive(false);
 
 		if (OnCompleteClearDirectAllEvent != null)
