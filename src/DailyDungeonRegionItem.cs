@@ -246,8 +246,8 @@ public class DailyDungeonRegionItem : cUIScrollListBase
 	{
 		if (currentRegionData == null)
 			return;
-		// Only lost island areas have a countdown; other types leave the label as it is.
-		if (currentRegionData.regionType != (int)RegionType.LostIsland)
+		// Only lost island and defense areas have a countdown; other types leave the label as it is.
+		if (currentRegionData.regionType != (int)RegionType.LostIsland && currentRegionData.regionType != (int)RegionType.Defense)
 			return;
 
 		bool isDay = false;
