@@ -148,6 +148,8 @@ public class DungeonDetailRewardInfoGUI : MonoBehaviour
             return ;
         }
 
+        uiNormalRewardIconParent.gameObject.SetActive(true);
+
         // 선점형 몬스터 보상
         RewardIcon icon = rewardIcon;
 
