@@ -114,10 +114,12 @@ public class DungeonDetailScenarioGUI : WindowGUI
     {
         FirstRewardData firstRewardData = FirstRewardDataManager.GetData(dungeonID);
 
-        // When there is no first-reward entry, the icon keeps its previous contents and the clear
-        // and special markers are left as they were.
+        // When there is no first-reward entry, the icon and the clear and special markers are hidden.
         if(firstRewardData==null)
         {
+            uiFirstRewardIcon.gameObject.SetActive(false);
+            uiRewardClear.SetActive(false);
+            uiSpecialReward.state = ButtonState.None;
             return;
         }
 
