@@ -410,10 +410,10 @@ public class DungeonElement : MonoBehaviour
         }
 
         DungeonType dungeonType = (DungeonType)dungeonData.dgType;
-        if(dungeonType == DungeonType.Scenario)
+        if(dungeonType == DungeonType.Scenario && uiAcquireStateTypeLabel != null)
         {
-            // The story label is shown only for Scenario stages and, unlike the other acquire
-            // widgets, is used without a null check.
+            // The story label is shown only for Scenario stages and, like the other acquire
+            // widgets, only when it is assigned.
             uiAcquireStateTypeLabel.gameObject.SetActive(true);
         }
 
