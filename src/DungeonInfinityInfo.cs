@@ -118,6 +118,7 @@ public class DungeonClear
 
     public void UpdateDungeonClear(DailyCountInfo regionClearInfo)
     {
+        _limitCountPeriod = regionClearInfo.limit_type;
         clearCount = regionClearInfo.daily_count;
         rechargeClearCount = regionClearInfo.buy_count;
     }
