@@ -122,7 +122,7 @@ public class DungeonInfinityRankingElement : PVPRankingListItem
     public override void UnsetItemData()
     {
         // The portrait illustration is kept when the GUI is being switched off directly.
-        if (GUIManager.instance.isActiveOffDirect == false)
+        if (GUIManager.instance.isActiveOffDirect == false && creatureIcon != null)
         {
             creatureIcon.ClearIllust();
         }
