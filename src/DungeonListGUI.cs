@@ -158,8 +158,7 @@ public class DungeonListGUI : MonoBehaviour
 		int directOpenDungeonID = GUIManager.instance.dungeonGUIManager.openDirectDungeonID;
 		uiMaterialDungeonMark.SetActive(false);
 
-		// The pool index follows the route index, so a skipped Key stage leaves its slot as it
-		// was.
+		// The pool index follows the route index, so a skipped Key stage hides its slot.
 		for(int dungeonIndex = 0; dungeonIndex < dungeonCount; ++dungeonIndex)
 		{
 			RouteData routeData = DungeonManager.instance.routeDatas[dungeonIndex];
@@ -168,6 +167,10 @@ public class DungeonListGUI : MonoBehaviour
 			// 열쇠 던전이면 선행던전 클리어여부에 따라 보였다 말았다
 			if(dungeonData.dgType == (byte)DungeonType.Key && !DungeonManager.instance.isClearDungeon(routeData.predgId, false))
 			{
+				if(dungeonElements.Count > dungeonIndex)
+				{
+					dungeonElements[dungeonIndex].gameObject.SetActive(false);
+				}
 				continue;
 			}
 
