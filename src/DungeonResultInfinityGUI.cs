@@ -76,6 +76,7 @@ public class DungeonResultInfinityGUI : MonoBehaviour
 
 		// Back-button presses act like the exit button while this screen is up.
 		InputController.instance.PushPopup(OnWorldMapButtonPressed, false);
+		EventGenerator.instance.OnDungeonResultReward -= OnCompleteReward;
 		EventGenerator.instance.OnDungeonResultReward += OnCompleteReward;
 
 		WidgetGUIPrefabs widgetGUIPrefabs = GUIManager.instance.GetWindow(WindowType.WidgetGUIPrefabs) as WidgetGUIPrefabs;
