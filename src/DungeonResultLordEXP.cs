@@ -111,8 +111,10 @@ public class DungeonResultLordEXP : MonoBehaviour {
 
 		for(int i = 0 ; i < levelPrefabs.Count ; ++i)
 		{
-			UnityEngine.Object.Destroy(levelPrefabs[i].gameObject);
+			if(levelPrefabs[i] != null)
+				UnityEngine.Object.Destroy(levelPrefabs[i].gameObject);
 		}
+		levelPrefabs.Clear();
 
 		LordLevelTable TableData = LordLevelTableManager.GetDataWithValue(0, curLevel);
 		// The gauge starts from the EXP held before the reward, which is the current EXP minus the
