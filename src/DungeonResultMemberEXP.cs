@@ -97,8 +97,10 @@ public class DungeonResultMemberEXP : MonoBehaviour {
 
 		for(int i = 0 ; i < levelPrefabs.Count ; ++i)
 		{
-			UnityEngine.Object.Destroy(levelPrefabs[i].gameObject);
+			if(levelPrefabs[i] != null)
+				UnityEngine.Object.Destroy(levelPrefabs[i].gameObject);
 		}
+		levelPrefabs.Clear();
 
 		tableMaxLevel = -1;
 
