@@ -458,8 +458,8 @@ public class DungeonWorldMapGUI : WindowGUI
             uiEventRegionButton.SetNew(false);
         }
 
-        // Here the mark is only ever turned on. No reset comes first, so it relies on InitAtRegion
-        // having cleared it.
+        // While unlocked the mark is only turned on here; no reset comes first, so it relies on
+        // InitAtRegion having cleared it. While locked it is cleared.
         if (GameRule.CanOpenMenuByDungeonClear(MenuLockType.LostIsland) == true)
         {
             List<RegionData> listLostIsland = DungeonManager.instance.GetRegionAsRegionGroup(RegionType.LostIsland);
@@ -475,7 +475,7 @@ public class DungeonWorldMapGUI : WindowGUI
         }
         else
         {
-            uiLostIslandRegionButton.SetNew(true);
+            uiLostIslandRegionButton.SetNew(false);
         }
 
         if (GameRule.CanOpenMenuByDungeonClear(MenuLockType.Defense) == true)
