@@ -49,7 +49,7 @@ public class EffectStringPopupManager : MonoBehaviour
 	public void EndGame()
 	{
 		isPlay = false;
-		// Queued popups are destroyed, but the queue itself is not emptied.
+		// Queued popups are destroyed and the queue is emptied.
 		foreach (var eachPopup in popups)
 		{
 			if (eachPopup != null)
@@ -57,6 +57,7 @@ public class EffectStringPopupManager : MonoBehaviour
 				Destroy(eachPopup.gameObject);
 			}
 		}
+		popups.Clear();
 		foreach (var eachPopup in playedPopups)
 		{
 			if (eachPopup != null)
