@@ -20,9 +20,8 @@ public class EndTurnState : GameTurnState
 		// true as default
 		bool resetGameObjectMark = true;
 		if ( parameters != null && parameters.Length > 2 ) {
-			// Any bool in slot 2 counts as true, whatever its value, because only its type is
-			// tested.
-			resetGameObjectMark = parameters[2] is bool;
+			// A bool in slot 2 is used as given; any other value counts as false.
+			resetGameObjectMark = parameters[2] is bool && (bool)parameters[2];
 		}
 		
 		if ( resetGameObjectMark ) {
