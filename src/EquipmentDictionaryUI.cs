@@ -201,7 +201,14 @@ public class EquipmentDictionaryUI : WindowGUI
 		setEquipGroupID.Sort();
 
 		// 그룹 체크할때는 초기화할때 한번 해준다.
-		maxSetGroupCount = setEquipGroupID.Count;
+		maxSetGroupCount = 0;
+		for (int i = 0; i < arrSetGroupID.Length; ++i)
+		{
+			for (int j = 0; j < arrSetGroupID[i].Length; ++j)
+			{
+				maxSetGroupCount = Math.Max(maxSetGroupCount, arrSetGroupID[i][j].Count);
+			}
+		}
 
 		// 전체 세트 아이템 개수는 어차피 자주 안변하므로 미리 가지고 있자.
 		maxSetCount = EquipTableManager.GetTotalCount(EquipType.Set);
