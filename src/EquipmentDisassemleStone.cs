@@ -47,7 +47,27 @@ public class EquipmentDisassemleStone : MonoBehaviour
 
     void OnEnable()
     {
+        if (stoneObjects.Count > 0)
+        {
+            ResumeReward();
+            return;
+        }
         SetReward();
+    }
+
+    private void ResumeReward()
+    {
+        for (int i = 0; i < stoneObjects.Count; ++i)
+        {
+            if (isOddNumber == true)
+                UIEventListener.Get(oddStoneButtonParents[i].gameObject).onClick += OnClickOpenOddButton;
+            else
+                UIEventListener.Get(evenStoneButtonParents[i].gameObject).onClick += OnClickOpenEvenButton;
+        }
+        if (IsNeedFinish())
+            StartCoroutine(OnFinish());
+        else
+            StartCoroutine(OnStartStoneIdleSound());
     }
 
     void OnDisable()
