@@ -505,9 +505,9 @@ public class EquipmentDivertGUI : WindowGUI {
 			int selectedEquipIndex = -1;
 			for ( int i = 0; i < displayEquipTables.Length; ++i )
 			{
-				// Each table entry is read without a null check, so a slot left empty in
-				// DisplaySetEquipments would fail here.
-				if ( displayEquipTables[i].equipId == dataID )
+				// A slot left empty in DisplaySetEquipments holds no table and is skipped
+				// here.
+				if ( displayEquipTables[i] != null && displayEquipTables[i].equipId == dataID )
 				{
 					EquipmentInfoPopupGUI equipInfoGUI = GUIManager.instance.OpenAndReturnWindow( WindowType.EquipmenInfoPopup ) as EquipmentInfoPopupGUI;
 					if ( equipInfoGUI == null )
