@@ -504,7 +504,7 @@ public class EquipmentJPDivertGUI : WindowGUI
 	{
 		// Result slots are filled from the Left index onward: the loop skips the source item's own
 		// category, so the other two of the three categories go to Left and then Right. A null
-		// table lookup still moves the index, so that slot keeps its old table.
+		// table lookup still moves the index; that slot's table is null and its icon is not refilled.
 		int arrEquipIndex = (int)EquipIconPosition.Right - 1;
 		EquipQuality resultQuality = (EquipQuality)inventoryEquip.data.quality;
 
@@ -649,7 +649,7 @@ public class EquipmentJPDivertGUI : WindowGUI
 				// The match is by table id, so the first slot with that id wins. The Center and
 				// Ingredient slots hold tables too, and a match there falls through to clearing
 				// the selection.
-				if( displayEquipTables[i].equipId == dataID )
+				if( displayEquipTables[i] != null && displayEquipTables[i].equipId == dataID )
 				{
 					EquipmentJPDivertInvenGUI equippedWindow = GUIManager.instance.GetWindow(WindowType.EquipmentJPDivertInven) as EquipmentJPDivertInvenGUI;
 					equippedWindow.OpenRightPopup(displayEquipTables[i], true);
