@@ -261,6 +261,8 @@ public class EquipmentJPDivertInvenGUI : WindowGUI {
 	private void OnSelectButtonPressed(GameObject go)
 	{
 		InventoryEquipmentData item = InventoryEquipmentManager.instance.GetItem(selectedEquipments); 
+		if (item == null)
+			return;
 		
 		// The lock is checked before the button state, so a locked item shows its message even
 		// when the button is off.
