@@ -77,9 +77,10 @@ public class EquipmentJPMonthlySetGUI : WindowGUI
 		if( table == null ) return;
 		
 		DateTime now = UtilFunc.GetUtcNow();		
-		// If no entry matches, setmodInfo ends up as the last entry examined, or null when the
-		// table is empty, and the four items below are still filled from it.
+		// If no entry matches, or the table is empty, nothing is filled and the four-set panel
+		// stays hidden.
 		SetModTable setmodInfo = null;
+		bool found = false;
 		for( int i = 0; i < SetModTableManager.instance.data.Length; i++ )
 		{
 			setmodInfo = SetModTableManager.instance.data[i];
@@ -93,8 +94,11 @@ public class EquipmentJPMonthlySetGUI : WindowGUI
 			DateTime endDate = GetRefreshTime(setmodInfo.endDate);
 			if( endDate.Ticks < now.Ticks ) continue;
 			nextRefreshTimeLabel.text = UtilFunc.GetInfinityGMTTimeString(endDate, 0);
+			found = true;
 			break;
 		}
+		
+		if( !found ) return;
 		
 		int tempCount = 0;
 		if( equipListItem[0].SetEquipmentInfo(setmodInfo.setgroupid01, gameObject) ) ++tempCount;
