@@ -153,7 +153,8 @@ public class EventBingoRewardElement : cUIScrollListBase
                 break;
         }
 
-        // Added on every call, so a row updated more than once stacks this handler on the icon.
+        // Removed before adding, so a row updated more than once keeps a single handler on the icon.
+        UIEventListener.Get(rewardIcon.uiRewardIcon.gameObject).onClick -= OnSelectedIcon;
         UIEventListener.Get(rewardIcon.uiRewardIcon.gameObject).onClick += OnSelectedIcon;
     }
 
