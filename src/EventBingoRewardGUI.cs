@@ -80,6 +80,7 @@ public class EventBingoRewardGUI : WindowGUI
 
         UIEventListener.Get(setRewardLevelUp.gameObject).onClick += new UIEventListener.VoidDelegate(OnClickSetRewardLevel);
         UIEventListener.Get(setRewardLevelDown.gameObject).onClick += new UIEventListener.VoidDelegate(OnClickSetRewardLevel);
+        setRewardLevel.OnSelectPopupButtonEvent += OnSelectSetRewardLevelButton;
 
         // Clearing tabNum first makes sure SelectTab does not return early on the same-tab check,
         // so the list is rebuilt on every open.
@@ -94,8 +95,8 @@ public class EventBingoRewardGUI : WindowGUI
         {
             UIEventListener.Get(uiTabButton[i].gameObject).onClick -= new UIEventListener.VoidDelegate(this.OnClickTab);
         }
-        // OnSelectSetRewardLevelButton is only ever removed here and never added, so the combo
-        // selection does not drive this handler.
+        // OnSelectSetRewardLevelButton is added in OnEnable and removed here, so the combo
+        // selection drives this handler while the window is enabled.
         setRewardLevel.OnSelectPopupButtonEvent -= OnSelectSetRewardLevelButton;
         UIEventListener.Get(setRewardLevelUp.gameObject).onClick -= new UIEventListener.VoidDelegate(OnClickSetRewardLevel);
         UIEventListener.Get(setRewardLevelDown.gameObject).onClick -= new UIEventListener.VoidDelegate(OnClickSetRewardLevel);
@@ -206,9 +207,9 @@ public class EventBingoRewardGUI : WindowGUI
             break;
         }
 
-        // With no matching rows, the scroll view is left as it was, so it can still show the
+        // With no matching rows, the scroll view is rebuilt empty, so it does not show the
         // previous level's entries.
-        if (count <= 0) return;
+        if (count < 0) return;
 
         WidgetGUIPrefabs uiWidgetGUIPrefabs = GUIManager.instance.GetWindow(WindowType.WidgetGUIPrefabs) as WidgetGUIPrefabs;
         // The scroll view is picked by the tab enum value, which must be a valid index here.
