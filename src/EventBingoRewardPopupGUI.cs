@@ -274,7 +274,8 @@ public class EventBingoRewardPopupGUI : WindowGUI
 
 
         SoundManager.PlaySFX(UISoundType.Reward, this.gameObject);
-        // This adds a handler on every call, and OnDisable does not remove it.
+        // Removed before adding, so repeated rewards keep a single handler on the icon.
+        UIEventListener.Get(rewardIcon.uiRewardIcon.gameObject).onClick -= OnClickRewardIcon;
         UIEventListener.Get(rewardIcon.uiRewardIcon.gameObject).onClick += OnClickRewardIcon;
     }
 
@@ -497,7 +498,7 @@ public class EventBingoRewardPopupGUI : WindowGUI
         int index = -1;
         // Index 0 is the big icon. A slot at position i maps to rewards index i + 1, matching
         // SetLineRewardIconParents.
-        if (go.gameObject.Equals(rewardIcon.transform.parent.gameObject)) index = 0;
+        if (go.gameObject.Equals(rewardIcon.transform.parent.gameObject) || (rewardIcon.uiRewardIcon != null && go.gameObject.Equals(rewardIcon.uiRewardIcon.gameObject))) index = 0;
         else
         {
             GameObject[] items;
