@@ -26,7 +26,7 @@ public class EventCoinEventInfo : GameEventInfoBase
 	}
 
 	/// <summary>
-	/// The lists are appended to, not cleared, so a second call duplicates their entries.
+	/// The lists are cleared and refilled on each call.
 	/// </summary>
 	public void UpdateEventInfo( SystemEventCoinEventTable coinEventTable )
 	{
@@ -35,6 +35,10 @@ public class EventCoinEventInfo : GameEventInfoBase
 
         // languageNumber is computed but not read below.
         int languageNumber = (int)GameConfig.instance.language;
+
+        coinEventToolTip.Clear();
+        coinName.Clear();
+        eventTitle.Clear();
 
         for(int i=0; i<coinEventTable.event_title.Length; ++i)
         {
