@@ -71,14 +71,17 @@ public class ExpeditionCreatureStringManager : ScriptableObject
 	}
 
 	/// <summary>
-	/// Does not skip null entries, and returns the first row whose field text equals value's text.
+	/// Skips null entries and null field values, and returns the first row whose field text equals value's text.
 	/// </summary>
 	public static ExpeditionCreatureString GetDataWithValue(int fieldNo, object value)
 	{
 		foreach(ExpeditionCreatureString obj in instance.data)
 		{
+			if(obj == null)
+				continue;
+
 			object data = obj.GetValueAtIndex(fieldNo);
-			if(data.ToString() == value.ToString())
+			if(data != null && data.ToString() == value.ToString())
 			{
 				return obj;
 			}
@@ -95,7 +98,7 @@ public class ExpeditionCreatureStringManager : ScriptableObject
 				continue;
 
 			object data = instance.data[i].GetValueAtIndex(fieldNo);
-			if(data.ToString() == value.ToString())
+			if(data != null && data.ToString() == value.ToString())
 			{
 				return i;
 			}
