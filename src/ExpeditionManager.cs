@@ -68,11 +68,11 @@ public class ExpeditionManager
         }
 
         _expeditionLevelTable = ExpeditionLevelTableManager.GetDataWithValue(1, level);
-        if (_activeSlotCount < expeditionLevelTable.slot)
+        if (_expeditionContainer.Count < expeditionLevelTable.slot)
         {
-            // Adds exactly the missing count, e.g. 2 active and a table slot of 4 adds 2 new
+            // Adds exactly the missing count, e.g. 2 existing slots and a table slot of 4 adds 2 new
             // initialized slots.
-            for (int i = 0; i < expeditionLevelTable.slot - _activeSlotCount; ++i)
+            for (int i = _expeditionContainer.Count; i < expeditionLevelTable.slot; ++i)
             {
                 ExpeditionInfo expedition = new ExpeditionInfo();
                 expedition.Init();
@@ -92,7 +92,7 @@ public class ExpeditionManager
         }
 
         _expeditionLevel = level;
-        // Must follow the slot loop, which reads the old _activeSlotCount to size the addition.
+        // Set after the slot loop, which sizes the addition from the existing slots.
         _activeSlotCount = expeditionLevelTable.slot;
         
         if (isLevelUp)
