@@ -181,6 +181,8 @@ public class ExpeditionRewardGUI : WindowGUI
         isPlayVoice = false;
 
 		additionalPopupDirectCount = 0;
+		isFinishGoldDirection = false;
+		isFinishCreatureEXPDirection = false;
 
 		regionData = RegionDataManager.GetData( expedition.regionID );
 		regionName.text = regionData.regionName + " " + StringTableManager.GetString(UIText.ExpeditionRewardComplete);
