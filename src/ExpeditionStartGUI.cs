@@ -44,8 +44,10 @@ public class ExpeditionStartGUI : MonoBehaviour
 		
 		secondDirectionParent.gameObject.SetActive( false );
 		
-		// Handlers are added on every ShowStart with no removal except in OnDestroy, so each
-		// ShowStart raises OnDirectionComplete once more.
+		// Handlers are removed before being added on every ShowStart, so each
+		// finished animation raises OnDirectionComplete once.
+		firstDirectionParent.OnDirectionFinish	-= OnCompleteFirstDirection;
+		secondDirectionParent.OnDirectionFinish	-= OnCompleteSecondDirection;
 		firstDirectionParent.OnDirectionFinish	+= OnCompleteFirstDirection;
 		secondDirectionParent.OnDirectionFinish	+= OnCompleteSecondDirection;
 		
