@@ -945,9 +945,9 @@ public class GUIManager : MonoBehaviour
                 isShowAttachedSoulGearInLobby, (costumeData == null) ? null : costumeData.data, invenData, invenData.GetActiveSoulGearTables());
         }
 		
-		if (!memberModels.ContainsKey(key))
+		if (!isContainMemberModel(key))
 		{
-			memberModels.Add(key, go);
+			memberModels[key] = go;
 		}
 		
 		// Cached models wait hidden under the anchor, with the collider and spin control off,
