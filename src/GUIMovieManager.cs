@@ -100,7 +100,7 @@ public class GUIMovieManager : MonoBehaviour
 		
 		// Only layer 0 is checked; a normalized time of 1 or more means the state has played
 		// through once.
-		if (movieClipAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1.0f)
+		if (IsPlaying() && movieClipAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1.0f)
 		{
 			StopMovieClip();
 		}
