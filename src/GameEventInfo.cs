@@ -200,6 +200,10 @@ public class GameEventInfo : GameEventInfoBase
 
 		// Event Start Time 과 Event End Time의 Duration(Tick단위) 에 해당하는 값이다.
 		endToStartTicks = _endTime.Ticks - _startTime.Ticks;
+		if( endToStartTicks <= 0 ) // 종료시간이 시작시간 이전이면 다음날 종료
+		{
+			endToStartTicks += TimeSpan.TicksPerDay;
+		}
 
 		// 이벤트 시간이 종료된 상황이면 다음 이벤트 시간을 계산한다.
 		if( _endEventTerm.Ticks < currentTime.Ticks ) // 이벤트 종료
