@@ -270,6 +270,7 @@ public class GameMissionManager : GameBehaviour
     {
         // This flag makes a later main mission report in CheckCompletedMission return early. It
         // does not set _isCheckMssionCompleted.
+        if (isCheckAllSubMissionCompleted || isCheckMssionCompleted) return;
         isCheckAllSubMissionCompleted = true;
         SendGameResult(false);
         GameConfig.instance.timeScale = 1.0f;
