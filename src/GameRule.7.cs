@@ -442,14 +442,13 @@ public partial class GameRule : MonoBehaviour {
 
         CreatureNumberingInfo creatureNumbering = GetCreatureNumbering(dataId);
 
-        // The equal-job factor is cast to int before it multiplies, so a table value of 1.5 acts
-        // as 1. The special-mob factors below keep their fractions. For example, base 100 with job
-        // factor 1.5 and special factor 1.5 gives 100 * 1 * 1.5 = 150, and the final cast drops
-        // any remainder.
+        // The equal-job factor and the special-mob factors below keep their fractions. For example,
+        // base 100 with job factor 1.5 and special factor 1.5 gives 100 * 1.5 * 1.5 = 225, and the
+        // final cast drops any remainder.
         if (jobType == creatureNumbering.jobType) {
             levelEnchantFormular exp = levelEnchantFormularManager.GetLevelEnchantFormular(EXPSuccessType.EqualJob);
             if (exp != null) {
-                recipeExp *= (int)exp.value;
+                recipeExp *= exp.value;
             }
         }
 
