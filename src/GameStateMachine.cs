@@ -254,7 +254,7 @@ public class GameStateMachine : IBasicDataContainer
 	public void PushAsPreEndWithRemoval< StateType >( GameState.OnExitHandler exitHandler = null, params object [] parameters ) where StateType : GameState, new()
 	{
 		// When only one state (or none) remains, the stack is replaced outright.
-		if( count - 1 == 0 )
+		if( count - 1 <= 0 )
 		{
 			ExecuteState< StateType >( exitHandler, parameters );
 			return;
@@ -264,7 +264,15 @@ public class GameStateMachine : IBasicDataContainer
 		// back slot. Example: with four states it is inserted at index 3 and the old back, now at
 		// index 4, is popped.
 		InsertState< StateType >( (count - 1), exitHandler, parameters );
-		Pop( latestStateIndex );
+		GameState removed = Pop( latestStateIndex );
+		if( removed != null )
+		{
+			if( removed.IsEqualType(typeof( AttackState )) || removed.IsEqualType(typeof( CoopOffenseState )) || removed.IsEqualType(typeof( PassiveAttackState )) || removed.IsEqualType(typeof( MapObjectAttackState )) ) 
+			{
+				BattleManager.instance.RemoveAttackerMember(owner);
+			}
+			removed.OnDestroy();
+		}
 	}
 	
 	public void ExecuteState< StateType >( GameState.OnExitHandler exitHandler = null, params object [] parameters ) where StateType : GameState, new()
@@ -276,10 +284,18 @@ public class GameStateMachine : IBasicDataContainer
 	
 	public void ExecuteStateOnly< StateType >( GameState.OnExitHandler exitHandler = null, params object [] parameters ) where StateType : GameState, new()
 	{
-		// PopState(0) ignores the request when the top is DyingState, in which case the new state
+		// A DyingState on top is not popped, in which case the new state
 		// sits in front of it.
-		PopState( 0 );
-		InsertState< StateType > ( 0, exitHandler, parameters );
+		GameState top = TopState();
+		if( top != null && top.IsEqualType(typeof(DyingState)) == false )
+		{
+			InsertState< StateType >( 1, exitHandler, parameters );
+			PopState( 0 );
+		}
+		else
+		{
+			InsertState< StateType > ( 0, exitHandler, parameters );
+		}
 	}
 	
 	public void InsertState< StateType >( int index, GameState.OnExitHandler exitHandler = null, params object [] parameters ) where StateType : GameState, new()
