@@ -55,10 +55,10 @@ public class GameStateWithVFX : GameStateWithAsset
 		// VFX. The bool is unboxed directly, so a second argument of another type throws.
 		if ( parameters != null && parameters.Length <= 2 && owner.assets.template != null )
 		{
-			targetTile = parameters[0] as GameMapTile;
+			targetTile = (parameters.Length > 0) ? (parameters[0] as GameMapTile) : null;
 			targetCharacter = (targetTile != null) ? (targetTile.character) : null;
 			
-			bool playVfx = (bool)parameters[1];
+			bool playVfx = parameters.Length > 1 && (bool)parameters[1];
 			if ( playVfx ) {
 				vfx = owner.assets.template.GetVfxInfoWithAnimation (animationType);
 				if ( vfx != null ) {
