@@ -142,6 +142,10 @@ public class GeneCultureManager
 						if (isForNewInfo)
 						{
 							LaboratoryCulture laboratoryCulture = LaboratoryCultureManager.GetDataWithValue((byte)LaboratoryCulture.Property.GeneItemNo, item.data.itemid);
+							if (laboratoryCulture == null)
+							{
+								continue;
+							}
 							for (int j = 0; j < LaboratoryCultureRewardManager.instance.data.Length; ++j)
 							{
 								if (LaboratoryCultureRewardManager.instance.data[j].valueNo == laboratoryCulture.cultureApparatusNo)
