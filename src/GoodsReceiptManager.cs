@@ -236,7 +236,7 @@ public class GoodsReceiptManager
 
 	public void DoReceive(GoodsReceiptType type, bool useCash)
 	{
-		if (!IsEnableReceive(type) && useCash && currentPayCounts[(int)type] <= 0)
+		if ((!useCash && !IsEnableReceive(type)) || (useCash && currentPayCounts[(int)type] <= 0))
 		{
 			return;
 		}
