@@ -116,6 +116,9 @@ public class GooglePlayService : PlayServiceBase
         GameConfig.instance.requireGoogleGamesLogin = GoogleGamesLoginStatus.Disconnected;
 
         deferredService = DeferredService.None;
+
+        leaderboardsRequestStatus = RequestServiceStatus.None;
+        achievementsRequestStatus = RequestServiceStatus.None;
     }
 
     override public void ShowLeaderBoard(PlayServiceDefines.ServiceType serviceType = PlayServiceDefines.ServiceType.Default)
