@@ -467,6 +467,7 @@ public class GuideQuestGUI : WindowGUI
                     if(Global.IsValidValue(dungeonID) == true)
                     {
                         mainLobbyGUI.GoToQuestDungeon(dungeonID);
+                        return;
                     }
                     else
                     {
