@@ -269,8 +269,10 @@ public class GuideQuestManager
         
         foreach(int code in set_code)
         {
-            // Each listed creature must be owned; data is read without a null check.
+            // Each listed creature must be owned; a missing one keeps the quest uncleared.
             var data = InventoryCreatureManager.instance.GetItemAsSameCreature( code );            
+            if(data == null)
+                return true;
             SkillData skill;
             
             for (int i = 0; i < 4; ++i)
@@ -594,7 +596,7 @@ public class GuideQuestManager
                 }
             }
         }
-        else if(IsNotClearQuest( GuideQuestSubClearType.CheckSkillLevel) == true)
+        if(IsNotClearQuest( GuideQuestSubClearType.CheckSkillLevel) == true)
         {
             //사이언 퀘스트
             if(curruntQuestSub.currentQuestSubTable.clearType == (int)GuideQuestSubClearType.CheckSkillLevel )
