@@ -50,11 +50,11 @@ public class GuildNoMemberInvitePresentGUI : WindowGUI
 	{		
 		GuildNoMemberListItem guildListItem = item.Target.GetComponent<GuildNoMemberListItem>();
 
-		// With 30 or more items, rows past the limit keep whatever they last showed instead of
-		// being hidden.
-		if ( ItemCount == 0 || ItemCount >= 30 || index >= guildList.Count )
+		// Only the first 30 invitations are shown; rows past that limit or past the list are
+		// hidden.
+		if ( ItemCount == 0 || index >= 30 || index >= guildList.Count )
 		{
-			if ( ItemCount == 0 || index >= guildList.Count ) guildListItem.gameObject.SetActive(false); 
+			guildListItem.gameObject.SetActive(false);
 			return;
 		}
 
