@@ -128,8 +128,8 @@ public class GuildNoMemberJoinGUI : WindowGUI
 	{
 		GuildNoMemberListItem uiGuildNoMemberListItem	= item.Target.GetComponent<GuildNoMemberListItem>();
 
-		// Rows are hidden when the list is empty and also when it has 30 or more guilds.
-		if (ItemCount == 0 || ItemCount >= 30)
+		// Rows are hidden when the list is empty.
+		if (ItemCount == 0)
 		{
 			uiGuildNoMemberListItem.gameObject.SetActive(false);
 			return;
