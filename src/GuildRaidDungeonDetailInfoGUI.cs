@@ -192,12 +192,13 @@ public class GuildRaidDungeonDetailInfoGUI : WindowGUI
                     // 레이드 열쇠가 있으면 레이드 열쇠를,
                     InventoryItemData raidKeyItem = InventoryItemManager.instance.GetItem(ItemFunctionType.GuildRaidKey);
 
-                    // A raid key takes priority over ruby. In this branch uiOtherCostImage is not
-                    // switched on here, so its visibility is whatever an earlier call left.
+                    // A raid key takes priority over ruby. In this branch uiOtherCostImage is
+                    // switched on to show the key symbol.
                     if (raidKeyItem != null && raidKeyItem.count > 0)
                     {
                         uiStamina.text = string.Format(StringTableManager.GetString(UIText.StatInteger), raidKeyItem.count);
                         uiOtherCostImage.spriteName = SpriteManager.GetRewardType(RewardType.GuildRaidKey);
+                        uiOtherCostImage.gameObject.SetActive(true);
                     }
                     else
                     {
