@@ -312,6 +312,7 @@ public class GuildRaidManager
             // Removed first so the same creature is not listed twice.
             creatureData.Remove(firstBestCharcter);
         }
+        if (creatureData.Count == 0) return;
         creatureData.Sort(new InventoryCreatureSort.GuildRaidRecommend());
         bestCreatureList.Add(creatureData[0]);
         // A second pick is added only when it ties the top pick on both grade and level.
