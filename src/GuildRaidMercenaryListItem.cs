@@ -108,9 +108,9 @@ public class GuildRaidMercenaryListItem : WindowGUI
 
             // 셋팅한 아이디로 인벤에서 찾아서 있으면, 
             InventoryCreatureData inventoryCreatureData = InventoryCreatureManager.instance.GetItem(mercenaryId);
-            // If the stored mercenary is no longer in the inventory, the icon keeps whatever it
-            // showed before and gets no tap handler.
-            if (inventoryCreatureData != null && uiMercenaryIcon != null)
+            // If the stored mercenary is no longer in the inventory, the icon is refreshed with no
+            // creature and still gets a tap handler.
+            if (uiMercenaryIcon != null)
             {
                 uiMercenaryIcon.UpdateDisplayAtInvenMode(true);
                 uiMercenaryIcon.UpdateDisplayAtNameGroup(true);
