@@ -194,6 +194,7 @@ public class GuildRaidRankManager
         );
 
         bool bLastMaxRank = false;
+        if (guildmemberRankList.Count > 0) guildmemberRankList[0].UpdateRankOnly(1);
         for (int i = 1; i < guildmemberRankList.Count; ++i)
         {
             if (guildmemberRankList[i].rank_score == guildmemberRankList[i - 1].rank_score)
@@ -208,7 +209,7 @@ public class GuildRaidRankManager
             }
             else
             {
-                guildmemberRankList[i - 1].UpdateRankOnly(i);
+                guildmemberRankList[i].UpdateRankOnly(i + 1);
             }
         }
         
@@ -235,6 +236,7 @@ public class GuildRaidRankManager
         );
 
         bool bLastMaxRank = false;
+        if (rankList.Count > 0) rankList[0].UpdateRankOnly(1);
         for (int i = 1; i < rankList.Count; ++i)
         {
             if (rankList[i].rank_score == rankList[i - 1].rank_score)
@@ -247,7 +249,7 @@ public class GuildRaidRankManager
             }
             else
             {
-                rankList[i - 1].UpdateRankOnly(i);
+                rankList[i].UpdateRankOnly(i + 1);
             }
         }
 
