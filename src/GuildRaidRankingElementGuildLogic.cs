@@ -38,9 +38,10 @@ public class GuildRaidRankingElementGuildLogic : GuildRaidRankingElementBaseLogi
 	public override void UpdateDisplay(long instanceID)
 	{
 		// 길드 랭킹 정보 가져온다.
-		myGuildinfo = GuildRaidRankManager.instance.GetGuildRankInfo(currentRankType, instanceID);
-		if(myGuildinfo == null)
+		GuildRaidGuildRankInfo foundInfo = GuildRaidRankManager.instance.GetGuildRankInfo(currentRankType, instanceID);
+		if(foundInfo == null)
 			return;
+		myGuildinfo = foundInfo;
 
 		// value큰텍스트에 보여지는 랭킹 타입 룩킹인지 체크
 		base.UpdateDisplay(instanceID);
@@ -95,6 +96,8 @@ public class GuildRaidRankingElementGuildLogic : GuildRaidRankingElementBaseLogi
 	public override void GoHome()
 	{
 		// 길드 방문
+		if(myGuildinfo == null)
+			return;
 		long guildIdx = myGuildinfo.guild_idx;
 		NetworkManager.instance.SendUnknownUserGuildVisit(guildIdx);
 	}
