@@ -272,7 +272,9 @@ public class GuildRaidRewardListItem : cUIScrollListBase
 			gradeType = GuildRaidRewardManager.instance.GetGradeTypeAsGuildRaidScore(rewardInfo.score);
 
 			this.uiScoreGrade.spriteName = SpriteManager.GetSpriteAsGuildRaidScoreGrade(gradeType);
+			this.uiScoreGrade.gameObject.SetActive(true);
 			this.uiScoreGradePlus.spriteName = SpriteManager.GetSpriteAsGuildRaideScoreGradePlus(gradeType);
+			this.uiScoreGradePlus.gameObject.SetActive(true);
 
 			// 획득 점수는 정수
 			this.uiScoreRage[(int)ScoreRangType.Integer].text = string.Format(StringTableManager.GetString(UIText.StatInteger), rewardInfo.score);
