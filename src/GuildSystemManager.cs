@@ -1252,8 +1252,8 @@ public class GuildSystemManager
         if (saveData == null)
             return false;
 
-        // The lord id is parsed as an int here but as a long elsewhere. A larger id throws.
-        int LordIdx = int.Parse(saveData[0]);
+        // The lord id is parsed as a long, as elsewhere.
+        long LordIdx = long.Parse(saveData[0]);
 
 
         if (LordIdx != LordUserManager.instance.myLordData.lordID)
