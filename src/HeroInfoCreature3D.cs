@@ -185,6 +185,17 @@ public class HeroInfoCreature3D : MonoBehaviour
 	/// </summary>
 	private void UpdateDisplayAtData()
 	{
+		if (!this._isPutCostumeOnMode && this.creature3D != null)
+		{
+			if (GameRule.instance.IsLordTableID(this.creatureID))
+			{
+				LordUserManager.instance.LordModelBackParent();
+			}
+			if (this.creature3D.transform.parent == this._uiCreature3DParent.transform)
+			{
+				GUIManager.instance.MoveParnetMemeberModel(this.creature3D);
+			}
+		}
 		this.creatureID = this.creatureData.creatureId;
 		long num = -1L;
 		if (this.invenCreatureData == null)
