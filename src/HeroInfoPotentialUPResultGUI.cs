@@ -444,6 +444,15 @@ public class HeroInfoPotentialUPResultGUI : WindowGUI
 			
 			CreatureUpgradeResult creatureUpgradeResult = ItemTransfromResultContainer.instance.creatureUpgradeResult;
 			
+			if ( selectIndex < 0 )
+			{
+				GUIManager.instance.CloseWindow( WindowType.InputBreaker );
+				
+				EventGenerator.instance.UpdatePotentailPopupEvent( PotentialPopupEventType.ShowReady );
+				
+				return;
+			}
+			
 			// Relies on selectIndex having been set by the after-select button before this reply
 			// arrives.
 			int afterCombatPower = creatureUpgradeResult.afterCombatPower[selectIndex];
