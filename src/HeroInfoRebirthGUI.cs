@@ -599,7 +599,7 @@ public class HeroInfoRebirthGUI : WindowGUI
 	{
         // Only rebirth results start the animation; isStartCompose stays true until
         // EndComposeDirect reports CreatureRebirth.
-        if ( invenEvent != CreatureInventoryEventType.Rebirth ) return;
+        if ( invenEvent != CreatureInventoryEventType.Rebirth || isSuccess == false ) return;
 
 		isStartCompose = true;
 		EventGenerator.instance.UpdateGUI(GUIEventType.DisableGameBackground, WindowType.Gacha);		        
