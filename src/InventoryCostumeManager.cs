@@ -115,7 +115,7 @@ public class InventoryCostumeManager
 
 		for(int i = 0; i < _items.Count; ++i)
 		{
-			if(_items[i].data.costumeNumber == tableID)
+			if(_items[i].data != null && _items[i].data.costumeNumber == tableID)
 			{
 				return _items[i];
 			}
@@ -137,7 +137,7 @@ public class InventoryCostumeManager
 	{
 		for (int i = 0; i < _items.Count; ++i)
 		{
-			if (tableID == _items[i].data.costumeNumber)
+			if (_items[i].data != null && tableID == _items[i].data.costumeNumber)
 			{
 				return _items[i];
 			}
