@@ -137,7 +137,7 @@ public class InventoryCreatureSmallItem : WindowGUI
                 {
                         SetButtonState(InventoryCreatureSmallItem.CreatureButtonState.Normal);
                 }
-                else if (_invenType == SmallInventoryType.ExpeditionCreature)
+                else if (_invenType == SmallInventoryType.ExpeditionCreature && inventoryCreature != null)
                 {
                         InventoryCreatureSmallGUI window = GUIManager.instance.GetWindow(WindowType.InventoryCreatureSmall) as InventoryCreatureSmallGUI;
 
