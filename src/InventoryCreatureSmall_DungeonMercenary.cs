@@ -164,7 +164,7 @@ public class InventoryCreatureSmall_DungeonMercenary : InventoryCreatureSmallCom
 				break;
             default:
                 friendsForGUI.Sort(new FriendSort.LevelTypes());
-                return;
+                break;
 		}
 
 
@@ -226,15 +226,15 @@ public class InventoryCreatureSmall_DungeonMercenary : InventoryCreatureSmallCom
         // also carry the team's combat power.
         if (GameRule.instance.IsInfinityDungeon(currDungeon.regionId))
         {
-            NetworkManager.instance.SendInfinityDungeonStartGame2nd(dungeonKeyStr, LordUserManager.instance.lordUser.dungeonKey, friendID);
+            NetworkManager.instance.SendInfinityDungeonStartGame2nd(dungeonKeyStr, LordUserManager.instance.lordUser.dungeonKey, realFriendID);
         }
         else if (GameRule.instance.IsDefenseDungeon(currDungeon.regionId))
         {
-            NetworkManager.instance.SendDefenseStartGame2nd(dungeonKeyStr, LordUserManager.instance.lordUser.dungeonKey, friendID, AttackTeamManager.instance.GetTeamCombatPower());
+            NetworkManager.instance.SendDefenseStartGame2nd(dungeonKeyStr, LordUserManager.instance.lordUser.dungeonKey, realFriendID, AttackTeamManager.instance.GetTeamCombatPower());
         }
         else
         {
-            NetworkManager.instance.SendStartGame2nd(dungeonKeyStr, LordUserManager.instance.lordUser.dungeonKey, friendID, AttackTeamManager.instance.GetTeamCombatPower());
+            NetworkManager.instance.SendStartGame2nd(dungeonKeyStr, LordUserManager.instance.lordUser.dungeonKey, realFriendID, AttackTeamManager.instance.GetTeamCombatPower());
         }
 	}
 
