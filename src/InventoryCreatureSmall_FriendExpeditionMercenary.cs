@@ -138,11 +138,11 @@ public class InventoryCreatureSmall_FriendExpeditionMercenary : InventoryCreatur
 		case FriendSortType.Scissor:
 			friendsForGUI.Sort(new FriendSort.ScissorJobTypes());
 			break;
-		// Level sort returns here, so the regrouping is skipped and the scroll view is not
-		// refreshed for this sort type.
+		// Level sort is the default and goes on to the regrouping and scroll refresh like the
+		// other sort types.
 		default:
 			friendsForGUI.Sort(new FriendSort.LevelTypes());
-			return;
+			break;
 		}
 
 		// 선택된 마스터를 앞쪽으로 옮긴다
