@@ -37,12 +37,11 @@ public class InventoryCreatureSmall_GuildRaidMercenary : InventoryCreatureSmallC
 			GuildCustomMember	guildMember		= guildMemberInfoList[i];
 			// Skips the player's own entry, members without a mercenary creature or hired soldier,
 			// and members with a nonzero raid mercenary limit count.
-			if (guildMember.guild_lord_idx == LordUserManager.instance.lordData.lordID)
+			// This null check comes before any of the member's fields are read.
+			if (guildMember == null)
 				continue;
 
-			// This null check comes after the member's field has already been read on the line
-			// above.
-			if (guildMember == null)
+			if (guildMember.guild_lord_idx == LordUserManager.instance.lordData.lordID)
 				continue;
 
 			if (guildMember.guildMercenaryCreatureData == null)
@@ -116,10 +115,10 @@ public class InventoryCreatureSmall_GuildRaidMercenary : InventoryCreatureSmallC
 		case FriendSortType.Power:
 			guildMemberList.Sort(new GuildMercenarySort.PowerTypes());
 			break;
-		// Level sort returns early, so the scroll view is not refreshed for this sort type.
+		// Level sort is used for any other sort type.
 		default:
 			guildMemberList.Sort(new GuildMercenarySort.LevelTypes());
-			return;
+			break;
 		}
 
 
