@@ -64,11 +64,10 @@ public class InventoryCreatureSmall_MyMercenary : InventoryCreatureSmallComponen
 		case FriendSortType.Scissor:
 			invenCreatureForGUI.Sort(new InventoryCreatureSort.ScissorType());
 			break;
-		// The default case sorts by grade and returns before the scroll refresh, so the view keeps
-		// its old row order.
+		// The default case sorts by grade, then the scroll is refreshed like the others.
 		default:
 			invenCreatureForGUI.Sort(new InventoryCreatureSort.GradeTypes());
-			return;
+			break;
 		}
 
 		scrollItems.Clear();
