@@ -74,10 +74,10 @@ public class InventoryCreatureSmall_SetMyGuildRaidMercenary : InventoryCreatureS
 			sortType.guildRaidRecommendList													= bestCreatureList;
 			invenCreatureForGUI.Sort(sortType);
 			break;
-		// The default case returns before the scroll refresh, so the view keeps its old rows.
+		// The default case falls back to grade order and then refreshes the scroll view.
 		default:
 			invenCreatureForGUI.Sort(new InventoryCreatureSort.GradeTypes());
-			return;
+			break;
 		}
 
 		scrollItems.Clear();
