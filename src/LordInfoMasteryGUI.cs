@@ -191,11 +191,7 @@ public class LordInfoMasteryGUI : MonoBehaviour
         }
 
         //icons update
-        int iconNumber = maxCountBattleMastery;
-        if (iconNumber < maxCountSupportMastery)
-        {
-            iconNumber = maxCountSupportMastery;
-        }
+        int iconNumber = index;
 
         Vector2 pos = Vector2.zero;
 
