@@ -226,8 +226,8 @@ public class LordMasteryUpgradeController {
             return;
         }
 
-        // Reserved levels can be lowered to 0 here, even below the learned masteryLevel.
-        if( masteryUpgrade.reservedLevel == 0 )
+        // Reserved levels can be lowered only down to the learned masteryLevel.
+        if( masteryUpgrade.reservedLevel <= lordMastery.masteryLevel )
         {
             AlarmManager.instance.AlarmClientMessage( ClientMessage.MasteryLearedLevel );
             return;
