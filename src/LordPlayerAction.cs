@@ -74,7 +74,7 @@ public class LordPlayerAction : MonoBehaviour {
             this.lordActiveSkillBase = lordActiveSkillBase;
 
 			// 카메라 흔들기 여부 결정.
-			if( (UtilFunc.HasFlag<LordActiveSkillFlag>(lordActiveSkillBase.flag, LordActiveSkillFlag.ShakeCamera))
+			if( !(UtilFunc.HasFlag<LordActiveSkillFlag>(lordActiveSkillBase.flag, LordActiveSkillFlag.ShakeCamera))
              || (gameObject.GetComponent<CameraActionBySkill>() != null))
 			{
 				IsCameraShake = false;
