@@ -599,13 +599,13 @@ public class LordUser
 		
 		if(leftTimeUpdateStamina <= 0)
 		{
+			// Points granted are the interval boundaries crossed: a 650s pause with 20s left and
+			// interval 300 gives 3; ordinary frames give the minimum of 1.
+			int count = 1 + (int)(-leftTimeUpdateStamina / updataTimeStamina);
+			
 			// Carries the overshoot into the next interval; e.g. interval 300 and left -20 gives
 			// 300 + (-20 % 300) = 280.
 			leftTimeUpdateStamina = updataTimeStamina + leftTimeUpdateStamina % updataTimeStamina;
-			
-			// Points granted come from this frame's gap: a 650s pause with interval 300 gives 2;
-			// ordinary frames give the minimum of 1.
-			int count = (int)(diffTime / updataTimeStamina);
 			
 			if(count <= 0)
 				count = 1;
