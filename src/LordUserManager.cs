@@ -369,6 +369,11 @@ public class LordUserManager
 			return;
 		}
 		
+		if(_lordModel != null)
+		{
+			UnityEngine.Object.Destroy(_lordModel);
+		}
+		
 		_lordModel = ResourceManager.CreateLordPrefabInLobby(true);
 		
 		if(_lordModel != null)
