@@ -733,15 +733,13 @@ public class MainLobbyGUI : WindowGUI
 			{
 				// The saved short-term count is compared with the server's current count. When
 				// they match, short-term attendance is still requested if the count is positive,
-				// and the chain continues with the other kinds. When they differ, the else-if
+				// otherwise the first pending other kind is requested. When they differ, the else-if
 				// chain below runs and only the first pending kind is requested.
 				string shorttermnowcountpath = UtilFunc.VALRITOSaveFilePath(VALRITOSaveDataType.VALRITOUserData, "shorttermnowcount");
 				if (ES2.Exists(shorttermnowcountpath) && ES2.Load<int>(shorttermnowcountpath) == lordUser.shortTermAttendanceCheckCount) {
 					if (lordUser.shortTermAttendanceCheckCount > 0) {
 						RequestShortTermAttendance();
-					}
-
-					if (lordUser.isNeedShowNewUserAttendance && lordUser.newUserAttendanceData != null) {
+					} else if (lordUser.isNeedShowNewUserAttendance && lordUser.newUserAttendanceData != null) {
 						RequestNewUserAttendance();
 					} else if (lordUser.shortTermTargetAttendanceCheckCount > 0) {
 						RequestShortTermDormantAttendance();
@@ -1380,11 +1378,12 @@ public class MainLobbyGUI : WindowGUI
 			uiButtonGoggleLeaderBoard.gameObject.SetActive(true);
 			uiButtonGoggleAchievement.gameObject.SetActive(true);
 			
-			// This reads the first digit of the third space-separated word of the OS string. For
-			// example, "Android OS 5.1.1 / API-22" gives "5", so recording is shown. It throws if
-			// there are fewer than three words or the character is not a digit.
+			// This reads the major version from the third space-separated word of the OS string. For
+			// example, "Android OS 5.1.1 / API-22" gives 5, so recording is shown. It throws if
+			// there are fewer than three words; a non-numeric version hides recording.
 			string[] osInfoArr = SystemInfo.operatingSystem.Split(' ');
-			if(int.Parse(osInfoArr[2][0].ToString()) >= 5)
+			int osMajor;
+			if(int.TryParse(osInfoArr[2].Split('.')[0], out osMajor) && osMajor >= 5)
 			{
 				uiButtonGoogleRecording.gameObject.SetActive(true);
 				uiTableForRecording.width = 300;
@@ -1405,7 +1404,8 @@ public class MainLobbyGUI : WindowGUI
 			uiButtonGoggleAchievement.gameObject.SetActive(true);
 			
 			string[] osInfoArr = SystemInfo.operatingSystem.Split(' ');
-			if(int.Parse(osInfoArr[2][0].ToString()) >= 5)
+			int osMajor;
+			if(int.TryParse(osInfoArr[2].Split('.')[0], out osMajor) && osMajor >= 5)
 			{
 				uiButtonGoogleRecording.gameObject.SetActive(true);
 				uiTableForRecording.width = 300;
@@ -1676,8 +1676,8 @@ public class MainLobbyGUI : WindowGUI
 		LobbyQuest quest = GuideQuestManager.instance.CurruntQuestSub.currentQuestTable;
 		LobbyQuestSub questSub = GuideQuestManager.instance.CurruntQuestSub.currentQuestSubTable;
 
-		if (quest != null) {
-			// This reads questSub.questFlow before questSub is null-checked below.
+		if (quest != null && questSub != null) {
+			// The title needs both tables because it reads questSub.questFlow.
 			uiLabelGuideQuestTitle.text = string.Format("{0} {1}", StringTableManager.GetStringAtValue(quest.questName), questSub.questFlow);
 			uiLabelGuideQuestTitle2.text = string.Format("{0} {1}", StringTableManager.GetStringAtValue(quest.questName), questSub.questFlow);
 		} else {
