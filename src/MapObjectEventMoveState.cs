@@ -74,7 +74,17 @@ public class MapObjectEventMoveState : GameStateWithAsset
                 // The path runs from destination (index 0) to start (last index); the start node
                 // is skipped on the first decrement.
                 this.currentNode = this.path.Count - 1;
-                this.MoveToNextNode();
+                if (!this.MoveToNextNode())
+                {
+                    this.owner.assets.ResetPositionOnTile();
+                    this.owner.assets.ResetRotationOnTile(this.directiontype);
+                    this.owner.states.PushToBack<IdleState>(null, AnimationType.Idle, WrapMode.Loop);
+
+                    GUIManager.instance.uiGameGUI.HideTileMark(destinationTile, GUITileMarkType.Destination);
+                    SoundManager.EndVALRITOOfCreature(ownerGo);
+
+                    this.Exit();
+                }
             }
             else
             {
