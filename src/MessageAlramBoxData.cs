@@ -528,6 +528,9 @@ public class MessageAlramBoxData : MessageBoxData
 	//로드 마스터리
 	void OpenLordMastery(MessageBoxResult result)
 	{
+		if(	result.resultType != MessageBoxResultType.OK)
+			return;
+
 		//상점을 닫고 로드 메뉴로 이동
 		GUIManager.instance.CloseWindow(WindowType.Shop);
 
