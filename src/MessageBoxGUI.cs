@@ -436,6 +436,10 @@ public class MessageBoxGUI : WindowGUI
             // controller's popup stack in line with open popups.
             InputController.instance.RemoveAtPopupAction(OnCancelButtonPressed);
         }
+        else if (currentShoType == MessageBoxShowType.OK_CANCEL_CLOSE)
+        {
+            InputController.instance.RemoveAtPopupAction(OnCloseButtonPressed);
+        }
 
         InputController.instance.isErrorCodeAlarm = false;
         CloseWindow();
@@ -466,6 +470,10 @@ public class MessageBoxGUI : WindowGUI
             // Two-button types pushed cancel, so that is the entry removed even when OK is
             // pressed.
             InputController.instance.RemoveAtPopupAction(OnCancelButtonPressed);
+        }
+        else if (currentShoType == MessageBoxShowType.OK_CANCEL_CLOSE)
+        {
+            InputController.instance.RemoveAtPopupAction(OnCloseButtonPressed);
         }
 
         if(messageInput != null)
