@@ -126,9 +126,10 @@ public class MessageBoxGUIComplete : MessageBoxGUI
 		// The result type is set after CloseWindow but before the handlers run, so handlers always
 		// see the current choice.
 		reusltData.resultType = MessageBoxResultType.Cancel;
-		messageBoxData.CallEventResultHandler(reusltData);
+		MessageBoxData data = messageBoxData;
+		data.CallEventResultHandler(reusltData);
 		// Handlers are cleared after one call, so each Show reports exactly one result.
-		messageBoxData.RemoveResultHander();
+		data.RemoveResultHander();
 	}
 
 	protected override void OnOKButtonPressed(GameObject go)
@@ -142,7 +143,8 @@ public class MessageBoxGUIComplete : MessageBoxGUI
 
 		CloseWindow();
 		reusltData.resultType = MessageBoxResultType.OK;
-		messageBoxData.CallEventResultHandler(reusltData);
-		messageBoxData.RemoveResultHander();
+		MessageBoxData data = messageBoxData;
+		data.CallEventResultHandler(reusltData);
+		data.RemoveResultHander();
 	}
 }
