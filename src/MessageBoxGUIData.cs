@@ -141,8 +141,8 @@ public class MessageBoxGUIIcon : MessageBoxGUI
 			originalAtlas = uiIconSprite.atlas;	
 		}
 	    // A name containing "#" goes through the atlas-table lookup for both the atlas and the
-	    // sprite; any other name is used directly. A null iconName throws here.
-	    if(data.iconName.Contains("#")){
+	    // sprite; any other name is used directly.
+	    if(data.iconName != null && data.iconName.Contains("#")){
 			//atlas table
 			uiIconSprite.atlas = AtlasManager.GetAtlasAsAtalsTableSprite(data.iconName);
 			uiIconSprite.spriteName = SpriteManager.GetSpriteAsAtlasTableDisplay(data.iconName);
