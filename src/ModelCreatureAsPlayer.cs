@@ -96,8 +96,8 @@ public class ModelCreatureAsPlayer : MonoBehaviour
         uiJobType.spriteName = SpriteManager.GetJobType(invenData.jobType);
         uiLevel.text = string.Format(StringTableManager.GetString(UIText.LvPlusValue), invenData.level);
 
-        // Only the first moving type decides the tile. For None the tile is hidden, and nothing
-        // here turns it back on for a later creature.
+        // Only the first moving type decides the tile. For None the tile is hidden, and otherwise
+        // it is shown.
         MovingType type = CreatureDataManager.GetMovingTypeAtIndex(invenCreatureData.data, 0);
 
         if (type == MovingType.None)
@@ -106,6 +106,7 @@ public class ModelCreatureAsPlayer : MonoBehaviour
         }
         else
         {
+            uiTile.gameObject.SetActive(true);
             uiTile.spriteName = SpriteManager.GetMoveTypeSpriteName(type);
         }
 
