@@ -489,6 +489,7 @@ public partial class NetworkManager : MonoBehaviour, INPListenerType, INPListene
         // 1회 승리보상에 포함된 아이템을 정리
         if (result.item_list != null)
         {
+            bool isWinItemRewardAdded = false;
             foreach (ItemInfo info in result.item_list)
             {
                 int itemCount = 0;
@@ -507,8 +508,9 @@ public partial class NetworkManager : MonoBehaviour, INPListenerType, INPListene
                 // 전투와 관련된 최초 보상의 출력
                 if (isWinRewardValid == true)
                 {
-                    if (result.view_reward.item_count > 0)
+                    if (result.view_reward.item_count > 0 && isWinItemRewardAdded == false)
                     {
+                        isWinItemRewardAdded = true;
                         int itemCode = DataFunc.ConvertHexU32(result.view_reward.item_code);
                         ScoreGradeReward sgReward = reward.AddRewardInfo( RewardType.Item,
                             result.view_reward.item_count, itemCode, -1, itemCode );
