@@ -651,11 +651,12 @@ public partial class NetworkManager : MonoBehaviour, INPListenerType, INPListene
         {
             AlarmManager.instance.AlarmServerMessage(responsePacket.CMD, responsePacket);
 
-            // On failure the login sequence is advanced here only while the game scene is active.
-            if (GameApp.instance.gameSceneType == GameSceneType.Game)
+            // On failure the login sequence is advanced here only during login while the game scene is active.
+            if (whenLogin == true && GameApp.instance.gameSceneType == GameSceneType.Game)
             {
                 // 실패해도 그냥 게임 진행 시키기.
                 networkContentHelper.ProcessLogin();
+                return;
             }
         }
         else if (responsePacket.info == null)
