@@ -97,7 +97,7 @@ public partial class NetworkManager : MonoBehaviour, INPListenerType, INPListene
 		// The result packet can arrive after the result window is already open. In that case the
 		// window is waiting for it, so the reward is applied immediately. Otherwise
 		// ExecuteDefenseGameResult is expected to run later from the stored strings.
-		if (gameOverGui.isExpectRefreshPacket == true)
+		if (gameOverGui != null && gameOverGui.isExpectRefreshPacket == true)
 		{
 			ExecuteDefenseGameResult();
 		}
