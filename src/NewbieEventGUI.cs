@@ -217,21 +217,21 @@ public class NewbieEventGUI : WindowGUI
         // Closing in DecideKeepOpen clears isOpened, so no tab is selected on a closed window.
         if (this.isOpened == true)
         {
-            SelectTab((int)TabIndex.SpecialShop);
+            SelectTab(tabButtons[(int)TabIndex.SpecialShop].gameObject.activeSelf ? (int)TabIndex.SpecialShop : visibleFirstTabIndex);
         }
     }
 
     private void OnUpdateDailyData()
     {
         // The index is saved first because DecideKeepOpen can move or hide tabs; the old tab is
-        // then restored if it is still visible.
+        // then restored if it is still visible, else the first visible tab is selected.
         int selectedIndex = selectedTabIndex;
 
         DecideKeepOpen();
 
         if (this.isOpened == true)
         {
-            SelectTab(selectedIndex);
+            SelectTab(tabButtons[selectedIndex].gameObject.activeSelf ? selectedIndex : visibleFirstTabIndex);
         }
     }
 
