@@ -142,6 +142,13 @@ public class PVPBattleHistoryListItem : MonoBehaviour
 				myCreatureIcons[i].gameObject.SetActive(false);
 			}
 		}
+		for (int i = battleHistoryInfo.myCreatureDatas.Count; i < myCreatureIcons.Length; i++)
+		{
+			if (myCreatureIcons[i] != null)
+			{
+				myCreatureIcons[i].gameObject.SetActive(false);
+			}
+		}
 		uiOppNickName.text = battleHistoryInfo.oppNickName;
 		uiOppScore.text = string.Format(StringTableManager.GetString(UIText.ScoreInteger), battleHistoryInfo.oppHonourPoint);
 		for (int j = 0; j < battleHistoryInfo.oppCreatureDatas.Count; j++)
@@ -160,6 +167,13 @@ public class PVPBattleHistoryListItem : MonoBehaviour
 			if (j < uiOppCreatureIconOnOffs.Length && uiOppCreatureIconOnOffs[j] != null)
 			{
 				uiOppCreatureIconOnOffs[j].state = ButtonState.On;
+			}
+		}
+		for (int j = battleHistoryInfo.oppCreatureDatas.Count; j < oppCreatureIcons.Length; j++)
+		{
+			if (oppCreatureIcons[j] != null)
+			{
+				oppCreatureIcons[j].gameObject.SetActive(false);
 			}
 		}
 		uiOffenseDefenseOnOff.state = (battleHistoryInfo.isOffense ? ButtonState.On : ButtonState.Off);
@@ -251,21 +265,20 @@ public class PVPBattleHistoryListItem : MonoBehaviour
 		SoundManager.PlayTouchSound(UITouchSoundType.ButtonOK);
 		float battleAdvantageWithCurrentPVPTeam = GetBattleAdvantageWithCurrentPVPTeam();
 		string text = string.Empty;
-		// The bands leave small gaps, such as between 0.60 and 0.61; any value in a gap, or
-		// outside 0..1, falls through to the lowest-advantage text.
+		// Any value outside 0..1 falls through to the lowest-advantage text.
 		if (battleAdvantageWithCurrentPVPTeam >= 0.61f && battleAdvantageWithCurrentPVPTeam <= 1f)
 		{
 			text = StringTableManager.GetString(UIText.PVPHighestAdvantage);
 		}
-		else if (battleAdvantageWithCurrentPVPTeam >= 0.56f && battleAdvantageWithCurrentPVPTeam <= 0.6f)
+		else if (battleAdvantageWithCurrentPVPTeam >= 0.56f && battleAdvantageWithCurrentPVPTeam < 0.61f)
 		{
 			text = StringTableManager.GetString(UIText.PVPAboveNormalAdvantage);
 		}
-		else if (battleAdvantageWithCurrentPVPTeam >= 0.45f && battleAdvantageWithCurrentPVPTeam <= 0.55f)
+		else if (battleAdvantageWithCurrentPVPTeam >= 0.45f && battleAdvantageWithCurrentPVPTeam < 0.56f)
 		{
 			text = StringTableManager.GetString(UIText.PVPNormalAdvantage);
 		}
-		else if (battleAdvantageWithCurrentPVPTeam >= 0.4f && battleAdvantageWithCurrentPVPTeam <= 0.44f)
+		else if (battleAdvantageWithCurrentPVPTeam >= 0.4f && battleAdvantageWithCurrentPVPTeam < 0.45f)
 		{
 			text = StringTableManager.GetString(UIText.PVPBelowNormalAdvantage);
 		}
