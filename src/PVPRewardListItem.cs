@@ -10,8 +10,8 @@ public class PVPRewardListItem : MonoBehaviour {
     [SerializeField] private UILabel        uiGradeTitle;
     
     /// <summary>
-    /// Holds at most four icon slots; a reward tier with more icons than slots would overrun the
-    /// array in SetItemData.
+    /// Holds at most four icon slots; icons of a reward tier beyond the slot count are not placed
+    /// by SetItemData.
     /// </summary>
     [SerializeField] private GameObject[]   ui4IconParent = new GameObject[4];
 
@@ -69,7 +69,7 @@ public class PVPRewardListItem : MonoBehaviour {
             GameObject[] iconParentArray = ui4IconParent;
 
             // Icons fill the slots in order, and only the slots used are shown.
-            for (int i = 0; i < iconList.Count; i++) {
+            for (int i = 0; i < iconList.Count && i < iconParentArray.Length; i++) {
                 UtilFunc.SetTransform(iconList[i].gameObject, iconParentArray[i].transform, PVPRewardIconManager.instance.iconOriginTransform);
                 iconList[i].gameObject.SetActive(true);
                 iconParentArray[i].gameObject.SetActive(true);
