@@ -156,7 +156,10 @@ public class PackageShopGroupGUI : WindowGUI
             mainLobbyGUI.UpdatePackageShopPopupButtons();
         }
 
-        InitDataTable();
+        if (false == InitDataTable())
+        {
+            CloseWindow();
+        }
     }
 }
 
