@@ -72,6 +72,9 @@ public class PackageShopListItem : MonoBehaviour
             UIEventListener.Get(uiBuyWithGameCashButton.gameObject).onClick += OnBuyButtonPressed;
         }
 
+        if (_packageProductData == null || _packageProductData.packageShopData == null)
+            return;
+
         // »óÇ°°ú °ÔÀÓ ¸Ó´Ï»óÇ° µ¿½Ã°¡°ÝÀÌ ¾Æ´Ñ °æ¿ì¿¡¸¸ °áÁ¦¹öÆ°À» ASÀ¸·Î È°¼ºÈ­ ½ÃÄÑ ÁØ´Ù
         if (_packageProductData.packageShopData.cashPrice > 0 && _packageProductData.packageShopData.gamecashPrice <= 0)
         {
@@ -242,7 +245,10 @@ public class PackageShopListItem : MonoBehaviour
                 if (itemNames != null && index < itemNames.Length)
                 {
                     if (itemNames[index] != null)
+                    {
                         itemNames[index].text = itemShopData.name;
+                        itemNames[index].gameObject.SetActive(true);
+                    }
                 }
 
                 // °¹¼ö ¼¼ÆÃ
@@ -250,6 +256,7 @@ public class PackageShopListItem : MonoBehaviour
                 {
                     if (itemCounts[index] != null)
                     {
+                        itemCounts[index].gameObject.SetActive(true);
                         if (data.Key.itemCategory == (int)ShopItemCategory.Cache)
                         {
                             // Cache items show the base count in the list and the bonus in a
@@ -304,8 +311,7 @@ public class PackageShopListItem : MonoBehaviour
         // »ç¿ëÇÏÁö ¾Ê´Â ¿ÀºêÁ§Æ® ºñÈ°¼ºÈ­
         if (itemNames != null)
         {
-            // Hides slots from index onward, but slots below index are never set active again, so
-            // a row that is reused with more items relies on them already being active.
+            // Hides slots from index onward; slots below index were set active above.
             for (int i = index; i < itemNames.Length; ++i)
             {
                 if (itemNames[i] != null)
