@@ -43,7 +43,7 @@ public class PortraitIconAsMonster : PortraitIconBase
 	public MonsterData			monsterData;
 	
 	/// <summary>
-	/// Holds the bonus flag between redraws; UpdateDisplayAtEXP only stores it and never toggles
+	/// Holds the bonus flag between redraws; UpdateDisplayAtEXP stores it and toggles
 	/// expBounus.
 	/// </summary>
 	private bool	isBounusEXP;
@@ -328,6 +328,7 @@ public class PortraitIconAsMonster : PortraitIconBase
 		}
 
 		isBounusEXP = isExpBounus;
+		expBounus.SetActive(isBounusEXP);
 	}
 	
 	void UpdateDisplayDevilSouls()
