@@ -128,7 +128,7 @@ public class PortraitIconAsPlayerInven : PortraitIconBase
         UpdateDisplayAtExpeditionTeam(false);
         UpdateDisplayAtPossibleRebirth(false);
         UpdateDisplayAtAttackTeamState(false);
-        UpdateDisplayAtSoulGear(invenCreatureData);
+        UpdateDisplayAtSoulGear(null);
     }
 
     public override void UpdateDisplay(InventoryDataBase item)
@@ -651,7 +651,7 @@ public class PortraitIconAsPlayerInven : PortraitIconBase
     {
         // The impossible state is rebuilt from scratch; each set flag can only turn it on, and any
         // one check failing is enough.
-        isImpossibleSelected = false;
+        UpdateDisplayAtImpossible(false);
 
         // 해당 캐릭은 성장  불가
         if (UtilFunc.HasFlag<ImpossibleSelectFlag>(flag, ImpossibleSelectFlag.CreatureGradeUp))        
