@@ -61,6 +61,7 @@ public class PortraitIconAsSoulGear : PortraitIconBase
         invenSoulGear = null;
         soulGearTable = null;
 
+        UpdateDisplayAtEnchantCount();
         UpdateDisplayAtSetOffIcon(false);
     }
 
