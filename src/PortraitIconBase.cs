@@ -62,6 +62,8 @@ public class PortraitIconBase : cUIScrollListBase
     /// </summary>
     private float lastPressedTime = 0;
 
+    private bool isLongPressFired = false;
+
     void Awake()
     {
     }
@@ -91,6 +93,7 @@ public class PortraitIconBase : cUIScrollListBase
         {
             if (OnLongTabPortraitEvent != null)
                 OnLongTabPortraitEvent(this);
+            isLongPressFired = true;
             lastPressedTime = 0;
         }
     }
@@ -326,6 +329,9 @@ public class PortraitIconBase : cUIScrollListBase
 
         // A tap that ends after a press longer than 0.5 s is treated as a long press and is not
         // reported as a select.
+        if (isLongPressFired)
+            return;
+
         if(lastPressedTime>0)
             if (Time.realtimeSinceStartup - lastPressedTime > 0.5f)
                 return;
@@ -339,6 +345,7 @@ public class PortraitIconBase : cUIScrollListBase
         if (pressed == true)
         {
             lastPressedTime = Time.realtimeSinceStartup;
+            isLongPressFired = false;
         }
         else
         {
@@ -350,6 +357,7 @@ public class PortraitIconBase : cUIScrollListBase
             // time to 0, so the event fires at most once per press.
             if (Time.realtimeSinceStartup - lastPressedTime > 0.5f)
             {
+                isLongPressFired = true;
                 if (OnLongTabPortraitEvent != null)
                     OnLongTabPortraitEvent(this);
             }
