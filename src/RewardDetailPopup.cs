@@ -69,6 +69,7 @@ public class RewardDetailPopup : WindowGUI {
                 resourcePrefab = widgetPrefabWindow.itemIconPrefab;
                 break;
             case RewardType.Gacha: 
+            case RewardType.GachaSet:
                 resourcePrefab = widgetPrefabWindow.gachaIconPrefab;
                 break;
             case RewardType.Gene:
@@ -125,8 +126,7 @@ public class RewardDetailPopup : WindowGUI {
                 this.descriptionLabel.text = this.curItemData.desc;
                 break;
             case RewardType.Gacha: 
-            // GachaSet shares the Gacha branch, but CreateIcon has no GachaSet case, so rewardIcon
-            // stays null for it.
+            // GachaSet shares the Gacha branch and the gacha icon prefab created by CreateIcon.
             case RewardType.GachaSet:
                 ShopData gachaData = ShopDataManager.GetData(this.curDataId);
                 (this.rewardIcon as PortraitIconAsGacha).UpdateDisplay(this.curDataId, 1);
