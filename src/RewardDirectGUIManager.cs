@@ -84,7 +84,10 @@ public class RewardDirectGUIManager : MonoBehaviour
 		// OnCompleteRewardDirectEvent.
 		if (directionElements.Count > 0)
 		{
-			PlayEachElement();
+			if (!PlayEachElement())
+			{
+				AllComplete();
+			}
 		}
 		else
 		{
