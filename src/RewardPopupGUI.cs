@@ -72,6 +72,10 @@ public class RewardPopupGUI : WindowGUI {
                     RewardPopupGeneData realData = data as RewardPopupGeneData;
                     // Gene rewards always pass isHideSpecial as true, so the special marker is
                     // hidden.
+                    if(realData.geneData == null) {
+                        this.PlayReward();
+                        return;
+                    }
                     this.uiGeneUI.PlayReward(RewardType.Gene, realData.geneData.geneID, realData.count, true);
                     if(realData.withRecruit){
                         string creatureName = null;
