@@ -2,12 +2,14 @@ using System;
 using System.Security.Cryptography;
 using System.Security.Policy;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 
 public sealed class SecureDataManager{
     private static string NetworkCryptKey_Dynamic;
     private static string NetworkCryptIV_Dynamic;
     private static string IDKey;
+    private static string pendingXigncodeCookie;
 
     #region XIGNCODE Cookie
     //------------------------------------------------------------------------------
@@ -17,6 +19,11 @@ public sealed class SecureDataManager{
     {
         get
         {
+            string pending = Interlocked.Exchange(ref pendingXigncodeCookie, null);
+            if (pending != null)
+            {
+                xigncodeCookie = pending;
+            }
             return (PlayerPrefs.HasKey(StringTable.Get(392))) 
                 ? PlayerPrefs.GetString(StringTable.Get(392)) : string.Empty;
         }
@@ -101,7 +108,7 @@ public sealed class SecureDataManager{
                 {
                     if (HelperPlugin != null)
                     {
-                        xigncodeCookie = HelperPlugin.Call<string>("getXigncodeCookie");
+                        Interlocked.Exchange(ref pendingXigncodeCookie, HelperPlugin.Call<string>("getXigncodeCookie"));
                     }
                 }
             }));
@@ -125,8 +132,8 @@ public sealed class SecureDataManager{
                 {
                     if (HelperPlugin != null)
                     {
-                        xigncodeCookie = HelperPlugin.Call<string>("getXigncodeCookie", 
-                            xigncodeCookieSeed);
+                        Interlocked.Exchange(ref pendingXigncodeCookie, HelperPlugin.Call<string>("getXigncodeCookie", 
+                            xigncodeCookieSeed));
                     }
                 }
             }));
