@@ -88,7 +88,7 @@ public class ShopCheckGoods : WindowGUI
 
     /// <summary>
     /// Standard item layout. Only shopItemSprite is shown from the special art objects, and
-    /// LvUpGameObject is left in whatever state it had.
+    /// the other art objects are hidden.
     /// </summary>
     public void SetShopitem(string shopItemName, string price, UIAtlas imageAtlas, string spriteName, int count, int bonusCount)
     {
@@ -99,6 +99,7 @@ public class ShopCheckGoods : WindowGUI
         shopItemSprite.gameObject.SetActive(true);
         StarterGameObject.SetActive(false);
         MDGameObject.SetActive(false);
+        LvUpGameObject.SetActive(false);
 
         shopCountGameObject.SetActive(false);
         shopBonusCountObject.SetActive(false);
