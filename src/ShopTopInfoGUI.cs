@@ -110,13 +110,15 @@ public class ShopTopInfoGUI : WindowGUI
 			ProcessBeforeMenu(beforMenu);
 
 			popup.OpenWindow();
+			popup.OnCloseButtonInLordInfoEvent -= OnClickClose;
 			popup.OnCloseButtonInLordInfoEvent += OnClickClose;
 			UIPanel currentPanel			= popup.GetComponent<UIPanel>();
 
 			if (currentPanel != null) 
 			{
-				savePanelDepth				= currentPanel.depth;
 				int depth					= GetComponent<UIPanel>().depth;
+				if (currentPanel.depth != depth)
+					savePanelDepth			= currentPanel.depth;
 				currentPanel.depth			= depth;
 			}			
 		}
