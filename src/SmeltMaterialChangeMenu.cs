@@ -61,6 +61,11 @@ public class SmeltMaterialChangeMenu : WindowGUI
 	private bool isPressButton = false;
 	private System.DateTime pressedTime = System.DateTime.MinValue;
 	private int accelPhase;
+	/// <summary>
+	/// True once the current hold has outlasted firstButtonPressTime, so the click sent on release
+	/// is not counted again.
+	/// </summary>
+	private bool isRepeated = false;
 
 	#endregion
 
@@ -381,6 +386,11 @@ public class SmeltMaterialChangeMenu : WindowGUI
 		// 거래 불가.
 		if (exchangeData == null)
 		{
+			uiPlusButton.state = ButtonState.Off;
+			uiMinusButton.state = ButtonState.Off;
+			uiCostGold.state = ButtonState.Off;
+			uiChangeButton.state = ButtonState.Off;
+
 			if (GameRule.CanSemltMaterialCompose(baseSmeltID, currentComposeType, true) == true)
 			{
 				return;
@@ -627,6 +637,9 @@ public class SmeltMaterialChangeMenu : WindowGUI
 		// A click also ends any hold-repeat coroutine, so one click never gives a double step.
 		StopAllCoroutines();
 
+		if (isRepeated)
+			return;
+
 		TryPlus();
 	}
 
@@ -649,6 +662,7 @@ public class SmeltMaterialChangeMenu : WindowGUI
 
 		if (isPressButton == true)
 		{
+			isRepeated = false;
 			StartCoroutine(OnPlusButton());
 		}
 		else
@@ -661,6 +675,7 @@ public class SmeltMaterialChangeMenu : WindowGUI
 	private IEnumerator OnPlusButton()
 	{
 		yield return new WaitForSeconds(firstButtonPressTime);
+		isRepeated = true;
 
 		// The first step comes only after a 1 s hold; TryPlus returning false ends the repeat at
 		// the limit.
@@ -699,6 +714,9 @@ public class SmeltMaterialChangeMenu : WindowGUI
 	{
 		StopAllCoroutines();
 
+		if (isRepeated)
+			return;
+
 		TryMinus();
 	}
 
@@ -717,6 +735,7 @@ public class SmeltMaterialChangeMenu : WindowGUI
 
 		if (isPressButton == true)
 		{
+			isRepeated = false;
 			StartCoroutine(OnMinusButton());
 		}
 		else
@@ -729,6 +748,7 @@ public class SmeltMaterialChangeMenu : WindowGUI
 	private IEnumerator OnMinusButton()
 	{
 		yield return new WaitForSeconds(firstButtonPressTime);
+		isRepeated = true;
 
 		if (TryMinus() == false)
 		{
