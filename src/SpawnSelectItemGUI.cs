@@ -430,13 +430,13 @@ public class SpawnSelectItemGUI : WindowGUI
 
     public InventoryCreatureData GetCreatureData()
     {
-        // Bounds are taken from the icon list, which fills only as the scroll draws rows, while
-        // the value is read from creatureList.
-        if (Global.IsValidValue(this.selectedIndex) && this.selectedIndex < creatureIconList.Count)
+        // Bounds and value are both taken from creatureList, since the icon list fills only as
+        // the scroll draws rows.
+        if (Global.IsValidValue(this.selectedIndex) && this.selectedIndex < creatureList.Count)
         {
             return creatureList[this.selectedIndex];
         }
-        else if (this.selectedIndex >= creatureIconList.Count && addSpwnCount == 1)
+        else if (this.selectedIndex >= creatureList.Count && addSpwnCount == 1)
         {
             return mercenaryCreatureData;
         }
