@@ -53,6 +53,11 @@ public class StackCountPopupGUI : WindowGUI
     private DateTime pressedTime = DateTime.MinValue;
     private bool isPressButton = false;
     /// <summary>
+    /// True once the current hold has outlasted firstButtonPressTime, so the click sent on release
+    /// is not counted again.
+    /// </summary>
+    private bool isRepeated = false;
+    /// <summary>
     /// Not reset between holds, so a later hold can start at the speed the previous hold reached
     /// until the next phase check overwrites it.
     /// </summary>
@@ -406,6 +411,9 @@ public class StackCountPopupGUI : WindowGUI
         // the same press.
         StopAllCoroutines();
 
+        if (isRepeated)
+            return;
+
         TryPlus();
     }
 
@@ -423,6 +431,7 @@ public class StackCountPopupGUI : WindowGUI
 
         if (isPressButton == true)
         {
+            isRepeated = false;
             StartCoroutine(OnPlusButton());
         }
         else
@@ -437,6 +446,7 @@ public class StackCountPopupGUI : WindowGUI
         // For a release before 1 second, the coroutine is stopped before it wakes, so a short
         // press counts only through onClick.
         yield return new WaitForSeconds(firstButtonPressTime);
+        isRepeated = true;
 
         if (!TryPlus())
             yield break;
@@ -469,6 +479,9 @@ public class StackCountPopupGUI : WindowGUI
     {
         StopAllCoroutines();
 
+        if (isRepeated)
+            return;
+
         TryMinus();
     }
 
@@ -484,6 +497,7 @@ public class StackCountPopupGUI : WindowGUI
 
         if (isPressButton == true)
         {
+            isRepeated = false;
             StartCoroutine(OnMinusButton());
         }
         else
@@ -497,6 +511,7 @@ public class StackCountPopupGUI : WindowGUI
     {
         // Same timing scheme as OnPlusButton, applied to decrements.
         yield return new WaitForSeconds(firstButtonPressTime);
+        isRepeated = true;
 
         if (!TryMinus())
             yield break;
