@@ -1037,7 +1037,7 @@ public partial class StringTableManager : ScriptableObject
             case MenuLockType.Shop:
                 return GetStringAtValue(37504);
             case MenuLockType.Friend:
-                return GetStringAtValue(37494);
+                return GetStringAtValue(37505);
             case MenuLockType.SubScenario:
                 return GetStringAtValue(37506);
             case MenuLockType.PVP:
