@@ -29,7 +29,7 @@ public partial class StringTableManager : ScriptableObject
 
     /// <summary>
     /// No file means nothing to load, and the current data is left unchanged. The id-to-index map
-    /// is not reset here, so it is rebuilt only if the row count changes.
+    /// is reset after a load, so it is rebuilt on the next lookup.
     /// </summary>
     public void LoadDataCache()
     {
@@ -41,6 +41,7 @@ public partial class StringTableManager : ScriptableObject
 
         string cacheText = ES2.Load<string>(fileName);
         this._data = UtilFunc.JsonDeserialize<StringTable[]>(cacheText);
+        StringTableManager.cacheTable = null;
     }
 
     public bool IsHaveDataCache()
@@ -68,9 +69,8 @@ public partial class StringTableManager : ScriptableObject
         }
 
         #region ADD CACHE.
-        // The id-to-index map is rebuilt whenever its count differs from the table length. A
-        // reload that keeps the same row count keeps the old map, and the stale indexes are then
-        // read against the new array.
+        // The id-to-index map is rebuilt whenever its count differs from the table length. Loading
+        // the cache or changing language resets the map, so it is also rebuilt after a reload.
         if (StringTableManager.cacheTable == null || StringTableManager.cacheTable.Count != StringTableManager.instance.data.Length)
         {
             StringTableManager.cacheTable = new Dictionary<int, int>(StringTableManager.instance.data.Length);
@@ -1576,6 +1576,7 @@ public static StringTable GetDataWithValue(int fieldNo, object value)
             EventGenerator.instance.OnUpdateLanguage -= _instance.OnUnload;
 
             StringTableManager._instance = null;
+            StringTableManager.cacheTable = null;
 
             Resources.UnloadUnusedAssets();
         }
@@ -1585,8 +1586,8 @@ public static StringTable GetDataWithValue(int fieldNo, object value)
     }
     #endregion
     /// <summary>
-    /// Shared across instances, so it survives a language reload. It is rebuilt only when the row
-    /// count changes.
+    /// Shared across instances, and reset when the table is reloaded. It is also rebuilt when the
+    /// row count changes.
     /// </summary>
     private static Dictionary<int, int> cacheTable = null;
 
