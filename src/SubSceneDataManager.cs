@@ -111,6 +111,10 @@ public class SubSceneDataManager : ScriptableObject
     {
         // A costume id with no row leaves costData null.
         CostumeData costData = CostumeDataManager.GetDataWithValue((int)CostumeField.id, dataId);
+        if (costData == null)
+        {
+            return false;
+        }
 
         int lordId = costData.creatureId;
 
