@@ -307,7 +307,15 @@ public class BannerManager
 	}
 	
 	public void HandlePlacementRequestFailure(TJPlacement placement, string error)
-	{}
+	{
+		BannerInfo bannerInfo = GetBannerInfo(placement.GetName());
+		bannerInfo.isHaveReply = true;
+
+		if(bannerInfo.bannerPlace == currentBannerPlace)
+		{
+			ProcessStartOpenBanner();
+		}
+	}
 	
 	public void HandlePlacementContentShow(TJPlacement placement)
 	{}
