@@ -93,6 +93,9 @@ public class TutorialKeepProcessButton : MonoBehaviour
         // The button is moved off screen instead of being deactivated, because deactivating it
         // would stop the coroutine below.
         transform.localPosition = new Vector3(5000f, 5000f, 5000f);
+        // The back input no longer counts as keep once the transition has started.
+        if (InputController.instance != null)
+            InputController.instance.RemoveAtPopupAction(OnKeepEnvet);
         StartCoroutine(IEEnterDungeon());        
     }
 
