@@ -16,8 +16,8 @@ public class TweenCountWithSlice : TweenCount {
 	{
 		// Runs first so that `to` already holds the new target when the duration is computed.
 		base.ResetToBeginning();
-		// Fixed speed of 400 per second toward the target: a target of 800 takes 2 seconds.
-		base.duration = to / gap;
+		// Fixed speed of 400 per second toward the target: a distance of 800 takes 2 seconds.
+		base.duration = Mathf.Abs(to - from) / gap;
 	}
 
 	public override void AddCount (int count )
@@ -48,7 +48,7 @@ public class TweenCountWithSlice : TweenCount {
 
 	static public TweenCount Begin (GameObject go, float duration)
 	{
-		TweenCount comp = UITweener.Begin<TweenCount>(go, duration);
+		TweenCount comp = UITweener.Begin<TweenCountWithSlice>(go, duration);
 		if (duration <= 0f)
 		{
 			comp.Sample(1f, true);
