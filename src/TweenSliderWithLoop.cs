@@ -24,6 +24,7 @@ public class TweenSliderWithLoop : TweenSlider
 
     public void UpdateSliderWithLoop(float start, float end, int loopCount, bool isReduce = false)
     {
+        OnCompleteEvent -= OnCompleteSlider;
         ResetToBeginning();
         count = 0;
         this.endCount = loopCount;
