@@ -101,9 +101,9 @@ public class TweenSliderWithPercentLabel : UITweener
         }        
     }
 
-    static public TweenCount Begin(GameObject go, float duration)
+    static public TweenSliderWithPercentLabel Begin(GameObject go, float duration)
     {
-        TweenCount comp = UITweener.Begin<TweenCount>(go, duration);
+        TweenSliderWithPercentLabel comp = UITweener.Begin<TweenSliderWithPercentLabel>(go, duration);
         if (duration <= 0f)
         {
             comp.Sample(1f, true);
