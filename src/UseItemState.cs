@@ -92,9 +92,9 @@ public class UseItemState : GameStateWithAsset
 			SoundManager.PlayEffect(vfx.castSound, ownerGo, false);
 		}
 		
-		// With no vfx or no animation there are no frames to wait for, so the skill is applied
-		// right away as frame 0 of 1.
-		if (vfx == null || animationState == null)
+		// With no vfx, no frame list or no animation there are no frames to wait for, so the skill
+		// is applied right away as frame 0 of 1.
+		if (vfx == null || vfx.vfxFrames == null || vfx.vfxFrames.Length <= 0 || animationState == null)
 		{
 			OnDamageNumberFrame(0, 1);
 		}
