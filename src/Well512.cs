@@ -52,9 +52,8 @@ public class Well512
     }
 
     /// <summary>
-    /// Roll is taken from 0..sum inclusive, and a roll r picks the first index whose running sum is
-    /// &gt;= r. Example: weights {2,3} give 0-2 -&gt; index 0 and 3-5 -&gt; index 1, so index 0
-    /// gets one extra value.
+    /// Roll is taken from 1..sum inclusive (0 when sum is 0), and a roll r picks the first index whose
+    /// running sum is &gt;= r. Example: weights {2,3} give 1-2 -&gt; index 0 and 3-5 -&gt; index 1.
     /// </summary>
     public uint Next(int[] weightValues, out int selectedIndex)
     {
@@ -65,7 +64,7 @@ public class Well512
             maxValue += (uint)w;
         }
 
-        uint result = this.Next(maxValue);
+        uint result = maxValue == 0 ? 0 : this.Next(maxValue - 1) + 1;
 
         maxValue = 0;
         selectedIndex = 0;
@@ -88,7 +87,7 @@ public class Well512
             maxValue += w;
         }
 
-        uint result = this.Next(maxValue);
+        uint result = maxValue == 0 ? 0 : this.Next(maxValue - 1) + 1;
 
         maxValue = 0;
         selectedIndex = 0;
