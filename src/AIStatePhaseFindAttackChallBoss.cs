@@ -89,6 +89,8 @@ public class AIStatePhaseFindAttackChallBoss : AIStatePhaseFindAttack {
 		
 			// Every candidate tile is looked up on the owner's current row.
 			GameMapTile currentTile = map.GetMapTileOnTheMap (currentLineYIndex, tilelist [tileindex].ptA, tilelist [tileindex].ptB);
+			if (challbossAi.IsSkipTile (currentTile))
+				continue;
 
 			if (orgCharacterTile.IsEqualTile (currentTile)) {
 				if (EnableMoveAttack (currentTile, IsUsePortal) == false)
