@@ -96,6 +96,10 @@ public class AIStatePhaseFindSideAttackBoss : AIStatePhaseFindAttack {
 			}
 
 			GameMapTile tile = map.GetMapTileOnTheMap ( curIndexY, tilelist[iTile].ptA, tilelist[iTile].ptB );
+			if( bossAi.IsSkipTile (tile) == true )
+			{
+				continue;
+			}
 
 			// With any axis type other than SideXaxisAttack, no tile passes, so the boss only
 			// attacks along that axis.
@@ -263,6 +267,9 @@ public class AIStatePhaseFindSideAttackBoss : AIStatePhaseFindAttack {
 		
 			foreach (Character opponent in opponentCamp)
 			{
+				if( ai.IsSkipOpponent(opponent) == true ) {
+					continue;
+				}
 				int dis = orgMyTile.GetDistance (opponent.assets.tile);
 			
 				if (minDistance <= dis)
