@@ -25,6 +25,8 @@ public class AIStatePhaseFindSupportInPlaceBoss : AIStatePhaseFindSupportInPlace
         owner = ai.owner;
         campType = owner.camp.campType;
         orgCharacterTile = (owner.orgPositionTile.IsEqualTile(owner.assets.tile)) ? owner.orgPositionTile : owner.assets.tile;
+        findTargetData = new AISlectTargetWithSkill();
+        findBossTargetData = new AISlectTargetWithSkill();
     }
 
     public override void Execute(CharactersAI getAi) {
