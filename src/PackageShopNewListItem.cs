@@ -50,8 +50,8 @@ public class PackageShopNewListItem : PackageShopListItem
     }
 
     /// <summary>
-    /// Button visibility reads _packageProductData here, so SetItemData has to run before the card
-    /// is enabled or this line throws.
+    /// Button visibility reads _packageProductData here; a card enabled before SetItemData has run
+    /// leaves its buttons as they are.
     /// </summary>
     private void OnEnable()
     {
@@ -68,6 +68,9 @@ public class PackageShopNewListItem : PackageShopListItem
         {
             UIEventListener.Get(buyWithGameCashButton.gameObject).onClick += OnBuyButtonPressed;
         }
+
+        if(_packageProductData == null || _packageProductData.packageShopData == null)
+            return;
 
         //유료, 게임캐쉬 상품 체크.
         //(true, true) = 티어 상품 (유료+게임캐쉬)
