@@ -94,7 +94,7 @@ public class InventoryCreatureSmall_ExpeditionCreature : InventoryCreatureSmallC
             case FriendSortType.Scissor: invenCreatureForGUI.Sort(new InventoryCreatureSort.ScissorType()); break;
             default:
                 invenCreatureForGUI.Sort(new InventoryCreatureSort.GradeTypes());
-                return;
+                break;
         }
 
         // 소환용병들을 리스트 하단으로 이동 한다.
