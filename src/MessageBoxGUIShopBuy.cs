@@ -78,7 +78,7 @@ public class MessageBoxGUIShopBuy : MessageBoxGUI
         }
 
         // Names containing '#' are atlas table keys, so atlas and sprite both come from the table.
-        if (data.iconName.Contains("#"))
+        if (data.iconName != null && data.iconName.Contains("#"))
         {
             uiIconSprite.atlas      = AtlasManager.GetAtlasAsAtalsTableSprite(data.iconName, string.Empty);
             uiIconSprite.spriteName = SpriteManager.GetSpriteAsAtlasTableDisplay(data.iconName, string.Empty);
