@@ -139,8 +139,8 @@ public class PVPGetRewardGUI : WindowGUI
         }
 
         // A rank of zero or less is treated as unranked. rankRate is divided by 100 before the P
-        // format, which multiplies by 100 again; for example, 1234 becomes 12.34 and shows as a
-        // percentage.
+        // format, which multiplies by 100 again; for example, 12.34 becomes 0.1234 and shows as
+        // 12.34 %.
         if (PVPManager.instance.seasonRewardInfo.rank > 0)
         {
             uiRankingRewardMyInfoValue.text = string.Format("{0} ({1:P})"
@@ -167,9 +167,8 @@ public class PVPGetRewardGUI : WindowGUI
         if (rewardIcons != null && rewardIcons.Count > 0)
         {
             GameObject[] rewardContainer = uiRankingReward4IconParent;
-            // Indexes the container by the icon position, so this assumes no more icons than there
-            // are slots (four as declared). Extra icons would index past the end of the array.
-            for (int i = 0; i < rewardIcons.Count; ++i)
+            // Icons fill the slots by position; icons beyond the slot count are not placed.
+            for (int i = 0; i < rewardIcons.Count && i < rewardContainer.Length; ++i)
             {
                 rewardContainer[i].gameObject.SetActive(true);
                 UtilFunc.SetTransform(rewardIcons[i].gameObject, rewardContainer[i].transform, PVPRewardIconManager.instance.iconOriginTransform);
@@ -208,7 +207,7 @@ public class PVPGetRewardGUI : WindowGUI
 		if (rewardIcons != null && rewardIcons.Count > 0)
 		{
 			GameObject[] rewardContainer = uiJoinReward4IconParent;
-			for (int i = 0; i < rewardIcons.Count; ++i)
+			for (int i = 0; i < rewardIcons.Count && i < rewardContainer.Length; ++i)
 			{
 				rewardContainer[i].gameObject.SetActive(true);
 				UtilFunc.SetTransform(rewardIcons[i].gameObject, rewardContainer[i].transform, PVPRewardIconManager.instance.iconOriginTransform);
