@@ -34,6 +34,7 @@ public class AttackTeamInMainLobbyGUI : MonoBehaviour {
 	float lastPressedTime = 0;
 	bool isLongTabLord = false;
 	bool isDragTab = false;
+	bool isLongTabFired = false;
 
 	public delegate void OnAttackTeamSetHandler();
 	public event OnAttackTeamSetHandler OnAttackTeamSetEvent;
@@ -378,7 +379,7 @@ public class AttackTeamInMainLobbyGUI : MonoBehaviour {
 	void OnTouchMemeber(GameObject go) {
 		// The click that follows a long press is ignored, so one gesture never both opens the info
 		// and plays the tap animation.
-		if(this.lastPressedTime > 0 && (Time.realtimeSinceStartup - this.lastPressedTime) > 0.5f)
+		if(this.isLongTabFired || (this.lastPressedTime > 0 && (Time.realtimeSinceStartup - this.lastPressedTime) > 0.5f))
         {
 			return;
 		}
@@ -448,6 +449,7 @@ public class AttackTeamInMainLobbyGUI : MonoBehaviour {
 			this.isLongTabLord = false;
 			this.longTabMemberID = this.currentTeamManager.GetMember(this.currentTeamManager.playedTeamIndex, index);
 			this.lastPressedTime = Time.realtimeSinceStartup;
+			this.isLongTabFired = false;
 		}
         else if (this.lastPressedTime != 0)
         {
@@ -490,6 +492,7 @@ public class AttackTeamInMainLobbyGUI : MonoBehaviour {
 	}
 
 	void ShowMemeberInfo() {
+		this.isLongTabFired = true;
 		SoundManager.PlayTouchSound(UITouchSoundType.Popup);
 		InventoryCreatureData invenCreatureData = InventoryCreatureManager.instance.GetItem(this.longTabMemberID);
 		this.uiCurrentMemeber.UpdateDisplay(invenCreatureData);
@@ -508,7 +511,7 @@ public class AttackTeamInMainLobbyGUI : MonoBehaviour {
 	// 로드 터치 처리
 	//---------------------------------------------------
 	void OnTouchLord(GameObject go) {
-		if(this.lastPressedTime > 0 && (Time.realtimeSinceStartup - this.lastPressedTime) > 0.5f)
+		if(this.isLongTabFired || (this.lastPressedTime > 0 && (Time.realtimeSinceStartup - this.lastPressedTime) > 0.5f))
         {
 			return;
 		}
@@ -531,6 +534,7 @@ public class AttackTeamInMainLobbyGUI : MonoBehaviour {
         {
 			this.lastPressedTime = Time.realtimeSinceStartup;
 			this.isLongTabLord = true;
+			this.isLongTabFired = false;
 		}
         else if (this.lastPressedTime != 0)
         {
@@ -551,6 +555,7 @@ public class AttackTeamInMainLobbyGUI : MonoBehaviour {
 	}
 
 	void ShowLordInfo() {
+		this.isLongTabFired = true;
 		SoundManager.PlayTouchSound(UITouchSoundType.Popup);
 		this.uiCurrentMemeber.UpdateDisplayLord();
 
