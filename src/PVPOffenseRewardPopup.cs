@@ -189,9 +189,8 @@ public class PVPOffenseRewardPopup : WindowGUI
             if (rewardIcons != null && rewardIcons.Count > 0)
             {
                 List<Transform> parents = currentRewardParents;
-                // One slot per icon: with more icons than currentRewardParents entries, parents[i]
-                // throws out of range.
-                for (int i = 0; i < rewardIcons.Count; i++)
+                // One slot per icon; icons beyond the slot count are not placed.
+                for (int i = 0; i < rewardIcons.Count && i < parents.Count; i++)
                 {
                     parents[i].gameObject.SetActive(true);
                     UtilFunc.SetTransform(rewardIcons[i].gameObject, parents[i].transform, widgetPrefabs.rewardIconPrefab.transform);
@@ -209,7 +208,7 @@ public class PVPOffenseRewardPopup : WindowGUI
             if (rewardIcons != null && rewardIcons.Count > 0)
             {
                 List<Transform> parents = nextRewardParents;
-                for (int i = 0; i < rewardIcons.Count; i++)
+                for (int i = 0; i < rewardIcons.Count && i < parents.Count; i++)
                 {
                     parents[i].gameObject.SetActive(true);
                     UtilFunc.SetTransform(rewardIcons[i].gameObject, parents[i].transform, widgetPrefabs.rewardIconPrefab.transform);
