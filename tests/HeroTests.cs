@@ -127,6 +127,14 @@ public class HeroTests
 		Assert.True(Server.Reply("GRADEUP_MULTI_CREATURE", "{\"CMD\":\"GRADEUP_MULTI_CREATURE\",\"ERROR\":0,\"potential_info\":{\"idx\":77,\"crs_idx\":501,\"pt_no\":1,\"pt_phase\":1,\"pt_code1\":3,\"pt_code10\":4}}"));
 		Assert.Equal(PotentialPopupEventType.ResultGrade10Show, ResultShown(page));
 		Assert.Equal(10, ItemTransfromResultContainer.instance.creatureUpgradeResult.afterCombatPower.Count);
+
+		// keeping the potential before: no pick is sent, and the reply lifts the input blocker and closes the popup
+		Press(Page<SpriteOnOff>(Page<WindowGUI>(page, "uiResultPopup"), "uiButtonSelectBefore"));
+		Assert.Contains("\"selected_num\":-1", Server.Sent("SELLECT_GRADEUP_MULTI_CREATURE"));
+		Assert.True(GUIManager.instance.IsOpen(WindowType.InputBreaker));
+		Assert.True(Server.Reply("SELLECT_GRADEUP_MULTI_CREATURE", "{\"CMD\":\"SELLECT_GRADEUP_MULTI_CREATURE\",\"ERROR\":0,\"potential_info\":{\"idx\":9001,\"pt_no\":1,\"pt_code\":1,\"pt_phase\":1}}"));
+		Assert.False(GUIManager.instance.IsOpen(WindowType.InputBreaker));
+		Assert.False(Page<WindowGUI>(page, "uiResultPopup").isOpened);
 		Game.Reset();
 	}
 
@@ -289,6 +297,25 @@ public class HeroTests
 		Assert.True(Server.Reply("REBIRTH_CREATURE", "{\"CMD\":\"REBIRTH_CREATURE\",\"ERROR\":0,\"rebirth_creature\":{\"crs_idx\":501,\"crs_code\":\"130012\",\"crs_level\":1,\"grade\":2}}"));
 		Assert.Equal(0x130012, hero.dataId);
 		Assert.Same(hero, ItemTransfromResultContainer.instance.creatureRebirthResult.baseCreature);
+		Game.Reset();
+	}
+
+	[Fact]
+	public void RebirthRefusedByTheServerCanBeAskedAgain()
+	{
+		InventoryCreatureData hero = Lobby();
+		LordUserManager.instance.lordUser.gold = 1000;
+		HeroInfoRebirthGUI page = RebirthPage(hero);
+
+		Press(Page<SpriteOnOff>(page, "uiRebirthButtonOnOff"));
+		Assert.True(Server.Reply("REBIRTH_CREATURE", "{\"CMD\":\"REBIRTH_CREATURE\",\"ERROR\":150}"));
+		Assert.Equal(0x130011, hero.dataId);
+		while (MessageBoxManager.instance.messageBox.isOpened)
+			Game.Press(MessageBoxManager.instance.messageBox, "uiOKButton");
+
+		// no rebirth is under way: the button asks again
+		Press(Page<SpriteOnOff>(page, "uiRebirthButtonOnOff"));
+		Assert.Contains("REBIRTH_CREATURE", Server.Waiting());
 		Game.Reset();
 	}
 
