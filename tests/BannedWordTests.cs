@@ -1,6 +1,7 @@
 using Xunit;
 
-// The English list (darn; heck, which chat leaves alone; s.o.b) applies whatever the game language.
+// The English list (darn; heck, which chat leaves alone; s.o.b) applies whatever the game language;
+// the Japanese list (ばか) is added, the game's language being Japanese.
 public class BannedWordTests
 {
 	[Theory]
@@ -10,6 +11,7 @@ public class BannedWordTests
 	[InlineData("all fine", false, "")]
 	[InlineData("you s.o.b", true, "s.o.b")]
 	[InlineData("sxoxb", false, "")]
+	[InlineData("おまえはばかだ", true, "ばか")]
 	public void BannedWordIsFoundAsAWholeWord(string message, bool found, string word)
 	{
 		string bannedWord;
@@ -22,6 +24,7 @@ public class BannedWordTests
 	[InlineData("Darn, darn it", "****, **** it")]
 	[InlineData("what the heck", "what the heck")]
 	[InlineData("darned", "darned")]
+	[InlineData("おまえはばかだ", "おまえは**だ")]
 	public void ChatFilterMasksBannedWords(string message, string expected)
 	{
 		Assert.Equal(expected, BannedStringTableManager.FilterByBannedAsLanguage(message));
