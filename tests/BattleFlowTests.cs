@@ -7,6 +7,7 @@ public class BattleFlowTests
 	const int Dungeon = 0x1A1030;
 	const int Hero1 = 0x120021;
 	const int Hero2 = 0x130031;
+	const int PassiveFirstHero = 0x120022;
 	const int Mob = 0x1A103001;
 
 	internal static bool RunUntil(Func<bool> done, int frames = 600)
@@ -46,13 +47,13 @@ public class BattleFlowTests
 
 	// A logged-in lord picks the dungeon and the server answers its start (with the friend
 	// whose hero is hired, when one is).
-	internal static void StartBattle(long friend = 0, int hero2X = 2, int hero2Z = 0)
+	internal static void StartBattle(long friend = 0, int hero2X = 2, int hero2Z = 0, int hero1 = Hero1)
 	{
 		Game.StartAtTitle();
 		Game.LogIn();
 		BuildMapPrefab();
 		// the creatures' models, with their animations
-		foreach (int id in new[] { Hero1, Hero2, Mob })
+		foreach (int id in new[] { hero1, Hero2, Mob })
 			Resources.Load<GameObject>(ResourceManager.CharacterPrefabRoot + "/" + id).AddComponent<Animation>();
 		// the loading screen shows the heroes that have an illustration
 		CreatureKindManager.instance.playerCreatureKindContainer.RemoveAll(kind => kind.creatureData.creatureIcon.StartsWith("Icon_") == false);
@@ -68,7 +69,7 @@ public class BattleFlowTests
 
 		// the spawning actions of the map
 		GameMap map = GameStage.currentMap;
-		GameStage.instance.SpawnObject(StageObjectType.Player, Hero1, map[0, 0, 0], DirectionType.Front, 1f, "1", true);
+		GameStage.instance.SpawnObject(StageObjectType.Player, hero1, map[0, 0, 0], DirectionType.Front, 1f, "1", true);
 		GameStage.instance.SpawnObject(StageObjectType.Player, Hero2, map[0, hero2Z, hero2X], DirectionType.Front, 1f, "2", true);
 		GameStage.instance.SpawnObject(StageObjectType.Monster, Mob, map[0, 2, 1], DirectionType.Back, 1f, "mob", true);
 	}
@@ -142,6 +143,28 @@ public class BattleFlowTests
 
 			Assert.True(RunUntil(() => GUIManager.instance.IsOpen(WindowType.DungeonResult)));
 			Assert.False(gameOver.isOpened);
+		}
+		finally
+		{
+			EndBattle();
+		}
+	}
+
+	// A passive skill takes no cast button: the last of the three buttons casts the hero's skill of
+	// slot 3, the third active one.
+	[Fact]
+	public void LastCastButtonPicksItsSkillAfterAPassiveSkill()
+	{
+		StartBattle(hero1: PassiveFirstHero);
+		try
+		{
+			Player hero = GameStage.instance.playerCamp[0] as Player;
+			Assert.True(RunUntil(() => hero.states.IsEqualState<HandleInputState>()));
+			ActionButton[] castButtons = (ActionButton[])Field(GUIManager.instance.GetWindow(WindowType.ActionButtonGUI), "uiCastButtons");
+
+			Press(castButtons[castButtons.Length - 1].gameObject);
+
+			Assert.Equal(3, BattleManager.instance.assignedSkillIndex);
 		}
 		finally
 		{
