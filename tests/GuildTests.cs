@@ -289,4 +289,27 @@ public class GuildTests
 			Game.Reset();
 		}
 	}
+
+	// The guild raid's ranking of this week: guilds with the same score share a rank, the next one
+	// takes its place by count (the ranking popup's list asks for its first page as it opens).
+	[Fact]
+	public void GuildRaidRankingGivesTiedGuildsOneRank()
+	{
+		Wire.Lobby();
+		try
+		{
+			NetworkManager.instance.SendGetGuidlRaidGuildRanking(1, GuildRaidGuildRankType.TodayGuildRank);
+			Assert.Contains("\"req_type\":0", Server.Sent("GET_RANK_LIST_GUILD"));
+			Assert.True(Server.Reply("GET_RANK_LIST_GUILD", "{\"CMD\":\"GET_RANK_LIST_GUILD\",\"ERROR\":0,\"req_type\":0,\"rank_list\":["
+				+ "{\"guild_idx\":1,\"rank\":0,\"rank_score\":90},{\"guild_idx\":2,\"rank\":1,\"rank_score\":80},"
+				+ "{\"guild_idx\":3,\"rank\":2,\"rank_score\":80},{\"guild_idx\":4,\"rank\":3,\"rank_score\":70}]}"));
+
+			Assert.Equal(new[] { 1, 2, 2, 4 }, System.Array.ConvertAll(new[] { 0, 1, 2, 3 }, i => GuildRaidRankManager.instance.GetGuildRankInfo(GuildRaidGuildRankType.TodayGuildRank, i).rank));
+		}
+		finally
+		{
+			GuildRaidRankManager.instance.Clear();
+			Game.Reset();
+		}
+	}
 }
