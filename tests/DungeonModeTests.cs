@@ -242,13 +242,14 @@ public class DungeonModeTests
 		}
 	}
 
-	// The daily dungeons are open (D01 is cleared) and the scissor rebirth region 704 holds an event today.
-	static void OpenDailyDungeonsWithAnEventIn704()
+	// The daily dungeons are open (D01 is cleared) and the scissor rebirth region 704 holds an event today,
+	// its daily slot from midnight to the given second of the day (0: the next midnight).
+	static void OpenDailyDungeonsWithAnEventIn704(int endSecond = 86399)
 	{
 		DungeonManager.instance.UpdateClearStage(new ClearStageInfo { dg_code = "D01" });
 		System.DateTime today = UtilFunc.GetUtcNow().Date;
 		string events = string.Format(",\"event_tables\":[{{\"idx\":1,\"region_code\":\"704\",\"control_type\":2,\"start_date\":\"{0:s}\",\"start_time\":\"{1:s}\",\"end_date\":\"{2:s}\",\"end_time\":\"{3:s}\",\"{4}\":true}}]",
-			today.AddDays(-1), today, today.AddDays(1), today.AddSeconds(86399), today.DayOfWeek.ToString().ToLowerInvariant());
+			today.AddDays(-1), today, today.AddDays(1), today.AddSeconds(endSecond), today.DayOfWeek.ToString().ToLowerInvariant());
 		foreach (string cmd in Server.Waiting())
 			Assert.True(Server.Reply(cmd, "{\"CMD\":\"" + cmd + "\",\"ERROR\":0" + (cmd == "GET_EVENT_TABLE" ? events : "") + "}"));
 	}
@@ -294,14 +295,16 @@ public class DungeonModeTests
 	}
 
 	// The daily achievement's go (the test table's place 8000009, the daily dungeon), once confirmed,
-	// opens the daily list on the first daily region that holds an event.
-	[Fact]
-	public void DailyAchievementsGoOpensTheListOnTheRegionWithAnEvent()
+	// opens the daily list on the first daily region that holds an event, also one whose slot ends at midnight.
+	[Theory]
+	[InlineData(86399)]
+	[InlineData(0)]
+	public void DailyAchievementsGoOpensTheListOnTheRegionWithAnEvent(int endSecond)
 	{
 		Lobby();
 		try
 		{
-			OpenDailyDungeonsWithAnEventIn704();
+			OpenDailyDungeonsWithAnEventIn704(endSecond);
 			AchievementManager.instance.AddAchievement(AchievementType.Daily, new Achievement(0x101));
 			EventGenerator.instance.UpdateGUI(GUIEventType.Create, WindowType.Achievement);
 			GUIManager.instance.OpenWindow(WindowType.Achievement);
