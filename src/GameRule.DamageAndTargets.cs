@@ -570,8 +570,8 @@ public partial class GameRule : MonoBehaviour
         float mastery = StatContainer.CalculateMastery(creatureData);
         float cr = StatContainer.CalculateCR(creatureData);
         // Normal hits are weighted by the chance of no critical and critical hits by cr times 1.3.
-        // With ap 100, mastery 0.2 and cr 0.25, the base is 110, giving 82.5 + 35.75 = 118.25,
-        // which rounds to 118.
+        // The base is the mean of ap * mastery and ap, the range a battle hit rolls in: with ap
+        // 100, mastery 0.6 and cr 0.25, the base is 80, giving 60 + 26 = 86.
         float normalATKPoint = ((ap * mastery + ap) / 2 * (1 - cr));
         float criticalATKPoint = ((ap * mastery + ap) / 2 * cr * 1.3f);
 
