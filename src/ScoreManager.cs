@@ -216,14 +216,15 @@ public class ScoreManager
             return _curGrade;
         }
 
-        int deathLordCount = 0;
+        int aliveMemberCount = 0;
         for (int i = 0; i < GameStage.instance.playerCamp.Count; ++i) {
-            // Entries in the player camp that are not LordPlayer are counted as deaths.
+            // Dead members have left the player camp, so its entries that are not LordPlayer are
+            // the surviving members.
             if ((GameStage.instance.playerCamp[i] as LordPlayer) == null)
-                ++deathLordCount;
+                ++aliveMemberCount;
         }
 
-		int deathUnitCount = AttackTeamManager.instance.GetMemberCount(AttackTeamManager.instance.playedTeamIndex) - deathLordCount;
+		int deathUnitCount = AttackTeamManager.instance.GetMemberCount(AttackTeamManager.instance.playedTeamIndex) - aliveMemberCount;
 
 		_curGrade = GetScoreGrade(totalTurn, totalTurn-remainTurn, 
                                   GameStage.instance.stageType, DungeonManager.instance.GetCurrentDungeonType(), 
