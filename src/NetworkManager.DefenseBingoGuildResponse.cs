@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using WwwDeluxe;
+using BestHTTP;
 
 using NPA;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using SimpleDataON;
+using SimpleJSON;
 using NPA;
 using System;
 
