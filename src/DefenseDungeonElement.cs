@@ -65,7 +65,7 @@ public class DefenseDungeonElement : DungeonElement
 		for (int index = 0; index < uiDungeonTypes.Length; index++)
 			uiDungeonTypes[index].gameObject.SetActive(false);
 
-		// Type 0 shares icon slot 0 with FiniteWave. Any type not listed leaves the index at -1
+		// None shares icon slot 0 with FiniteWave. Any type not listed leaves the index at -1
 		// and the array access below throws.
 		int index2 = -1;
 
@@ -75,7 +75,7 @@ public class DefenseDungeonElement : DungeonElement
 			index2 = 1;
 		else if (convertDungeonType == DungeonType.Scenario)
 			index2 = 2;
-		else if (convertDungeonType == (DungeonType)0)
+		else if (convertDungeonType == DungeonType.None)
 			index2 = 0;
 
 		uiDungeonTypes[index2].gameObject.SetActive(true);

@@ -135,7 +135,7 @@ public class LimitCountManager
 	/// One list per LimitCountType value, indexed by the enum's integer value; the enum must have
 	/// at most 11 values.
 	/// </summary>
-	private List<LimitCountInfo>[] limitCountContainer = new List<LimitCountInfo>[11];
+	private List<LimitCountInfo>[] limitCountContainer = new List<LimitCountInfo>[(int)LimitCountType.Count];
 
 	private static readonly LimitCountManager _instance = new LimitCountManager();
 
@@ -188,9 +188,8 @@ public class LimitCountManager
 
 	public void ResetWeekDataOnRefreshPVP()
 	{
-		// Index 6 is taken to be the honor-related type list; only Honor-period entries in it are
-		// removed.
-		List<LimitCountInfo> list = limitCountContainer[6];
+		// Only the shop purchase counts of the Honor period are removed.
+		List<LimitCountInfo> list = limitCountContainer[(int)LimitCountType.ShopPurchaseCount];
 		if (list.Count <= 0)
 		{
 			return;
