@@ -7,13 +7,13 @@ public class AISlectTargetWithSkill
 	/// Maximum values mean nothing is chosen yet, so the first real candidate always compares
 	/// smaller.
 	/// </summary>
-	public int orgTileToCastTileDis = 2147483647;
+	public int orgTileToCastTileDis = int.MaxValue;
 
-	public int nearTargetDis = 2147483647;
+	public int nearTargetDis = int.MaxValue;
 
-	public float hpRate = 3.40282347E+38f;
+	public float hpRate = float.MaxValue;
 
-	public int absoulteHp = 2147483647;
+	public int absoulteHp = int.MaxValue;
 
 	/// <summary>
 	/// -1 means no skill is chosen; it is also passed that way when the unit only moves.
@@ -367,18 +367,18 @@ public class AIStatePhaseAbNormalFindTarget : AIStatePhaseState
 	{
 		BetterList<TilePoint> enableTileBuffer = AIManager.instance.enableTileBuffer;
 		GameMap currentMap = GameStage.currentMap;
-		int num = 2147483647;
-		int num2 = 2147483647;
+		int bestCastScore = int.MaxValue;
+		int bestMoveScore = int.MaxValue;
 		this.takenskillTarget = null;
 		this.takenskillTargetTile = null;
 		ai.BackUpAssetTile();
-		for (int num3 = enableTileBuffer.size - 1; num3 >= 0; num3--)
+		for (int tileIndex = enableTileBuffer.size - 1; tileIndex >= 0; tileIndex--)
 		{
 			// The floor index is always taken from the original tile, so candidate tiles stay on
 			// the unit's own level.
-			GameMapTile gameMapTile = currentMap[this.orgTile.indexY, enableTileBuffer[num3].ptA, enableTileBuffer[num3].ptB];
-			bool flag = this.orgTile.IsEqualTile(gameMapTile);
-			if (!(gameMapTile.IsEnableToMove() || flag))
+			GameMapTile gameMapTile = currentMap[this.orgTile.indexY, enableTileBuffer[tileIndex].ptA, enableTileBuffer[tileIndex].ptB];
+			bool isOrgTile = this.orgTile.IsEqualTile(gameMapTile);
+			if (!(gameMapTile.IsEnableToMove() || isOrgTile))
 			{
 				continue;
 			}
@@ -388,26 +388,26 @@ public class AIStatePhaseAbNormalFindTarget : AIStatePhaseState
 			ai.ChangeAssetTile(gameMapTile);
 			for (int i = 0; i < findCampList.size; i++)
 			{
-				GameMapTile gameMapTile2 = findCampList[i].assets.tile;
+				GameMapTile targetTile = findCampList[i].assets.tile;
 				// The score adds the target's distance from the candidate tile to the walk from
 				// the original tile; e.g. a tile 2 away from the target and 3 away from the start
 				// scores 5, and the lowest score wins.
-				int num4 = gameMapTile.GetDistance(gameMapTile2, false) + gameMapTile.GetDistance(this.orgTile, false);
+				int score = gameMapTile.GetDistance(targetTile, false) + gameMapTile.GetDistance(this.orgTile, false);
 				// The fallback move tile is tracked even when no skill reaches, so
 				// StateAbNormalFindTarget can still move the unit toward a target; the unit's own
 				// tile is never chosen as that move tile.
-				if (IsMoveCondition && num2 > num4 && !flag)
+				if (IsMoveCondition && bestMoveScore > score && !isOrgTile)
 				{
-					num2 = num4;
+					bestMoveScore = score;
 					this.nearToMoveTile = gameMapTile;
 				}
-				if (skill.IsCastableWithTakenAbnormal(finder, gameMapTile, gameMapTile2))
+				if (skill.IsCastableWithTakenAbnormal(finder, gameMapTile, targetTile))
 				{
-					if (num4 >= num)
+					if (score >= bestCastScore)
 					{
 						continue;
 					}
-					num = num4;
+					bestCastScore = score;
 					this.takenskillTargetTile = gameMapTile;
 					this.takenskillTarget = findCampList[i];
 				}
@@ -742,9 +742,9 @@ public class AIStatePhaseFindAttack : AIStatePhaseState
 		targetAgroMembers.Clear();
 		targetLowHpMembers.Clear();
 		targetNearDisMembers.Clear();
-		int num = 2147483647;
-		int num2 = 2147483647;
-		int num3 = 2147483647;
+		int num = int.MaxValue;
+		int num2 = int.MaxValue;
+		int num3 = int.MaxValue;
 		GameMapTile toTile = currentTile;
 		foreach (Character current in opponentCamp)
 		{
@@ -815,7 +815,7 @@ public class AIStatePhaseFindAttack : AIStatePhaseState
 		// there is still something to approach.
 		if (targetNearDisMembers.size <= 0)
 		{
-			num2 = 2147483647;
+			num2 = int.MaxValue;
 			foreach (Character current2 in opponentCamp)
 			{
 				if (this.ai.IsSkipOpponent(current2))
