@@ -26,7 +26,7 @@ public static class SkillStringManager
 			return string.Empty;
 
 		SkillData skillData = SkillDataManager.GetData(overlapTable.skillId);
-		string text = SkillString(skillData, overlapTable.equipLevel, (byte)1);
+		string text = SkillString(skillData, overlapTable.equipLevel, 1);
 
 		System.Text.StringBuilder builder = new System.Text.StringBuilder(text);
 		if (overlapTable.range > 0)

@@ -14,7 +14,7 @@ public static class StatStringManager
 		if (data == null)
 			return 0;
 
-		return (int)StatContainer.CalculateMaxHp(data);
+		return StatContainer.CalculateMaxHp(data);
 	}
 
 	/// <summary>
@@ -30,7 +30,7 @@ public static class StatStringManager
 		if (data == null)
 			return 0;
 
-		return (int)StatContainer.CalculateMaxMp(data);
+		return StatContainer.CalculateMaxMp(data);
 	}
 	#endregion // Value
 
@@ -63,7 +63,7 @@ public static class StatStringManager
 
 	public static string MaxDGRString(ICharDataContainer data, bool isPercent = true)
 	{
-		return data == null ? RateString(0f, isPercent) : RateString(StatContainer.GetBaseDGRAtLevel(data, (Character)null), isPercent);
+		return data == null ? RateString(0f, isPercent) : RateString(StatContainer.GetBaseDGRAtLevel(data, null), isPercent);
 	}
 
 	public static string MaxCRString(ICharDataContainer data, bool isPercent = true)
@@ -83,7 +83,7 @@ public static class StatStringManager
 
 	public static string MaxCadrString(ICharDataContainer data, bool isPercent = true)
 	{
-		return data == null ? RateString(0f, isPercent) : RateString(StatContainer.GetBaseCADRAtLevel(data, (Character)null), isPercent);
+		return data == null ? RateString(0f, isPercent) : RateString(StatContainer.GetBaseCADRAtLevel(data, null), isPercent);
 	}
 
 	public static string MaxMasteryString(ICharDataContainer data, bool isPercent = true)
@@ -121,7 +121,7 @@ public static class StatStringManager
 		if (data == null)
 			return PlusIntString(0);
 
-		return PlusIntString(MaxHP(data) - Mathf.RoundToInt(StatContainer.GetBaseMaxHPAtLevel(data, (Character)null)));
+		return PlusIntString(MaxHP(data) - Mathf.RoundToInt(StatContainer.GetBaseMaxHPAtLevel(data, null)));
 	}
 
 	public static string PlusMPString(ICharDataContainer data)
@@ -129,7 +129,7 @@ public static class StatStringManager
 		if (data == null)
 			return PlusIntString(0);
 
-		return PlusIntString(MaxMP(data) - Mathf.RoundToInt(StatContainer.GetBaseMaxMPAtLevel(data, (Character)null)));
+		return PlusIntString(MaxMP(data) - Mathf.RoundToInt(StatContainer.GetBaseMaxMPAtLevel(data, null)));
 	}
 
 	public static string PlusAPString(ICharDataContainer data)
@@ -137,7 +137,7 @@ public static class StatStringManager
 		if (data == null)
 			return PlusIntString(0);
 
-		return PlusIntString(Mathf.RoundToInt(StatContainer.CalculateAP(data) - StatContainer.GetBaseAPAtLevel(data, (Character)null)));
+		return PlusIntString(Mathf.RoundToInt(StatContainer.CalculateAP(data) - StatContainer.GetBaseAPAtLevel(data, null)));
 	}
 
 	public static string PlusMovingRangeString(ICharDataContainer data)
@@ -145,7 +145,7 @@ public static class StatStringManager
 		if (data == null)
 			return PlusIntString(0);
 
-		return PlusIntString(Mathf.RoundToInt(data.movingRange - StatContainer.GetBaseMovingRange(data, (Character)null)));
+		return PlusIntString(Mathf.RoundToInt(data.movingRange - StatContainer.GetBaseMovingRange(data, null)));
 	}
 
 	public static string PlusDRString(ICharDataContainer data, bool isPercent = true)
@@ -153,7 +153,7 @@ public static class StatStringManager
 		if (data == null)
 			return PlusRateString(0f, isPercent);
 
-		return PlusRateString(StatContainer.CalculateDR(data) - StatContainer.GetBaseDRAtLevel(data, (Character)null), isPercent);
+		return PlusRateString(StatContainer.CalculateDR(data) - StatContainer.GetBaseDRAtLevel(data, null), isPercent);
 	}
 
 	public static string PlusDGRString(ICharDataContainer data, bool isPercent = true)
@@ -169,7 +169,7 @@ public static class StatStringManager
 		if (data == null)
 			return PlusRateString(0f, isPercent);
 
-		return PlusRateString(StatContainer.CalculateCR(data) - StatContainer.GetBaseCRAtLevel(data, (Character)null), isPercent);
+		return PlusRateString(StatContainer.CalculateCR(data) - StatContainer.GetBaseCRAtLevel(data, null), isPercent);
 	}
 
 	public static string PlusHrString(ICharDataContainer data, bool isPercent = true)
@@ -177,7 +177,7 @@ public static class StatStringManager
 		if (data == null)
 			return PlusRateString(0f, isPercent);
 
-		return PlusRateString(StatContainer.CalculateHR(data) - StatContainer.GetBaseHRAtLevel(data, (Character)null), isPercent);
+		return PlusRateString(StatContainer.CalculateHR(data) - StatContainer.GetBaseHRAtLevel(data, null), isPercent);
 	}
 
 	public static string PlusCarString(ICharDataContainer data, bool isPercent = true)
@@ -185,7 +185,7 @@ public static class StatStringManager
 		if (data == null)
 			return PlusRateString(0f, isPercent);
 
-		return PlusRateString(StatContainer.CalculateCAR(data) - StatContainer.GetBaseCARAtLevel(data, (Character)null), isPercent);
+		return PlusRateString(StatContainer.CalculateCAR(data) - StatContainer.GetBaseCARAtLevel(data, null), isPercent);
 	}
 
 	public static string PlusCadrString(ICharDataContainer data, bool isPercent = true)
@@ -201,7 +201,7 @@ public static class StatStringManager
 		if (data == null)
 			return PlusRateString(0f, isPercent);
 
-		return PlusRateString(StatContainer.CalculateMastery(data) - StatContainer.GetBaseMastery(data, (Character)null), isPercent);
+		return PlusRateString(StatContainer.CalculateMastery(data) - StatContainer.GetBaseMastery(data, null), isPercent);
 	}
 	#endregion // Plus
 
