@@ -108,10 +108,10 @@ public class AttendanceCheckPopupGUI : WindowGUI
 			InputController.instance.RemoveAtPopupAction(new UIEventListener.VoidDelegate(this.OnCancelButtonPressed));
 		}
 		// The base close runs before the destroy event and the post-attendance event are raised.
-		bool flag = base.CloseWindow();
+		bool closed = base.CloseWindow();
 		EventGenerator.instance.UpdateGUI(GUIEventType.Destory, WindowType.AttendanceCheckPopupGUI);
 		EventGenerator.instance.UpdatePostAttendanceEvent();
-		return flag;
+		return closed;
 	}
 
 	/// <summary>
@@ -149,7 +149,7 @@ public class AttendanceCheckPopupGUI : WindowGUI
 		int month = now.Month;
 		// Days left including today. For example, on day 10 of a 30-day month this is 30 - 10 + 1
 		// = 21.
-		int num = DateTime.DaysInMonth(year, month) - now.Day + 1;
+		int daysLeft = DateTime.DaysInMonth(year, month) - now.Day + 1;
 		// Before 05:00 on the 1st, the previous month's table still applies. Month 1 wraps to
 		// December of the prior year, and only one day is left.
 		if (now < new DateTime(now.Year, now.Month, 1, 5, 0, 0))
@@ -163,10 +163,10 @@ public class AttendanceCheckPopupGUI : WindowGUI
 			{
 				month--;
 			}
-			num = 1;
+			daysLeft = 1;
 		}
 		this.uiTitle.text = StringTableManager.GetString(UIText.AttendanceCheckTitle);
-		this.uiRefreshTime.text = string.Format(StringTableManager.GetString(UIText.AttendanceCheckRefreshTime), num);
+		this.uiRefreshTime.text = string.Format(StringTableManager.GetString(UIText.AttendanceCheckRefreshTime), daysLeft);
 		this.uiNoticeBottom.text = StringTableManager.GetString(UIText.AttendanceCheckNotice);
 		string str1 = string.Empty;
 		str1 = "/Resources/Atlas/Icon/GUI_JP_ImageFont_01";
@@ -199,62 +199,62 @@ public class AttendanceCheckPopupGUI : WindowGUI
 					attendanceCheckElement.gameObject.transform.localScale = Vector3.one;
 					// Zero-based day index in row-major order. Row 1, column 2 gives 2 + 1 * 6 =
 					// 8, which is day 9.
-					int num1 = j + i * this.columnsInRow;
-					bool flag = false;
+					int dayIndex = j + i * this.columnsInRow;
+					bool isChecked = false;
 					// Days before the latest attended day show as already checked. The latest day
 					// stays unchecked so the effect can check it.
-					if (num1 < attendanceCheckCount - 1)
+					if (dayIndex < attendanceCheckCount - 1)
 					{
-						flag = true;
+						isChecked = true;
 					}
-					if (num1 == attendanceCheckCount - 1)
+					if (dayIndex == attendanceCheckCount - 1)
 					{
 						this.rootOfEffect = attendanceCheckElement;
 					}
 					// On demand there is no animation, so the latest attended day is drawn as
 					// checked as well.
-					if (this.isOnDemand && num1 < attendanceCheckCount)
+					if (this.isOnDemand && dayIndex < attendanceCheckCount)
 					{
-						flag = true;
+						isChecked = true;
 					}
-					AttendanceData dataWithDay = AttendanceDataManager.GetDataWithDay(year, month, num1 + 1);
+					AttendanceData dataWithDay = AttendanceDataManager.GetDataWithDay(year, month, dayIndex + 1);
 					if (dataWithDay != null)
 					{
 						if (!Global.IsInvalidValue(dataWithDay.attendanceGold))
 						{
-							attendanceCheckElement.SetReward(num1, RewardType.Gold, dataWithDay.attendanceGold, 0, 0, flag);
+							attendanceCheckElement.SetReward(dayIndex, RewardType.Gold, dataWithDay.attendanceGold, 0, 0, isChecked);
 						}
 						else if (!Global.IsInvalidValue(dataWithDay.attendanceCash))
 						{
-							attendanceCheckElement.SetReward(num1, RewardType.RedRuby, dataWithDay.attendanceCash, 0, 0, flag);
+							attendanceCheckElement.SetReward(dayIndex, RewardType.RedRuby, dataWithDay.attendanceCash, 0, 0, isChecked);
 						}
 						else if (!Global.IsInvalidValue(dataWithDay.attendanceManastone))
 						{
-							attendanceCheckElement.SetReward(num1, RewardType.ManaStone, dataWithDay.attendanceManastone, 0, 0, flag);
+							attendanceCheckElement.SetReward(dayIndex, RewardType.ManaStone, dataWithDay.attendanceManastone, 0, 0, isChecked);
 						}
 						else if (!Global.IsInvalidValue(dataWithDay.attendanceGene))
 						{
-							attendanceCheckElement.SetReward(num1, RewardType.Gene, dataWithDay.geneCount, dataWithDay.attendanceGene, 0, flag);
+							attendanceCheckElement.SetReward(dayIndex, RewardType.Gene, dataWithDay.geneCount, dataWithDay.attendanceGene, 0, isChecked);
 						}
 						else if (!Global.IsInvalidValue(dataWithDay.attendanceMonster))
 						{
-							attendanceCheckElement.SetReward(num1, RewardType.Monster, 1, dataWithDay.attendanceMonster, dataWithDay.monsterLevel, flag);
+							attendanceCheckElement.SetReward(dayIndex, RewardType.Monster, 1, dataWithDay.attendanceMonster, dataWithDay.monsterLevel, isChecked);
 						}
 						else if (!Global.IsInvalidValue(dataWithDay.attendanceWp))
 						{
-							attendanceCheckElement.SetReward(num1, RewardType.FriendshipPoint, dataWithDay.attendanceWp, 0, 0, flag);
+							attendanceCheckElement.SetReward(dayIndex, RewardType.FriendshipPoint, dataWithDay.attendanceWp, 0, 0, isChecked);
 						}
 						else if (!Global.IsInvalidValue(dataWithDay.attendanceEquip))
 						{
-							attendanceCheckElement.SetReward(num1, RewardType.Equipment, 1, dataWithDay.attendanceEquip, 0, flag);
+							attendanceCheckElement.SetReward(dayIndex, RewardType.Equipment, 1, dataWithDay.attendanceEquip, 0, isChecked);
 						}
 						else if (!Global.IsInvalidValue(dataWithDay.attendanceItem))
 						{
-							attendanceCheckElement.SetReward(num1, RewardType.Item, dataWithDay.itemCount, dataWithDay.attendanceItem, 0, flag);
+							attendanceCheckElement.SetReward(dayIndex, RewardType.Item, dataWithDay.itemCount, dataWithDay.attendanceItem, 0, isChecked);
 						}
 						else if (!Global.IsInvalidValue(dataWithDay.attendanceCapsule))
 						{
-							attendanceCheckElement.SetReward(num1, RewardType.Gacha, 1, dataWithDay.attendanceCapsule, 0, flag);
+							attendanceCheckElement.SetReward(dayIndex, RewardType.Gacha, 1, dataWithDay.attendanceCapsule, 0, isChecked);
 						}
 					}
 				}

@@ -446,16 +446,16 @@ public class LaboratoryGeneCulturePopupGUI : LaboratoryGeneCulturePopupGUIBase
         {
             // Splits seconds into h:m:s. For example, 3725 gives 01 : 02 : 05; hours can exceed 24
             // and are not wrapped.
-            int num = leftTimeToCharge % 60;
-            int num2 = leftTimeToCharge / 60;
-            int num3 = num2 / 60;
-            num2 %= 60;
+            int seconds = leftTimeToCharge % 60;
+            int minutes = leftTimeToCharge / 60;
+            int hours = minutes / 60;
+            minutes %= 60;
             this.uiRemainTime.text = string.Format("{0}\n[70e148]{1:d2} : {2:d2} : {3:d2}", new object[]
             {
                 StringTableManager.GetString(UIText.LaboratoryGeneCultureWaitingText),
-                num3,
-                num2,
-                num
+                hours,
+                minutes,
+                seconds
             });
             this.uiRemainTimeObject.gameObject.SetActive(true);
             this.uiNeededGeneObject.gameObject.SetActive(false);

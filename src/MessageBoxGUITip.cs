@@ -98,32 +98,31 @@ public class MessageBoxGUITip : MessageBoxGUI
 		}
 		uiText.Clear();
 		// For example "A@B" gives two list entries, "A" and "B".
-		string[] array = data.messageText.Split('@');
+		string[] lines = data.messageText.Split('@');
 		VALRITOLanguage language = GameConfig.instance.language;
 		TextFlowController textFlowController = new TextFlowController();
 		string text = string.Empty;
-		string[] array2 = array;
-		foreach (string text2 in array2)
+		foreach (string line in lines)
 		{
-			text = text2;
+			text = line;
 			switch (language)
 			{
 			case VALRITOLanguage.Korean:
 				// Korean and unlisted languages wrap at 37, English at 56; Japanese, Chinese and
 				// Thai are added unwrapped.
-				text = textFlowController.ChangeTextWithLine(text2, 37, false);
+				text = textFlowController.ChangeTextWithLine(line, 37, false);
 				break;
 			case VALRITOLanguage.English:
-				text = textFlowController.ChangeTextWithLine(text2, 56, false);
+				text = textFlowController.ChangeTextWithLine(line, 56, false);
 				break;
 			case VALRITOLanguage.Japanese:
 			case VALRITOLanguage.Chinese:
 			case VALRITOLanguage.Thai:
 			case VALRITOLanguage.Chinese_CN:
-				text = text2;
+				text = line;
 				break;
 			default:
-				text = textFlowController.ChangeTextWithLine(text2, 37, false);
+				text = textFlowController.ChangeTextWithLine(line, 37, false);
 				break;
 			}
 			uiText.Add(text);

@@ -177,23 +177,20 @@ public class PVPBattleHistoryListItem : MonoBehaviour
 			}
 		}
 		uiOffenseDefenseOnOff.state = (battleHistoryInfo.isOffense ? ButtonState.On : ButtonState.Off);
-		SpriteOnOff[] array = uiRevengeOnOffs;
-		foreach (SpriteOnOff spriteOnOff in array)
+		foreach (SpriteOnOff spriteOnOff in uiRevengeOnOffs)
 		{
 			spriteOnOff.state = (battleHistoryInfo.isRevenge ? ButtonState.On : ButtonState.Off);
 		}
-		SpriteOnOff[] array2 = uiWinLoseOnOffs;
-		foreach (SpriteOnOff spriteOnOff2 in array2)
+		foreach (SpriteOnOff spriteOnOff in uiWinLoseOnOffs)
 		{
-			spriteOnOff2.state = (battleHistoryInfo.isWin ? ButtonState.On : ButtonState.Off);
+			spriteOnOff.state = (battleHistoryInfo.isWin ? ButtonState.On : ButtonState.Off);
 		}
 		// Gains get an explicit "+", losses keep their own "-", e.g. 1234 shows "+1,234" and -50
 		// shows "-50".
 		string text = string.Format("{0}{1:#,###0}", (battleHistoryInfo.acquiredHonourPoint >= 0) ? "+" : string.Empty, battleHistoryInfo.acquiredHonourPoint);
-		UILabel[] array3 = uiAcquiredScores;
-		foreach (UILabel uILabel in array3)
+		foreach (UILabel label in uiAcquiredScores)
 		{
-			uILabel.text = string.Format("{0}\n{1}", StringTableManager.GetString(UIText.HonourPoint), text);
+			label.text = string.Format("{0}\n{1}", StringTableManager.GetString(UIText.HonourPoint), text);
 		}
 		// Revenge is offered only for matches from the current season; older entries get a
 		// season-off suffix and mark instead.
@@ -309,22 +306,22 @@ public class PVPBattleHistoryListItem : MonoBehaviour
 	private float GetBattleAdvantageWithCurrentPVPTeam()
 	{
 		int jobAdvantageWithCurrentPVPTeam = GetJobAdvantageWithCurrentPVPTeam();
-		float num = Mathf.Abs(jobAdvantageWithCurrentPVPTeam);
+		float advantageSteps = Mathf.Abs(jobAdvantageWithCurrentPVPTeam);
 		// Each point of class advantage moves a quarter of attack by the factor, so at +1 our
 		// attack is 0.75·AP + 0.25·AP·1.3 = 1.075·AP and the opponent's is 0.9375·AP.
-		float num2 = (jobAdvantageWithCurrentPVPTeam == 0) ? 1f : ((jobAdvantageWithCurrentPVPTeam <= 0) ? 0.75f : 1.3f);
-		float num3 = (jobAdvantageWithCurrentPVPTeam == 0) ? 1f : ((jobAdvantageWithCurrentPVPTeam >= 0) ? 0.75f : 1.3f);
-		float num4 = PVPManager.instance.myPVPTeam.GetSimplicityTeamAP();
-		num4 = num4 - num4 * (0.25f * num) + num4 * (0.25f * num) * num2;
-		float num5 = battleHistoryInfo.GetOppnentSimplicityTeamAP();
-		num5 = num5 - num5 * (0.25f * num) + num5 * (0.25f * num) * num3;
-		float num6 = PVPManager.instance.myPVPTeam.GetSimplicityTeamHP();
-		float num7 = battleHistoryInfo.GetOppnentSimplicityTeamHP();
+		float myAttackFactor = (jobAdvantageWithCurrentPVPTeam == 0) ? 1f : ((jobAdvantageWithCurrentPVPTeam <= 0) ? 0.75f : 1.3f);
+		float oppAttackFactor = (jobAdvantageWithCurrentPVPTeam == 0) ? 1f : ((jobAdvantageWithCurrentPVPTeam >= 0) ? 0.75f : 1.3f);
+		float myAP = PVPManager.instance.myPVPTeam.GetSimplicityTeamAP();
+		myAP = myAP - myAP * (0.25f * advantageSteps) + myAP * (0.25f * advantageSteps) * myAttackFactor;
+		float oppAP = battleHistoryInfo.GetOppnentSimplicityTeamAP();
+		oppAP = oppAP - oppAP * (0.25f * advantageSteps) + oppAP * (0.25f * advantageSteps) * oppAttackFactor;
+		float myHP = PVPManager.instance.myPVPTeam.GetSimplicityTeamHP();
+		float oppHP = battleHistoryInfo.GetOppnentSimplicityTeamHP();
 		// If both teams report zero attack or zero HP, the share divides by zero and gives NaN,
 		// which falls through to the lowest band.
-		float num8 = num4 / (num4 + num5);
-		float num9 = num6 / (num6 + num7);
-		return (num8 + num9) * 0.5f;
+		float apShare = myAP / (myAP + oppAP);
+		float hpShare = myHP / (myHP + oppHP);
+		return (apShare + hpShare) * 0.5f;
 	}
 
 	/// <summary>
@@ -333,15 +330,15 @@ public class PVPBattleHistoryListItem : MonoBehaviour
 	/// </summary>
 	private int GetJobAdvantageWithCurrentPVPTeam()
 	{
-		int num = 0;
+		int advantage = 0;
 		// Job types 1 to 3 are checked; value 0 is never checked.
 		for (byte b = 1; b < 4; b++)
 		{
 			if (PVPManager.instance.myPVPTeam.HasMemberOfJobType((JobType)b))
 			{
-				num -= battleHistoryInfo.GetOppnentJobAdvantageForJobType((JobType)b);
+				advantage -= battleHistoryInfo.GetOppnentJobAdvantageForJobType((JobType)b);
 			}
 		}
-		return num + (PVPManager.instance.myPVPTeam.GetMemberCount() - battleHistoryInfo.oppCreatureDatas.Count);
+		return advantage + (PVPManager.instance.myPVPTeam.GetMemberCount() - battleHistoryInfo.oppCreatureDatas.Count);
 	}
 }

@@ -225,18 +225,18 @@ public class RepeatPlayManager
 			return 0;
 		}
 		// Integer division rounds down, so leftover stamina below one run's cost does not count.
-		int num = LordUserManager.instance.lordUser.stamina / data.costStamina;
+		int repeatCount = LordUserManager.instance.lordUser.stamina / data.costStamina;
 		RegionClear regionClear = DungeonManager.instance.GetRegionClear(data.regionId);
 		if (Global.IsValidValue(regionClear.maxClearCount))
 		{
-			int num2 = regionClear.maxClearCount - regionClear.clearCount;
-			if (num2 < 0)
+			int regionClearsLeft = regionClear.maxClearCount - regionClear.clearCount;
+			if (regionClearsLeft < 0)
 			{
-				num2 = 0;
+				regionClearsLeft = 0;
 			}
-			if (num > num2)
+			if (repeatCount > regionClearsLeft)
 			{
-				num = num2;
+				repeatCount = regionClearsLeft;
 			}
 		}
 		if (Global.IsValidValue(data.joinLimit))
@@ -246,29 +246,29 @@ public class RepeatPlayManager
 			{
 				// Without a clear record the dungeon has not been entered yet, so the whole
 				// joinLimit is still available.
-				if (num > data.joinLimit)
+				if (repeatCount > data.joinLimit)
 				{
-					num = data.joinLimit;
+					repeatCount = data.joinLimit;
 				}
 			}
 			else
 			{
-				int num3 = dungeonClear.maxClearCount - dungeonClear.clearCount;
-				if (num3 < 0)
+				int dungeonClearsLeft = dungeonClear.maxClearCount - dungeonClear.clearCount;
+				if (dungeonClearsLeft < 0)
 				{
-					num3 = 0;
+					dungeonClearsLeft = 0;
 				}
-				if (num > num3)
+				if (repeatCount > dungeonClearsLeft)
 				{
-					num = num3;
+					repeatCount = dungeonClearsLeft;
 				}
 			}
 		}
-		if (num < 0)
+		if (repeatCount < 0)
 		{
-			num = 0;
+			repeatCount = 0;
 		}
-		return num;
+		return repeatCount;
 	}
 
 	public void AddReward(DungeonServerReward dungeonServerReward)
