@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Windows the first-commit code opens, created by the lobby's window set from their openers.
+/// Windows the game's code opens, created by the lobby's window set from their openers.
 /// </summary>
 public class WindowSetTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class LobbyJobTests
+public class LobbyMenuTests
 {
 	static void Lobby()
 	{
