@@ -60,11 +60,10 @@ public class GuildManagerInviteGUI : WindowGUI {
 		EventGenerator.instance.OnInvitedMemberList -= OnInviteEvent;
 		EventGenerator.instance.OnInvitedMemberList += OnInviteEvent;
 
-		UpdateGuildMemberInfo();
-
-		// This runs after the list refresh, so stateType is still the previous value when the
-		// first rows are drawn.
+		// The guild state is read before the list refresh, so the rows are drawn with it.
 		UpdateClosedGuildInfo();
+
+		UpdateGuildMemberInfo();
 	}
 
 

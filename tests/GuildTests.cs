@@ -253,7 +253,15 @@ public class GuildTests
 
 			Assert.Equal(new long[] { 5, 6 }, GuildSystemManager.instance.guildInviteRecommendMemberlist.ConvertAll(m => m.guild_lord_idx));
 			GuildManagerInviteGUI invite = Wire.Field<GuildManagerInviteGUI>(manager, "uiInviteUI");
-			Assert.Equal(2, Wire.Field<UIScrollView2>(invite, "uiGuildScroll").totalCount);
+			UIScrollView2 rows = Wire.Field<UIScrollView2>(invite, "uiGuildScroll");
+			Assert.Equal(2, rows.totalCount);
+			Assert.True(rows.listItems[0].Target.activeSelf);
+
+			// the guild closes: the tab enabled again draws no rows
+			GuildSystemManager.instance.guilduserinfo.guildInfo.guild_state = (int)GuildStateType.Colosed;
+			invite.gameObject.SetActive(false);
+			invite.gameObject.SetActive(true);
+			Assert.False(rows.listItems[0].Target.activeSelf);
 		}
 		finally
 		{
