@@ -569,11 +569,11 @@ public partial class NetworkManager : MonoBehaviour, INPListenerType, INPListene
         {
             if (isWinRewardValid == true)
             {
-                reward.AddRewardInfo(RewardType.Gold, result.view_reward.manastone);
+                reward.AddRewardInfo(RewardType.ManaStone, result.view_reward.manastone);
             }
             else
             {
-                reward.AddRewardInfo(RewardType.Gold,
+                reward.AddRewardInfo(RewardType.ManaStone,
                     result.lord_info.manastone - lordUser.manaStone);
             }
             

@@ -132,12 +132,13 @@ public class BattleEndTests
 			Assert.True(BattleFlowTests.RunUntil(() => Server.Waiting().Contains("REQ_RESULT_PVP"), 2000));
 			Assert.Contains("\"dg_code\":\"900010\"", Server.Sent("REQ_RESULT_PVP"));
 			Assert.True(stage.playerCamp[0].stats.hp < stage.playerCamp[0].stats.maxHp || rival.stats.hp < rival.stats.maxHp);
-			// a won join reward whose item (190001) is among the two items the win changed
-			Assert.True(Server.Reply("REQ_RESULT_PVP", "{\"CMD\":\"REQ_RESULT_PVP\",\"ERROR\":0,\"my_rank\":3,\"lord_info\":{\"lord_idx\":7,\"nick_name\":\"lord\",\"lord_level\":1},\"view_join_reward\":{},"
-				+ "\"view_reward\":{\"item_code\":\"190001\",\"item_count\":1},\"item_list\":[{\"item_idx\":901,\"item_code\":\"190001\",\"item_count\":1},{\"item_idx\":902,\"item_code\":\"170001\",\"item_count\":2}]}"));
+			// a won join reward of mana stones and an item (190001) that is among the two items the win changed
+			Assert.True(Server.Reply("REQ_RESULT_PVP", "{\"CMD\":\"REQ_RESULT_PVP\",\"ERROR\":0,\"my_rank\":3,\"lord_info\":{\"lord_idx\":7,\"nick_name\":\"lord\",\"lord_level\":1,\"manastone\":" + (LordUserManager.instance.lordUser.manaStone + 30) + "},\"view_join_reward\":{},"
+				+ "\"view_reward\":{\"manastone\":30,\"item_code\":\"190001\",\"item_count\":1},\"item_list\":[{\"item_idx\":901,\"item_code\":\"190001\",\"item_count\":1},{\"item_idx\":902,\"item_code\":\"170001\",\"item_count\":2}]}"));
 			Assert.True(BattleFlowTests.RunUntil(() => GUIManager.instance.IsOpen(WindowType.DungeonResult)));
-			// the result shows the won item once
+			// the result shows the won item once, and the mana stones as mana stones
 			Assert.Single(LordUserManager.instance.dungeonServerReward.scoreGradeRewardContainer, reward => reward.rewardType == RewardType.Item && reward.rewardTableID == 0x190001);
+			Assert.Contains(LordUserManager.instance.dungeonServerReward.scoreGradeRewardContainer, reward => reward.rewardType == RewardType.ManaStone);
 			PVPResultGUI result = GUIManager.instance.GetWindow(WindowType.DungeonResult).GetComponentInChildren<PVPResultGUI>();
 			Assert.True(result.gameObject.activeSelf);
 			Assert.True(BattleFlowTests.RunUntil(() => ((Component)BattleFlowTests.Field(result, "uiCloseButton")).gameObject.activeSelf));
