@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A monster of the opponent camp in battle: its monster table row (mdata), the AI kind the row
-/// gives (the boss column), and the subordinate monster it guards while that one lives.
+/// gives (the boss column), and the subordinate monster that guards it while that one lives.
 /// </summary>
 public class Monster : Character
 {
@@ -34,7 +34,8 @@ public class Monster : Character
 	}
 
 	/// <summary>
-	/// The monster this one guards; cleared by the stat container when it dies.
+	/// The monster that guards this one: while it lives this one takes no damage; cleared by the
+	/// stat container when it dies.
 	/// </summary>
 	public Character subordinatingObject { get; set; }
 

@@ -22,8 +22,6 @@ public class MonsterStatContainer : StatContainer
         bool isInstantlyDie = false
         )
     {
-        base.Damaged(damage, damageType, damagedCause, effectString, isCritical, frameNo, isLastEffectFrame, isCoopPlay, isIntimacyCoop, isLordSkill, displayHUDText, caster, isInstantlyDie);
-
         // 종속몬스터가 데미지를 입는다
         if (mowner.subordinatingObject != null) {
             if (mowner.subordinatingObject.stats.IsDead()) {
@@ -32,5 +30,7 @@ public class MonsterStatContainer : StatContainer
                 damage = 0;
             }
         }
+
+        base.Damaged(damage, damageType, damagedCause, effectString, isCritical, frameNo, isLastEffectFrame, isCoopPlay, isIntimacyCoop, isLordSkill, displayHUDText, caster, isInstantlyDie);
     }
 }
