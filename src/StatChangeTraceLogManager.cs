@@ -52,12 +52,10 @@ public class StatChangeTraceLogManager {
 
 	public void GameOver()
 	{
-		// The log is dropped before SetGameEndTime runs, so that call finds no log and sets
-		// nothing.
-		_log = null;
-
         // 게임종료시 게임종료시간 세팅
         SetGameEndTime();
+
+		_log = null;
 	}
 
     public void ResumeGame()
