@@ -146,6 +146,9 @@ public class FlashMovieManager : MonoBehaviour
 		Clear();
 		
 		GUIManager.uiCamera.gameObject.SetActive(true);
+
+		// The music that Play paused goes on.
+		SoundManager.PlayBGM(SoundManager.currentScene);
 	}
 	
 	void OnSkipButtonPressed()
